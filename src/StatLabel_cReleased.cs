@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class StatLabel_cReleased : StatLabel {
+	public override void DoStart() 
+	{
+		// Without achievementSys, the value stays at its previous value.
+		if( achievementSys.Get() ) value = achievementSys.Get().stats.cratesTeleported;
+	}		
+}

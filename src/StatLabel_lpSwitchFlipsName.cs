@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class StatLabel_lpSwitchFlipsName : StatLabelString {
+	public override void DoStart() 
+	{
+		// Without achievementSys, the text stays "-" or its previous value.
+		if( achievementSys.Get() ) value = achievementSys.Get().stats.lpMaxFlipsName;
+	}		
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Runtime.CompilerServices;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Shows the current frame rate mode label, polled every fixed step so button changes appear
+/// without a callback.
+/// </summary>
+[Serializable]
+public class TargetFpsLabelJS : MonoBehaviour
+{
+    public bool verboseLog;
+
+    private UILabel label;
+
+    private void Awake()
+    {
+        label = (UILabel)gameObject.GetComponent(typeof(UILabel));
+    }
+
+    /// <summary>
+    /// The UILabel is looked up again after a scene load before refreshing.
+    /// </summary>
+    private void OnLevelWasLoaded()
+    {
+        var targetFpsLabelJS = this;
+        label = (UILabel)gameObject.GetComponent(typeof(UILabel));
+        targetFpsLabelJS.UpdateLabel();
+    }
+
+    private void Start()
+    {
+        var targetFpsLabelJS = this;
+        targetFpsLabelJS.UpdateLabel();
+    }
+
+    private void FixedUpdate()
+    {
+        var targetFpsLabelJS = this;
+        targetFpsLabelJS.UpdateLabel();
+    }
+
+    private void UpdateLabel()
+    {
+        // Without a UILabel on this object, updates are skipped silently.
+        if (!label) return;
+
+        var fpsModeLabel = GameData.Get().settings.video.GetFpsModeLabel();
+        // Written only on change, which also limits verbose logging to real updates.
+        if (label.text != fpsModeLabel)
+        {
+            label.text = fpsModeLabel;
+            if (verboseLog)
+                Debug.Log(RuntimeServices.op_Addition(
+                    RuntimeServices.op_Addition(RuntimeServices.op_Addition(gameObject.name, ".QualityLabel: Property [label] has been updated with the value ["), fpsModeLabel),
+                    "]"));
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

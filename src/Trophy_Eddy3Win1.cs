@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class Trophy_Eddy3Win1 : TrophyBox {
+	public override void DoStart() 
+	{
+		// Without achievementSys, the value stays 0 and the trophy shows locked.
+		if( achievementSys.Get() ) value = achievementSys.Get().cheevs.eddy3Win1Trophy;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class Trophy_lpTimesDied50 : TrophyBox {
+	public override void DoStart() 
+	{
+		// Without achievementSys, the value stays 0 and the trophy shows locked.
+		if( achievementSys.Get() ) value = achievementSys.Get().cheevs.lpTimesDied50Trophy;
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+[System.Serializable]
+public class actButtonVideoFullscreen : MonoBehaviour
+{
+
+
+
+public virtual void Start()
+{
+
+}
+
+public virtual void OnClick()
+{
+
+}
+
+
+
+
+
+
+
+
+}// END   actButtonVideoFullscreen   CLASS

@@ -1,0 +1,293 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Turret state: swivels the rotator toward the target every update and, while the horizontal gap
+/// is inside the min/max band, warns once and then fires one spread shot per cooldown.
+/// </summary>
+[System.Serializable]
+public class aiState_turretActive : aiState_base {
+	public enum attacks { fire };
+	
+	protected GameObject bulletPrefab;
+	protected GameObject rotator;
+	protected Transform firePos;
+	protected float minFireDistance;
+	protected float maxFireDistance;
+	protected float fireVelocity;
+	protected float fireCooldown;
+	protected float fireWarning;
+	protected float fireSpreadAngle;
+	protected AudioClip fireSoundClip;
+	private AudioSource fireSoundSource;
+	protected AudioClip warnSoundClip;
+	protected float warnParticleDestroyDelay;
+	protected GameObject warnParticlePrefab;
+	private AudioSource warnSoundSource;
+	private GameObject warnParticle;
+	private float timeAcc = 0f;
+	private float currAngle = 0f;
+	private float fireSpread = 0f;
+	private float angleOffset = 0f;
+	private GameObject spawn;
+	private Vector3 aim;
+	private bool warned;
+	protected GameObject fireParticlePrefab;
+	private GameObject fireParticle = null;
+	protected int warnSoundPriority;
+	protected int fireSoundPriority;
+	
+	/// <summary>
+	/// Settings come from an aiState_turretActiveProp on the same object when one exists, otherwise
+	/// from the fixed fallbacks below.
+	/// </summary>
+	public override void InitializeProcess () {
+		base.InitializeProcess();
+
+		if(debugBehavior)	print("aiState_turretActive.InitializeProcess()");
+		
+		if(gameObject.GetComponent(typeof(aiState_turretActiveProp))) {
+			debugBehavior = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).debugBehavior;
+			bulletPrefab = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).bulletPrefab;
+			rotator = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).rotator;
+			firePos = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).firePos;
+			minFireDistance = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).minFireDistance;
+			maxFireDistance = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).maxFireDistance;
+			fireVelocity = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).fireVelocity;
+			fireCooldown = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).fireCooldown;
+			fireWarning = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).fireWarning;
+			fireSpreadAngle = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).fireSpreadAngle;
+			fireParticlePrefab = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).fireParticlePrefab;
+			fireSoundClip = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).fireSoundClip;
+			warnSoundClip = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).warnSoundClip;
+			warnParticleDestroyDelay = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).warnParticleDestroyDelay;
+			warnParticlePrefab = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).warnParticlePrefab;
+			warnSoundPriority = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).warnSoundPriority;
+			fireSoundPriority = ((aiState_turretActiveProp)gameObject.GetComponent(typeof(aiState_turretActiveProp))).fireSoundPriority;
+		}
+		else {
+			debugBehavior = false;
+			// Without a Prop, rotator, bulletPrefab and all clips and particle prefabs stay unset,
+			// so UpdateProcess returns early until a rotator is assigned.
+			firePos = gameObject.transform;
+			minFireDistance = 8f;
+			maxFireDistance = 12f;
+			fireVelocity = 5f;
+			fireCooldown = 1f;
+			fireWarning = 1f;
+			fireSpreadAngle = 5f;
+			warnParticleDestroyDelay = 1f;
+			warnSoundPriority = 128;
+			fireSoundPriority = 128;
+		}
+
+		// Audio sources are created only for clips that exist; doWarn and the checks in Attack
+		// tolerate a missing source.
+		if(warnSoundClip)
+			warnSoundSource = gCommon.AddAudio(gameObject, warnSoundClip, false, false, 1f, warnSoundPriority);
+
+		if(fireSoundClip)
+			fireSoundSource = gCommon.AddAudio(gameObject, fireSoundClip, false, false, 1f, fireSoundPriority);
+
+		// Both timers are divided by the controller's update rate, e.g. fireCooldown 1 at 10
+		// updates per second becomes 0.1. This runs once, so calling InitializeProcess again
+		// divides them again.
+		int fq = ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).coroutineUpdatesPerSecond;
+		fireCooldown /= fq;
+		fireWarning /= fq;
+		
+		currAngle = gameObject.transform.localEulerAngles.z;
+
+	}
+	
+	
+	public override void UpdateProcess () {
+		base.UpdateProcess();
+		
+		if(!isActive)	return;
+
+		if(debugBehavior)	print("aiState_turretActive.UpdateProcess()");
+		
+		// Every later step uses the rotator's position, so nothing happens without it.
+		if(!rotator) {
+			print("aiState_turretActive.UpdateProcess(): BUG:  No rotator object found.");
+			return;
+		}
+		
+		// set the rotator's z-rotation towards the target
+		currAngle = gMath.GetAngle2D(rotator.transform.position,target.transform.position);
+		Vector3 rotatorAngles;
+		// When the target is to the left, the rotator is mirrored with y = 180 and the angle is
+		// negated and offset by 180 so the sprite still faces it; otherwise y is reset to 0 and
+		// the angle is offset by 360.
+		if(rotator.transform.position.x > target.transform.position.x) {
+			angleOffset = 180f;
+			rotatorAngles = rotator.transform.localEulerAngles;
+			rotatorAngles.y = 180f;
+			rotator.transform.localEulerAngles = rotatorAngles;
+			rotatorAngles = rotator.transform.localEulerAngles;
+			rotatorAngles.z = -1*currAngle+angleOffset;
+			rotator.transform.localEulerAngles = rotatorAngles;
+		}
+		else {
+			angleOffset = 360f;
+			rotatorAngles = rotator.transform.localEulerAngles;
+			rotatorAngles.y = 0;
+			rotator.transform.localEulerAngles = rotatorAngles;
+			rotatorAngles = rotator.transform.localEulerAngles;
+			rotatorAngles.z = currAngle+angleOffset;
+			rotator.transform.localEulerAngles = rotatorAngles;
+		}
+		
+		// timeAcc counts up until PostFire resets it after a shot, or until the target is lost.
+		timeAcc += Time.deltaTime;
+
+		
+		// Calculate distance
+		float a = 0f;
+		float b = 0f;
+		
+		// a and b are absolute x and y gaps. Only a drives the range checks below; b is only
+		// logged.
+		if(target) {
+			float _d1 = rotator.transform.position.x;	float _d2 = target.transform.position.x;
+			if(_d1>_d2)		a = _d1-_d2;
+			else if(_d1<_d2)	a = _d2-_d1;
+			else		a = 0;
+
+			float _d3 = rotator.transform.position.y;	float _d4 = target.transform.position.y;
+			if(_d3>_d4)		b = _d3-_d4;
+			else if(_d3<_d4)	b = _d4-_d3;
+			else		b = 0;
+
+			// Gaps of 0.001 or less snap to 0 so near-overlap counts as on top of the target.
+			if(a <= 0.001f)	a = 0;
+			if(b <= 0.001f)	b = 0;
+				
+			if(debugBehavior) {
+				print("aiState_turretActive.UpdateProcess():  a: ( "+_d1+" , "+_d3+" )");
+				print("aiState_turretActive.UpdateProcess():  b: ( "+_d2+" , "+_d4+" )");
+				print("aiState_turretActive.UpdateProcess():  d: ( "+a+" , "+b+" )");
+			}
+		}
+		else {
+			a = 0;
+			b = 0;
+			timeAcc = 0;
+		}
+		
+		// Overlapping horizontally: neither warn nor fire.
+		if(a == 0) {		// if distance 0 == ai on top of player
+			if(debugBehavior)	Debug.LogWarning("aiState_turretActive.UpdateProcess():  distance is <0");
+			if(target) return;
+		}
+		else if(a <= minFireDistance) {		// player too close
+			if(debugBehavior)	Debug.Log("aiState_turretActive.UpdateProcess():  target too close");
+		}
+		else if(a <= maxFireDistance) {		// player within range
+
+			// warned lets the warning play only once per firing cycle; it is cleared after the
+			// shot.
+			if(timeAcc >= fireWarning && !warned)	StartCoroutine(doWarn());
+
+			if(timeAcc >= fireCooldown) {
+				Attack((int)attacks.fire);
+				warned = false;
+			}
+		}
+		else {		// player too far
+			if(debugBehavior)	Debug.Log("aiState_turretActive.UpdateProcess():  target too far");
+		}
+	}
+	
+	
+	/// <summary>
+	/// Plays the warning sound, spawns the warning particle at the muzzle and destroys it after
+	/// warnParticleDestroyDelay seconds.
+	/// </summary>
+	public override IEnumerator doWarn () {
+		if(debugBehavior)	Debug.Log(gameObject.name+".aiState_turretActive.doWarn(): Warning player.");
+			
+		warned = true;
+		
+		if(warnSoundSource)
+			warnSoundSource.Play();
+
+		if(warnParticlePrefab) {
+			warnParticle = (GameObject)Instantiate(warnParticlePrefab,firePos.position,Quaternion.identity);
+			yield return new WaitForSeconds(warnParticleDestroyDelay);
+			if(warnParticle)	Destroy(warnParticle);
+		}
+	}
+
+	
+	/// <summary>
+	/// Spawns one bullet at firePos and pushes it toward the target with a random offset.
+	/// </summary>
+	public override void Attack (int attack) {
+		
+		if(attack == (int)attacks.fire) {
+			
+			if(debugBehavior)	print("aiState_turretActive.Attack():  attacks.fire");
+			
+			// get rand spread
+			fireSpread = gMath.rngF(-fireSpreadAngle,fireSpreadAngle);
+
+			// Set aim, then normalize
+			aim = new Vector3(target.transform.position.x - transform.position.x + fireSpread,target.transform.position.y - transform.position.y + fireSpread,target.transform.position.z);
+			aim.Normalize();
+			
+			// Instantiate a projectile
+			if(bulletPrefab)	
+				spawn = (GameObject)Instantiate(bulletPrefab, new Vector3(firePos.position.x, firePos.position.y, firePos.position.z), Quaternion.identity);
+			else		print("aiState_turretActive.Attack(): BUG:  no bulletPrefab found, no bullet spawned");
+			
+			// if projectile instantiated, then configure and add force on it
+			if(spawn) {
+				
+				if(spawn.GetComponent(typeof(projectileSource)))		((projectileSource)spawn.GetComponent(typeof(projectileSource))).SetSource(gameObject);
+
+				Vector3 spawnAngles = spawn.transform.localEulerAngles;
+				// The bullet's z-rotation copies the unmirrored angle, and its x scale is the
+				// negative of the turret's.
+				spawnAngles.z = currAngle;
+				spawn.transform.localEulerAngles = spawnAngles;
+				Vector3 spawnScale = spawn.transform.localScale;
+				spawnScale.x = -gameObject.transform.localScale.x;
+				spawn.transform.localScale = spawnScale;
+				
+				if(spawn.rigidbody) {
+					spawn.rigidbody.AddForce(aim * fireVelocity);
+				}
+				
+				if(audio) 	audio.Play();
+				
+				// Only one fire particle exists at a time; a new one is spawned only after the
+				// previous one has been destroyed.
+				if(fireParticlePrefab && !fireParticle)	fireParticle = (GameObject)Instantiate(fireParticlePrefab,firePos.position,Quaternion.identity);
+
+				// Restarting the timer here begins the next warn/fire cycle.
+				PostFire();
+			}
+	
+		}
+		else {		// if not attacking anything
+			if(debugBehavior)	print("aiState_turretActive.Attack():  attack unknown");
+		}
+	}
+	
+	public override void PostFire () {
+		timeAcc = 0;
+	}
+	
+	public override void OnExitState () {
+		base.OnExitState();
+		if(debugBehavior)	print("aiState_turretActive.OnExitState()");
+	}
+	
+	public override void OnEnterState () {
+		base.OnEnterState();
+		if(debugBehavior)	print("aiState_turretActive.OnEnterState()");
+	}
+}

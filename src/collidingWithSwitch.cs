@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class collidingWithSwitch : MonoBehaviour   
+{
+    public GameObject collidedSwitch;
+}

@@ -1,0 +1,101 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives a platform by setting rigidbody velocity per movement mode; with twoWayDelay above zero
+/// it reverses direction every twoWayDelay seconds.
+/// </summary>
+[System.SerializableAttribute]
+public class platformMovement : MonoBehaviour {
+  public movement movementMode;
+  public float twoWayDelay;
+  float timeAccumulator;
+  public float xSpeed;
+  public float ySpeed;
+  public float maxSpeed;
+  public Vector3 initialPos;
+  public bool stop;
+  public Vector3 vel;
+  public platformMovement() {
+    movementMode = movement.none;
+    xSpeed = 1.0f;
+    ySpeed = 1.0f;
+    maxSpeed = 10.0f;
+    initialPos = new Vector3(0, 0, 0);
+    vel = new Vector3(0, 0, 0);
+  }
+
+  public virtual void Start() => initialPos = gameObject.transform.position;
+
+  public virtual void Update() {
+    if (twoWayDelay > 0 && movement.none != movementMode) {
+      timeAccumulator += Time.deltaTime;
+      // Reversal requires both speeds nonzero, so a platform with ySpeed 0 never flips even when
+      // moving horizontally.
+      if (timeAccumulator > twoWayDelay && xSpeed != 0 && ySpeed != 0) {
+        xSpeed *= -1;
+        ySpeed *= -1;
+        timeAccumulator = 0;
+      }
+    }
+
+    // Eases back toward initialPos; exact equality may take many frames since Lerp approaches but
+    // rarely lands exactly.
+    if (stop == true) {
+      gameObject.transform.position = Vector3.Lerp(gameObject.transform.position, initialPos, Time.deltaTime * 2);
+      if (gameObject.transform.position == initialPos) stop = false;
+    }
+  }
+  /// <summary>
+  /// Switching on always forces horizontal mode, whatever mode was set before.
+  /// </summary>
+  public virtual void SwitchOn() {
+    movementMode = movement.horizontal;
+    stop = false;
+  }
+  /// <summary>
+  /// Keeps the last observed horizontal speed as a positive xSpeed, e.g. vel.x of -3 gives 3, and
+  /// resets ySpeed to 1.
+  /// </summary>
+  public virtual void SwitchOff() {
+    stop = true;
+    movementMode = movement.none;
+    Vector3 d = gameObject.rigidbody.velocity;
+    d.x = 0;
+    gameObject.rigidbody.velocity = d;
+    if (xSpeed != 0 && ySpeed != 0) {
+      xSpeed = vel.x;
+      if (xSpeed < 0) xSpeed *= -1;
+      ySpeed = 1;
+      timeAccumulator = 0;
+    }
+  }
+
+  public virtual void FixedUpdate() {
+    // Records the applied x velocity so SwitchOff can restore its magnitude.
+    if (movement.horizontal == movementMode && movementMode != movement.none) {
+      Vector3 d = gameObject.rigidbody.velocity;
+      d.x = xSpeed;
+      gameObject.rigidbody.velocity = d;
+      vel.x = gameObject.rigidbody.velocity.x;
+    } else if (movement.vertical == movementMode) {
+      Vector3 d = gameObject.rigidbody.velocity;
+      d.y = ySpeed;
+      gameObject.rigidbody.velocity = d;
+    } else if (movement.diagonal1 == movementMode) {
+      Vector3 d = gameObject.rigidbody.velocity;
+      d.x = xSpeed;
+      gameObject.rigidbody.velocity = d;
+      d = gameObject.rigidbody.velocity;
+      d.y = ySpeed;
+      gameObject.rigidbody.velocity = d;
+    } else if (movement.diagonal2 == movementMode) {
+      Vector3 d = gameObject.rigidbody.velocity;
+      // diagonal2 mirrors x, moving left while diagonal1 moves right for the same positive xSpeed.
+      d.x = -xSpeed;
+      gameObject.rigidbody.velocity = d;
+      d = gameObject.rigidbody.velocity;
+      d.y = ySpeed;
+      gameObject.rigidbody.velocity = d;
+    }
+  }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+/// <summary>
+/// Holds only a radius value for other scripts to read.
+/// </summary>
+[Serializable]
+public class teleBubble : MonoBehaviour
+{
+    public float radius = 2f;
+
+    public virtual void Main()
+    {
+    }
+}
