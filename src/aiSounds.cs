@@ -108,72 +108,72 @@ public class aiSounds : baseSounds {
 	
 	public virtual void PlaySpawn (){
 		// A missing source silently skips playback whatever the roll.
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (spawnSrc && rng <= spawnOdds) { Play (spawnSrc); }
 	}
 	
 	public virtual void PlayDeath() {
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (deathSrc && rng <= deathOdds) { Play (deathSrc); }
 	}
 	
 	public virtual void PlayIdle(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (idleSrc && rng <= idleOdds) { Play(idleSrc); }
 	}
 	
 	public virtual void PlayActive(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (activeSrc && rng <= activeOdds) { Play (activeSrc); }
 	}
 	
 	public virtual void PlayTargetFound(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (targetFoundSrc && rng <= targetFoundOdds) { Play (targetFoundSrc); }
 	}
 	
 	public virtual void PlayTargetLost() {
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (targetLostSrc && rng <= targetLostOdds) { Play (targetLostSrc); }
 	}
 	
 	public virtual void PlayAttack1() {
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (attack1Src && rng <= attack1Odds) { Play (attack1Src); }
 	}
 	
 	public virtual void PlayAttack2(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (attack2Src && rng <= attack2Odds) { Play (attack2Src); }
 	}
 	
 	public virtual void PlayAttack3(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (attack3Src && rng <= attack3Odds) { Play (attack3Src); }
 	}
 	
 	public virtual void PlayAttack4(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (attack4Src && rng <= attack4Odds) { Play (attack4Src); }
 	}
 	
 	public virtual void PlayFootstep(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (footstepSrc && rng <= footstepOdds) { Play (footstepSrc); }
 	}
 
 	public virtual void PlayHurt(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (hurtSrc && rng <= hurtOdds) { Play (hurtSrc); }
 	}
 	
 	public virtual void PlayHeal(){
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (healSrc && rng <= healOdds) { Play (healSrc); }
 	}
 
 	public virtual void PlayZap() {
-		int rng = gMath.Percentile();
+		float rng = gMath.Percentile();
 		if (zapSrc && rng <= zapOdds) { Play (zapSrc); }
 	}
 }

@@ -450,7 +450,7 @@ public class aiState_boss_human_edison : aiState_base
 	/// This is idempotent. Disabling zeroes the angles and sets rotateDisabled; enabling only
 	/// clears the flags and leaves the angles as they were.
 	/// </summary>
-	public override void ToggleRotation (bool b){
+	public virtual void ToggleRotation (bool b){
 		if (!b)
 		{
 			if (rotateOn)
@@ -470,7 +470,7 @@ public class aiState_boss_human_edison : aiState_base
 		}
 	}
 	
-	public override void  Run (){
+	public virtual void  Run (){
 		if (debugBehavior) 
 			print("aiState_boss_human_edison.Run()");
 		
@@ -510,7 +510,7 @@ public class aiState_boss_human_edison : aiState_base
 	/// Attack ids are the int values of the attacks enum. Any other value only logs when
 	/// debugBehavior is on.
 	/// </summary>
-	public override void  Attack (int attack)
+	public virtual void  Attack (int attack)
 	{
 		if (attack == (int)attacks.melee)
 		{
@@ -601,7 +601,7 @@ public class aiState_boss_human_edison : aiState_base
 	/// Both the prefab and the shot joint are required. If either is missing, only a message is
 	/// printed and nothing spawns.
 	/// </summary>
-	public override void ShotTrigger (GameObject shotPrefab){
+	public virtual void ShotTrigger (GameObject shotPrefab){
 
 		if (shotPrefab && shotJoint)
 		{
@@ -663,7 +663,7 @@ public class aiState_boss_human_edison : aiState_base
 	/// This loop never ends on its own. It keeps polling roughly every 0.01 s even after obj is
 	/// destroyed, until this component stops its coroutines or is destroyed.
 	/// </summary>
-	public override IEnumerator BeginSpawnFollowCoroutine (GameObject obj)
+	public virtual IEnumerator BeginSpawnFollowCoroutine (GameObject obj)
 	{
 		while (true)
 		{
@@ -675,7 +675,7 @@ public class aiState_boss_human_edison : aiState_base
 		}
 	}
 
-	public override void  SpawnFollowCoroutine (GameObject obj){
+	public virtual void  SpawnFollowCoroutine (GameObject obj){
 		if (obj)
 		{
 			// shotJoint is not null-checked here. It was only checked when the shot was created.
@@ -697,7 +697,7 @@ public class aiState_boss_human_edison : aiState_base
 		}
 	}
 	
-	public override IEnumerator BeginSpawnCountdownCoroutine (GameObject obj)
+	public virtual IEnumerator BeginSpawnCountdownCoroutine (GameObject obj)
 	{
 		while (true)
 		{
@@ -711,7 +711,7 @@ public class aiState_boss_human_edison : aiState_base
 		}
 	}
 
-	public override void  OnSpawnCountdownCoroutineEnd (GameObject obj){
+	public virtual void  OnSpawnCountdownCoroutineEnd (GameObject obj){
 		if (obj)
 		{
 			Destroy(obj);
@@ -734,7 +734,7 @@ public class aiState_boss_human_edison : aiState_base
 
 
 
-	public override void SwitchOn()
+	public virtual void SwitchOn()
 	{
 		if (!GetComponent(typeof(healthManager)))
 		{

@@ -30,13 +30,13 @@ public class aiState_boss_mech_edison : aiState_base {
   public aiState_boss_mech_edison() {
   }
 
-  public override void ProcessUserTrigger(UserTriggerEvent uTE) {
+  public virtual void ProcessUserTrigger(UserTriggerEvent uTE) {
     if (debugBehavior) print("aiState_deathBoss_zombie_edison.ProcessUserTrigger(): firing");
     // Only triggers tagged "footstep" are acted on; every other tag is ignored.
     if (uTE.tag == "footstep") PlayFootsteps();
   }
 
-  public override void PlayFootsteps() {
+  public virtual void PlayFootsteps() {
     print("aiState_walking.PlayFootsteps()");
     if (GetComponent(typeof(aiSounds))) (GetComponent(typeof(aiSounds)) as aiSounds).PlayFootstep();
   }
@@ -202,7 +202,7 @@ public class aiState_boss_mech_edison : aiState_base {
 //  Function: Run
 //  basic state logic
 ///////////////////////////////////////////////////////////////////////
-  public override void Run () {
+  public virtual void Run () {
     bool left = true;
     if (debugBehavior == true) print("aiState_walking.Run()");
     if (GetComponent(typeof(animManager)) && (GetComponent(typeof(animManager)) as animManager).IsPlaying() == false) (GetComponent(typeof(animManager)) as animManager).playAnim(walkAnimationName);
@@ -233,7 +233,7 @@ public class aiState_boss_mech_edison : aiState_base {
 //  Function: Attack
 //  Do an attack
 ///////////////////////////////////////////////////////////////////////
-  public override void Attack(int attack) {
+  public virtual void Attack(int attack) {
     bool left = true;
     GameObject shot = null;
     // Attack indices follow the attacks enum: 0 is melee, 1 is pulse, and any other value only

@@ -233,7 +233,7 @@ public class aiState_boss_zombie_edison : aiState_base
     StartCoroutine (SummonParticle ());
   }
 
-  public override IEnumerator SummonParticle()
+  public virtual IEnumerator SummonParticle()
   {
     // The summon particle is created once, parented to its bone so that it follows the skeleton,
     // and then only toggled on and off.
@@ -249,7 +249,7 @@ public class aiState_boss_zombie_edison : aiState_base
 
 
   // Warn player of incoming bullets
-  public override IEnumerator doWarn()
+  public virtual IEnumerator doWarn()
   {
     if (debugBehavior) Debug.Log(gameObject.name + ".aiState_turretActive.doWarn(): Warning player.");
 
@@ -429,7 +429,7 @@ public class aiState_boss_zombie_edison : aiState_base
     }
   }
 
-  public override void StartSummon()
+  public virtual void StartSummon()
   {
     print("aiState_boss_zombie_edison.UpdateProcess(): Start Summoning");
     if (summonParticle) summonParticle.SetActive(true);
@@ -437,7 +437,7 @@ public class aiState_boss_zombie_edison : aiState_base
     ((animManager)gameObject.GetComponent(typeof(animManager))).playAnim (summonAnimationName);
   }
 
-  public override void DoSummon(Transform spawnTransform)
+  public virtual void DoSummon(Transform spawnTransform)
   {
     print("aiState_boss_zombie_edison.UpdateProcess(): Summon");
 
@@ -494,7 +494,7 @@ public class aiState_boss_zombie_edison : aiState_base
     if (go.GetComponent (typeof(ai_controller)) && skipSpawnState) ((ai_controller)go.GetComponent (typeof(ai_controller))).SetState (states.idle);
   }
 
-  public override void Run()
+  public virtual void Run()
   {
     bool lp = true;
 
@@ -524,7 +524,7 @@ public class aiState_boss_zombie_edison : aiState_base
   }
 
 
-  public override void Attack(int attack)
+  public virtual void Attack(int attack)
   {
     bool lp = true;
 
@@ -579,12 +579,12 @@ public class aiState_boss_zombie_edison : aiState_base
     }
   }
 
-  public override void PostFire()
+  public virtual void PostFire()
   {
     timeAcc = 0;
   }
 
-  public override void OnSpawnBullet()
+  public virtual void OnSpawnBullet()
   {
     if (audio) audio.Play();
 
@@ -605,7 +605,7 @@ public class aiState_boss_zombie_edison : aiState_base
     fireCooldown /= fps;
   }
 
-  public override void spawnBullet()
+  public virtual void spawnBullet()
   {
     if (!bulletPrefab) {
       Debug.LogWarning ("aiState_boss_zombie_edison.spawnBullet():  Warning:  bulletPrefab not set");

@@ -197,7 +197,7 @@ public class aiState_death : aiState_base {
 	/// Only actors made by a spawner lower the spawner's live count, so hand-placed enemies leave
 	/// it unchanged.
 	/// </summary>
-	public override void DoDeathStuff() {
+	public virtual void DoDeathStuff() {
 		bool a = true; //need a boolean for comparisons. forgive me
 		if (a == ai_controller.createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
 			(gameController.Get().GetComponent(typeof(enemySpawner)) as enemySpawner).entityCount-=1; //decrease the count on enemySpawner

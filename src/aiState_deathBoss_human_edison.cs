@@ -39,7 +39,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 	/// Fired by SmoothMoves animation user triggers. The tags "startcrawl" and "stopcrawl" in the
 	/// death animation decide when the body slides.
 	/// </summary>
-	public override void ProcessUserTrigger(UserTriggerEvent uTE){
+	public virtual void ProcessUserTrigger(UserTriggerEvent uTE){
 		if(debugBehavior)print("aiState_deathBoss_zombie_edison.ProcessUserTrigger(): firing");
 		//do some stuff
 		if (uTE.tag == "startcrawl"){
@@ -48,11 +48,11 @@ public class aiState_deathBoss_human_edison : aiState_base {
 			StopCrawl();
 		}
 	}
-	public override void StartCrawl(){
+	public virtual void StartCrawl(){
 		print ("aiState_deathBoss_zombie_edison.ProcessUserTrigger(): start crawling");
 		crawling = true;
 	}
-	public override void StopCrawl(){
+	public virtual void StopCrawl(){
 		print ("aiState_deathBoss_zombie_edison.ProcessUserTrigger(): stop crawling");
 		crawling = false;
 	}
@@ -124,7 +124,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		
 		
 	}
-	public override void Death() {
+	public virtual void Death() {
 	
 		//Animate the dying
 		if (gameObject.GetComponent(typeof(animManager)) as animManager){
@@ -156,7 +156,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 	/// Called once. It lowers the spawner count for spawned bosses, then spawns a single corpse
 	/// matching ai_controller.deathmode at the current position.
 	/// </summary>
-	public override void OnDying() {
+	public virtual void OnDying() {
 		
 		//declarations and comparisons
 			bool a = true; //need a boolean for comparisons. forgive me
@@ -217,7 +217,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 	/// Also makes the player invulnerable with no cooldown, so the dying boss cannot hurt them.
 	/// This needs gameController.player to carry a healthManager.
 	/// </summary>
-	public override void StartDying(){
+	public virtual void StartDying(){
 		
 		//play the death animation 
 		(gameObject.GetComponent(typeof(animManager)) as animManager).playAnim(deathAnimationName);
@@ -241,7 +241,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 	/// OnGoal ends the level. The boss is then either destroyed or left in place with its
 	/// controller stopped.
 	/// </summary>
-	public override void FinishDying(){
+	public virtual void FinishDying(){
 		//do any other death stuff that wasnt animation related
 			if (gameController.Get()) gameController.Get().OnGoal();
 		//dispose of the actor

@@ -69,7 +69,7 @@ using Boo.Lang;
 		}
 	}
 	
-	public override void Death ()
+	public virtual void Death ()
 	{
 		// Without an animManager nothing happens at all, so the boss never dies or transforms.
 		if((animManager)this.gameObject.GetComponent(typeof(animManager)))
@@ -91,7 +91,7 @@ using Boo.Lang;
 		}
 	}
 	
-	public override void OnDying ()
+	public virtual void OnDying ()
 	{
 		// Only used as the value true when checking whether the spawner created this enemy.
 		bool instRight = true;
@@ -207,7 +207,7 @@ using Boo.Lang;
 	}
 	
 	
-	public override void StartDying ()
+	public virtual void StartDying ()
 	{
 		if(debugBehavior)
 		{
@@ -227,7 +227,7 @@ using Boo.Lang;
 		controller.CanBeTeleported = false;
 	}
 	
-	public override void FinishDying ()
+	public virtual void FinishDying ()
 	{
 		if(debugBehavior)
 		{

@@ -264,7 +264,7 @@ using UnityEngine;
 			}
 		}
 		
-		public override void Run ()
+		public virtual void Run ()
 		{
 			// Comparing against true maps GetDirection true to moving left.
 			bool left = true;
@@ -331,7 +331,7 @@ using UnityEngine;
 			}
 		}
 		
-		public override void Attack (int attack)
+		public virtual void Attack (int attack)
 		{	
 			bool left = true;
 			Vector3 velocity;

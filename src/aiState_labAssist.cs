@@ -268,7 +268,7 @@ public class aiState_labAssist : aiState_base{
 	/// The flag is set before any yield, so the next update cannot start a second warning while
 	/// this one waits.
 	/// </summary>
-	public override IEnumerator doWarn() {
+	public virtual IEnumerator doWarn() {
 		
 		if (debugBehavior)
 			Debug.Log(gameObject.name + ".aiState_turretActive.doWarn(): Warning player.");
@@ -294,7 +294,7 @@ public class aiState_labAssist : aiState_base{
 	}
 	
 	// walk
-	public override void Run()
+	public virtual void Run()
 	{
 		bool lp			= true;
 		
@@ -318,7 +318,7 @@ public class aiState_labAssist : aiState_base{
 	}
 	
 	// attack
-	public override void Attack(int attack)
+	public virtual void Attack(int attack)
 	{
 		if ((int) attacks.fire == attack)
 		{
@@ -346,11 +346,11 @@ public class aiState_labAssist : aiState_base{
 			print("aiState_walking.Attack():  attack unknown");
 	}
 	
-	public override void PostFire () {
+	public virtual void PostFire () {
 		timeAcc = 0;
 	}
 	
-	public override void OnSpawnBullet()
+	public virtual void OnSpawnBullet()
 	{
 		// play the attack sound
 		if (audio)
@@ -370,7 +370,7 @@ public class aiState_labAssist : aiState_base{
 		fireCooldown 						/= fps;
 	}
 
-	public override void spawnBullet(){
+	public virtual void spawnBullet(){
 		
 		// One spread value is added to both x and y before normalizing. The offset is in world
 		// units, not degrees, and it shifts the shot along the diagonal.

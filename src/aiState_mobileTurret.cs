@@ -292,7 +292,7 @@ if (debugBehavior)
 	/// Runs as a coroutine, so the wait below does not stall the update. The warn particle lives
 	/// for warnParticleDestroyDelay seconds and is destroyed only if it still exists.
 	/// </summary>
-	public override IEnumerator doWarn ()
+	public virtual IEnumerator doWarn ()
 	{
 		if (debugBehavior)
 			Debug.Log (gameObject.name + ".aiState_turretActive.doWarn(): Warning player.");
@@ -318,7 +318,7 @@ if (debugBehavior)
 	/// Sets only the horizontal velocity and keeps vertical speed, so gravity and jumps are not
 	/// overridden. GetDirection true moves left, false moves right.
 	/// </summary>
-	public override void Run ()
+	public virtual void Run ()
 	{
 		bool test = true;
 
@@ -351,7 +351,7 @@ if (debugBehavior)
 	/// With requireNoAnim, the clip starts only when the anim manager reports that nothing is
 	/// playing. Without it, the clip always restarts.
 	/// </summary>
-	public override void PlayAnim (string name, bool requireNoAnim)
+	public virtual void PlayAnim (string name, bool requireNoAnim)
 	{
 		if (gameObject.GetComponent(typeof( animManager )))
 		{
@@ -368,7 +368,7 @@ if (debugBehavior)
 		print ("aiState_turretActive.PlayAnim():  animMgr not found");
 	}
 	
-	public override void CrossAnim (string name)
+	public virtual void CrossAnim (string name)
 	{
 		if (gameObject.GetComponent(typeof( animManager )))
 		{
@@ -378,7 +378,7 @@ if (debugBehavior)
 		print ("aiState_turretActive.PlayAnim():  animMgr not found");
 	}
 	
-	public override void Attack(int attack)
+	public virtual void Attack(int attack)
 	{
 		if (attack == 0)	
 		{
@@ -441,7 +441,7 @@ if (debugBehavior)
 			print ("aiState_walking.Attack():  attack unknown");
 	}
 	
-	public override void PostFire()
+	public virtual void PostFire()
 	{
 		timeAcc = 0;
 	}

@@ -104,7 +104,7 @@ public class aiState_spawn : aiState_base {
 	//	While spawning / during respawn, and to protect from re-spawn grounding collision check problems, turn off the
 	//	collider -- make sure to re-enable it afterward
 	// Disable collisions everywhere this might happen
-	public override void DisableCollisions() {
+	public virtual void DisableCollisions() {
 		if ((bool)controller) {
 			controller.DisableHitCollisions();
 			controller.CanBeTeleported = false;
@@ -139,7 +139,7 @@ public class aiState_spawn : aiState_base {
 	}
 	
 	// Re-enable collisions everywhere this might happen
-	public override void EnableCollisions() {
+	public virtual void EnableCollisions() {
 
 		if (controller)
 		{

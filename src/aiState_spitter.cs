@@ -55,7 +55,7 @@ public class aiState_spitter : aiState_base {
     // [Event] SpitUserTrigger( UserTriggerEvent uTE )
     //=============
     //  This user defined function handles the firing of the particle emitter
-    public override void SpitUserTrigger(SmoothMoves.UserTriggerEvent uTE)
+    public virtual void SpitUserTrigger(SmoothMoves.UserTriggerEvent uTE)
     {
 		// if the debug behavior flag is set, log this
 		if (debugBehavior) print("aiState_spitter.SpitUserTrigger(): firing");
@@ -266,7 +266,7 @@ public class aiState_spitter : aiState_base {
     // function Run()
     //=============
     // when running
-    public override void Run()
+    public virtual void Run()
     {
 		// GetDirection returns true for left. The final else in each of these direction tests can
 		// only run if it returned neither value.
@@ -305,7 +305,7 @@ public class aiState_spitter : aiState_base {
     // function Attack()
     //=============
     //  Attack():  this is the function for attacking the target ( if there is one )
-    public override void Attack(int attack)
+    public virtual void Attack(int attack)
     {
 		bool leftDir = true;
 		bool rightDir = false;
@@ -365,7 +365,7 @@ public class aiState_spitter : aiState_base {
     // function SpitTrigger()
     //=============
     //  This is the actual firing of the spit particle
-    public override IEnumerator SpitTrigger()
+    public virtual IEnumerator SpitTrigger()
     {
         bool leftDir = true;
 		bool rightDir = false;

@@ -61,7 +61,7 @@ public class aiState_sweep : aiState_base
 	/// spit cooldown therefore counts from the moment projectiles leave, and spit stays ready again
 	/// each frame until the trigger arrives.
 	/// </summary>
-	public override void SpitUserTrigger( UserTriggerEvent uTE )
+	public virtual void SpitUserTrigger( UserTriggerEvent uTE )
 	{
 		if( debugBehavior ) print( "aiState_spitter.SpitUserTrigger(): firing" );
 		timeAtSpit = Time.time;
@@ -214,7 +214,7 @@ public class aiState_sweep : aiState_base
 		}
 	}
 	
-	public override void Run()
+	public virtual void Run()
 	{
 		bool go = true;
 		if( debugBehavior ) print( "aiState_spitter.Run()" );
@@ -250,7 +250,7 @@ public class aiState_sweep : aiState_base
 		}
 	}
 	
-	public override void Attack(int attack)
+	public virtual void Attack(int attack)
 	{
 		bool go = true;
 		if( attack == (int) attacks.melee )
@@ -304,7 +304,7 @@ public class aiState_sweep : aiState_base
 		}
 	}
 	
-	public override void SpitTrigger()
+	public virtual void SpitTrigger()
 	{
 		bool go = true;
 		

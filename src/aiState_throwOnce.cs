@@ -44,7 +44,7 @@ public class aiState_throwOnce : aiState_base {
 	/// Runs on every user trigger the skeleton raises, so any trigger in any playing animation
 	/// hides the joint and spawns a projectile.
 	/// </summary>
-	public override void ThrowUserTrigger (UserTriggerEvent uTE)
+	public virtual void ThrowUserTrigger (UserTriggerEvent uTE)
 	{		
 		if( debugBehavior ) print( "aiState_spitter.ThrowUserTrigger(): firing" );
 		
@@ -272,7 +272,7 @@ public class aiState_throwOnce : aiState_base {
 		}
 	}
 
-	public override void Run ()
+	public virtual void Run ()
 	{			
 		if( debugBehavior ) print( "aiState_throwOnce.Run()" );
 		
@@ -307,7 +307,7 @@ public class aiState_throwOnce : aiState_base {
 		}
 	}
 	
-	public override void Attack (int attack )
+	public virtual void Attack (int attack )
 	{			
 		if ( attack == (int)attacks.melee )
 		{
@@ -378,7 +378,7 @@ public class aiState_throwOnce : aiState_base {
 
 	}
 	
-	public override void ThrowTrigger()
+	public virtual void ThrowTrigger()
 	{
 		// Both the prefab and the joint bone must be set; otherwise nothing spawns and the throw
 		// is only logged.

@@ -206,7 +206,7 @@ public class aiState_turretActive : aiState_base {
 	/// Plays the warning sound, spawns the warning particle at the muzzle and destroys it after
 	/// warnParticleDestroyDelay seconds.
 	/// </summary>
-	public override IEnumerator doWarn () {
+	public virtual IEnumerator doWarn () {
 		if(debugBehavior)	Debug.Log(gameObject.name+".aiState_turretActive.doWarn(): Warning player.");
 			
 		warned = true;
@@ -225,7 +225,7 @@ public class aiState_turretActive : aiState_base {
 	/// <summary>
 	/// Spawns one bullet at firePos and pushes it toward the target with a random offset.
 	/// </summary>
-	public override void Attack (int attack) {
+	public virtual void Attack (int attack) {
 		
 		if(attack == (int)attacks.fire) {
 			
@@ -277,7 +277,7 @@ public class aiState_turretActive : aiState_base {
 		}
 	}
 	
-	public override void PostFire () {
+	public virtual void PostFire () {
 		timeAcc = 0;
 	}
 	

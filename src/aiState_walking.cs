@@ -131,7 +131,7 @@ public class aiState_walking : aiState_base {
 	/// Sets only horizontal velocity, keeping y so gravity and jumps are untouched. The walk
 	/// animation restarts only when nothing is playing, so it does not cut off an attack.
 	/// </summary>
-	public override void Run () {
+	public virtual void Run () {
 	  bool isLeft = true;
 	
 	  if(debugBehavior)   print("aiState_walking.Run()");
@@ -168,7 +168,7 @@ public class aiState_walking : aiState_base {
   /// Melee lunge: speed times meleeMult in the facing direction, e.g. 1 x 2 = 2 units per second.
   /// The sound, animation and cooldown stamp follow the velocity change.
   /// </summary>
-  public override void Attack (int attack) {
+  public virtual void Attack (int attack) {
     bool isLeft = true;
     
     if(attack == (int)attacks.melee) {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public enum actions { none, die, bind }
 
 [System.Serializable]
 public class dieInVoid : MonoBehaviour

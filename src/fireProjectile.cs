@@ -3,13 +3,6 @@ using System.Collections;
 
 [System.Serializable]
 public class fireProjectile : MonoBehaviour {
-	public enum firemodes {
-		none,
-		teleporter,
-		laser,
-		robot,
-		scout
-	}
 	
 	public firemodes firemode = firemodes.none;
 	static public bool mouseOff = true;
@@ -246,7 +239,7 @@ public class fireProjectile : MonoBehaviour {
 				if (gameObject.GetComponent(typeof(RaycastCharacterController)))
 		            ((RaycastCharacterController)gameObject.GetComponent(typeof(RaycastCharacterController))).enabled = true;
 		
-		        if (firemode == firemodes.laser) //for mode 2
+		        if (firemode == firemodes.laser) //for laser (mode 4)
 		        {
 		            if (useMouseOffLaser)
 		            {
@@ -443,8 +436,8 @@ public class fireProjectile : MonoBehaviour {
             if (mouseButton)
                 mouseButton.color = offColor;
 
-        // FiremodeButtons is indexed by the enum value (none=0, teleporter=1, laser=2, robot=3,
-        // scout=4), so the array needs at least five slots or this line throws for higher modes.
+        // FiremodeButtons is indexed by the enum value (none=0, teleporter=1, scout=2, robot=3,
+        // laser=4), so the array needs at least five slots or this line throws for higher modes.
         if (FiremodeButtons[(int)firemode])
             FiremodeButtons[(int)firemode].color = onColor;
     }

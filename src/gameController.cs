@@ -1806,7 +1806,7 @@ public class gameController : MonoBehaviour {
             goalHit = true;
 
             // disable player input
-            if ( ( SOLNERACharacterInput ) player.GetComponent( typeof( SOLNERACharacterInput ) ) ) ( (SOLNERACharacterInput) player.GetComponent( typeof( SOLNERACharacterInput ) ) ).PauseInput();
+            if ( ( TBWCharacterInput ) player.GetComponent( typeof( TBWCharacterInput ) ) ) ( (TBWCharacterInput) player.GetComponent( typeof( TBWCharacterInput ) ) ).PauseInput();
 
             // need to reset UI cam selected object to start button
             if ( UICamera.selectedObject != levelClearButton ) UICamera.selectedObject = levelClearButton;

@@ -49,7 +49,7 @@ public override void OnInclude (GameObject entity)
     else StartCoroutine(TeleportEntity(entity, gameObject.transform.position + teleportOffset));
 }
 
-public override IEnumerator TeleportEntity(GameObject obj, Vector3 p)
+public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 {		
 	if(!obj)
 	{
