@@ -111,7 +111,11 @@ namespace UnityEngine
             if (!scenes.Contains(name)) scenes.Add(name);
             Application.loadedLevelName = name;
             Application.loadedLevel = scenes.IndexOf(name);
+            // the scene's objects wake together once all are built, as when a scene file is loaded
+            bool was = inFrame;
+            inFrame = false;
             if (sceneBuilder != null) sceneBuilder(name);
+            inFrame = was;
         }
 
         static List<MonoBehaviour> Behaviours()

@@ -171,7 +171,7 @@ namespace UnityEngine
                             Bounds a = s.bounds, b = o.bounds;
                             if (Bounds.Depth(a, b) <= 1e-4f) continue;
                             float push = v[axis] > 0 ? b.min[axis] - a.max[axis] : b.max[axis] - a.min[axis];
-                            if (Math.Abs(push) > Math.Abs(v[axis] * dt) + 1e-3f) continue; // already inside: leave it
+                            if (Math.Abs(push) > a.size[axis] * 0.5f) continue; // deep inside: leave it
                             p = body.transform.position;
                             p[axis] += push;
                             body.transform.position = p;
