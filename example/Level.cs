@@ -175,7 +175,8 @@ public static class Level
         fire.FirePositionName = "FirePosition";
         fire.FiremodeButtonsName = firemodeButtons;
         fire.FiremodeButtons = new UISlicedSprite[firemodeButtons.Length];
-        Add<playerSounds>(player);
+        playerSounds sounds = Add<playerSounds>(player);
+        sounds.footClip = Clip("Footstep", 0.3f); sounds.jumpClip = Clip("Jump"); sounds.landClip = Clip("Land");
         Add<NewPlayerSounds>(player);
         Add<DirectionChecker>(player);
         Add<TBWCharacterInput>(player);
@@ -190,7 +191,7 @@ public static class Level
         Add<mouseMovement>(Obj("Cursor", "ingameMouse"));
         AimAtMouse aim = Add<AimAtMouse>(player);
         aim.skeleton = skeleton;
-        aim.skeletonTransform = visual.transform;
+        aim.skeletonTransform = player.transform; // the facing: animManager flips the player's scale
         aim.rotatorJointName1 = "Arm";
         aim.rotatorJointName2 = "Head";
 

@@ -56,7 +56,7 @@ public class fallDamage : MonoBehaviour
 			// less below the take-off is free.
 			if (currHeight < (prevHeight - limitHeight))
 			{
-				fallDistance = gMath.Distance1D(prevHeight, currHeight);
+				fallDistance = prevHeight - currHeight;
 				if (debugBehavior){
 					print(gameObject.name + ".fallDamage.Update():  Fall Distance: " + fallDistance.ToString("f1"));
 				}

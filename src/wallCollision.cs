@@ -49,7 +49,7 @@ public class wallCollision : MonoBehaviour{
 					if(direction.x > 0)
 						move.x = -move.x;
 					
-					gCommon.playAnim( gameObject, wallslideAnim );
+					gCommon.playAnim( player, wallslideAnim );
 
 					player.rigidbody.velocity = move * wallSlideForce;
 				}			
