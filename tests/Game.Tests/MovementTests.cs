@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using SmoothMoves;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class MovementTests
 {
-    readonly ITestOutputHelper o;
-    public MovementTests(ITestOutputHelper o) { this.o = o; }
-
     const float dt = 0.02f;
 
     // The example's level, woken and settled on the ground; returns the player.
@@ -28,7 +24,6 @@ public class MovementTests
         Level.Box(go, w, 1);
         return go;
     }
-    void Dump() { foreach (string l in Engine.log) if (!l.Contains("already playing") && !l.Contains("bgmSingleton")) o.WriteLine(l); }
 
     [Fact]
     public void RunAcceleratesToMaxVelocityWalksAndSlidesToAStop()
@@ -38,7 +33,6 @@ public class MovementTests
         Engine.SetAxis("Horizontal", 1);
         bool step = false;
         for (int i = 0; i < 50; i++) { Engine.Step(dt); step |= playerSounds.footSound.isPlaying; }
-        o.WriteLine(p.transform.position + " " + body.velocity + " " + Skeleton(p).clipName);
         Assert.InRange(body.velocity.x, 10f, 10.5f);
         Assert.True(p.transform.position.x > 6);
         Assert.Equal("Walk", Skeleton(p).clipName);
@@ -47,11 +41,9 @@ public class MovementTests
         Engine.Run(0.2f);
         Assert.InRange(body.velocity.x, 7.5f, 10f);
         Engine.Run(1.5f);
-        o.WriteLine(p.transform.position + " " + body.velocity + " " + Skeleton(p).clipName);
         Assert.Equal(0, body.velocity.x);
         Assert.StartsWith("Idle", Skeleton(p).clipName);
         Assert.False(playerSounds.footSound.isPlaying);
-        Dump();
     }
 
     [Fact]
@@ -63,22 +55,21 @@ public class MovementTests
         bool sound = false;
         float top = 0;
         for (int i = 0; i < 30; i++) { Engine.Step(dt); clips.Add(Skeleton(p).clipName); sound |= playerSounds.jumpSound.isPlaying; top = System.Math.Max(top, p.transform.position.y); }
-        o.WriteLine(string.Join(",", clips) + " top " + top);
         Assert.Contains("Jump", clips);
         Assert.True(sound);
         Assert.True(top > 1.5f);
         Engine.SetButton("Jump", false);
         Engine.Run(1.5f);
         Assert.InRange(p.transform.position.y, -0.05f, 0.05f);
-        Dump();
     }
 
-    // Holds Jump for the given frames, then releases it; returns the rise of the upward speed while held.
+    // Holds Jump for the given frames, then releases it; returns how much the upward speed rose meanwhile.
+    static bool glowSeen;
     static float Press(GameObject p, int frames)
     {
         float before = p.rigidbody.velocity.y, top = before;
         Engine.SetButton("Jump", true);
-        for (int i = 0; i < frames; i++) { Engine.Step(dt); top = System.Math.Max(top, p.rigidbody.velocity.y); }
+        for (int i = 0; i < frames; i++) { Engine.Step(dt); top = System.Math.Max(top, p.rigidbody.velocity.y); glowSeen |= GameObject.Find("Glow(Clone)"); }
         Engine.SetButton("Jump", false);
         Engine.Step(dt);
         return top - before;
@@ -111,21 +102,12 @@ public class MovementTests
         Assert.False(GameObject.Find("Boots"));
         Assert.True(C<Jump>(p).canDoubleJump);
         Press(p, 12);
+        glowSeen = false;
         List<float> rises = new List<float>();
-        bool glowed = false;
-        for (int n = 0; n < 3; n++)
-        {
-            FallUntil(p, 3);
-            Engine.SetButton("Jump", true);
-            Engine.Step(dt); Engine.Step(dt);
-            glowed |= GameObject.Find("Glow(Clone)");
-            rises.Add(Press(p, 2));
-        }
-        o.WriteLine(string.Join(" ", rises));
+        for (int n = 0; n < 3; n++) { FallUntil(p, 3); rises.Add(Press(p, 4)); }
         Assert.True(rises[0] > 1 && rises[1] > 1);
         Assert.Equal(0, rises[2]);
-        Assert.True(glowed);
-        Dump();
+        Assert.True(glowSeen);
     }
 
     [Fact]
@@ -133,9 +115,9 @@ public class MovementTests
     {
         GameObject p = Play();
         onGround ground = C<onGround>(p);
-        p.transform.position = new Vector3(0, 4, 0);
+        p.transform.position = new Vector3(0, 8, 0);
         onGround.teleUp = true;
-        Engine.Step(dt); Engine.Step(dt);
+        Engine.Run(0.6f);
         Assert.False(ground.hi);
         Assert.True(onGround.teleUp);
         Assert.False(playerSounds.landSound.isPlaying);
@@ -150,7 +132,15 @@ public class MovementTests
     {
         GameObject p = Play(player => Platform("Crate", "Crate", 40, 3));
         onGround ground = C<onGround>(p);
-        System.Func<bool> standOnCrate = () => { p.transform.position = new Vector3(40, 3.5f, 0); Engine.Run(0.5f); return ground.hi; };
+        // up in the air over open ground first, then down onto the crate
+        System.Func<bool> standOnCrate = () =>
+        {
+            p.transform.position = new Vector3(30, 5, 0);
+            Engine.Step(dt); Engine.Step(dt);
+            p.transform.position = new Vector3(40, 3.5f, 0);
+            Engine.Run(0.5f);
+            return ground.hi;
+        };
         Assert.True(standOnCrate());
         ground.ExcludedTags = new[] { "Crate" };
         Assert.False(standOnCrate());
@@ -174,6 +164,7 @@ public class MovementTests
         Engine.Run(0.5f);
         Assert.InRange(p.transform.position.y, 2.3f, 2.6f);
         Engine.SetAxis("Vertical", 0);
+        Engine.Step(dt);
         float y = p.transform.position.y;
         Engine.Run(0.5f);
         Assert.InRange(p.transform.position.y, y - 0.01f, y + 0.01f);
@@ -195,7 +186,7 @@ public class MovementTests
         healthManager health = C<healthManager>(p);
         health.CurrentHealth = 3;
         float slowest = 0;
-        for (int i = 0; i < 80; i++) { Engine.Step(dt); slowest = System.Math.Min(slowest, p.rigidbody.velocity.y); }
+        for (int i = 0; i < 150; i++) { Engine.Step(dt); slowest = System.Math.Min(slowest, p.rigidbody.velocity.y); }
         Assert.InRange(p.transform.position.y, -5.1f, -4.9f);
         Assert.Equal(1, health.CurrentHealth);
         // capped at 9.8 before each physics step, which then adds one step of gravity
@@ -271,11 +262,18 @@ public class MovementTests
         Engine.Step(dt);
         // deflection x threshold (10 across, 15 up) x 100 pixels a frame
         Assert.Equal(new Vector3(412, 684, 0), Input.mousePosition);
+        // the cursor takes the mouse before the pad moves it on
+        Vector3 seen = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Engine.Step(dt);
-        Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(312, 984, 0)).x, cursor.transform.position.x, 3);
+        Assert.Equal(new Vector3(seen.x, seen.y, 0), cursor.transform.position);
+        Engine.SetAxis("Joy Mouse X", 0);
+        Engine.SetAxis("Joy Mouse Y", 0);
+        Engine.Step(dt);
+        Vector3 mouse = Input.mousePosition;
         GameData.Get().settings.input.useGamepad = false;
+        Engine.SetAxis("Joy Mouse X", 0.5f);
         Engine.Step(dt);
-        Assert.Equal(new Vector3(312, 984, 0), Input.mousePosition);
+        Assert.Equal(mouse, Input.mousePosition);
     }
 
     [Fact]
@@ -283,6 +281,12 @@ public class MovementTests
     {
         GameObject p = Play();
         AimAtMouse aim = C<AimAtMouse>(p);
+        // the laser (picked up at 11) is a weapon that aims
+        Engine.SetAxis("Horizontal", 1);
+        Engine.Run(1.5f);
+        Engine.SetAxis("Horizontal", 0);
+        Engine.Run(1.5f);
+        Assert.Equal(firemodes.laser, C<fireProjectile>(p).firemode);
         System.Func<float, float> aimAt = deg =>
         {
             Vector3 arm = aim.rotatorJoint1.position;
@@ -310,10 +314,11 @@ public class MovementTests
         GameObject p = Play(player =>
         {
             Markers(Camera.main.gameObject);
-            GameObject zone = Level.Obj("ZoomZone", "Trigger", 10, 1);
+            GameObject zone = Level.Obj("ZoomZone", "Trigger", 5, 1);
             Level.Box(zone, 1, 3, true);
             triggerCameraZoom z = Level.Add<triggerCameraZoom>(zone);
             z.validTags = new[] { "Player" }; z.desiredZoom = 150;
+            Level.Obj("FarAway", "Untagged", 59, 0);
         });
         GameObject cam = Camera.main.gameObject;
         revCamera rc = C<revCamera>(cam);
@@ -333,7 +338,7 @@ public class MovementTests
         Assert.Equal(cam.transform.position.x - 9, X("ScreenLeft"), 3);
         Assert.Equal(cam.transform.position.x + 9, X("ScreenRight"), 3);
         Assert.True(rc.IsOnscreen(p));
-        Assert.False(rc.IsOnscreen(GameObject.Find("Goal")));
+        Assert.False(rc.IsOnscreen(GameObject.Find("FarAway")));
         rc.StartZoom(500);
         Engine.Run(2f);
         Assert.Equal(200, rc.zoom);
@@ -351,11 +356,13 @@ public class MovementTests
         GameObject cam = Camera.main.gameObject;
         revCamera rc = C<revCamera>(cam);
         Engine.SetAxis("Horizontal", 1);
-        Engine.Run(2f);
+        Engine.Run(1f);
+        Engine.SetAxis("Horizontal", 0);
+        Engine.Run(1.5f);
         float ahead = cam.transform.position.x;
         Assert.Equal(p.transform.position.x, ahead, 3);
         Engine.SetAxis("Horizontal", -1);
-        Engine.Run(0.5f);
+        Engine.Run(1f);
         Engine.SetAxis("Horizontal", 0);
         Assert.True(p.transform.position.x < ahead - 2);
         Assert.Equal(ahead, cam.transform.position.x, 3);
@@ -363,6 +370,8 @@ public class MovementTests
         Assert.True(gameController.inputStop);
         Engine.Step(dt);
         Assert.Equal(30, cam.transform.position.x, 3);
+        rc.DisableFollowScout();
+        Assert.False(gameController.inputStop);
     }
 
     [Fact]
@@ -378,11 +387,13 @@ public class MovementTests
         Transform smbCam = GameObject.Find("SmbCam").transform;
         Assert.Equal(2, smbCam.position.y, 3);
         Engine.SetAxis("Horizontal", 1);
-        Engine.Run(2f);
+        Engine.Run(1f);
+        Engine.SetAxis("Horizontal", 0);
+        Engine.Run(1.5f);
         Assert.Equal(p.transform.position.x, smbCam.position.x, 3);
         float ahead = smbCam.position.x;
         Engine.SetAxis("Horizontal", -1);
-        Engine.Run(0.5f);
+        Engine.Run(1f);
         Assert.True(p.transform.position.x < ahead - 2);
         Assert.Equal(ahead, smbCam.position.x, 3);
         Vector3 main = Camera.main.transform.position;
@@ -403,7 +414,8 @@ public class MovementTests
             chase.pos = -1;
             Level.Add<plxFollowObject>(Level.Obj("Follower", "Untagged", 5, 5));
         });
-        Vector3 start = Camera.main.transform.position;
+        // the layer's zero is where the camera stood when the scene woke (0, before it took the player)
+        Vector3 start = Vector3.zero;
         Engine.SetAxis("Horizontal", 1);
         Engine.Run(2f);
         Vector3 cam = Camera.main.transform.position;
