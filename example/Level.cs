@@ -147,6 +147,7 @@ public static class Level
         Add<destroyAfterDelay>(corpse).destroyAfter = 2f;
         Add<UISprite>(Obj("Blackwall", "Untagged", 0, 0, hud)).color = new Color(0, 0, 0, 0);
         Add<spriteBlackwall>(GameObject.Find("Blackwall"));
+        Add<SubmitAsCircle>(hud).circle = Obj("Circle", "Untagged", 0, 0, hud);
 
         // the blocker at the screen's left edge
         GameObject left = Obj("LeftCollider", "LeftCollider", -10, 2);

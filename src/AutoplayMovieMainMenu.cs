@@ -22,8 +22,6 @@ public virtual void Start()
 	movie = renderer.material.mainTexture as MovieTexture;
 	movie.Stop();
 	movie.Play();
-	
-	audiosrc = new AudioSource();
 }
 
 public virtual void Update()
@@ -49,6 +47,7 @@ public virtual void Update()
 		{
 		movie.Stop();
 		paused = true;
+		elapsedTime = 0;
 		StartCoroutine( OnStop() );
 		}
 	}

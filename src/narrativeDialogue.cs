@@ -68,7 +68,7 @@ public class narrativeDialogue : MonoBehaviour {
 			}
 			
 			//check if all slides are done
-			if(count > script.Length || count > scriptAudio.Length) {
+			if(count > script.Length && count > scriptAudio.Length) {
 				DestroyTrigger();
 			}
 			else //load and display next slide
@@ -194,15 +194,12 @@ public class narrativeDialogue : MonoBehaviour {
 	public virtual void GetNextLine() {
 		//load audio
 		if(count < scriptAudio.Length) {
-			// A slide whose clip matches the one already loaded stops playback instead of
-			// replaying it.
+			// A slide whose clip is already loaded is left playing, not replayed.
 			if(narrativeAudio.clip != scriptAudio[count])
 			{
 				narrativeAudio.clip = scriptAudio[count];
 				narrativeAudio.Play();
 			}
-			else if(narrativeAudio.isPlaying)
-				narrativeAudio.Stop();
 		}
 		
 		//load visual
