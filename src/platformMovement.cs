@@ -54,7 +54,7 @@ public class platformMovement : MonoBehaviour {
   }
   /// <summary>
   /// Keeps the last observed horizontal speed as a positive xSpeed, e.g. vel.x of -3 gives 3, and
-  /// resets ySpeed to 1.
+  /// resets ySpeed to 1; a platform that has not moved yet keeps its speeds.
   /// </summary>
   public virtual void SwitchOff() {
     stop = true;
@@ -62,7 +62,7 @@ public class platformMovement : MonoBehaviour {
     Vector3 d = gameObject.rigidbody.velocity;
     d.x = 0;
     gameObject.rigidbody.velocity = d;
-    if (xSpeed != 0 && ySpeed != 0) {
+    if (vel.x != 0 && ySpeed != 0) {
       xSpeed = vel.x;
       if (xSpeed < 0) xSpeed *= -1;
       ySpeed = 1;
