@@ -252,4 +252,156 @@ public class WorldTests
         Assert.True(Player().GetComponent<fireProjectile>().skeleton.IsPlaying("Falldeath"));
         Assert.Empty(Engine.errors);
     }
+    [Fact]
+    public void LightsFollowThePlayerIndoorsAndFlicker()
+    {
+        StartLevel();
+        Light world = Level.Add<Light>(Level.Obj("Sun", "WorldLight"));
+        GameObject room = Level.Obj("Room", "Trigger", 4, 1);
+        Level.Box(room, 2, 2, true);
+        indoorLightTrigger indoor = Level.Add<indoorLightTrigger>(room);
+        indoor.targetColor = Color.black;
+        indoor.targetIntensity = 0.2f;
+        Light lamp = Level.Add<Light>(Level.Obj("Lamp", "Untagged", 4, 3));
+        Level.Add<lightAutoTuner>(lamp.gameObject).tuneLowIntensity = 0;
+        Light torch = Level.Add<Light>(Level.Obj("Torch", "Untagged", 6, 3));
+        lightFlickerer flicker = Level.Add<lightFlickerer>(torch.gameObject);
+        flicker.coroutineUpdatesPerSecond = 10;
+        flicker.colors = new[] { Color.red, Color.green };
+        flicker.glow = Level.Add<glowParticle>(torch.gameObject);
+        flicker.glow.sprite = Level.Add<tk2dSprite>(Level.Obj("Glow", "Untagged", 6, 3, torch.gameObject));
+        Engine.Step(Dt);
+        Assert.Equal(0, lamp.intensity);
+
+        PlayerTo(4);
+        Engine.Run(0.1f);
+        Assert.Equal(Color.black, world.color);
+        Assert.Equal(0.2f, world.intensity);
+        Assert.Equal(1, lamp.intensity);
+        Assert.InRange(torch.intensity, 0.1f, 1);
+        Assert.NotEqual(1, torch.intensity);
+        Assert.True(torch.color == Color.red || torch.color == Color.green);
+        Assert.Equal(torch.color.g, flicker.glow.sprite.color.g);
+        Assert.NotEqual(1, flicker.glow.sprite.color.a);
+
+        PlayerTo(10);
+        Engine.Run(0.1f);
+        Assert.Equal(Color.white, world.color);
+        Assert.Equal(1, world.intensity);
+        Assert.Equal(0, lamp.intensity);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void WeatherSpawnsCloudsFogRainAndASector()
+    {
+        StartLevel();
+        GameObject cloud = Prefab("Cloud");
+        Level.Add<Rigidbody>(cloud).useGravity = false;
+        cloudSpawner clouds = Level.Add<cloudSpawner>(Level.Obj("Clouds", "Untagged", 40, 0));
+        clouds.spawnPrefabs = new[] { cloud };
+        clouds.chanceOfClouds = 100;
+        clouds.baseSpawnIncrement = 0.2f;
+        clouds.rngSpawnIncrement = 0;
+        clouds.cloudSpeed = 1;
+        GameObject fog = Prefab("Fog");
+        Level.Add<Rigidbody>(fog).useGravity = false;
+        Level.Add<fogMover>(fog).moveSpeed = new Vector3(-40, 0, 0);
+        fogSpawner fogs = Level.Add<fogSpawner>(Level.Obj("Fogs", "Untagged", 5, 0));
+        fogs.spawnPrefab = fog;
+        fogs.includedTags = new[] { "Terrain" };
+        fogs.timeToSpawn = 0.1f;
+        GameObject dry = Level.Obj("Dry"), wet = Level.Obj("Wet");
+        dry.SetActive(false);
+        wet.SetActive(false);
+        rainRNG rain = Level.Add<rainRNG>(Level.Obj("Rain"));
+        rain.zones = new[] { dry, wet };
+        rain.zonesOdds = new[] { 0f, 100f };
+        GameObject hills = Prefab("Hills");
+        GameObject place = Level.Obj("Sector", "Untagged", 20, 5);
+        place.transform.position = new Vector3(20, 5, 3);
+        place.transform.localScale = new Vector3(2, 3, 1);
+        Level.Add<sector>(place).zones = new[] { hills };
+        Engine.Step(Dt);
+        Assert.True(wet.activeSelf);
+        Assert.False(dry.activeSelf);
+        GameObject zone = GameObject.Find("Hills(Clone)");
+        Assert.Equal(new Vector3(20, 5, 0), zone.transform.position);
+        Assert.Equal(new Vector3(2, 3, 1), zone.transform.localScale);
+
+        Engine.Run(0.15f);
+        GameObject mist = GameObject.Find("Fog(Clone)");
+        Assert.Equal(0.5f, mist.transform.position.y, 3);
+        Engine.Run(0.2f);
+        GameObject sky = GameObject.Find("Cloud(Clone)");
+        Assert.InRange(sky.transform.position.y, 5 - 10, 5 + 10);
+        Assert.Equal(-1, sky.rigidbody.velocity.x);
+        Engine.Run(0.3f);
+        Assert.False(mist);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void AmbienceSwaysAndPlaysItsSounds()
+    {
+        Engine.Reset(EngineLoopTests.Folder());
+        windy tree = Level.Add<windy>(Level.Obj("Tree"));
+        tree.useRandomAdjustRate = tree.useRandomAdjustAngle = tree.randomAdjustDir = false;
+        tree.adjustDir = true;
+        tree.maxAdjustment = 3;
+        GameObject birds = Level.Obj("Birds");
+        Level.Add<AudioSource>(birds);
+        Level.Add<backgroundSound>(birds).clip = new AudioClip("birds", 60);
+        OnSpawnPlayClip howl = Level.Add<OnSpawnPlayClip>(Level.Obj("Howl"));
+        howl.clip = new AudioClip("howl", 2);
+        howl.delay = 0.2f;
+        Engine.Run(0.1f);
+        Assert.Equal(2, tree.transform.localEulerAngles.z, 2);
+        Assert.True(birds.GetComponent<AudioSource>().isPlaying);
+        Assert.False(howl.GetComponent<AudioSource>().isPlaying);
+        Engine.Run(0.2f);
+        Assert.True(howl.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(352, tree.transform.localEulerAngles.z, 2);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void EffectsEmitRotateAndGrow()
+    {
+        Engine.Reset(EngineLoopTests.Folder());
+        simpleParticleEmitter emitter = Level.Add<simpleParticleEmitter>(Level.Obj("Emitter", "Untagged", 0, 5));
+        emitter.particlePrefab = Prefab("Drop");
+        emitter.particlesPerSecond = 10;
+        emitter.lifespan = 0.5f;
+        emitter.baseVelocity = new Vector3(0, 2, 0);
+        GameObject spinner = Level.Obj("Spinner");
+        Level.Add<rotateParticle>(spinner);
+        growOverTime grow = Level.Add<growOverTime>(Level.Obj("Puff"));
+        grow.growthSpeed = 2;
+        Engine.Run(0.25f);
+        GameObject drop = GameObject.Find("Drop(Clone)");
+        Assert.True(drop.rigidbody.useGravity);
+        Assert.True(drop.transform.position.y > 5);
+        Assert.InRange(spinner.transform.localEulerAngles.z, 250, 290);
+        Assert.True(Vector3.Distance(new Vector3(1.5f, 1.5f, 1), grow.transform.localScale) < 0.05f);
+        Engine.Run(0.4f);
+        Assert.False(emitter);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void RestartLoadsTheMainSceneOnAClick()
+    {
+        Level.Start(EngineLoopTests.Folder(), "Restart");
+        GameObject button = Level.Obj("Restart");
+        Level.Box(button, 2, 1);
+        Restart_js restart = Level.Add<Restart_js>(button);
+        restart.resetText = Level.Add<GUIText>(button);
+        Engine.Step(Dt);
+        Assert.False(restart.resetText.enabled);
+        Engine.Send(button, "OnMouseDown");
+        Engine.Step(Dt);
+        Assert.Equal("Main (JS)", Application.loadedLevelName);
+        Assert.Empty(Engine.errors);
+    }
 }
