@@ -82,10 +82,11 @@ public class lightFlickerer : MonoBehaviour
 				// rngI's range is not shown here; the step below keeps the same index from being
 				// picked twice in a row.
 				int j = gMath.rngI( 0, colors.Length);
-				// A repeat of index 0 moves up to 1 and any other repeat moves down by one.
+				// A repeat of index 0 moves up to 1 (stays 0 with one colour) and any other repeat
+				// moves down by one.
 				if(j == currColorIndex)
 					if(currColorIndex==0)
-						j++;
+						j = (j + 1) % colors.Length;
 					else
 						j--;
 				

@@ -238,8 +238,8 @@ public class switchInteract : MonoBehaviour {
 					if(!(g)) {
 						print("Switch.SwitchOn():   warning: target invalid - likely destroyed. no message sent.");
 					} else {
-						// SendMessage needs a receiver method on the target, e.g. Door.SwitchOn
-						// returns an IEnumerator that SendMessage does not run as a coroutine.
+						// SendMessage needs a receiver method on the target, e.g. Door.SwitchOn,
+						// whose IEnumerator the engine starts as a coroutine.
 						g.SendMessage(onMessage);
 					}
 				}

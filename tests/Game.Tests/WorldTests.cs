@@ -293,6 +293,22 @@ public class WorldTests
     }
 
     [Fact]
+    public void AFlickererWithOneColourKeepsFlickering()
+    {
+        Engine.Reset(EngineLoopTests.Folder());
+        Light torch = Level.Add<Light>(Level.Obj("Torch"));
+        lightFlickerer flicker = Level.Add<lightFlickerer>(torch.gameObject);
+        flicker.coroutineUpdatesPerSecond = 10;
+        flicker.colors = new[] { Color.red };
+        Engine.Run(0.5f);
+        float early = torch.intensity;
+        Engine.Run(0.5f);
+        Assert.NotEqual(early, torch.intensity);
+        Assert.Equal(Color.red, torch.color);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void WeatherSpawnsCloudsFogRainAndASector()
     {
         StartLevel();
