@@ -78,7 +78,7 @@ public static class Level
     static AudioClip Clip(string name, float length = 0.5f) { return new AudioClip(name, length); }
     static UILabel Label(string tag, GameObject parent) { return Add<UILabel>(Obj(tag, tag, 0, 0, parent)); }
     // A skeleton on the visual child, with its bones, clips (name, length) and the animManager that plays them.
-    static BoneAnimation Skeleton(GameObject owner, GameObject go, string[] bones, params object[] clips)
+    public static BoneAnimation Skeleton(GameObject owner, GameObject go, string[] bones, params object[] clips)
     {
         BoneAnimation b = Add<BoneAnimation>(go);
         Add<Renderer>(go);
@@ -119,6 +119,10 @@ public static class Level
             Add<UILabel>(b);
         }
         foreach (string tag in new[] { "laserButton", "teleButton", "noWeaponButton" }) Add<UISlicedSprite>(Obj(tag, tag, 0, 0, hud));
+        // the player's health: its label and heart sprites, found by name
+        Add<UILabel>(Obj("Health_Value", "Untagged", 0, 0, hud));
+        foreach (string name in new[] { "Health_Sprite_Container", "HealthGold_Sprite_Container", "HealthSmall_Sprite_Container", "HealthDead_Sprite_Container" })
+            Obj(name, "Untagged", 0, 0, hud);
 
         // camera and screen markers
         GameObject cam = Obj("Main Camera", "MainCamera", 0, 2);
@@ -167,7 +171,8 @@ public static class Level
         Add<Jump>(player);
         Add<onGround>(player);
         Add<onLadder>(player);
-        Add<healthManager>(player);
+        Add<healthManager>(player).IsPlayer = true;
+        Add<RaycastCharacterController>(player);
         fireProjectile fire = Add<fireProjectile>(player);
         fire.skeleton = skeleton;
         fire.skeletonTransform = visual.transform;
@@ -227,7 +232,7 @@ public static class Level
 
     static GameObject Prefab(string name, string tag = "Untagged") { return Engine.Prefab(Obj(name, tag)); }
 
-    static T Pickup<T>(string name, float x, GameObject text) where T : pickup
+    public static T Pickup<T>(string name, float x, GameObject text) where T : pickup
     {
         GameObject go = Obj(name, "Pickup", x, 1);
         Box(go, 1, 1, true);

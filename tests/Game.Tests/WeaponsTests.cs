@@ -1,0 +1,263 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WeaponsTests
+{
+    const float dt = 0.02f;
+
+    // The level one frame on, the player standing at x (the zombie further right at 22).
+    static GameObject Play(float x = 0)
+    {
+        Level.Start(EngineLoopTests.Folder(), "E1L01");
+        Engine.Step(dt);
+        GameObject player = gameController.player;
+        player.transform.position = new Vector3(x, 0, 0);
+        Engine.Step(dt);
+        return player;
+    }
+
+    static void AimAt(Vector3 world)
+    {
+        Camera cam = Camera.main;
+        Vector3 origin = cam.ScreenToWorldPoint(Vector3.zero), unit = cam.ScreenToWorldPoint(Vector3.one) - origin;
+        Engine.SetMouse(new Vector3((world.x - origin.x) / unit.x, (world.y - origin.y) / unit.y, 0));
+    }
+
+    static void Press(string button = "Fire1") { Engine.SetButton(button, true); Engine.Step(dt); Engine.SetButton(button, false); Engine.Step(dt); }
+    static T Get<T>(GameObject go) where T : Component { return (T)go.GetComponent(typeof(T)); }
+    static Stats stats { get { return achievementSys.Get().stats; } }
+    static AudioSource Sound(GameObject player, string name) { AudioSource a = Level.Add<AudioSource>(player); a.clip = new AudioClip(name, 1); return a; }
+    static fireProjectile Fire(GameObject player) { return Get<fireProjectile>(player); }
+
+    // The weapons' prefabs, wired as the player's fireProjectile holds them.
+    static GameObject TeleField()
+    {
+        GameObject f = Engine.Prefab(Level.Obj("TeleField", "Bullet"));
+        Level.Box(f, 4, 1, true).center = new Vector3(2, 0, 0);
+        projectileTeleporterCapture c = Level.Add<projectileTeleporterCapture>(f);
+        c.teleportCaptureTags = new[] { "Enemy", "Box" };
+        c.teleportRecieverTags = new[] { "Terrain" };
+        c.teleportBossTags = new[] { "EnemyBoss" };
+        c.teleportBackfireTags = new[] { "EnemyZap" };
+        c.teleportKnockbackTags = new[] { "Trap" };
+        return f;
+    }
+
+    static GameObject Robot()
+    {
+        GameObject r = Engine.Prefab(Level.Obj("Robot", "Terrain"));
+        Rigidbody body = Level.Add<Rigidbody>(r);
+        body.isKinematic = true;
+        body.useGravity = false;
+        Level.Box(r, 2, 0.5f);
+        Level.Add<Renderer>(r);
+        roboMode mode = Level.Add<roboMode>(r);
+        mode.container = r;
+        mode.newRobotPlatform = Level.Add<NewRobotPlatform>(r);
+        GameObject top = Level.Obj("RobotTop", "Untagged", 0, 0.5f, r);
+        Level.Box(top, 2, 0.6f, true);
+        mode.roboPlatform = Level.Add<roboPlatform>(top);
+        mode.roboPlatform.robomode = mode;
+        return r;
+    }
+
+    static GameObject Scout()
+    {
+        GameObject s = Engine.Prefab(Level.Obj("Scout", "LifePartner"));
+        Level.Add<Rigidbody>(s).useGravity = false;
+        Level.Box(s, 1, 1);
+        Level.Skeleton(s, Level.Obj("ScoutVisual", "Untagged", 0, 0, s), new string[0], "fly", 1f, "death red", 0.5f);
+        birdMovement move = Level.Add<birdMovement>(s);
+        move.skeleton = s;
+        move.speed = 5;
+        Level.Add<lifePartnerAnim>(s).BirdMovement = move;
+        return s;
+    }
+
+    [Fact]
+    public void LaserShotAtTheEnemyKillsItAndCountsTheRayStats()
+    {
+        GameObject player = Play(18);
+        NewPlayerSounds sounds = Get<NewPlayerSounds>(player);
+        sounds.laserSrc = Sound(player, "laser");
+        gameController.Get().SetLaser(true);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(21, 0, 0);
+        AimAt(zombie.transform.position + new Vector3(0, 1, 0));
+        Engine.Run(0.5f);
+        Press();
+        GameObject shot = GameObject.Find("LaserShot(Clone)");
+        Assert.True(shot && shot.rigidbody.velocity.x > 0);
+        Press(); // within the rate of fire: no second shot
+        Assert.True(sounds.laserSrc.isPlaying);
+        Assert.Equal(1, stats.rayShots);
+        Engine.Run(2f);
+        Assert.False(zombie);
+        Assert.Equal(1, stats.rayHits);
+        Assert.Equal(1, stats.rayKills);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void TeleporterCapturesTheEnemyIntoLimboAndReleasesItAtTheReceiver()
+    {
+        GameObject player = Play(18);
+        Fire(player).teleProjectile = TeleField();
+        GameObject glow = Level.Obj("LimboGlow");
+        Level.Add<limboParticle>(Level.Obj("LimboParticle")).gi = glow;
+        gameController.Get().SetTeleporter(true);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(30, 0, 0);
+        AimAt(new Vector3(22, 1, 0));
+        Engine.Run(1f);
+        Engine.SetButton("Fire1", true); // the field is held out while the button is down
+        Engine.Run(0.1f);
+        Assert.True(Fire(player).teleSpawn);
+        Engine.SetButton("Fire1", false);
+        Engine.Run(0.1f);
+        Assert.False(Fire(player).teleSpawn);
+
+        zombie.transform.position = new Vector3(21, 0, 0);
+        Engine.Run(1f);
+        Press();
+        Assert.True(gameController.Get().HasLimboEntity());
+        Assert.False(zombie.activeSelf);
+        Assert.Equal(1, stats.enemiesCaptured);
+        Assert.True(glow.activeSelf);
+
+        GameObject wall = Level.Obj("Wall", "Terrain", 21.5f, 1);
+        Level.Box(wall, 1, 3);
+        Engine.Run(1f);
+        Press();
+        Engine.Step(dt);
+        Assert.False(gameController.Get().HasLimboEntity());
+        Assert.True(zombie.activeSelf);
+        Assert.InRange(zombie.transform.position.x, 19.5f, 21f);
+        Assert.Equal(1, stats.levelTele);
+        Assert.Equal(3, stats.teleShots);
+        Assert.False(glow.activeSelf);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void RobotPlatformDeploysPausesAndDropsAfterItsLifespanUnderThePlayer()
+    {
+        GameObject player = Play(18);
+        Fire(player).roboProjectile = Robot();
+        gameController.Get().SetRobot(true);
+        Vector3 muzzle = Fire(player).FirePosition.transform.position;
+        Engine.Run(1f);
+        Press();
+        GameObject robot = Fire(player).robotSpawn;
+        Assert.True(robot);
+        Assert.InRange(robot.transform.position.x - muzzle.x, 2f, 2.2f);
+        Assert.Equal(muzzle.y + 1, robot.transform.position.y, 2);
+        Assert.Equal(1, stats.roboTimesDeployed);
+        Engine.Run(1f);
+        Press();
+        NewRobotPlatform platform = Get<NewRobotPlatform>(robot);
+        Assert.True(platform.paused);
+
+        player.transform.position = robot.transform.position + new Vector3(0, 0.25f, 0);
+        Engine.Run(4.5f, 0.05f);
+        roboPlatform top = Get<roboMode>(robot).roboPlatform;
+        Assert.True(top.warned);
+        Assert.False(platform.dying);
+        Engine.Run(1.5f, 0.05f);
+        Assert.True(platform.dying);
+        Assert.False(robot.rigidbody.isKinematic);
+        Assert.True(stats.roboMaxSecondsAlive >= 4);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void LeavingRobotModeDropsThePlatformWhichShocksEnemiesAndRunsTheHudCooldown()
+    {
+        GameObject player = Play(18);
+        Fire(player).roboProjectile = Robot();
+        gameController.Get().SetRobot(true);
+        Engine.Run(1f);
+        Press();
+        GameObject robot = Fire(player).robotSpawn;
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = robot.transform.position;
+        Engine.Run(2f);
+        Assert.False(zombie);
+        Assert.Equal(1, stats.roboKills);
+
+        Fire(player).SetFiremode(firemodes.none);
+        Engine.Run(3.1f, 0.05f);
+        uiCooldownButton button = Get<uiCooldownButton>(GameObject.FindGameObjectWithTag("robotPlatformButton"));
+        Assert.True(button.cooldown);
+        Assert.Equal("7", button.label.text);
+        Engine.Run(7.5f, 0.05f);
+        Assert.False(robot);
+        Assert.False(button.cooldown);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ScoutFliesToTheCursorWithTheControlsThenDiesOnAnEnemyAndCoolsDown()
+    {
+        GameObject player = Play(18);
+        Fire(player).scoutProjectile = Scout();
+        Fire(player).listener = Camera.main.gameObject;
+        gameController.Get().SetScout(true);
+        AimAt(new Vector3(26, 5, 0));
+        Press();
+        GameObject bird = Fire(player).scoutEntity;
+        Assert.True(bird);
+        Assert.True(gameController.inputStop);
+        Assert.Equal(bird.transform, Camera.main.transform.parent);
+        Assert.Equal(1, stats.lpTimesDeployed);
+        float x = bird.transform.position.x;
+        Engine.Run(0.5f);
+        Assert.True(bird.transform.position.x > x + 1);
+
+        Press(); // hands the controls back; the bird stops
+        Assert.False(gameController.inputStop);
+        Assert.Equal(player.transform, Camera.main.transform.parent);
+        Engine.Step(dt);
+        Assert.Equal(Vector3.zero, bird.rigidbody.velocity);
+
+        Engine.Run(1.2f);
+        Assert.Equal(1, stats.lpTotalSecondsAlive);
+        Assert.Equal(gameController.scoutName, stats.lpMaxSecondsAliveName);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = bird.transform.position + new Vector3(0.9f, -1, 0);
+        Engine.Run(1f);
+        Assert.False(bird);
+        Assert.Equal(1, stats.lpTimesDied);
+        Assert.False(Fire(player).scoutDeployed);
+        Assert.True(Fire(player).scoutCooldownActive);
+        uiCooldownButton button = Get<uiCooldownButton>(GameObject.FindGameObjectWithTag("scoutButton"));
+        Assert.True(button.cooldown);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ScoutReturnsWhenItTouchesThePlayerAndCollectsPickups()
+    {
+        GameObject player = Play(18);
+        GameObject.FindGameObjectWithTag("playerCollider").collider.isTrigger = false;
+        Fire(player).scoutProjectile = Scout();
+        Fire(player).listener = Camera.main.gameObject;
+        gameController.Get().SetScout(true);
+        scorePickup coin = Level.Pickup<scorePickup>("Coin", 21, null);
+        coin.transform.position = new Vector3(21, 3, 0);
+        AimAt(new Vector3(22, 3, 0));
+        Press();
+        GameObject bird = Fire(player).scoutEntity;
+        Engine.Run(0.6f);
+        Assert.False(coin);
+        Assert.Equal(1, stats.scorePickupsFound);
+        AimAt(player.transform.position + new Vector3(0, 1, 0));
+        Engine.Run(1.5f);
+        Assert.False(bird);
+        Assert.False(Fire(player).scoutDeployed);
+        Assert.False(gameController.inputStop);
+        Assert.Equal(player.transform, Camera.main.transform.parent);
+        Assert.Empty(Engine.errors);
+    }
+}
