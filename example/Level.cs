@@ -180,6 +180,7 @@ public static class Level
         fire.FirePositionName = "FirePosition";
         fire.FiremodeButtonsName = firemodeButtons;
         fire.FiremodeButtons = new UISlicedSprite[firemodeButtons.Length];
+        fire.listener = Obj("Listener", "Untagged", 0, 0, player);
         Add<playerSounds>(player);
         Add<NewPlayerSounds>(player);
         Add<DirectionChecker>(player);

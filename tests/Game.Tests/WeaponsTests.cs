@@ -9,6 +9,7 @@ public class WeaponsTests
     // The level one frame on, the player standing at x (the zombie further right at 22).
     static GameObject Play(float x = 0)
     {
+        fireProjectile.scoutDead = false; // statics outlive a scene, as in the engine
         Level.Start(EngineLoopTests.Folder(), "E1L01");
         Engine.Step(dt);
         GameObject player = gameController.player;
@@ -34,6 +35,7 @@ public class WeaponsTests
     static GameObject TeleField()
     {
         GameObject f = Engine.Prefab(Level.Obj("TeleField", "Bullet"));
+        Level.Add<Rigidbody>(f).isKinematic = true;
         Level.Box(f, 4, 1, true).center = new Vector3(2, 0, 0);
         projectileTeleporterCapture c = Level.Add<projectileTeleporterCapture>(f);
         c.teleportCaptureTags = new[] { "Enemy", "Box" };
@@ -160,11 +162,11 @@ public class WeaponsTests
         Assert.True(platform.paused);
 
         player.transform.position = robot.transform.position + new Vector3(0, 0.25f, 0);
-        Engine.Run(4.5f, 0.05f);
+        Engine.Run(5.5f, 0.05f);
         roboPlatform top = Get<roboMode>(robot).roboPlatform;
         Assert.True(top.warned);
         Assert.False(platform.dying);
-        Engine.Run(1.5f, 0.05f);
+        Engine.Run(1.2f, 0.05f);
         Assert.True(platform.dying);
         Assert.False(robot.rigidbody.isKinematic);
         Assert.True(stats.roboMaxSecondsAlive >= 4);
@@ -177,13 +179,16 @@ public class WeaponsTests
         GameObject player = Play(18);
         Fire(player).roboProjectile = Robot();
         gameController.Get().SetRobot(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         Engine.Run(1f);
         Press();
         GameObject robot = Fire(player).robotSpawn;
-        GameObject zombie = GameObject.Find("Zombie");
-        zombie.transform.position = robot.transform.position;
-        Engine.Run(2f);
-        Assert.False(zombie);
+        GameObject crate = Level.Obj("Crate", "Enemy", robot.transform.position.x, robot.transform.position.y + 0.5f);
+        Level.Add<Rigidbody>(crate).useGravity = false;
+        Level.Box(crate, 1, 1);
+        Level.Add<healthManager>(crate);
+        Engine.Run(0.5f);
+        Assert.False(crate);
         Assert.Equal(1, stats.roboKills);
 
         Fire(player).SetFiremode(firemodes.none);
@@ -202,14 +207,14 @@ public class WeaponsTests
     {
         GameObject player = Play(18);
         Fire(player).scoutProjectile = Scout();
-        Fire(player).listener = Camera.main.gameObject;
         gameController.Get().SetScout(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         AimAt(new Vector3(26, 5, 0));
         Press();
         GameObject bird = Fire(player).scoutEntity;
         Assert.True(bird);
         Assert.True(gameController.inputStop);
-        Assert.Equal(bird.transform, Camera.main.transform.parent);
+        Assert.Equal(bird.transform, Fire(player).listener.transform.parent);
         Assert.Equal(1, stats.lpTimesDeployed);
         float x = bird.transform.position.x;
         Engine.Run(0.5f);
@@ -217,15 +222,14 @@ public class WeaponsTests
 
         Press(); // hands the controls back; the bird stops
         Assert.False(gameController.inputStop);
-        Assert.Equal(player.transform, Camera.main.transform.parent);
+        Assert.Equal(player.transform, Fire(player).listener.transform.parent);
         Engine.Step(dt);
         Assert.Equal(Vector3.zero, bird.rigidbody.velocity);
 
         Engine.Run(1.2f);
         Assert.Equal(1, stats.lpTotalSecondsAlive);
         Assert.Equal(gameController.scoutName, stats.lpMaxSecondsAliveName);
-        GameObject zombie = GameObject.Find("Zombie");
-        zombie.transform.position = bird.transform.position + new Vector3(0.9f, -1, 0);
+        GameObject.Find("Zombie").transform.position = bird.transform.position + new Vector3(0.9f, -1, 0);
         Engine.Run(1f);
         Assert.False(bird);
         Assert.Equal(1, stats.lpTimesDied);
@@ -242,8 +246,8 @@ public class WeaponsTests
         GameObject player = Play(18);
         GameObject.FindGameObjectWithTag("playerCollider").collider.isTrigger = false;
         Fire(player).scoutProjectile = Scout();
-        Fire(player).listener = Camera.main.gameObject;
         gameController.Get().SetScout(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         scorePickup coin = Level.Pickup<scorePickup>("Coin", 21, null);
         coin.transform.position = new Vector3(21, 3, 0);
         AimAt(new Vector3(22, 3, 0));
@@ -257,7 +261,7 @@ public class WeaponsTests
         Assert.False(bird);
         Assert.False(Fire(player).scoutDeployed);
         Assert.False(gameController.inputStop);
-        Assert.Equal(player.transform, Camera.main.transform.parent);
+        Assert.Equal(player.transform, Fire(player).listener.transform.parent);
         Assert.Empty(Engine.errors);
     }
 }
