@@ -264,4 +264,152 @@ public class WeaponsTests
         Assert.Equal(player.transform, Fire(player).listener.transform.parent);
         Assert.Empty(Engine.errors);
     }
+
+    static string Text(string tag) { return Get<UILabel>(GameObject.FindGameObjectWithTag(tag)).text; }
+
+    [Fact]
+    public void PlayerHealthHealsAndHurtsWithinLimitsAndItsDeathCostsALife()
+    {
+        GameObject player = Play(5);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(40, 0, 0);
+        healthManager health = Get<healthManager>(player);
+        NewPlayerSounds sounds = Get<NewPlayerSounds>(player);
+        sounds.hurtSrc = Sound(player, "hurt");
+        sounds.healSrc = Sound(player, "heal");
+        sounds.deathSrc = Sound(player, "death");
+        HitIndicator flash = Level.Add<HitIndicator>(player);
+        Engine.Step(dt);
+        health.Heal(5, null);
+        Engine.Step(dt);
+        Assert.Equal(3, health.GetHealth());
+        Assert.True(sounds.healSrc.isPlaying);
+        Assert.Equal("3", Get<UILabel>(GameObject.Find("Health_Value")).text);
+        Assert.True(GameObject.Find("Health_Sprite_Container"));
+        health.Damage(1, 0, damType.physical, zombie);
+        Engine.Step(dt);
+        Assert.Equal(2, health.GetHealth());
+        Assert.True(sounds.hurtSrc.isPlaying && flash.isFlashing);
+        Assert.True(GameObject.Find("HealthSmall_Sprite_Container"));
+        gameController.Get().ModPlayerLives(2);
+        Engine.Step(dt);
+        int lives = int.Parse(Text("LivesValue"));
+        health.Damage(5, 0, damType.physical, zombie);
+        Engine.Step(dt);
+        Assert.Equal(0, health.GetHealth());
+        Assert.True(sounds.deathSrc.isPlaying);
+        Assert.Equal(lives - 1, int.Parse(Text("LivesValue")));
+        Assert.Equal(1, stats.levelDeaths);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void EnemyKilledByThePlayerAddsItsPointsAndKillStatsAndInvulnerabilityBlocksDamage()
+    {
+        GameObject player = Play(2);
+        healthManager enemy = Get<healthManager>(GameObject.Find("Zombie"));
+        enemy.pointValue = 5;
+        enemy.SetHealth(2);
+        enemy.enableInvulnerableToDamage = true;
+        Engine.Step(dt);
+        enemy.Damage(1, 0, damType.physical, player);
+        enemy.Damage(1, 0, damType.physical, player); // within the invulnerability time
+        Assert.Equal(1, enemy.GetHealth());
+        Engine.Run(1.1f);
+        enemy.Damage(1, 0, damType.physical, player);
+        Engine.Step(dt);
+        Assert.Equal("5", Text("ScoreValue"));
+        Assert.Equal(1, stats.kills);
+        Assert.Equal(1, stats.levelKills);
+
+        healthManager mine = Get<healthManager>(player);
+        mine.godmode = true;
+        Engine.Step(dt);
+        mine.Damage(1, 0, damType.physical, null);
+        Assert.Equal(1, mine.GetHealth());
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void HardModeKeepsThePlayersHealthAcrossDeaths()
+    {
+        GameObject player = Play(5);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        GameData.Get().isHardMode = true;
+        healthManager health = Get<healthManager>(player);
+        health.Heal(1, null);
+        Assert.Equal(2f, PlayerPrefs.GetFloat("SavedHealth"));
+        health.Damage(3, 0, damType.physical, null); // more than is left: the death resets it
+        Assert.Equal(health.StartingHealth, PlayerPrefs.GetFloat("SavedHealth"));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void PlayerContactWithAnEnemyCostsOneHealth()
+    {
+        GameObject player = Play(5);
+        Level.Add<playerCollisions>(player);
+        healthManager health = Get<healthManager>(player);
+        health.SetHealth(3);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        Engine.Step(dt);
+        GameObject crate = Level.Obj("Crate", "Enemy", 6, 0);
+        Level.Box(crate, 1, 2, false, 1);
+        Engine.Step(dt);
+        Assert.Equal(2, health.GetHealth());
+    }
+
+    [Fact]
+    public void PickupsGiveLifeBootsWeaponsAndTheScoutDialogAndEnemiesStealThem()
+    {
+        GameObject player = Play(40);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(20, 0, 0);
+        Level.Pickup<lifePickup>("Life", 40, null);
+        Level.Pickup<bootsPickup>("Boots", 40, null);
+        Level.Pickup<robotPickup>("Robo", 40, null);
+        Level.Pickup<teleporterPickup>("Tele", 40, null);
+        scorePickup stolen = Level.Pickup<scorePickup>("Stolen", 20, null);
+        stolen.pickupDelay = 0.5f;
+        int lives = int.Parse(Text("LivesValue"));
+        Engine.Step(dt);
+        Engine.Step(dt);
+        Assert.Equal(lives + 1, int.Parse(Text("LivesValue")));
+        Assert.Equal(1, stats.lifePickupsFound);
+        Assert.True(Get<Jump>(player).canDoubleJump);
+        Assert.True(gameController.hasRobot && gameController.hasTeleporter);
+        Assert.Equal(firemodes.teleporter, Fire(player).firemode);
+        Engine.Run(0.6f);
+        Assert.False(stolen);
+        Assert.Equal(0, stats.scorePickupsFound);
+
+        Level.Pickup<scoutPickup>("Scout", 40, null);
+        Engine.Step(dt);
+        Engine.Step(dt);
+        Assert.True(GameObject.FindGameObjectWithTag("BirdName"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, stats.lpsAcquired);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void PickupSpawnerPlacesItsPickupsAtTheSpawnLocations()
+    {
+        Level.Start(EngineLoopTests.Folder(), "E1L01");
+        pickupSpawner spawner = Level.Add<pickupSpawner>(GameObject.FindWithTag("GameController"));
+        GameObject coin = Engine.Prefab(Level.Obj("Coin", "Pickup"));
+        Level.Add<scorePickup>(coin);
+        spawner.pickUp = new[] { coin };
+        spawner.pickUpOdds = new[] { 100f };
+        spawner.chance = 100;
+        spawner.numPickups = 2;
+        foreach (float x in new[] { 10f, 30f, 50f }) Level.Add<pickupSpawnLocation>(Level.Obj("Spot", "Untagged", x, 3));
+        Engine.Step(dt);
+        Engine.Step(dt);
+        GameObject spawned = GameObject.Find("Coin(Clone)");
+        Assert.True(spawned);
+        Assert.Equal(3, spawned.transform.position.y);
+        Assert.Single(spawner.spawnPoints);
+        Assert.Equal(0, spawner.numPickups);
+    }
 }
