@@ -43,7 +43,7 @@ public class projectileSimple : MonoBehaviour
 	
 	public void  OnEnemyCollision ( GameObject entity  ){
 		if(entity){
-			if (damageType == null || damType.physical == damageType ){
+			if (damageType == damType.none || damType.physical == damageType ){
 				damageType = damType.physical;
 			}
 			

@@ -412,4 +412,80 @@ public class WeaponsTests
         Assert.Single(spawner.spawnPoints);
         Assert.Equal(0, spawner.numPickups);
     }
+
+    static GameObject Crate(float x, float y, GameObject corpse)
+    {
+        GameObject crate = Level.Obj("Crate", "Enemy", x, y);
+        Level.Add<Rigidbody>(crate).useGravity = false;
+        Level.Box(crate, 1, 1);
+        Level.Add<healthManager>(crate).corpsePrefab = corpse;
+        return crate;
+    }
+
+    static GameObject Shot(float x, float y)
+    {
+        GameObject shot = Level.Obj("Shot", "Bullet", x, y);
+        Level.Add<Rigidbody>(shot).useGravity = false;
+        shot.rigidbody.velocity = new Vector3(10, 0, 0);
+        Level.Box(shot, 0.3f, 0.3f, true);
+        return shot;
+    }
+
+    [Fact]
+    public void SimpleShotWithoutTypeOrSourceKillsAnEnemyAsPhysicalDamage()
+    {
+        Play(2);
+        GameObject corpse = Engine.Prefab(Level.Obj("CrateCorpse"));
+        GameObject crate = Crate(10, 5, corpse);
+        GameObject shot = Shot(8, 5);
+        Level.Add<projectileSimple>(shot);
+        Engine.Run(0.3f);
+        Assert.False(crate);
+        Assert.False(shot);
+        Assert.True(GameObject.Find("CrateCorpse(Clone)"));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ProjectilePhasesThroughPhaseTagsAndHitsUntilItsCountIsUsedUp()
+    {
+        Play(2);
+        GameObject pass = Level.Obj("Pass", "Pickup", 9, 5);
+        Level.Box(pass, 1, 1, true);
+        GameObject first = Crate(10, 5, null), second = Crate(12, 5, null), third = Crate(14, 5, null);
+        foreach (GameObject c in new[] { first, second, third }) Get<healthManager>(c).StartingHealth = 3;
+        GameObject shot = Shot(8, 5);
+        projectileDamage p = Level.Add<projectileDamage>(shot);
+        p.includedTags = new[] { "Enemy" };
+        p.excludedTags = new[] { "Terrain" };
+        p.phaseTags = new[] { "Pickup" };
+        p.numHits = 2;
+        Engine.Run(1f);
+        Assert.False(shot);
+        Assert.Equal(2, Get<healthManager>(first).GetHealth());
+        Assert.Equal(2, Get<healthManager>(second).GetHealth());
+        Assert.Equal(3, Get<healthManager>(third).GetHealth());
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void TeleportUpShotMovesItsTargetUpAndScaleOnTeleportRestoresItsSize()
+    {
+        Play(2);
+        GameObject crate = Crate(10, 5, null);
+        Level.Add<scaleOnTeleport>(crate);
+        GameObject shot = Shot(9.4f, 5);
+        shot.rigidbody.velocity = Vector3.zero;
+        projectileEnemyTeleportUp up = Level.Add<projectileEnemyTeleportUp>(shot);
+        up.includedTags = new[] { "Enemy" };
+        up.excludedTags = new string[0];
+        up.phaseTags = new string[0];
+        up.includedTerrainTags = new[] { "Terrain" };
+        up.dieOnCollision = false;
+        Engine.Run(0.5f);
+        Assert.InRange(crate.transform.position.y, 19f, 21f);
+        Engine.Run(3f);
+        Assert.Equal(Vector3.one, crate.transform.localScale);
+        Assert.Empty(Engine.errors);
+    }
 }
