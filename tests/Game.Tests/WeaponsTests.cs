@@ -1,0 +1,491 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WeaponsTests
+{
+    const float dt = 0.02f;
+
+    // The level one frame on, the player standing at x (the zombie further right at 22).
+    static GameObject Play(float x = 0)
+    {
+        fireProjectile.scoutDead = false; // statics outlive a scene, as in the engine
+        Level.Start(EngineLoopTests.Folder(), "E1L01");
+        Engine.Step(dt);
+        GameObject player = gameController.player;
+        player.transform.position = new Vector3(x, 0, 0);
+        Engine.Step(dt);
+        return player;
+    }
+
+    static void AimAt(Vector3 world)
+    {
+        Camera cam = Camera.main;
+        Vector3 origin = cam.ScreenToWorldPoint(Vector3.zero), unit = cam.ScreenToWorldPoint(Vector3.one) - origin;
+        Engine.SetMouse(new Vector3((world.x - origin.x) / unit.x, (world.y - origin.y) / unit.y, 0));
+    }
+
+    static void Press(string button = "Fire1") { Engine.SetButton(button, true); Engine.Step(dt); Engine.SetButton(button, false); Engine.Step(dt); }
+    static T Get<T>(GameObject go) where T : Component { return (T)go.GetComponent(typeof(T)); }
+    static Stats stats { get { return achievementSys.Get().stats; } }
+    static AudioSource Sound(GameObject player, string name) { AudioSource a = Level.Add<AudioSource>(player); a.clip = new AudioClip(name, 1); return a; }
+    static fireProjectile Fire(GameObject player) { return Get<fireProjectile>(player); }
+
+    // The weapons' prefabs, wired as the player's fireProjectile holds them.
+    static GameObject TeleField()
+    {
+        GameObject f = Engine.Prefab(Level.Obj("TeleField", "Bullet"));
+        Level.Add<Rigidbody>(f).isKinematic = true;
+        Level.Box(f, 4, 1, true).center = new Vector3(2, 0, 0);
+        projectileTeleporterCapture c = Level.Add<projectileTeleporterCapture>(f);
+        c.teleportCaptureTags = new[] { "Enemy", "Box" };
+        c.teleportRecieverTags = new[] { "Terrain" };
+        c.teleportBossTags = new[] { "EnemyBoss" };
+        c.teleportBackfireTags = new[] { "EnemyZap" };
+        c.teleportKnockbackTags = new[] { "Trap" };
+        return f;
+    }
+
+    static GameObject Robot()
+    {
+        GameObject r = Engine.Prefab(Level.Obj("Robot", "Terrain"));
+        Rigidbody body = Level.Add<Rigidbody>(r);
+        body.isKinematic = true;
+        body.useGravity = false;
+        Level.Box(r, 2, 0.5f);
+        Level.Add<Renderer>(r);
+        roboMode mode = Level.Add<roboMode>(r);
+        mode.container = r;
+        mode.newRobotPlatform = Level.Add<NewRobotPlatform>(r);
+        GameObject top = Level.Obj("RobotTop", "Untagged", 0, 0.5f, r);
+        Level.Box(top, 2, 0.6f, true);
+        mode.roboPlatform = Level.Add<roboPlatform>(top);
+        mode.roboPlatform.robomode = mode;
+        return r;
+    }
+
+    static GameObject Scout()
+    {
+        GameObject s = Engine.Prefab(Level.Obj("Scout", "LifePartner"));
+        Level.Add<Rigidbody>(s).useGravity = false;
+        Level.Box(s, 1, 1);
+        Level.Skeleton(s, Level.Obj("ScoutVisual", "Untagged", 0, 0, s), new string[0], "fly", 1f, "death red", 0.5f);
+        birdMovement move = Level.Add<birdMovement>(s);
+        move.skeleton = s;
+        move.speed = 5;
+        Level.Add<lifePartnerAnim>(s).BirdMovement = move;
+        return s;
+    }
+
+    [Fact]
+    public void LaserShotAtTheEnemyKillsItAndCountsTheRayStats()
+    {
+        GameObject player = Play(18);
+        NewPlayerSounds sounds = Get<NewPlayerSounds>(player);
+        sounds.laserSrc = Sound(player, "laser");
+        gameController.Get().SetLaser(true);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(21, 0, 0);
+        AimAt(zombie.transform.position + new Vector3(0, 1, 0));
+        Engine.Run(0.5f);
+        Press();
+        GameObject shot = GameObject.Find("LaserShot(Clone)");
+        Assert.True(shot && shot.rigidbody.velocity.x > 0);
+        Press(); // within the rate of fire: no second shot
+        Assert.True(sounds.laserSrc.isPlaying);
+        Assert.Equal(1, stats.rayShots);
+        Engine.Run(2f);
+        Assert.False(zombie);
+        Assert.Equal(1, stats.rayHits);
+        Assert.Equal(1, stats.rayKills);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void TeleporterCapturesTheEnemyIntoLimboAndReleasesItAtTheReceiver()
+    {
+        GameObject player = Play(18);
+        Fire(player).teleProjectile = TeleField();
+        GameObject glow = Level.Obj("LimboGlow");
+        Level.Add<limboParticle>(Level.Obj("LimboParticle")).gi = glow;
+        gameController.Get().SetTeleporter(true);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(30, 0, 0);
+        AimAt(new Vector3(22, 1, 0));
+        Engine.Run(1f);
+        Engine.SetButton("Fire1", true); // the field is held out while the button is down
+        Engine.Run(0.1f);
+        Assert.True(Fire(player).teleSpawn);
+        Engine.SetButton("Fire1", false);
+        Engine.Run(0.1f);
+        Assert.False(Fire(player).teleSpawn);
+
+        zombie.transform.position = new Vector3(21, 0, 0);
+        Engine.Run(1f);
+        Press();
+        Assert.True(gameController.Get().HasLimboEntity());
+        Assert.False(zombie.activeSelf);
+        Assert.Equal(1, stats.enemiesCaptured);
+        Assert.True(glow.activeSelf);
+
+        GameObject wall = Level.Obj("Wall", "Terrain", 21.5f, 1);
+        Level.Box(wall, 1, 3);
+        Engine.Run(1f);
+        Press();
+        Engine.Step(dt);
+        Assert.False(gameController.Get().HasLimboEntity());
+        Assert.True(zombie.activeSelf);
+        Assert.InRange(zombie.transform.position.x, 19.5f, 21f);
+        Assert.Equal(1, stats.levelTele);
+        Assert.Equal(3, stats.teleShots);
+        Assert.False(glow.activeSelf);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void RobotPlatformDeploysPausesAndDropsAfterItsLifespanUnderThePlayer()
+    {
+        GameObject player = Play(18);
+        Fire(player).roboProjectile = Robot();
+        gameController.Get().SetRobot(true);
+        Vector3 muzzle = Fire(player).FirePosition.transform.position;
+        Engine.Run(1f);
+        Press();
+        GameObject robot = Fire(player).robotSpawn;
+        Assert.True(robot);
+        Assert.InRange(robot.transform.position.x - muzzle.x, 2f, 2.2f);
+        Assert.Equal(muzzle.y + 1, robot.transform.position.y, 2);
+        Assert.Equal(1, stats.roboTimesDeployed);
+        Engine.Run(1f);
+        Press();
+        NewRobotPlatform platform = Get<NewRobotPlatform>(robot);
+        Assert.True(platform.paused);
+
+        player.transform.position = robot.transform.position + new Vector3(0, 0.25f, 0);
+        Engine.Run(5.5f, 0.05f);
+        roboPlatform top = Get<roboMode>(robot).roboPlatform;
+        Assert.True(top.warned);
+        Assert.False(platform.dying);
+        Engine.Run(1.2f, 0.05f);
+        Assert.True(platform.dying);
+        Assert.False(robot.rigidbody.isKinematic);
+        Assert.True(stats.roboMaxSecondsAlive >= 4);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void LeavingRobotModeDropsThePlatformWhichShocksEnemiesAndRunsTheHudCooldown()
+    {
+        GameObject player = Play(18);
+        Fire(player).roboProjectile = Robot();
+        gameController.Get().SetRobot(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        Engine.Run(1f);
+        Press();
+        GameObject robot = Fire(player).robotSpawn;
+        GameObject crate = Level.Obj("Crate", "Enemy", robot.transform.position.x, robot.transform.position.y + 0.5f);
+        Level.Add<Rigidbody>(crate).useGravity = false;
+        Level.Box(crate, 1, 1);
+        Level.Add<healthManager>(crate);
+        Engine.Run(0.5f);
+        Assert.False(crate);
+        Assert.Equal(1, stats.roboKills);
+
+        Fire(player).SetFiremode(firemodes.none);
+        Engine.Run(3.1f, 0.05f);
+        uiCooldownButton button = Get<uiCooldownButton>(GameObject.FindGameObjectWithTag("robotPlatformButton"));
+        Assert.True(button.cooldown);
+        Assert.Equal("7", button.label.text);
+        Engine.Run(7.5f, 0.05f);
+        Assert.False(robot);
+        Assert.False(button.cooldown);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ScoutFliesToTheCursorWithTheControlsThenDiesOnAnEnemyAndCoolsDown()
+    {
+        GameObject player = Play(18);
+        Fire(player).scoutProjectile = Scout();
+        gameController.Get().SetScout(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        AimAt(new Vector3(26, 5, 0));
+        Press();
+        GameObject bird = Fire(player).scoutEntity;
+        Assert.True(bird);
+        Assert.True(gameController.inputStop);
+        Assert.Equal(bird.transform, Fire(player).listener.transform.parent);
+        Assert.Equal(1, stats.lpTimesDeployed);
+        float x = bird.transform.position.x;
+        Engine.Run(0.5f);
+        Assert.True(bird.transform.position.x > x + 1);
+
+        Press(); // hands the controls back; the bird stops
+        Assert.False(gameController.inputStop);
+        Assert.Equal(player.transform, Fire(player).listener.transform.parent);
+        Engine.Step(dt);
+        Assert.Equal(Vector3.zero, bird.rigidbody.velocity);
+
+        Engine.Run(1.2f);
+        Assert.Equal(1, stats.lpTotalSecondsAlive);
+        Assert.Equal(gameController.scoutName, stats.lpMaxSecondsAliveName);
+        GameObject.Find("Zombie").transform.position = bird.transform.position + new Vector3(0.9f, -1, 0);
+        Engine.Run(1f);
+        Assert.False(bird);
+        Assert.Equal(1, stats.lpTimesDied);
+        Assert.False(Fire(player).scoutDeployed);
+        Assert.True(Fire(player).scoutCooldownActive);
+        uiCooldownButton button = Get<uiCooldownButton>(GameObject.FindGameObjectWithTag("scoutButton"));
+        Assert.True(button.cooldown);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ScoutReturnsWhenItTouchesThePlayerAndCollectsPickups()
+    {
+        GameObject player = Play(18);
+        GameObject.FindGameObjectWithTag("playerCollider").collider.isTrigger = false;
+        Fire(player).scoutProjectile = Scout();
+        gameController.Get().SetScout(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        scorePickup coin = Level.Pickup<scorePickup>("Coin", 21, null);
+        coin.transform.position = new Vector3(21, 3, 0);
+        AimAt(new Vector3(22, 3, 0));
+        Press();
+        GameObject bird = Fire(player).scoutEntity;
+        Engine.Run(0.6f);
+        Assert.False(coin);
+        Assert.Equal(1, stats.scorePickupsFound);
+        AimAt(player.transform.position + new Vector3(0, 1, 0));
+        Engine.Run(1.5f);
+        Assert.False(bird);
+        Assert.False(Fire(player).scoutDeployed);
+        Assert.False(gameController.inputStop);
+        Assert.Equal(player.transform, Fire(player).listener.transform.parent);
+        Assert.Empty(Engine.errors);
+    }
+
+    static string Text(string tag) { return Get<UILabel>(GameObject.FindGameObjectWithTag(tag)).text; }
+
+    [Fact]
+    public void PlayerHealthHealsAndHurtsWithinLimitsAndItsDeathCostsALife()
+    {
+        GameObject player = Play(5);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(40, 0, 0);
+        healthManager health = Get<healthManager>(player);
+        NewPlayerSounds sounds = Get<NewPlayerSounds>(player);
+        sounds.hurtSrc = Sound(player, "hurt");
+        sounds.healSrc = Sound(player, "heal");
+        sounds.deathSrc = Sound(player, "death");
+        HitIndicator flash = Level.Add<HitIndicator>(player);
+        Engine.Step(dt);
+        health.Heal(5, null);
+        Engine.Step(dt);
+        Assert.Equal(3, health.GetHealth());
+        Assert.True(sounds.healSrc.isPlaying);
+        Assert.Equal("3", Get<UILabel>(GameObject.Find("Health_Value")).text);
+        Assert.True(GameObject.Find("Health_Sprite_Container"));
+        health.Damage(1, 0, damType.physical, zombie);
+        Engine.Step(dt);
+        Assert.Equal(2, health.GetHealth());
+        Assert.True(sounds.hurtSrc.isPlaying && flash.isFlashing);
+        Assert.True(GameObject.Find("HealthSmall_Sprite_Container"));
+        gameController.Get().ModPlayerLives(2);
+        Engine.Step(dt);
+        int lives = int.Parse(Text("LivesValue"));
+        health.Damage(5, 0, damType.physical, zombie);
+        Engine.Step(dt);
+        Assert.Equal(0, health.GetHealth());
+        Assert.True(sounds.deathSrc.isPlaying);
+        Assert.Equal(lives - 1, int.Parse(Text("LivesValue")));
+        Assert.Equal(1, stats.levelDeaths);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void EnemyKilledByThePlayerAddsItsPointsAndKillStatsAndInvulnerabilityBlocksDamage()
+    {
+        GameObject player = Play(2);
+        healthManager enemy = Get<healthManager>(GameObject.Find("Zombie"));
+        enemy.pointValue = 5;
+        enemy.SetHealth(2);
+        enemy.enableInvulnerableToDamage = true;
+        Engine.Step(dt);
+        enemy.Damage(1, 0, damType.physical, player);
+        enemy.Damage(1, 0, damType.physical, player); // within the invulnerability time
+        Assert.Equal(1, enemy.GetHealth());
+        Engine.Run(1.1f);
+        enemy.Damage(1, 0, damType.physical, player);
+        Engine.Step(dt);
+        Assert.Equal("5", Text("ScoreValue"));
+        Assert.Equal(1, stats.kills);
+        Assert.Equal(1, stats.levelKills);
+
+        healthManager mine = Get<healthManager>(player);
+        mine.godmode = true;
+        Engine.Step(dt);
+        mine.Damage(1, 0, damType.physical, null);
+        Assert.Equal(1, mine.GetHealth());
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void HardModeKeepsThePlayersHealthAcrossDeaths()
+    {
+        GameObject player = Play(5);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        GameData.Get().isHardMode = true;
+        healthManager health = Get<healthManager>(player);
+        health.Heal(1, null);
+        Assert.Equal(2f, PlayerPrefs.GetFloat("SavedHealth"));
+        health.Damage(3, 0, damType.physical, null); // more than is left: the death resets it
+        Assert.Equal(health.StartingHealth, PlayerPrefs.GetFloat("SavedHealth"));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void PlayerContactWithAnEnemyCostsOneHealth()
+    {
+        GameObject player = Play(5);
+        Level.Add<playerCollisions>(player);
+        healthManager health = Get<healthManager>(player);
+        health.SetHealth(3);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        Engine.Step(dt);
+        GameObject crate = Level.Obj("Crate", "Enemy", 6, 0);
+        Level.Box(crate, 1, 2, false, 1);
+        Engine.Step(dt);
+        Assert.Equal(2, health.GetHealth());
+    }
+
+    [Fact]
+    public void PickupsGiveLifeBootsWeaponsAndTheScoutDialogAndEnemiesStealThem()
+    {
+        GameObject player = Play(40);
+        GameObject zombie = GameObject.Find("Zombie");
+        zombie.transform.position = new Vector3(20, 0, 0);
+        Level.Pickup<lifePickup>("Life", 40, null);
+        Level.Pickup<bootsPickup>("Boots", 40, null);
+        Level.Pickup<robotPickup>("Robo", 40, null);
+        Level.Pickup<teleporterPickup>("Tele", 40, null);
+        scorePickup stolen = Level.Pickup<scorePickup>("Stolen", 20, null);
+        stolen.pickupDelay = 0.5f;
+        int lives = int.Parse(Text("LivesValue"));
+        Engine.Step(dt);
+        Engine.Step(dt);
+        Assert.Equal(lives + 1, int.Parse(Text("LivesValue")));
+        Assert.Equal(1, stats.lifePickupsFound);
+        Assert.True(Get<Jump>(player).canDoubleJump);
+        Assert.True(gameController.hasRobot && gameController.hasTeleporter);
+        Assert.Equal(firemodes.teleporter, Fire(player).firemode);
+        Engine.Run(0.6f);
+        Assert.False(stolen);
+        Assert.Equal(0, stats.scorePickupsFound);
+
+        Level.Pickup<scoutPickup>("Scout", 40, null);
+        Engine.Step(dt);
+        Engine.Step(dt);
+        Assert.True(GameObject.FindGameObjectWithTag("BirdName"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, stats.lpsAcquired);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void PickupSpawnerPlacesItsPickupsAtTheSpawnLocations()
+    {
+        Level.Start(EngineLoopTests.Folder(), "E1L01");
+        pickupSpawner spawner = Level.Add<pickupSpawner>(GameObject.FindWithTag("GameController"));
+        GameObject coin = Engine.Prefab(Level.Obj("Coin", "Pickup"));
+        Level.Add<scorePickup>(coin);
+        spawner.pickUp = new[] { coin };
+        spawner.pickUpOdds = new[] { 100f };
+        spawner.chance = 100;
+        spawner.numPickups = 2;
+        foreach (float x in new[] { 10f, 30f, 50f }) Level.Add<pickupSpawnLocation>(Level.Obj("Spot", "Untagged", x, 3));
+        Engine.Step(dt);
+        Engine.Step(dt);
+        GameObject spawned = GameObject.Find("Coin(Clone)");
+        Assert.True(spawned);
+        Assert.Equal(3, spawned.transform.position.y);
+        Assert.Single(spawner.spawnPoints);
+        Assert.Equal(0, spawner.numPickups);
+    }
+
+    static GameObject Crate(float x, float y, GameObject corpse)
+    {
+        GameObject crate = Level.Obj("Crate", "Enemy", x, y);
+        Level.Add<Rigidbody>(crate).useGravity = false;
+        Level.Box(crate, 1, 1);
+        Level.Add<healthManager>(crate).corpsePrefab = corpse;
+        return crate;
+    }
+
+    static GameObject Shot(float x, float y)
+    {
+        GameObject shot = Level.Obj("Shot", "Bullet", x, y);
+        Level.Add<Rigidbody>(shot).useGravity = false;
+        shot.rigidbody.velocity = new Vector3(10, 0, 0);
+        Level.Box(shot, 0.3f, 0.3f, true);
+        return shot;
+    }
+
+    [Fact]
+    public void SimpleShotWithoutTypeOrSourceKillsAnEnemyAsPhysicalDamage()
+    {
+        Play(2);
+        GameObject corpse = Engine.Prefab(Level.Obj("CrateCorpse"));
+        GameObject crate = Crate(10, 5, corpse);
+        GameObject shot = Shot(8, 5);
+        Level.Add<projectileSimple>(shot);
+        Engine.Run(0.3f);
+        Assert.False(crate);
+        Assert.False(shot);
+        Assert.True(GameObject.Find("CrateCorpse(Clone)"));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ProjectilePhasesThroughPhaseTagsAndHitsUntilItsCountIsUsedUp()
+    {
+        Play(2);
+        GameObject pass = Level.Obj("Pass", "Pickup", 9, 5);
+        Level.Box(pass, 1, 1, true);
+        GameObject first = Crate(10, 5, null), second = Crate(12, 5, null), third = Crate(14, 5, null);
+        foreach (GameObject c in new[] { first, second, third }) Get<healthManager>(c).StartingHealth = 3;
+        GameObject shot = Shot(8, 5);
+        projectileDamage p = Level.Add<projectileDamage>(shot);
+        p.includedTags = new[] { "Enemy" };
+        p.excludedTags = new[] { "Terrain" };
+        p.phaseTags = new[] { "Pickup" };
+        p.numHits = 2;
+        Engine.Run(1f);
+        Assert.False(shot);
+        Assert.Equal(2, Get<healthManager>(first).GetHealth());
+        Assert.Equal(2, Get<healthManager>(second).GetHealth());
+        Assert.Equal(3, Get<healthManager>(third).GetHealth());
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void TeleportUpShotMovesItsTargetUpAndScaleOnTeleportRestoresItsSize()
+    {
+        Play(2);
+        GameObject crate = Crate(10, 5, null);
+        Level.Add<scaleOnTeleport>(crate);
+        GameObject shot = Shot(9.4f, 5);
+        shot.rigidbody.velocity = Vector3.zero;
+        projectileEnemyTeleportUp up = Level.Add<projectileEnemyTeleportUp>(shot);
+        up.includedTags = new[] { "Enemy" };
+        up.excludedTags = new string[0];
+        up.phaseTags = new string[0];
+        up.includedTerrainTags = new[] { "Terrain" };
+        up.dieOnCollision = false;
+        Engine.Run(0.5f);
+        Assert.InRange(crate.transform.position.y, 19f, 21f);
+        Engine.Run(3f);
+        Assert.Equal(Vector3.one, crate.transform.localScale);
+        Assert.Empty(Engine.errors);
+    }
+}
