@@ -249,6 +249,7 @@ public static class Level
             "Zombie1_Spawn", 1f, "Zombie1_Idle", 1f, "Zombie1_Walk", 1f, "Zombie1_Attack", 0.6f, "Zombie1_Die", 1f, "zapped", 1f);
         Add<healthManager>(go);
         Add<aiSounds>(go);
+        Add<aiState_spawnProp>(go);
         aiState_baseProp prop = Add<aiState_baseProp>(go);
         aiState_walkingProp walk = Add<aiState_walkingProp>(go);
         walk.walkAnimationName = "Zombie1_Walk";
@@ -256,13 +257,15 @@ public static class Level
         walk.idleAnimationName = "Zombie1_Idle";
         walk.moveSpeed = 1;
         walk.meleeDistance = 1.5f;
-        Add<aiState_deathProp>(go).corpsePrefab = corpse;
+        aiState_deathProp death = Add<aiState_deathProp>(go);
+        death.corpsePrefab = death.fireCorpsePrefab = death.shockCorpsePrefab = death.zombieCorpsePrefab = corpse;
         GameObject sight = Obj(name + "Sight", "Trigger", x, 0, go);
         Box(sight, 16, 4, true, 1);
         aiTarget_trigger target = Add<aiTarget_trigger>(sight);
         GameObject hit = Obj(name + "Hit", "Enemy", x, 0, go);
         Box(hit, 1, 2, true, 1);
         EnemyCollision contact = Add<EnemyCollision>(hit);
+        contact.enemyObject = go;
         ai_controller ai = Add<ai_controller>(go);
         ai.targetCollider = target;
         ai.idleTypeName = "aiState_idle";

@@ -450,8 +450,7 @@ public class ai_controller : MonoBehaviour{
 				deathState.SendMessage(deathMsg);
 			}
 			
-			// Dying turns the ai off and clears initialized, so the next Update initializes it
-			// again.
+			// Dying turns the ai off.
 			Disable();
 			break;
 		case states.zap:
@@ -722,13 +721,9 @@ public class ai_controller : MonoBehaviour{
 		}
 	}
 	
-	/// <summary>
-	/// Clearing initialized makes the next Update call Initialize again.
-	/// </summary>
 	public virtual void Disable() {
 		switched = false;
 		act = false;
-		initialized = false;
 		if(targetCollider) {
 			targetCollider.Disable();
 		}

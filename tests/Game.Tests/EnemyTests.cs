@@ -1,0 +1,131 @@
+using System.Linq;
+using SmoothMoves;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests
+{
+    // The level with its zombie (x=22, sight 14..30) and the player at the start (x=0).
+    static GameObject Zombie() { Level.Start(EngineLoopTests.Folder(), "E1L01"); return GameObject.Find("Zombie"); }
+    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
+    static string Clip(GameObject enemy) { return enemy.GetComponentsInChildren(typeof(BoneAnimation)).Cast<BoneAnimation>().First().clipName; }
+    static void Place(GameObject go, float x) { go.transform.position = new Vector3(x, 0, 0); }
+
+    [Fact]
+    public void ControllerAddsItsStatesAndFollowsTheTargetInAndOutOfSight()
+    {
+        GameObject z = Zombie();
+        ai_controller ai = z.GetComponent<ai_controller>();
+        aiSounds sounds = z.GetComponent<aiSounds>();
+        sounds.targetFoundClip = new AudioClip("found", 5);
+        sounds.targetFoundOdds = 100;
+        Engine.Step(0.02f);
+        Assert.Equal(states.spawn, ai.state);
+        Assert.True(z.GetComponent<aiState_walking>() && z.GetComponent<aiState_idle>() && z.GetComponent<aiState_death>() && z.GetComponent<aiState_zapped>());
+        Engine.Run(1.5f);
+        Assert.Equal(states.idle, ai.state);
+        Place(Player(), 17);
+        Engine.Run(1.5f);
+        Assert.Equal(Player(), ai.target);
+        Assert.Equal(states.active, ai.state);
+        Assert.True(sounds.targetFoundSrc.isPlaying);
+        Place(Player(), 2);
+        Engine.Run(2.5f);
+        Assert.Null(ai.target);
+        Assert.Equal(states.idle, ai.state);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void SpawnFreezesAndShieldsTheEnemyUntilItsClipEndsThenIdleLoops()
+    {
+        GameObject z = Zombie();
+        Engine.Run(0.1f);
+        Assert.Equal("Zombie1_Spawn", Clip(z));
+        Assert.Equal(RigidbodyConstraints.FreezeAll, z.rigidbody.constraints);
+        Assert.True(z.GetComponent<healthManager>().invulnerableToDamage);
+        Assert.False(z.GetComponent<ai_controller>().enemyCollision.collider.enabled);
+        Engine.Run(3f);
+        Assert.Equal(states.idle, z.GetComponent<ai_controller>().state);
+        Assert.Equal("Zombie1_Idle", Clip(z));
+        Assert.NotEqual(RigidbodyConstraints.FreezeAll, z.rigidbody.constraints);
+        Assert.False(z.GetComponent<healthManager>().invulnerableToDamage);
+        Assert.True(z.GetComponent<ai_controller>().enemyCollision.collider.enabled);
+    }
+
+    [Fact]
+    public void ZapPlaysItsClipWithHitsOffThenGoesIdle()
+    {
+        GameObject z = Zombie();
+        Engine.Run(1.5f);
+        ai_controller ai = z.GetComponent<ai_controller>();
+        ai.SetState(states.zap);
+        Engine.Run(1.1f);
+        Assert.Equal("zapped", Clip(z));
+        Assert.False(ai.enemyCollision.collider.enabled);
+        Engine.Run(2f);
+        Assert.Equal(states.idle, ai.state);
+        Assert.True(ai.enemyCollision.collider.enabled);
+    }
+
+    [Fact]
+    public void PlayerKillLeavesACorpseCountsTheKillAndRemovesTheEnemy()
+    {
+        GameObject z = Zombie();
+        Engine.Run(1.5f);
+        int before = achievementSys.Get().stats.rayKills;
+        z.GetComponent<healthManager>().Kill(damType.fire, Player());
+        Engine.Run(1.1f);
+        Assert.Equal("Zombie1_Die", Clip(z));
+        Assert.True(GameObject.Find("Corpse(Clone)"));
+        Assert.Equal(before + 1, achievementSys.Get().stats.rayKills);
+        Engine.Run(1.5f);
+        Assert.False(z);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ContactHurtsThePlayer()
+    {
+        GameObject z = Zombie();
+        Engine.Run(1.5f);
+        healthManager health = Player().GetComponent<healthManager>();
+        float before = health.GetHealth();
+        Place(Player(), 22);
+        Engine.Run(0.1f);
+        Assert.True(health.GetHealth() < before);
+    }
+
+    [Fact]
+    public void SwitchOnStopsASwitchableEnemyAndSwitchOffRestartsIt()
+    {
+        GameObject z = Zombie();
+        ai_controller ai = z.GetComponent<ai_controller>();
+        ai.canBeSwitched = true;
+        Engine.Run(1.5f);
+        Place(Player(), 16);
+        Engine.Send(z, "SwitchOn");
+        Engine.Run(2f);
+        Assert.Equal(states.idle, ai.state);
+        Engine.Send(z, "SwitchOff");
+        Engine.Run(1.5f);
+        Assert.Equal(states.active, ai.state);
+    }
+
+    class CountingSounds : aiSounds { public int idle; public override void PlayIdle() { idle++; } }
+
+    [Fact]
+    public void SwitchCyclesKeepOneProcessingLoop()
+    {
+        GameObject z = Zombie();
+        ai_controller ai = z.GetComponent<ai_controller>();
+        ai.canBeSwitched = true;
+        Object.Destroy(z.GetComponent<aiSounds>());
+        CountingSounds sounds = Level.Add<CountingSounds>(z);
+        Engine.Run(2.01f);
+        for (int i = 0; i < 3; i++) { Engine.Send(z, "SwitchOn"); Engine.Step(0.02f); Engine.Send(z, "SwitchOff"); Engine.Step(0.02f); }
+        sounds.idle = 0;
+        Engine.Run(4f);
+        Assert.InRange(sounds.idle, 3, 5);
+    }
+}
