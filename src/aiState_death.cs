@@ -199,7 +199,7 @@ public class aiState_death : aiState_base {
 	/// </summary>
 	public virtual void DoDeathStuff() {
 		bool a = true; //need a boolean for comparisons. forgive me
-		if (a == ai_controller.createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
+		if (a == ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
 			(gameController.Get().GetComponent(typeof(enemySpawner)) as enemySpawner).entityCount-=1; //decrease the count on enemySpawner
 		}
 		

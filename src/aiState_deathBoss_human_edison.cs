@@ -164,7 +164,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		
 		//death effects
 		if (gameObject.GetComponent(typeof(ai_controller)) as ai_controller){
-				if (a == ai_controller.createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
+				if (a == ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
 					//reduce the count on enemySpawner
 					(gameController.Get().GetComponent(typeof(enemySpawner)) as enemySpawner).entityCount-=1; 
 				}

@@ -106,7 +106,7 @@ using Boo.Lang;
 		{
 			// decrement the counter in the spawner
 			
-			if(ai_controller.createdBySpawner == instRight && gameController.Get().GetComponent(typeof(enemySpawner)))
+			if(((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner == instRight && gameController.Get().GetComponent(typeof(enemySpawner)))
 			{
 				((enemySpawner)gameController.Get().GetComponent(typeof(enemySpawner))).entityCount--;
 			}

@@ -64,7 +64,7 @@ public class ai_controller : MonoBehaviour{
 	
 	//spawner/creator
 	[System.NonSerialized] //hide from Inspector
-	static public bool createdBySpawner = false;
+	public bool createdBySpawner = false;
 	
 	// state prime
 	private bool prime;

@@ -292,7 +292,7 @@ public virtual void SpawnEntity(RaycastHit hit, int entityToSpawn, bool onscreen
 			spawn.GetComponent<ai_controller>().SetState(states.idle);
 		// entityCount only counts spawns that have an ai_controller.
 		entityCount++;
-		ai_controller.createdBySpawner = true;
+		spawn.GetComponent<ai_controller>().createdBySpawner = true;
 	}
     // Each spawn lowers the threshold by spawnThresholdWorth plus a roll up to rngThresholdWorth,
     // with a floor of 0.

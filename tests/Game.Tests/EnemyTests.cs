@@ -128,4 +128,61 @@ public class EnemyTests
         Engine.Run(4f);
         Assert.InRange(sounds.idle, 3, 5);
     }
+
+    // A walker prefab as a spawner's list holds it.
+    static GameObject EnemyPrefab(string name)
+    {
+        GameObject go = Level.Enemy(name, 0, GameObject.Find("gameController").GetComponent<gameController>().corpsePrefab);
+        Level.Add<hideOffCamera>(go);
+        return Engine.Prefab(go);
+    }
+
+    static enemySpawner Spawner(int threshold)
+    {
+        Zombie();
+        enemySpawner s = Level.Add<enemySpawner>(GameObject.Find("gameController"));
+        s.includedTags = new[] { "Terrain" };
+        s.spawnableEntities = new[] { EnemyPrefab("Spawnling") };
+        s.spawnableOdds = new[] { 100f };
+        s.onscreenSpawnerObject = s.offscreenSpawnerObject = new[] { Level.Obj("SpawnPoint", "Untagged", 40, 5) };
+        s.chanceToSpawn = 100;
+        s.startingThreshold = threshold;
+        s.incrThresholdPerSecond = s.rngThresholdPerSecond = 0;
+        return s;
+    }
+
+    [Fact]
+    public void SpawnerPutsEnemiesOnTaggedGroundInWavesUpToItsMax()
+    {
+        enemySpawner s = Spawner(200);
+        s.entityMax = s.entityMaxMax = 3;
+        Engine.Step(0.02f);
+        Assert.Equal(3, s.entityCount);
+        GameObject spawned = GameObject.Find("Spawnling(Clone)");
+        Assert.Equal(40f, spawned.transform.position.x);
+        Assert.Equal(0f, spawned.transform.position.y, 2);
+        Assert.Equal(hideTypes.kill, spawned.GetComponent<hideOffCamera>().type);
+        int before = s.threshold;
+        s.OnTeleportShot();
+        Assert.True(s.threshold > before);
+        Assert.Equal(3, s.entityCount);
+        Engine.Run(1.5f);
+        spawned.GetComponent<healthManager>().Kill(damType.physical, null);
+        Engine.Run(2.5f);
+        Assert.Equal(2, s.entityCount);
+    }
+
+    [Fact]
+    public void HandPlacedDeathsLeaveTheSpawnerCountAlone()
+    {
+        enemySpawner s = Spawner(20);
+        s.entityMax = s.entityMaxMax = 1;
+        Engine.Run(2.5f);
+        Assert.Equal(1, s.entityCount);
+        GameObject.Find("Zombie").GetComponent<healthManager>().Kill(damType.physical, null);
+        Engine.Run(3f);
+        Assert.Empty(Engine.errors);
+        Assert.False(GameObject.Find("Zombie"));
+        Assert.Equal(1, s.entityCount);
+    }
 }
