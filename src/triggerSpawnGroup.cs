@@ -174,7 +174,7 @@ public class triggerSpawnGroup : MonoBehaviour
 		
 		// hack to make it seem animated
 		if(spawn.GetComponent(typeof(ai_controller)) && skipSpawnState)
-			((ai_controller)spawn.GetComponent(typeof(ai_controller))).SetState( states.idle);
+			((ai_controller)spawn.GetComponent(typeof(ai_controller))).startState = states.idle;
 	}
 	
 	
@@ -193,7 +193,7 @@ public class triggerSpawnGroup : MonoBehaviour
 		
 		// hack to make it seem animated
 		if(spawn.GetComponent(typeof(ai_controller)) && skipSpawnState)
-			((ai_controller)spawn.GetComponent(typeof(ai_controller))).SetState( states.idle);
+			((ai_controller)spawn.GetComponent(typeof(ai_controller))).startState = states.idle;
 	}
 	
 	

@@ -185,4 +185,40 @@ public class EnemyTests
         Assert.False(GameObject.Find("Zombie"));
         Assert.Equal(1, s.entityCount);
     }
+
+    static T Trigger<T>(float x) where T : Component { GameObject go = Level.Obj(typeof(T).Name, "Trigger", x, 0); Level.Box(go, 1, 4, true); return Level.Add<T>(go); }
+
+    [Fact]
+    public void SpawnTriggersSwitchRaiseAndSpawnWhileThePlayerIsInside()
+    {
+        enemySpawner s = Spawner(0);
+        Trigger<triggerSpawnDisabler>(3);
+        Trigger<triggerSpawnWave>(6).modThreshold = 50;
+        triggerSpawnEntity single = Trigger<triggerSpawnEntity>(9);
+        single.spawnPrefab = s.spawnableEntities[0];
+        triggerSpawnGroup group = Trigger<triggerSpawnGroup>(12);
+        group.spawnableEntities = new[] { EnemyPrefab("Grouper") };
+        group.spawnableOdds = new[] { 100f };
+        group.numSpawns = 2;
+        group.totalSpawns = 3;
+        group.skipSpawnState = true;
+        Engine.Step(0.02f);
+        Place(Player(), 3);
+        Engine.Step(0.02f);
+        Assert.False(s.spawning);
+        Place(Player(), 0);
+        Engine.Step(0.02f);
+        Assert.True(s.spawning);
+        Place(Player(), 6);
+        Engine.Step(0.02f);
+        Assert.True(s.entityCount > 0);
+        Place(Player(), 9);
+        Engine.Run(0.04f);
+        Assert.False(single);
+        Place(Player(), 12);
+        Engine.Run(1.1f);
+        GameObject grouper = GameObject.Find("Grouper(Clone)");
+        Assert.Equal(12f, grouper.transform.position.x);
+        Assert.Equal(states.idle, grouper.GetComponent<ai_controller>().state);
+    }
 }
