@@ -221,4 +221,45 @@ public class EnemyTests
         Assert.Equal(12f, grouper.transform.position.x);
         Assert.Equal(states.idle, grouper.GetComponent<ai_controller>().state);
     }
+
+    [Fact]
+    public void EnemyBulletHurtsThePlayerAndBreaksOnTerrain()
+    {
+        Zombie();
+        Engine.Run(0.5f);
+        healthManager health = Player().GetComponent<healthManager>();
+        float before = health.GetHealth();
+        GameObject[] shots = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            shots[i] = Level.Obj("Bullet", "Enemy", i == 0 ? 0 : 40, i == 0 ? 1 : 0);
+            Level.Add<Rigidbody>(shots[i]).useGravity = false;
+            Level.Box(shots[i], 0.3f, 0.3f, true);
+            Level.Add<enemyProjectile>(shots[i]);
+        }
+        Engine.Run(0.06f);
+        Assert.True(health.GetHealth() < before);
+        Assert.False(shots[0]);
+        Assert.False(shots[1]);
+    }
+
+    [Fact]
+    public void OffScreenEnemiesHideAndComeBackOrAreKilled()
+    {
+        GameObject z = Zombie();
+        foreach (var edge in new[] { ("ScreenLeft", -10f, 2f), ("ScreenRight", 10f, 2f), ("ScreenTop", 0f, 12f), ("ScreenBottom", 0f, -6f) })
+            Level.Obj(edge.Item1, "Untagged", edge.Item2, edge.Item3);
+        Level.Add<UnhideObjects>(GameObject.Find("gameController"));
+        Level.Add<hideOffCamera>(z).type = hideTypes.hide;
+        GameObject other = Level.Enemy("Far", 40, GameObject.Find("gameController").GetComponent<gameController>().corpsePrefab);
+        Level.Add<hideOffCamera>(other).type = hideTypes.kill;
+        Engine.Run(0.1f);
+        Assert.False(z.activeSelf);
+        GameObject.Find("ScreenRight").transform.position = new Vector3(30, 2, 0);
+        Engine.Run(0.5f);
+        Assert.True(z.activeSelf);
+        Engine.Run(4f);
+        Assert.False(other);
+        Assert.Empty(Engine.errors);
+    }
 }
