@@ -262,4 +262,18 @@ public class EnemyTests
         Assert.False(other);
         Assert.Empty(Engine.errors);
     }
+
+    [Fact]
+    public void WalkerApproachesTheTargetAndLungesInMeleeRange()
+    {
+        GameObject z = Zombie();
+        Engine.Run(2.1f);
+        Place(Player(), 16);
+        Engine.Run(2f);
+        Assert.True(z.GetComponent<aiState_walking>().GetDirection());
+        Assert.Equal(-1f, z.rigidbody.velocity.x);
+        for (int i = 0; i < 60 && Clip(z) != "Zombie1_Attack"; i++) { Place(Player(), z.transform.position.x - 1.3f); Engine.Step(0.02f); }
+        Assert.Equal("Zombie1_Attack", Clip(z));
+        Assert.Equal(-2f, z.rigidbody.velocity.x);
+    }
 }
