@@ -86,6 +86,9 @@ public class aiState_deathBoss_human_edison : aiState_base {
 			crawlSpeed = 1f;
 		}
 		
+		//hookup to controller
+		if (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp)
+			controller = (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp).controller;
 		
 		
 	}	
