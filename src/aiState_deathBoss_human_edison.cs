@@ -86,6 +86,9 @@ public class aiState_deathBoss_human_edison : aiState_base {
 			crawlSpeed = 1f;
 		}
 		
+		//hookup to controller
+		if (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp)
+			controller = (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp).controller;
 		
 		
 	}	
@@ -164,7 +167,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		
 		//death effects
 		if (gameObject.GetComponent(typeof(ai_controller)) as ai_controller){
-				if (a == ai_controller.createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
+				if (a == ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
 					//reduce the count on enemySpawner
 					(gameController.Get().GetComponent(typeof(enemySpawner)) as enemySpawner).entityCount-=1; 
 				}
