@@ -11,7 +11,7 @@ public class WeaponsTests
     {
         fireProjectile.scoutDead = false; // statics outlive a scene, as in the engine
         Level.Start(EngineLoopTests.Folder(), "E1L01");
-        Engine.Step(dt);
+        Engine.Run(1.1f); // the zombie's spawn clip runs out
         GameObject player = gameController.player;
         player.transform.position = new Vector3(x, 0, 0);
         Engine.Step(dt);
@@ -94,7 +94,7 @@ public class WeaponsTests
         Press(); // within the rate of fire: no second shot
         Assert.True(sounds.laserSrc.isPlaying);
         Assert.Equal(1, stats.rayShots);
-        Engine.Run(2f);
+        Engine.Run(3f);
         Assert.False(zombie);
         Assert.Equal(1, stats.rayHits);
         Assert.Equal(1, stats.rayKills);
