@@ -175,10 +175,12 @@ public static class Level
         fire.FirePositionName = "FirePosition";
         fire.FiremodeButtonsName = firemodeButtons;
         fire.FiremodeButtons = new UISlicedSprite[firemodeButtons.Length];
+        fire.listener = Obj("Listener", "Untagged", 0, 0, player);
         Add<playerSounds>(player);
         Add<NewPlayerSounds>(player);
         Add<DirectionChecker>(player);
         Add<TBWCharacterInput>(player);
+        Add<RaycastCharacterController>(player);
         GameObject pc = Obj("playerCollider", "playerCollider", 0, 0, player);
         Box(pc, 1, 2, true, 1);
         Add<PlayerBelowWorld>(player).corpsePrefab = corpse;

@@ -109,6 +109,7 @@ public class dieInVoid : MonoBehaviour
         {
             if (debugBehavior) print("Killing " + gameObject.name + " as player.");
             StartCoroutine(gameController.Get().KillPlayer(damType.shock));
+            enabled = false; // one fall, one death: no more kills while the player is still out of bounds
         }
         else
         {

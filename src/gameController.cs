@@ -819,7 +819,7 @@ public class gameController : MonoBehaviour {
 
         if ( player && ( fireProjectile ) player.GetComponent( typeof( fireProjectile ) ) ) {
             // Leaving scout mode frees input and stops the camera from following the scout.
-            if ( ( (fireProjectile) player.GetComponent( typeof( fireProjectile ) ) ).firemode != firemodes.scout ) {
+            if ( ( (fireProjectile) player.GetComponent( typeof( fireProjectile ) ) ).firemode != firemodes.scout && !goalHit ) {
                 inputStop = false;
                 if ( ( revCamera ) Camera.main.GetComponent( typeof( revCamera ) ) ) ( (revCamera) Camera.main.GetComponent( typeof( revCamera ) ) ).DisableFollowScout();
             }
