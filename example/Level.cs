@@ -167,7 +167,7 @@ public static class Level
         Add<Jump>(player);
         Add<onGround>(player);
         Add<onLadder>(player);
-        Add<healthManager>(player);
+        Add<healthManager>(player).IsPlayer = true;
         fireProjectile fire = Add<fireProjectile>(player);
         fire.skeleton = skeleton;
         fire.skeletonTransform = visual.transform;

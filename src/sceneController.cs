@@ -151,6 +151,7 @@ public class sceneController : MonoBehaviour
 		GameData.Get().ironmanValid			=	true;
 		GameData.Get().ironmanHardValid		=	false;
 		PlayerPrefs.SetInt( "Player Lives", StartingLives );
+		PlayerPrefs.SetInt( "Player Score", 0 );
 		
 		if (achievementSys.Get())
 			achievementSys.Get().stats.gameCount++;
@@ -164,6 +165,7 @@ public class sceneController : MonoBehaviour
 		GameData.Get().ironmanValid			=	false;
 		GameData.Get().ironmanHardValid		=	true;
 		PlayerPrefs.SetInt( "Player Lives", StartingLivesHard );
+		PlayerPrefs.SetInt( "Player Score", 0 );
 		PlayerPrefs.SetFloat( "SavedHealth", StartingHealthHard );
 		
 		if (achievementSys.Get())
