@@ -173,7 +173,6 @@ public static class Level
         Add<onGround>(player);
         Add<onLadder>(player);
         Add<healthManager>(player).IsPlayer = true;
-        Add<RaycastCharacterController>(player);
         fireProjectile fire = Add<fireProjectile>(player);
         fire.skeleton = skeleton;
         fire.skeletonTransform = visual.transform;
@@ -187,6 +186,7 @@ public static class Level
         Add<NewPlayerSounds>(player);
         Add<DirectionChecker>(player);
         Add<TBWCharacterInput>(player);
+        Add<RaycastCharacterController>(player);
         GameObject pc = Obj("playerCollider", "playerCollider", 0, 0, player);
         Box(pc, 1, 2, true, 1);
         Add<PlayerBelowWorld>(player).corpsePrefab = corpse;
