@@ -47,7 +47,10 @@ public static class Level
         {
             GameObject data = Obj("GameData");
             Add<GameSettings>(data);
-            Add<GameSettingsAudio>(data);
+            GameSettingsAudio audio = Add<GameSettingsAudio>(data);
+            // the audio defaults a first run and "reset settings" start from
+            audio.defaultMasterVolume = audio.defaultMusicVolume = 1;
+            audio.defaultMasterEnabled = audio.defaultMusicEnabled = true;
             Add<GameSettingsVideo>(data);
             Add<GameSettingsInput>(data);
             Add<GameSettingsGameplay>(data);

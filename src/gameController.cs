@@ -1175,7 +1175,6 @@ public class gameController : MonoBehaviour {
         CrunchGameData();
         ClearPrefs( "Game Started" );
         SaveGamePrefs();
-        if ( achievementSys.Get() ) achievementSys.Get().ClearLevelValues();
     }
 
     virtual public void CrunchGameData() {

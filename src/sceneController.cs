@@ -215,8 +215,8 @@ public class sceneController : MonoBehaviour
 		if (i == pages.Length)
 			i = 0;
 		
-		pages[i].SetActive(false);
-		pages[i++].SetActive(true);
+		pages[i++].SetActive(false);
+		pages[i % pages.Length].SetActive(true);
 	}
 	
 	public virtual void PopUpStats()

@@ -16,6 +16,7 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
         static string pendingLevel;
+        static bool loadedOutsideFrame; // a LoadLevel made outside a frame: OnLevelWasLoaded at the next Step
         internal static bool inFrame;
         internal static int frameCount;
         static float fixedAccum;
@@ -36,7 +37,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); routines.Clear(); destroyQueue.Clear(); log.Clear(); errors.Clear(); scenes.Clear();
-            pendingLevel = null; inFrame = false; quit = false; frameCount = 0; fixedAccum = 0; sceneBuilder = null;
+            pendingLevel = null; loadedOutsideFrame = false; inFrame = false; quit = false; frameCount = 0; fixedAccum = 0; sceneBuilder = null;
             Time.time = 0; Time.realTime = 0; Time.timeScale = 1; Time.deltaTime = 0;
             Input.Clear();
             Random.rng = new System.Random(seed);
@@ -71,6 +72,12 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             WakeAll();
+            if (loadedOutsideFrame)
+            {
+                loadedOutsideFrame = false;
+                foreach (MonoBehaviour b in Behaviours())
+                    if (b.onEnableSent) Call(b, "OnLevelWasLoaded", new object[] { Application.loadedLevel });
+            }
             foreach (MonoBehaviour b in Behaviours())
                 if (!b.started && b.onEnableSent && !b.destroyed) { b.started = true; Call(b, "Start", null); }
             fixedAccum += dt * Time.timeScale;
@@ -100,7 +107,7 @@ namespace UnityEngine
             inFrame = false;
         }
 
-        internal static void RequestLevel(string name) { pendingLevel = name; if (!inFrame) Load(); }
+        internal static void RequestLevel(string name) { pendingLevel = name; if (!inFrame) { Load(); loadedOutsideFrame = true; } }
 
         static void Load()
         {
