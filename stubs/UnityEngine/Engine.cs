@@ -41,6 +41,7 @@ namespace UnityEngine
             Time.time = 0; Time.realTime = 0; Time.timeScale = 1; Time.deltaTime = 0;
             Input.Clear();
             Random.rng = new System.Random(seed);
+            PlayerPrefs.Flush();
             Application.Reset(dataFolder);
             PlayerPrefs.Load();
             AudioListener.volume = 1; AudioListener.pause = false;

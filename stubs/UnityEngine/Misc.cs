@@ -47,6 +47,7 @@ namespace UnityEngine
         static bool dirty;
         static string File { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
 
+        static PlayerPrefs() { AppDomain.CurrentDomain.ProcessExit += (s, e) => Flush(); }
         internal static void Load()
         {
             values = new Dictionary<string, string>();
@@ -70,10 +71,11 @@ namespace UnityEngine
         static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n"); }
         static string Unescape(string s) { return s.Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\"); }
         static string Get(string key, string type) { string v; return values.TryGetValue(key, out v) && v.StartsWith(type) ? v.Substring(2) : null; }
-        static void Set(string key, string value) { values[key] = value; dirty = true; if (!Engine.inFrame) Flush(); }
+        // written at the end of each frame, before Engine.Reset and at exit
+        static void Set(string key, string value) { values[key] = value; dirty = true; }
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { dirty |= values.Remove(key); if (!Engine.inFrame) Flush(); }
+        public static void DeleteKey(string key) { dirty |= values.Remove(key); }
         public static int GetInt(string key) { string v = Get(key, "i:"); return v == null ? 0 : int.Parse(v); }
         public static float GetFloat(string key) { string v = Get(key, "f:"); return v == null ? 0 : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
         public static string GetString(string key) { return Get(key, "s:") ?? ""; }
