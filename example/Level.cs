@@ -52,7 +52,10 @@ public static class Level
             audio.defaultMasterVolume = audio.defaultMusicVolume = 1;
             audio.defaultMasterEnabled = audio.defaultMusicEnabled = true;
             Add<GameSettingsVideo>(data);
-            Add<GameSettingsInput>(data);
+            GameSettingsInput input = Add<GameSettingsInput>(data);
+            // the joystick cursor speeds the sensitivity sliders (0..1) give
+            input.inputJoyThresholdVDefault = 0.15f;
+            input.inputJoyThresholdHDefault = 0.1f;
             Add<GameSettingsGameplay>(data);
             Add<GameData>(data);
         }

@@ -13,7 +13,7 @@ public virtual void Start()
 
 public virtual void OnClick()
 {
-
+	Screen.fullScreen = !Screen.fullScreen;
 }
 
 

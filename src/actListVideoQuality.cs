@@ -43,7 +43,7 @@ public virtual void StartPopulate()
 
 public virtual void StartSelected()
 {
-	selectedIndex = PlayerPrefs.GetInt("actListVideoQuality");
+	selectedIndex = QualitySettings.GetQualityLevel();
 	
 	popupList.selection = popupList.items[selectedIndex];
 	GameData.Get().settings.ForceApply();
@@ -69,7 +69,7 @@ public virtual void OnSelectionChange()
 		if( debugBehavior )
 			Debug.Log( "Setting quality setting to : [" + selectedIndex + "] " + names[selectedIndex] );
 		
-		PlayerPrefs.SetInt("actListVideoQuality", selectedIndex );
+		QualitySettings.SetQualityLevel( selectedIndex );
 		GameData.Get().settings.Save();
 		GameData.Get().settings.ForceApply();
 	}

@@ -51,7 +51,7 @@ public virtual void StartPopulate()
 
 public virtual void StartSelected()
 {
-	selectedIndex = PlayerPrefs.GetInt("actListVideoResolution");
+	selectedIndex = System.Math.Max( 0, popupList.items.IndexOf( currentResName ) );
 	
 	popupList.selection = popupList.items[selectedIndex];
 	
@@ -78,7 +78,7 @@ public virtual void OnSelectionChange()
 			if( debugBehavior )
 				Debug.Log( "Setting resolution to : [" + selectedIndex + "] " + resolutionNames[selectedIndex] );
 			
-			PlayerPrefs.SetInt("actListVideoResolution", selectedIndex );
+			Screen.SetResolution( resolutions[selectedIndex].width, resolutions[selectedIndex].height, Screen.fullScreen );
 			GameData.Get().settings.Save();
 			GameData.Get().settings.ForceApply();
 		}

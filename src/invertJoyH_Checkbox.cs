@@ -41,6 +41,7 @@ public class invertJoyH_Checkbox : MonoBehaviour
     {
         isChecked = enabled;
         GameData.Get().settings.input.invertJoyX = enabled;
+        GameData.Get().settings.input.Save();
     }
 
     public virtual void Main()

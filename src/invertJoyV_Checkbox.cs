@@ -41,6 +41,7 @@ public class invertJoyV_Checkbox : MonoBehaviour
     {
         isChecked = enabled;
         GameData.Get().settings.input.invertJoyY = enabled;
+        GameData.Get().settings.input.Save();
     }
 
     public virtual void Main()

@@ -87,7 +87,8 @@ namespace UnityEngine
     public static class Application
     {
         static string folder = "playerdata";
-        internal static void Reset(string dataFolder) { folder = Path.GetFullPath(dataFolder); loadedLevelName = ""; loadedLevel = 0; targetFrameRate = -1; }
+        internal static void Reset(string dataFolder) { folder = Path.GetFullPath(dataFolder); loadedLevelName = ""; loadedLevel = 0; targetFrameRate = -1;
+            Screen.SetResolution(1280, 720, false); QualitySettings.SetQualityLevel(3); QualitySettings.vSyncCount = 0; }
         public static bool isEditor { get { return false; } }
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
