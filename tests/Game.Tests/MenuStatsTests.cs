@@ -123,6 +123,16 @@ public class MenuStatsTests
             Engine.Step(0.02f);
             Assert.Equal(handler == "LoadSelect" ? "LevelSelect" : handler == "QuitToMenu" ? "MainMenu" : handler, Application.loadedLevelName);
         }
+        Application.LoadLevel("Intro"); // a cinematic: the first Pause shows the skip button, the second skips
+        sceneController intro = GameObject.Find("sceneController").GetComponent<sceneController>();
+        intro.skipButton = Level.Obj("Skip");
+        AdvancedMovieTexture movie = Level.Add<AdvancedMovieTexture>(GameObject.Find("Main Camera"));
+        Engine.Step(0.02f);
+        Assert.False(intro.skipButton.activeSelf);
+        for (int press = 0; press < 2; press++) { Engine.SetButton("Pause", true); Engine.Step(0.02f); Engine.SetButton("Pause", false); Engine.Step(0.02f); }
+        Assert.True(movie.paused);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Engine.Step(0.02f);
         Engine.Send(GameObject.Find("ExitGameButton"), "OnClick");
         Engine.Step(0.02f);
         Assert.True(Engine.quit);
@@ -183,6 +193,11 @@ public class MenuStatsTests
         Assert.True(buttons[1].collider.enabled);
         Assert.False(buttons[2].collider.enabled);
         Engine.Send(buttons[1].gameObject, "OnClick");
+        Engine.Step(0.02f);
+        Assert.Equal("E1L02", Application.loadedLevelName);
+        Application.LoadLevel("MainMenu");
+        Engine.Step(0.02f);
+        Engine.Send(GameObject.Find("ContinueGameButton"), "OnClick");
         Engine.Step(0.02f);
         Assert.Equal("E1L02", Application.loadedLevelName);
 
