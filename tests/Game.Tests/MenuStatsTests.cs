@@ -244,6 +244,7 @@ public class MenuStatsTests
             GameObject player = Level.Obj("BGMPlayer");
             Level.Add<AudioSource>(player);
             Level.Add<bgmSingleton>(player);
+            if (name == "Credits") Level.Add<AudioSource>(Level.Obj("ScenePlayer")).gameObject.AddComponent(typeof(sceneBGMPlayer));
         };
         Application.LoadLevel("MainMenu");
         Engine.Step(0.02f);
@@ -274,6 +275,15 @@ public class MenuStatsTests
         GameData.Get().settings.sound.ToggleMusicOff();
         Engine.Step(0.02f);
         Assert.False(music.isPlaying);
+
+        Application.LoadLevel("Credits"); // the per-scene player follows the same mute
+        AudioSource scenePlayer = GameObject.Find("ScenePlayer").GetComponent<AudioSource>();
+        Engine.Step(0.02f);
+        Assert.Same(menuTrack, scenePlayer.clip);
+        Assert.False(scenePlayer.isPlaying);
+        GameData.Get().settings.sound.ToggleMusicOn();
+        Engine.Run(1.1f);
+        Assert.True(scenePlayer.isPlaying && music.isPlaying);
         Assert.Empty(Engine.errors);
     }
 }
