@@ -47,9 +47,15 @@ public static class Level
         {
             GameObject data = Obj("GameData");
             Add<GameSettings>(data);
-            Add<GameSettingsAudio>(data);
+            GameSettingsAudio audio = Add<GameSettingsAudio>(data);
+            // the audio defaults a first run and "reset settings" start from
+            audio.defaultMasterVolume = audio.defaultMusicVolume = 1;
+            audio.defaultMasterEnabled = audio.defaultMusicEnabled = true;
             Add<GameSettingsVideo>(data);
-            Add<GameSettingsInput>(data);
+            GameSettingsInput input = Add<GameSettingsInput>(data);
+            // the joystick cursor speeds the sensitivity sliders (0..1) give
+            input.inputJoyThresholdVDefault = 0.15f;
+            input.inputJoyThresholdHDefault = 0.1f;
             Add<GameSettingsGameplay>(data);
             Add<GameData>(data);
         }
