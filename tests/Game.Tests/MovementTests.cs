@@ -260,8 +260,8 @@ public class MovementTests
         Engine.SetAxis("Joy Mouse X", -0.1f);
         Engine.SetAxis("Joy Mouse Y", 0.2f);
         Engine.Step(dt);
-        // deflection x threshold (10 across, 15 up) x 100 pixels a frame
-        Assert.Equal(new Vector3(412, 684, 0), Input.mousePosition);
+        // deflection x threshold (0.1 across, 0.15 up) x 100 pixels a frame
+        Assert.Equal(new Vector3(511, 387, 0), Input.mousePosition);
         // the cursor takes the mouse before the pad moves it on
         Vector3 seen = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Engine.Step(dt);
