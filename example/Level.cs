@@ -226,6 +226,10 @@ public static class Level
         Add<projectileSource>(laser);
         Add<destroyAfterDelay>(laser).destroyAfter = 2f;
         fire.Projectile = laser;
+        // the other weapons' prefabs
+        fire.teleProjectile = TeleField();
+        fire.roboProjectile = Robot();
+        fire.scoutProjectile = Scout();
         fire.rateOfFireLaser = 0.3f;
 
         // pickups, a checkpoint, an enemy and the goal along the way
@@ -240,6 +244,52 @@ public static class Level
     }
 
     static GameObject Prefab(string name, string tag = "Untagged") { return Engine.Prefab(Obj(name, tag)); }
+
+    static GameObject TeleField()
+    {
+        GameObject f = Engine.Prefab(Obj("TeleField", "Bullet"));
+        Add<Rigidbody>(f).isKinematic = true;
+        Box(f, 4, 1, true).center = new Vector3(2, 0, 0);
+        projectileTeleporterCapture c = Add<projectileTeleporterCapture>(f);
+        c.teleportCaptureTags = new[] { "Enemy", "Box" };
+        c.teleportRecieverTags = new[] { "Terrain" };
+        c.teleportBossTags = new[] { "EnemyBoss" };
+        c.teleportBackfireTags = new[] { "EnemyZap" };
+        c.teleportKnockbackTags = new[] { "Trap" };
+        return f;
+    }
+
+    static GameObject Robot()
+    {
+        GameObject r = Engine.Prefab(Obj("Robot", "Terrain"));
+        Rigidbody body = Add<Rigidbody>(r);
+        body.isKinematic = true;
+        body.useGravity = false;
+        Box(r, 2, 0.5f);
+        Add<Renderer>(r);
+        roboMode mode = Add<roboMode>(r);
+        mode.container = r;
+        mode.newRobotPlatform = Add<NewRobotPlatform>(r);
+        GameObject top = Obj("RobotTop", "Untagged", 0, 0.5f, r);
+        Box(top, 2, 0.6f, true);
+        mode.roboPlatform = Add<roboPlatform>(top);
+        mode.roboPlatform.robomode = mode;
+        return r;
+    }
+
+    static GameObject Scout()
+    {
+        GameObject s = Engine.Prefab(Obj("Scout", "LifePartner"));
+        Add<Rigidbody>(s).useGravity = false;
+        Box(s, 1, 1);
+        Skeleton(s, Obj("ScoutVisual", "Untagged", 0, 0, s), new string[0], "fly", 1f, "death red", 0.5f);
+        birdMovement move = Add<birdMovement>(s);
+        move.skeleton = s;
+        move.speed = 5;
+        Add<lifePartnerAnim>(s).BirdMovement = move;
+        return s;
+    }
+
 
     public static T Pickup<T>(string name, float x, GameObject text) where T : pickup
     {
@@ -264,6 +314,7 @@ public static class Level
         Add<healthManager>(go);
         Add<aiSounds>(go);
         Add<aiState_spawnProp>(go);
+        Add<DontGoThroughThings>(go);
         aiState_baseProp prop = Add<aiState_baseProp>(go);
         aiState_walkingProp walk = Add<aiState_walkingProp>(go);
         walk.walkAnimationName = "Zombie1_Walk";
@@ -276,7 +327,7 @@ public static class Level
         GameObject sight = Obj(name + "Sight", "Trigger", x, 0, go);
         Box(sight, 16, 4, true, 1);
         aiTarget_trigger target = Add<aiTarget_trigger>(sight);
-        GameObject hit = Obj(name + "Hit", "Enemy", x, 0, go);
+        GameObject hit = Obj(name + "Hit", "Trigger", x, 0, go);
         Box(hit, 1, 2, true, 1);
         EnemyCollision contact = Add<EnemyCollision>(hit);
         contact.enemyObject = go;

@@ -31,52 +31,6 @@ public class WeaponsTests
     static AudioSource Sound(GameObject player, string name) { AudioSource a = Level.Add<AudioSource>(player); a.clip = new AudioClip(name, 1); return a; }
     static fireProjectile Fire(GameObject player) { return Get<fireProjectile>(player); }
 
-    // The weapons' prefabs, wired as the player's fireProjectile holds them.
-    static GameObject TeleField()
-    {
-        GameObject f = Engine.Prefab(Level.Obj("TeleField", "Bullet"));
-        Level.Add<Rigidbody>(f).isKinematic = true;
-        Level.Box(f, 4, 1, true).center = new Vector3(2, 0, 0);
-        projectileTeleporterCapture c = Level.Add<projectileTeleporterCapture>(f);
-        c.teleportCaptureTags = new[] { "Enemy", "Box" };
-        c.teleportRecieverTags = new[] { "Terrain" };
-        c.teleportBossTags = new[] { "EnemyBoss" };
-        c.teleportBackfireTags = new[] { "EnemyZap" };
-        c.teleportKnockbackTags = new[] { "Trap" };
-        return f;
-    }
-
-    static GameObject Robot()
-    {
-        GameObject r = Engine.Prefab(Level.Obj("Robot", "Terrain"));
-        Rigidbody body = Level.Add<Rigidbody>(r);
-        body.isKinematic = true;
-        body.useGravity = false;
-        Level.Box(r, 2, 0.5f);
-        Level.Add<Renderer>(r);
-        roboMode mode = Level.Add<roboMode>(r);
-        mode.container = r;
-        mode.newRobotPlatform = Level.Add<NewRobotPlatform>(r);
-        GameObject top = Level.Obj("RobotTop", "Untagged", 0, 0.5f, r);
-        Level.Box(top, 2, 0.6f, true);
-        mode.roboPlatform = Level.Add<roboPlatform>(top);
-        mode.roboPlatform.robomode = mode;
-        return r;
-    }
-
-    static GameObject Scout()
-    {
-        GameObject s = Engine.Prefab(Level.Obj("Scout", "LifePartner"));
-        Level.Add<Rigidbody>(s).useGravity = false;
-        Level.Box(s, 1, 1);
-        Level.Skeleton(s, Level.Obj("ScoutVisual", "Untagged", 0, 0, s), new string[0], "fly", 1f, "death red", 0.5f);
-        birdMovement move = Level.Add<birdMovement>(s);
-        move.skeleton = s;
-        move.speed = 5;
-        Level.Add<lifePartnerAnim>(s).BirdMovement = move;
-        return s;
-    }
-
     [Fact]
     public void LaserShotAtTheEnemyKillsItAndCountsTheRayStats()
     {
@@ -105,7 +59,6 @@ public class WeaponsTests
     public void TeleporterCapturesTheEnemyIntoLimboAndReleasesItAtTheReceiver()
     {
         GameObject player = Play(18);
-        Fire(player).teleProjectile = TeleField();
         GameObject glow = Level.Obj("LimboGlow");
         Level.Add<limboParticle>(Level.Obj("LimboParticle")).gi = glow;
         gameController.Get().SetTeleporter(true);
@@ -146,7 +99,6 @@ public class WeaponsTests
     public void RobotPlatformDeploysPausesAndDropsAfterItsLifespanUnderThePlayer()
     {
         GameObject player = Play(18);
-        Fire(player).roboProjectile = Robot();
         gameController.Get().SetRobot(true);
         Vector3 muzzle = Fire(player).FirePosition.transform.position;
         Engine.Run(1f);
@@ -177,7 +129,6 @@ public class WeaponsTests
     public void LeavingRobotModeDropsThePlatformWhichShocksEnemiesAndRunsTheHudCooldown()
     {
         GameObject player = Play(18);
-        Fire(player).roboProjectile = Robot();
         gameController.Get().SetRobot(true);
         GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         Engine.Run(1f);
@@ -206,7 +157,6 @@ public class WeaponsTests
     public void ScoutFliesToTheCursorWithTheControlsThenDiesOnAnEnemyAndCoolsDown()
     {
         GameObject player = Play(18);
-        Fire(player).scoutProjectile = Scout();
         gameController.Get().SetScout(true);
         GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         AimAt(new Vector3(26, 5, 0));
@@ -245,7 +195,6 @@ public class WeaponsTests
     {
         GameObject player = Play(18);
         GameObject.FindGameObjectWithTag("playerCollider").collider.isTrigger = false;
-        Fire(player).scoutProjectile = Scout();
         gameController.Get().SetScout(true);
         GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         scorePickup coin = Level.Pickup<scorePickup>("Coin", 21, null);
