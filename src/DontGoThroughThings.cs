@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps a fast object from passing through colliders between two physics steps. Each step a ray
-/// is cast from the previous position to the current one; if it crosses a solid collider the
-/// object is pulled back to the hit point.
+/// Keeps a fast object from passing through colliders between two physics steps. When a step moves
+/// it further than half its own collider's smallest size, a ray is cast from the previous position to
+/// the current one; if it crosses a solid collider the object is pulled back to the hit point.
 /// </summary>
 [System.Serializable]
 public class DontGoThroughThings : MonoBehaviour
@@ -23,7 +23,8 @@ public class DontGoThroughThings : MonoBehaviour
 		Vector3 movement = transform.position - previousPosition;
 		float distance = movement.magnitude;
 
-		if (distance > 0)
+		Vector3 size = gameObject.collider ? gameObject.collider.bounds.size : Vector3.zero;
+		if (distance > System.Math.Min(size.x, System.Math.Min(size.y, size.z)) * 0.5f)
 		{
 			Vector3 direction = movement / distance;
 			RaycastHit hit;
