@@ -5,7 +5,6 @@ using Xunit;
 
 public class EnemyKindsTests
 {
-
     static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static BoneAnimation Skeleton(GameObject enemy) { return (BoneAnimation)enemy.GetComponentsInChildren(typeof(BoneAnimation))[0]; }
 
