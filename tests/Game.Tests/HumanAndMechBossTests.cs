@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Linq;
+using SmoothMoves;
+using UnityEngine;
+using Xunit;
+
+public class HumanAndMechBossTests
+{
+    const float Dt = 0.02f;
+    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
+    static string Clip(GameObject enemy) { return enemy.GetComponentsInChildren(typeof(BoneAnimation)).Cast<BoneAnimation>().First().clipName; }
+    static AudioClip Sound(string name) { return new AudioClip(name, 0.1f); }
+
+    // A boss built on the level's enemy (x=7, the player at 0) with the given action state; the player can't die.
+    static GameObject Boss(string name, string actType)
+    {
+        Level.Start(EngineLoopTests.Folder(), "E1L01");
+        GameObject boss = Level.Enemy(name, 7, GameObject.Find("gameController").GetComponent<gameController>().corpsePrefab);
+        ai_controller ai = boss.GetComponent<ai_controller>();
+        ai.actTypeName = actType;
+        ai.coroutineUpdatesPerSecond = 10;
+        Player().GetComponent<healthManager>().godmode = true;
+        return boss;
+    }
+
+    [Fact]
+    public void HumanBossAimsShootsAGateThatMovesThePlayerChargesAndIsZappedBySwitches()
+    {
+        GameObject boss = Boss("Edison", "aiState_boss_human_edison");
+        gameController gc = GameObject.Find("gameController").GetComponent<gameController>();
+        GameObject visual = GameObject.Find("EdisonVisual");
+        Transform front = Level.Obj("ArmFront", "Untagged", 7, 1.5f, visual).transform;
+        Transform back = Level.Obj("ArmBack", "Untagged", 7, 1.5f, visual).transform;
+        aiState_boss_human_edisonProp prop = Level.Add<aiState_boss_human_edisonProp>(boss);
+        prop.moveLeft = false;
+        prop.shotJointName = "Vomit";
+        prop.rotatorJointName1 = "ArmFront";
+        prop.rotatorJointName2 = "ArmBack";
+        prop.meleeDistance = 3;
+        prop.gateOffset = 2;
+        prop.shotCooldown = 0.5f;
+        prop.shot1Prefab = Engine.Prefab(Level.Obj("Shot1", "Projectile"));
+        // shot2: a beam whose gate takes whoever it touches in front of the boss
+        GameObject beam = Engine.Prefab(Level.Obj("Shot2", "Projectile"));
+        Level.Box(beam, 16, 2, true);
+        projectileEnemyTeleportGate gate = Level.Add<projectileEnemyTeleportGate>(beam);
+        gate.dieOnCollision = false;
+        gate.includedTags = new[] { "Player" };
+        gate.excludedTags = gate.phaseTags = new string[0];
+        prop.shot2Prefab = beam;
+        healthManager hm = boss.GetComponent<healthManager>();
+        hm.StartingHealth = hm.MaxHealth = 20;
+        gc.isBossLevel = true;
+        gc.bossTarget = boss;
+        enemySpawner spawner = Level.Add<enemySpawner>(gc.gameObject);
+        spawner.spawning = false;
+        spawner.incrThresholdPerSecond = spawner.rngThresholdPerSecond = 0;
+        for (int i = 0; i < 100 && !GameObject.Find("Shot1(Clone)") && !GameObject.Find("Shot2(Clone)"); i++) Engine.Step(Dt);
+        // the boss turns to the player on its left and aims both arms at it; each shot tells the spawner
+        Assert.Equal(-1f, boss.transform.localScale.x);
+        float aim = 180 - Mathf.Atan2(-1.5f, -7f) * Mathf.Rad2Deg;
+        Assert.Equal(aim, front.localEulerAngles.z, 1);
+        Assert.Equal(aim, back.localEulerAngles.z, 1);
+        Assert.True(spawner.threshold > 0);
+        Transform joint = ((BoneAnimation)visual.GetComponent(typeof(BoneAnimation))).GetBoneTransform("Vomit");
+        bool walked = false, shot1 = false, shot2 = false;
+        for (int i = 0; i < 500 && Player().transform.position.x < 1; i++)
+        {
+            Engine.Step(Dt);
+            walked |= boss.rigidbody.velocity.x == -1;
+            shot1 |= GameObject.Find("Shot1(Clone)");
+            shot2 |= GameObject.Find("Shot2(Clone)");
+        }
+        // out of melee range it walks and fires both shots; shot2's gate puts the player gateOffset in front of the boss
+        Assert.True(walked && shot1 && shot2);
+        Assert.Equal(joint.position.x - 2, Player().transform.position.x, 2);
+        Assert.Equal(joint.position.y, Player().transform.position.y, 2);
+        Assert.Equal(1f, Player().transform.localScale.x);
+        // within meleeDistance it charges at twice its speed
+        bool charged = false;
+        for (int i = 0; i < 20; i++) { Engine.Step(Dt); charged |= boss.rigidbody.velocity.x == -2; }
+        Assert.True(charged);
+        // a switch's "SwitchOn" zaps it for switchDamage, and the boss health bar follows
+        Engine.Send(boss, "SwitchOn");
+        Assert.Equal(states.zap, boss.GetComponent<ai_controller>().state);
+        Assert.Equal(15f, hm.CurrentHealth);
+        Engine.Run(0.2f);
+        Assert.Equal(0.75f, GameObject.FindGameObjectWithTag("bossHealthTag").GetComponent<UISlider>().sliderValue);
+        // unless it is invulnerable
+        hm.enableInvulnerableToDamage = hm.invulnerableToDamage = true;
+        hm.invulnerableToDamageCooldown = 0;
+        Engine.Send(boss, "SwitchOn");
+        Assert.Equal(15f, hm.CurrentHealth);
+        Assert.Empty(Engine.errors);
+    }
+}
