@@ -93,4 +93,84 @@ public class HumanAndMechBossTests
         Assert.Equal(15f, hm.CurrentHealth);
         Assert.Empty(Engine.errors);
     }
+
+    [Fact]
+    public void MechBossWalksPulsesOnCooldownChargesAndStepsOnItsFootstepTrigger()
+    {
+        GameObject boss = Boss("Mech", "aiState_boss_mech_edison");
+        aiState_boss_mech_edisonProp prop = Level.Add<aiState_boss_mech_edisonProp>(boss);
+        prop.meleeDistance = 3;
+        prop.pulseDistance = 6;
+        prop.pulseCooldown = 1;
+        GameObject pulse = Engine.Prefab(Level.Obj("Pulse", "Projectile"));
+        Level.Add<projectileSource>(pulse);
+        prop.pulsePrefab = pulse;
+        aiSounds sounds = boss.GetComponent<aiSounds>();
+        sounds.footstepClip = new AudioClip("step", 0.5f); sounds.attack1Clip = Sound("slam"); sounds.attack2Clip = Sound("pulse");
+        sounds.footstepOdds = sounds.attack1Odds = sounds.attack2Odds = 100;
+        ((BoneAnimation)boss.GetComponentsInChildren(typeof(BoneAnimation))[0]).AddUserTrigger("Zombie1_Walk", 0.5f, "footstep");
+        // out of pulse range it walks toward the player, stepping on the trigger
+        Engine.Run(1.8f);
+        Assert.Equal(-1f, boss.rigidbody.velocity.x);
+        Assert.Equal("Zombie1_Walk", Clip(boss));
+        Assert.True(sounds.footstepSrc.isPlaying);
+        Assert.False(GameObject.Find("Pulse(Clone)"));
+        // within pulseDistance a pulse spawns at the boss, sourced to it, once per cooldown
+        List<float> pulses = new List<float>();
+        bool charged = false;
+        for (int i = 0; i < 200; i++)
+        {
+            Engine.Step(Dt);
+            GameObject p = GameObject.Find("Pulse(Clone)");
+            if (p)
+            {
+                Assert.Equal(boss, p.GetComponent<projectileSource>().source);
+                Assert.Equal(boss.transform.position.x, p.transform.position.x, 1);
+                Assert.True(sounds.attack2Src.isPlaying);
+                p.name = "Pulsed";
+                pulses.Add(Time.time);
+            }
+            // within meleeDistance it charges at twice its speed
+            charged |= boss.rigidbody.velocity.x == -2 && sounds.attack1Src.isPlaying;
+        }
+        Assert.True(pulses.Count >= 2);
+        Assert.True(pulses.Zip(pulses.Skip(1), (a, b) => b - a).All(gap => gap >= 0.99f));
+        Assert.True(charged);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void FlierBossMovesAlongZAndFiresAThreeBulletSpreadEveryOneAndAHalfSecondsWhileSeen()
+    {
+        Level.Start(EngineLoopTests.Folder(), "E1L01");
+        GameObject flier = Level.Obj("Flier", "Untagged", 3, 4);
+        Level.Add<Renderer>(flier);
+        Boss_js boss = Level.Add<Boss_js>(flier);
+        boss.bulletPrefab = Engine.Prefab(Level.Obj("Bullet"));
+        boss.playerTransform = Player().transform;
+        List<GameObject> bullets = new List<GameObject>();
+        System.Action collect = () => { for (GameObject b; (b = GameObject.Find("Bullet(Clone)")); b.name = "Fired") bullets.Add(b); };
+        Engine.Run(1.4f);
+        collect();
+        Assert.Empty(bullets);
+        Assert.Equal(7f, flier.transform.position.z, 1);
+        Engine.Run(0.2f);
+        collect();
+        Assert.Equal(3, bullets.Count);
+        Assert.All(bullets, b => Assert.Equal("Enemy", b.tag));
+        // the first at the player, the others 10 to its left and right
+        Vector3 at = Player().transform.position - bullets[0].transform.position;
+        Assert.True(Vector3.Angle(bullets[0].transform.rotation * Vector3.forward, at) < 0.1f);
+        Assert.True(Vector3.Angle(bullets[1].transform.rotation * Vector3.forward, at + new Vector3(-10, 0, 0)) < 0.1f);
+        Assert.True(Vector3.Angle(bullets[2].transform.rotation * Vector3.forward, at + new Vector3(10, 0, 0)) < 0.1f);
+        Engine.Run(1.5f);
+        collect();
+        Assert.Equal(6, bullets.Count);
+        // out of the camera's view it holds its fire
+        flier.transform.position = new Vector3(100, 4, 0);
+        Engine.Run(1.6f);
+        collect();
+        Assert.Equal(6, bullets.Count);
+        Assert.Empty(Engine.errors);
+    }
 }
