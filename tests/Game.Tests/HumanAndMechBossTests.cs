@@ -32,7 +32,7 @@ public class HumanAndMechBossTests
         Transform front = Level.Obj("ArmFront", "Untagged", 7, 1.5f, visual).transform;
         Transform back = Level.Obj("ArmBack", "Untagged", 7, 1.5f, visual).transform;
         aiState_boss_human_edisonProp prop = Level.Add<aiState_boss_human_edisonProp>(boss);
-        prop.moveLeft = false;
+        prop.moveLeft = false; // its first turn to the player then turns the animManager too (SetDirection acts on a change only)
         prop.shotJointName = "Vomit";
         prop.rotatorJointName1 = "ArmFront";
         prop.rotatorJointName2 = "ArmBack";
