@@ -62,7 +62,8 @@ public static class Program
             Engine.Send(GameObject.FindGameObjectWithTag("levelClearButton"), "OnClick");
     }
 
-    static void AimAt(Vector3 world)
+    /// <summary>Puts the mouse on the screen point under a world point, through the main camera.</summary>
+    public static void AimAt(Vector3 world)
     {
         Camera cam = Camera.main;
         Vector3 origin = cam.ScreenToWorldPoint(Vector3.zero), unit = cam.ScreenToWorldPoint(Vector3.one) - origin;

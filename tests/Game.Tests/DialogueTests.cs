@@ -1,17 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class DialogueTests
 {
     const float Dt = 0.02f;
-
-    static void Press(string button)
-    {
-        Engine.SetButton(button, true);
-        Engine.Step(Dt);
-        Engine.SetButton(button, false);
-        Engine.Step(Dt);
-    }
 
     // The level, woken, with a trigger of the given script a few units right of the player.
     static T Trigger<T>() where T : Component

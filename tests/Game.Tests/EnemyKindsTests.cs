@@ -2,10 +2,10 @@ using System.Linq;
 using SmoothMoves;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class EnemyKindsTests
 {
-    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static BoneAnimation Skeleton(GameObject enemy) { return (BoneAnimation)enemy.GetComponentsInChildren(typeof(BoneAnimation))[0]; }
 
     // The level's zombie (x=22, sight 14..30) given another action state and clips, before it wakes.

@@ -2,12 +2,12 @@ using System.Linq;
 using SmoothMoves;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class EnemyTests
 {
     // The level with its zombie (x=22, sight 14..30) and the player at the start (x=0).
     static GameObject Zombie() { Level.Start(EngineLoopTests.Folder(), "E1L01"); return GameObject.Find("Zombie"); }
-    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static string Clip(GameObject enemy) { return enemy.GetComponentsInChildren(typeof(BoneAnimation)).Cast<BoneAnimation>().First().clipName; }
     static void Place(GameObject go, float x) { go.transform.position = new Vector3(x, 0, 0); }
 

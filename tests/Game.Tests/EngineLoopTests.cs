@@ -7,6 +7,9 @@ using Xunit;
 public class EngineLoopTests
 {
     public static string Folder() { return Directory.CreateTempSubdirectory("game-test").FullName; }
+    public static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
+    // A press: held for one frame, released the next.
+    public static void Press(string button = "Fire1") { Engine.SetButton(button, true); Engine.Step(0.02f); Engine.SetButton(button, false); Engine.Step(0.02f); }
 
     [Fact]
     public void DestroyAfterDelayRemovesItsObjectOnceTheDelayHasPassed()

@@ -3,11 +3,11 @@ using System.Linq;
 using SmoothMoves;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class HumanAndMechBossTests
 {
     const float Dt = 0.02f;
-    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static string Clip(GameObject enemy) { return enemy.GetComponentsInChildren(typeof(BoneAnimation)).Cast<BoneAnimation>().First().clipName; }
     static AudioClip Sound(string name) { return new AudioClip(name, 0.1f); }
 

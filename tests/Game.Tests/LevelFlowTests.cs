@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 // Level flow (issue 5): HUD, score and lives, spawn, weapons, pause, death, out of the world,
 // checkpoints, mission objectives, goal and developer keys, on the example's level.
@@ -14,12 +15,10 @@ public class LevelFlowTests
         Engine.Send(GameObject.Find(hard ? "StartGameHardButton" : "StartGameNormalButton"), "OnClick");
     }
     static gameController Controller() { return GameObject.Find("gameController").GetComponent<gameController>(); }
-    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static fireProjectile Gun() { return (fireProjectile)Player().GetComponent(typeof(fireProjectile)); }
     static string Label(string tag) { return GameObject.FindGameObjectWithTag(tag).GetComponent<UILabel>().text; }
     static bool Shown(string tag) { return GameObject.FindGameObjectWithTag(tag); }
     static void Put(float x, float y = 0) { Player().transform.position = new Vector3(x, y, 0); }
-    static void Press(string button) { Engine.SetButton(button, true); Engine.Step(0.02f); Engine.SetButton(button, false); Engine.Step(0.02f); }
     static void PressKey(KeyCode key) { Engine.SetKey(key, true); Engine.Step(0.02f); Engine.SetKey(key, false); Engine.Step(0.02f); }
 
     [Fact]

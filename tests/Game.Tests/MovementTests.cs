@@ -240,14 +240,6 @@ public class MovementTests
         Assert.Equal(GameObject.Find("ScreenLeft").transform.position.y, GameObject.Find("LeftCollider").transform.position.y, 3);
     }
 
-    // The screen point under a world point, through the main camera.
-    static void MouseAt(Vector3 world)
-    {
-        Camera cam = Camera.main;
-        Vector3 origin = cam.ScreenToWorldPoint(Vector3.zero), unit = cam.ScreenToWorldPoint(Vector3.one) - origin;
-        Engine.SetMouse(new Vector3((world.x - origin.x) / unit.x, (world.y - origin.y) / unit.y, 0));
-    }
-
     [Fact]
     public void CursorFollowsTheMouseOrMovesItWithTheGamepad()
     {
@@ -290,7 +282,7 @@ public class MovementTests
         System.Func<float, float> aimAt = deg =>
         {
             Vector3 arm = aim.rotatorJoint1.position;
-            MouseAt(arm + new Vector3(Mathf.Cos(deg * Mathf.Deg2Rad), Mathf.Sin(deg * Mathf.Deg2Rad), 0) * 4);
+            Program.AimAt(arm + new Vector3(Mathf.Cos(deg * Mathf.Deg2Rad), Mathf.Sin(deg * Mathf.Deg2Rad), 0) * 4);
             Engine.Step(dt); Engine.Step(dt);
             float z = aim.rotatorJoint1.localEulerAngles.z;
             return z > 180 ? z - 360 : z;

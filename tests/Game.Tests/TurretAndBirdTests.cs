@@ -2,10 +2,10 @@ using System.Linq;
 using SmoothMoves;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class TurretAndBirdTests
 {
-    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static void Place(GameObject go, float x, float y = 0) { go.transform.position = new Vector3(x, y, 0); }
     static string Clip(GameObject go) { return ((BoneAnimation)go.GetComponentsInChildren(typeof(BoneAnimation))[0]).clipName; }
 

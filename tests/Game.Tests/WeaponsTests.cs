@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class WeaponsTests
 {
@@ -18,14 +19,6 @@ public class WeaponsTests
         return player;
     }
 
-    static void AimAt(Vector3 world)
-    {
-        Camera cam = Camera.main;
-        Vector3 origin = cam.ScreenToWorldPoint(Vector3.zero), unit = cam.ScreenToWorldPoint(Vector3.one) - origin;
-        Engine.SetMouse(new Vector3((world.x - origin.x) / unit.x, (world.y - origin.y) / unit.y, 0));
-    }
-
-    static void Press(string button = "Fire1") { Engine.SetButton(button, true); Engine.Step(dt); Engine.SetButton(button, false); Engine.Step(dt); }
     static T Get<T>(GameObject go) where T : Component { return (T)go.GetComponent(typeof(T)); }
     static Stats stats { get { return achievementSys.Get().stats; } }
     static AudioSource Sound(GameObject player, string name) { AudioSource a = Level.Add<AudioSource>(player); a.clip = new AudioClip(name, 1); return a; }
@@ -40,7 +33,7 @@ public class WeaponsTests
         gameController.Get().SetLaser(true);
         GameObject zombie = GameObject.Find("Zombie");
         zombie.transform.position = new Vector3(21, 0, 0);
-        AimAt(zombie.transform.position + new Vector3(0, 1, 0));
+        Program.AimAt(zombie.transform.position + new Vector3(0, 1, 0));
         Engine.Run(0.5f);
         Press();
         GameObject shot = GameObject.Find("LaserShot(Clone)");
@@ -64,7 +57,7 @@ public class WeaponsTests
         gameController.Get().SetTeleporter(true);
         GameObject zombie = GameObject.Find("Zombie");
         zombie.transform.position = new Vector3(30, 0, 0);
-        AimAt(new Vector3(22, 1, 0));
+        Program.AimAt(new Vector3(22, 1, 0));
         Engine.Run(1f);
         Engine.SetButton("Fire1", true); // the field is held out while the button is down
         Engine.Run(0.1f);
@@ -159,7 +152,7 @@ public class WeaponsTests
         GameObject player = Play(18);
         gameController.Get().SetScout(true);
         GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
-        AimAt(new Vector3(26, 5, 0));
+        Program.AimAt(new Vector3(26, 5, 0));
         Press();
         GameObject bird = Fire(player).scoutEntity;
         Assert.True(bird);
@@ -199,13 +192,13 @@ public class WeaponsTests
         GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         scorePickup coin = Level.Pickup<scorePickup>("Coin", 21, null);
         coin.transform.position = new Vector3(21, 3, 0);
-        AimAt(new Vector3(22, 3, 0));
+        Program.AimAt(new Vector3(22, 3, 0));
         Press();
         GameObject bird = Fire(player).scoutEntity;
         Engine.Run(0.6f);
         Assert.False(coin);
         Assert.Equal(1, stats.scorePickupsFound);
-        AimAt(player.transform.position + new Vector3(0, 1, 0));
+        Program.AimAt(player.transform.position + new Vector3(0, 1, 0));
         Engine.Run(1.5f);
         Assert.False(bird);
         Assert.False(Fire(player).scoutDeployed);

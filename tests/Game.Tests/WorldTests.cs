@@ -1,18 +1,11 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class WorldTests
 {
     const float Dt = 0.02f;
-
-    static void Press(string button)
-    {
-        Engine.SetButton(button, true);
-        Engine.Step(Dt);
-        Engine.SetButton(button, false);
-        Engine.Step(Dt);
-    }
 
     static gameController StartLevel()
     {
@@ -21,7 +14,6 @@ public class WorldTests
         return gameController.Get();
     }
 
-    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static void PlayerTo(float x, float y = 0) { Player().transform.position = new Vector3(x, y, 0); }
     static GameObject Sprite(string name, GameObject parent) { GameObject go = Level.Obj(name, "Untagged", 0, 0, parent); Level.Add<tk2dSprite>(go); return go; }
     static GameObject Prefab(string name) { return Engine.Prefab(Level.Obj(name)); }

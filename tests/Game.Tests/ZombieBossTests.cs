@@ -3,10 +3,10 @@ using System.Linq;
 using SmoothMoves;
 using UnityEngine;
 using Xunit;
+using static EngineLoopTests;
 
 public class ZombieBossTests
 {
-    static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     static gameController Control() { return GameObject.Find("gameController").GetComponent<gameController>(); }
     static BoneAnimation Skeleton(GameObject go) { return go.GetComponentsInChildren(typeof(BoneAnimation)).Cast<BoneAnimation>().First(); }
     static void PlayerTo(float x) { Player().transform.position = new Vector3(x, 0, 0); }
