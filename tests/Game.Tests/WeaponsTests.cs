@@ -411,6 +411,25 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void HeadShotStopsAtItsFirstHitHarmlessThenGoesAfterItsDelay()
+    {
+        Play(2);
+        GameObject crate = Crate(10, 5, null);
+        Get<healthManager>(crate).StartingHealth = 3;
+        GameObject shot = Shot(8, 5);
+        projectileDamageHead head = Level.Add<projectileDamageHead>(shot);
+        head.includedTags = new[] { "Enemy" };
+        head.dieOnCollision = false;
+        head.destroyDelay = 0.5f;
+        Engine.Run(0.3f);
+        Assert.Equal(2, Get<healthManager>(crate).GetHealth());
+        Assert.True(shot && shot.rigidbody.velocity == Vector3.zero && !head.canHarmPlayer);
+        Engine.Run(0.5f);
+        Assert.False(shot);
+        Assert.Equal(2, Get<healthManager>(crate).GetHealth());
+    }
+
+    [Fact]
     public void TeleportUpShotMovesItsTargetUpAndScaleOnTeleportRestoresItsSize()
     {
         Play(2);
