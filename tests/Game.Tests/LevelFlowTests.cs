@@ -270,9 +270,12 @@ public class LevelFlowTests
         Put(14);
         Engine.Run(0.1f);
         Assert.Equal("Checkpoint!", GameObject.Find("TextParticle(Clone)").GetComponent<tk2dTextMesh>().text);
+        Controller().SetLaser(true);
         Engine.Send(Controller().gameObject, "KillPlayer", damType.physical);
         Engine.Run(3.5f);
         Assert.Equal(14, Player().transform.position.x);
+        Assert.Equal("2", Label("LivesValue"));
+        Assert.True(gameController.hasLaser);
     }
 
     [Fact]
