@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static float realTime;
     }
 
-    public enum KeyCode { None, Space, Escape, Return, F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12 }
+    public enum KeyCode { None, Space, F3, F4, F10, F11, F12 }
 
     public static class Input
     {

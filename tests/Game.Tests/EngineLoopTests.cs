@@ -10,6 +10,7 @@ public class EngineLoopTests
     public static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
     // A press: held for one frame, released the next.
     public static void Press(string button = "Fire1") { Engine.SetButton(button, true); Engine.Step(0.02f); Engine.SetButton(button, false); Engine.Step(0.02f); }
+    public static void PressKey(KeyCode key) { Press(key.ToString()); }
 
     [Fact]
     public void DestroyAfterDelayRemovesItsObjectOnceTheDelayHasPassed()

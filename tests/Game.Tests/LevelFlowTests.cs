@@ -19,7 +19,6 @@ public class LevelFlowTests
     static string Label(string tag) { return GameObject.FindGameObjectWithTag(tag).GetComponent<UILabel>().text; }
     static bool Shown(string tag) { return GameObject.FindGameObjectWithTag(tag); }
     static void Put(float x, float y = 0) { Player().transform.position = new Vector3(x, y, 0); }
-    static void PressKey(KeyCode key) { Engine.SetKey(key, true); Engine.Step(0.02f); Engine.SetKey(key, false); Engine.Step(0.02f); }
 
     [Fact]
     public void HudShowsLivesScoreTimesSceneAndTheRestoredMission()
