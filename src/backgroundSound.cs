@@ -8,10 +8,10 @@ public AudioClip clip;
 	public virtual void  Awake (){
 	    // The clip always starts from the beginning, whether or not the source was already
 	    // playing.
-	    if( !audio.isPlaying ){
+	    if( audio && !audio.isPlaying ){
 	        audio.clip = clip;
 	        audio.Play(); 
-	    }else if( audio.isPlaying ){
+	    }else if( audio && audio.isPlaying ){
 	        audio.Stop();
 	        audio.clip = clip;
 	        audio.Play();

@@ -81,10 +81,8 @@ public class enemyProjectileHead : MonoBehaviour
     // Disable the projectile's harmful effects, delay, and then destroy it.
     public virtual IEnumerator DisableDanger()
     {
-        // rotate is set through the class, not through the found component, so it affects every
-        // rotateParticle.
         if (GetComponent(typeof(rotateParticle)) as rotateParticle)
-            rotateParticle.rotate = false;
+            (GetComponent(typeof(rotateParticle)) as rotateParticle).rotate = false;
         // Turning off the trigger stops further OnTriggerEnter calls while the projectile waits to
         // be destroyed.
         if (gameObject.collider)

@@ -25,7 +25,7 @@ public class lightAutoTuner : MonoBehaviour
 
 	void Update()
 	{
-		CheckLight();
+		if(worldLight) CheckLight();
 	}
 	
 	/// <summary>

@@ -29,9 +29,7 @@ public class platformMovement : MonoBehaviour {
   public virtual void Update() {
     if (twoWayDelay > 0 && movement.none != movementMode) {
       timeAccumulator += Time.deltaTime;
-      // Reversal requires both speeds nonzero, so a platform with ySpeed 0 never flips even when
-      // moving horizontally.
-      if (timeAccumulator > twoWayDelay && xSpeed != 0 && ySpeed != 0) {
+      if (timeAccumulator > twoWayDelay) {
         xSpeed *= -1;
         ySpeed *= -1;
         timeAccumulator = 0;

@@ -326,11 +326,10 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 				// free the pressure switch the entity was resting on
 				if (entity.GetComponent(typeof(collidingWithSwitch)) && (entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch != null)
 				{
-					// The pressure count is a static shared by all switches, so each freed entity
-					// lowers it by exactly one and the reference is cleared to avoid a second
-					// decrement.
+					// Each freed entity lowers its switch's count by exactly one and the reference
+					// is cleared to avoid a second decrement.
 					if ((entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch.GetComponent(typeof(switchPressure)))
-						switchPressure.colliding--;
+						((entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch.GetComponent(typeof(switchPressure)) as switchPressure).colliding--;
 					(entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch = null;
 				}
 			}
@@ -373,7 +372,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 				if (entity.GetComponent(typeof(collidingWithSwitch)) && (entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch != null)
 				{
 					if ((entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch.GetComponent(typeof(switchPressure)))
-						switchPressure.colliding--;
+						((entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch.GetComponent(typeof(switchPressure)) as switchPressure).colliding--;
 					(entity.GetComponent(typeof(collidingWithSwitch)) as collidingWithSwitch).collidedSwitch = null;
 				}
 			}

@@ -9,12 +9,8 @@ using UnityEngine;
 [Serializable]
 public class rotateParticle : MonoBehaviour
 {
-    /// <summary>
-    /// Static, so starting, stopping or toggling affects every rotateParticle together, and every
-    /// Start switches it back on.
-    /// </summary>
     [NonSerialized]
-    public static bool rotate;
+    public bool rotate;
 
     public bool rotateCounterClockwise;
 

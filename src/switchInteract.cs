@@ -232,8 +232,7 @@ public class switchInteract : MonoBehaviour {
 		if(messageTargets.Length == 0) {
 			print("Switch.SwitchOn():   warning: no targets. no message sent.");
 		} else {
-			// Checks offMessage, not onMessage, before sending onMessage.
-			if(ValidateMessage(offMessage)) {
+			if(ValidateMessage(onMessage)) {
 				foreach(GameObject g in messageTargets) {
 					if(!(g)) {
 						print("Switch.SwitchOn():   warning: target invalid - likely destroyed. no message sent.");
@@ -244,7 +243,7 @@ public class switchInteract : MonoBehaviour {
 					}
 				}
 			} else {
-				print("Switch.SwitchOn():  offMessage invalid. no message sent.");
+				print("Switch.SwitchOn():  onMessage invalid. no message sent.");
 			}
 		}
 	}

@@ -18,11 +18,7 @@ public class switchPressure : MonoBehaviour {
 	
 	private bool state;							// the state of the switch (false no matter what)
 	
-	/// <summary>
-	/// Static, so all pressure switches share one count; an object on any plate counts for every
-	/// plate.
-	/// </summary>
-	[NonSerialized]public static int colliding = 0;						// count how many objects are colliding with us. this allows to count people - but not the right people
+	[NonSerialized]public int colliding = 0;						// count how many objects are colliding with us. this allows to count people - but not the right people
 	
 	public bool useDebugColors = true;			// should this use the debug colors?
 	public Color debugOffColor = Color.red;			// sets the color to when the switch is off, if drawing it. beware the art overrides this
@@ -197,8 +193,7 @@ public class switchPressure : MonoBehaviour {
 		if(messageTargets.Length == 0) {
 			print("Switch.SwitchOn():   warning: no targets. no message sent.");
 		} else {
-			// Checks offMessage, not onMessage, before sending onMessage.
-			if(ValidateMessage(offMessage)) {
+			if(ValidateMessage(onMessage)) {
 				foreach(GameObject g in messageTargets) {
 					if(!(g)) {
 						print("Switch.SwitchOn():   warning: target invalid - likely destroyed. no message sent.");
@@ -207,7 +202,7 @@ public class switchPressure : MonoBehaviour {
 					}
 				}
 			} else {
-				print("Switch.SwitchOn():  offMessage invalid. no message sent.");
+				print("Switch.SwitchOn():  onMessage invalid. no message sent.");
 			}
 		}
 	}

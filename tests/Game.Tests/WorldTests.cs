@@ -17,6 +17,19 @@ public class WorldTests
     static void PlayerTo(float x, float y = 0) { Player().transform.position = new Vector3(x, y, 0); }
     static GameObject Sprite(string name, GameObject parent) { GameObject go = Level.Obj(name, "Untagged", 0, 0, parent); Level.Add<tk2dSprite>(go); return go; }
     static GameObject Prefab(string name) { return Engine.Prefab(Level.Obj(name)); }
+    static BaseSwitchEntity Plate(float x, string offMessage = "SwitchOff")
+    {
+        GameObject plate = Level.Obj("Plate", "Trigger", x, 0.5f);
+        Level.Box(plate, 2, 1, true);
+        switchPressure sw = Level.Add<switchPressure>(plate);
+        sw.spriteOn = Sprite("On", plate);
+        sw.spriteOff = Sprite("Off", plate);
+        sw.includedTags = new[] { "Crate" };
+        sw.offMessage = offMessage;
+        sw.messageTargets = new[] { Level.Obj("Gate") };
+        return Level.Add<BaseSwitchEntity>(sw.messageTargets[0]);
+    }
+    static void Crate(float x) { GameObject crate = Level.Obj("Crate", "Crate", x, 1); Level.Add<Rigidbody>(crate); Level.Box(crate, 1, 1); }
 
     [Fact]
     public void LeverTogglesItsSpritesTextSoundAndTheDoorItCommands()
@@ -102,6 +115,41 @@ public class WorldTests
     }
 
     [Fact]
+    public void SwitchesWithoutAnOffMessageStillSendTheirOnMessage()
+    {
+        StartLevel();
+        GameObject lever = Level.Obj("Lever", "Trigger", 4, 1);
+        Level.Box(lever, 1, 2, true);
+        switchInteract sw = Level.Add<switchInteract>(lever);
+        sw.spriteOn = Sprite("On", lever);
+        sw.spriteOff = Sprite("Off", lever);
+        sw.offMessage = "";
+        BaseSwitchEntity gate = Level.Add<BaseSwitchEntity>(Level.Obj("Gate"));
+        sw.messageTargets = new[] { gate.gameObject };
+        BaseSwitchEntity plateGate = Plate(10, "");
+        gate.switched = plateGate.switched = false;
+        Crate(10);
+        PlayerTo(4);
+        Engine.Step(Dt);
+        Press("Interact");
+        Assert.True(gate.switched);
+        Assert.True(plateGate.switched);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void EachPressurePlateCountsOnlyWhatLiesOnIt()
+    {
+        StartLevel();
+        BaseSwitchEntity p = Plate(4), q = Plate(10);
+        Crate(4);
+        Engine.Run(0.1f);
+        Assert.True(p.switched);
+        Assert.False(q.switched);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void SwitchReceiversFollowTheSwitchMessages()
     {
         Engine.Reset(EngineLoopTests.Folder());
@@ -154,8 +202,8 @@ public class WorldTests
     public void PlatformsMoveByModeReverseOnTheirDelayAndATimedOneFallsUnderThePlayer()
     {
         StartLevel();
-        movement[] modes = { movement.none, movement.horizontal, movement.vertical, movement.diagonal1, movement.diagonal2, movement.horizontal };
-        Vector3[] moved = { Vector3.zero, new Vector3(0.5f, 0, 0), new Vector3(0, 0.5f, 0), new Vector3(0.5f, 0.5f, 0), new Vector3(-0.5f, 0.5f, 0), Vector3.zero };
+        movement[] modes = { movement.none, movement.horizontal, movement.vertical, movement.diagonal1, movement.diagonal2, movement.horizontal, movement.horizontal };
+        Vector3[] moved = { Vector3.zero, new Vector3(0.5f, 0, 0), new Vector3(0, 0.5f, 0), new Vector3(0.5f, 0.5f, 0), new Vector3(-0.5f, 0.5f, 0), Vector3.zero, Vector3.zero };
         GameObject[] platforms = new GameObject[modes.Length];
         for (int i = 0; i < modes.Length; i++)
         {
@@ -163,7 +211,8 @@ public class WorldTests
             Level.Add<Rigidbody>(platforms[i]).useGravity = false;
             platformMovement p = Level.Add<platformMovement>(platforms[i]);
             p.movementMode = modes[i];
-            if (i == 5) p.twoWayDelay = 0.25f;
+            if (i >= 5) p.twoWayDelay = 0.25f;
+            if (i == 6) p.ySpeed = 0;
         }
         GameObject falling = Level.Obj("Falling", "Untagged", 4, 3);
         Level.Add<Rigidbody>(falling).useGravity = false;
@@ -394,6 +443,31 @@ public class WorldTests
         Assert.True(Vector3.Distance(new Vector3(1.5f, 1.5f, 1), grow.transform.localScale) < 0.05f);
         Engine.Run(0.4f);
         Assert.False(emitter);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void StoppingOneSawLeavesAnotherTurning()
+    {
+        Engine.Reset(EngineLoopTests.Folder());
+        rotateParticle saw = Level.Add<rotateParticle>(Level.Obj("Saw")), stopped = Level.Add<rotateParticle>(Level.Obj("Stopped"));
+        Engine.Step(Dt);
+        Engine.Send(stopped.gameObject, "StopRotation");
+        Engine.Run(0.3f);
+        Assert.Equal(0, stopped.transform.localEulerAngles.z);
+        Assert.NotEqual(0, saw.transform.localEulerAngles.z);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ALampWithoutAWorldLightAndASoundWithoutASourceOnlyWarn()
+    {
+        Engine.Reset(EngineLoopTests.Folder());
+        Level.Add<lightAutoTuner>(Level.Obj("Lamp"));
+        Level.Add<backgroundSound>(Level.Obj("Birds"));
+        Engine.Step(Dt);
+        Assert.Contains(Engine.log, l => l.Contains("no world-light was found"));
+        Assert.Contains(Engine.log, l => l.Contains("No audio source found"));
         Assert.Empty(Engine.errors);
     }
 
