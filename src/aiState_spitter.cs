@@ -249,7 +249,7 @@ public class aiState_spitter : aiState_base {
 		{
 			// Attack(1) does not stamp timeAtSpit, so until the user trigger fires the spit
 			// cooldown still reads as expired. Attack(1) can then be called again on following
-			// frames and restart the spit animation.
+			// frames, while the spit animation already playing runs on.
 			Attack(1);
 		} // end if ( spit )
 		else // run toward target

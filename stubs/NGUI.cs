@@ -69,12 +69,13 @@ public class UIButton : MonoBehaviour
     }
 }
 
-// Forwards a click on its object to functionName on its target (its own object when none is set).
+// Forwards a click on its object to functionName on its target (its own object when none is set), with
+// the button's object as the argument.
 public class UIButtonMessage : MonoBehaviour
 {
     public GameObject target;
     public string functionName;
-    void OnClick() { Engine.Send(target ? target : gameObject, functionName); }
+    void OnClick() { Engine.Send(target ? target : gameObject, functionName, gameObject); }
 }
 
 public class UICamera : MonoBehaviour

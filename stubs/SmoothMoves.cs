@@ -29,7 +29,8 @@ namespace SmoothMoves
         public void AddClip(string name, float length, bool loop = false) { clips[name] = new Clip { length = length, loop = loop }; }
         public void AddUserTrigger(string clip, float time, string tag) { clips[clip].triggers.Add(new KeyValuePair<float, string>(time, tag)); }
 
-        public void Play(string name) { clipName = name; clipTime = 0; playing = true; }
+        // As the engine's legacy animation: a clip already playing runs on, not rewound.
+        public void Play(string name) { if (IsPlaying(name)) return; clipName = name; clipTime = 0; playing = true; }
         public void CrossFade(string name) { if (!IsPlaying(name)) Play(name); }
         public void Stop() { playing = false; }
         public bool isPlaying { get { return playing; } }

@@ -88,7 +88,7 @@ namespace UnityEngine
     {
         static string folder = "playerdata";
         internal static void Reset(string dataFolder) { folder = Path.GetFullPath(dataFolder); loadedLevelName = ""; loadedLevel = 0; targetFrameRate = -1;
-            Screen.SetResolution(1280, 720, false); QualitySettings.SetQualityLevel(3); QualitySettings.vSyncCount = 0; }
+            QualitySettings.SetQualityLevel(3); QualitySettings.vSyncCount = 0; }
         public static bool isEditor { get { return false; } }
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
@@ -114,15 +114,17 @@ namespace UnityEngine
 
     public static class Screen
     {
-        static Resolution current = new Resolution { width = 1280, height = 720 };
-        public static bool fullScreen { get; set; }
+        // As the player does, the screen's size and mode are kept with the saved data (PlayerPrefs), so that
+        // they last from one run to the next; a first run is 1280x720 windowed.
+        const string W = "Screenmanager Resolution Width", H = "Screenmanager Resolution Height", Full = "Screenmanager Is Fullscreen mode";
+        public static bool fullScreen { get { return PlayerPrefs.GetInt(Full) == 1; } set { PlayerPrefs.SetInt(Full, value ? 1 : 0); } }
         public static bool showCursor { get; set; } = true;
-        public static Resolution currentResolution { get { return current; } }
+        public static Resolution currentResolution { get { return PlayerPrefs.HasKey(W) ? new Resolution { width = PlayerPrefs.GetInt(W), height = PlayerPrefs.GetInt(H) } : new Resolution { width = 1280, height = 720 }; } }
         public static Resolution[] resolutions
         {
             get { return new Resolution[] { new Resolution { width = 1024, height = 768 }, new Resolution { width = 1280, height = 720 }, new Resolution { width = 1920, height = 1080 } }; }
         }
-        public static void SetResolution(int width, int height, bool full) { current = new Resolution { width = width, height = height }; fullScreen = full; }
+        public static void SetResolution(int width, int height, bool full) { PlayerPrefs.SetInt(W, width); PlayerPrefs.SetInt(H, height); fullScreen = full; }
     }
 
     public enum QualityLevel { Fastest, Fast, Simple, Good, Beautiful, Fantastic }

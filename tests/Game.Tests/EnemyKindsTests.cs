@@ -8,12 +8,14 @@ public class EnemyKindsTests
 {
     static BoneAnimation Skeleton(GameObject enemy) { return (BoneAnimation)enemy.GetComponentsInChildren(typeof(BoneAnimation))[0]; }
 
-    // The level's zombie (x=22, sight 14..30) given another action state and clips, before it wakes.
+    // The level's zombie (x=22, sight 14..30) given another action state and clips, before it wakes; its AI
+    // ticks 10 times a second, so each attack is asked for again while its clip plays (and must not rewind it).
     static GameObject Kind(string actType, params object[] clips)
     {
         Level.Start(EngineLoopTests.Folder(), "E1L01");
         GameObject z = GameObject.Find("Zombie");
         z.GetComponent<ai_controller>().actTypeName = actType;
+        z.GetComponent<ai_controller>().coroutineUpdatesPerSecond = 10;
         animManager anim = z.GetComponent<animManager>();
         for (int i = 0; i < clips.Length; i += 2)
         {

@@ -113,7 +113,10 @@ public class LevelFlowTests
         Engine.SetAxis("Mouse Scroll Wheel", 0);
         Engine.Step(0.02f);
         Assert.Equal(firemodes.laser, Gun().firemode);
-        Engine.Send(Controller().gameObject, "BtnFiremode", Level.Obj("None_Button"));
+        UIButtonMessage none = Level.Add<UIButtonMessage>(Level.Obj("None_Button")); // the HUD button passes itself
+        none.target = Controller().gameObject;
+        none.functionName = "BtnFiremode";
+        Engine.Send(none.gameObject, "OnClick");
         Engine.Step(0.02f);
         Assert.Equal(firemodes.none, Gun().firemode);
         Assert.True(laserIcon.renderer.enabled);

@@ -133,6 +133,7 @@ public class SettingsTests
         Assert.Equal(120, Application.targetFrameRate);
         Assert.Equal((int)QualityLevel.Beautiful, QualitySettings.GetQualityLevel());
         Assert.Equal(1080, Screen.currentResolution.height);
+        Assert.Equal(!full, Screen.fullScreen); // the screen's mode lasts too
         Application.LoadLevel("Settings"); // opening the screen again keeps what was chosen
         Engine.Run(0.06f);
         Assert.Equal("Beautiful", Find("Quality").GetComponent<UIPopupList>().selection);
