@@ -57,8 +57,6 @@ public class gameController : MonoBehaviour {
     private GameObject	livesObj;
     private UILabel scoreGUI;
 
-    private int     pauseButtonCount    = 0;
-    
     private GameObject  limboEntity = null;
     private bool        limboFacingleft;
     
@@ -623,8 +621,10 @@ public class gameController : MonoBehaviour {
         CrunchDebugPanel();
         CrunchBossInfo();
 
-        // timeScale is reset here because the previous scene may have loaded while paused.
+        // timeScale and input are reset here because the previous scene may have loaded while
+        // paused or with input stopped.
         Time.timeScale = 1; // unpause the game
+        inputStop = false;
         // Panels are hidden after setup, because the lookups above need them active to be found by
         // tag.
         HidePanels();
@@ -754,14 +754,9 @@ public class gameController : MonoBehaviour {
         // check for ESC input , but only if conversationDlg is valid ...
         if ( typeof( conversationDlg ) != null ) {
             if ( cInput.GetButtonDown( pauseInput ) || cInput.GetButtonDown( joyPauseInput ) ) {
-                // Presses are ignored during a conversation or dialog, and the counter does not
-                // advance.
+                // Presses are ignored during a conversation or dialog.
                 if ( ! ( conversationActive ) && ! ( dialoging ) ) {
-                    pauseButtonCount++;
-                    // Pause and resume alternate on the parity of the press count: odd presses
-                    // pause, even presses resume. BirdPanelAct and BirdPopUpYes change timeScale
-                    // without touching this counter, so the two can get out of step.
-                    if ( ( pauseButtonCount % 2 ) != 0 ) Pause();
+                    if ( ! ( IsGamePaused() ) ) Pause();
                     else Resume();
                 }
             }
@@ -818,9 +813,8 @@ public class gameController : MonoBehaviour {
         if ( timeSessionGUI ) timeSessionGUI.text = sdTimeElapsedSession.ToString();
 
         if ( player && ( fireProjectile ) player.GetComponent( typeof( fireProjectile ) ) ) {
-            // Leaving scout mode frees input and stops the camera from following the scout.
+            // Leaving scout mode stops the camera from following the scout, which frees input.
             if ( ( (fireProjectile) player.GetComponent( typeof( fireProjectile ) ) ).firemode != firemodes.scout && !goalHit ) {
-                inputStop = false;
                 if ( ( revCamera ) Camera.main.GetComponent( typeof( revCamera ) ) ) ( (revCamera) Camera.main.GetComponent( typeof( revCamera ) ) ).DisableFollowScout();
             }
         }
@@ -1237,7 +1231,7 @@ public class gameController : MonoBehaviour {
         if ( debugBehavior ) print( gameObject.name + ".gameController.BirdPanelAct():" );
         birdNamePanel.SetActive( true );
         inputStop = true;
-        // This pauses without touching pauseButtonCount, and BirdPopUpYes undoes it.
+        // This pauses, and BirdPopUpYes undoes it.
         Time.timeScale = 0;
     }
 
@@ -1316,6 +1310,7 @@ public class gameController : MonoBehaviour {
 
         yield return new WaitForEndOfFrame();
 
+        sdTimeElapsedSession += timeElapsed;
         SaveGamePrefs();
 
         if ( string.Empty != nextSceneName ) {

@@ -400,7 +400,7 @@ public class healthManager : MonoBehaviour {
 				((NewPlayerSounds)gameObject.GetComponent(typeof(NewPlayerSounds))).PlayHeal();
 			}
 		}
-		else if(0 > amount) {
+		else if(0 > amount && 0 < CurrentHealth) {
 			//dead (will not go below 0)
 			if(CurrentHealth - amount <= 0) {
 				CurrentHealth = 0;//cap at 0

@@ -152,6 +152,8 @@ public class sceneController : MonoBehaviour
 		GameData.Get().ironmanHardValid		=	false;
 		PlayerPrefs.SetInt( "Player Lives", StartingLives );
 		PlayerPrefs.SetInt( "Player Score", 0 );
+		PlayerPrefs.SetInt( "sdPointsSinceLastLife", 0 );
+		PlayerPrefs.SetInt( "sdTimeElapsedSession", 0 );
 		
 		if (achievementSys.Get())
 			achievementSys.Get().stats.gameCount++;
@@ -166,6 +168,8 @@ public class sceneController : MonoBehaviour
 		GameData.Get().ironmanHardValid		=	true;
 		PlayerPrefs.SetInt( "Player Lives", StartingLivesHard );
 		PlayerPrefs.SetInt( "Player Score", 0 );
+		PlayerPrefs.SetInt( "sdPointsSinceLastLife", 0 );
+		PlayerPrefs.SetInt( "sdTimeElapsedSession", 0 );
 		PlayerPrefs.SetFloat( "SavedHealth", StartingHealthHard );
 		
 		if (achievementSys.Get())

@@ -46,9 +46,11 @@ public class LevelFlowTests
         Assert.Equal("150", Label("ScoreValue"));
         Assert.Equal("4", Label("LivesValue"));
         Assert.Equal(50, Controller().pointsSinceLastLife);
+        string levelTime = Label("TimeValue");
         Engine.Send(GameObject.FindGameObjectWithTag("levelClearButton"), "OnClick");
         Engine.Run(0.1f);
         Assert.Equal("E1L02", Application.loadedLevelName);
+        Assert.Equal(levelTime, Label("TimeSessionValue"));
         Assert.Equal(150, PlayerPrefs.GetInt("Player Score"));
         Assert.Equal("150", Label("ScoreValue"));
         Assert.Equal("4", Label("LivesValue"));
@@ -56,7 +58,7 @@ public class LevelFlowTests
     }
 
     [Fact]
-    public void ANewGameStartsFromScoreZeroAfterAnUnfinishedSession()
+    public void ANewGameStartsFromZeroScoreLifePointsAndSessionTimeAfterAnUnfinishedSession()
     {
         string folder = EngineLoopTests.Folder();
         NewGame(false, folder);
@@ -66,10 +68,13 @@ public class LevelFlowTests
         Engine.Send(GameObject.FindGameObjectWithTag("levelClearButton"), "OnClick");
         Engine.Run(0.1f);
         Assert.Equal(10, PlayerPrefs.GetInt("Player Score"));
+        Assert.Equal(10, PlayerPrefs.GetInt("sdPointsSinceLastLife"));
         NewGame(false, folder);
         Engine.Run(0.1f);
         Assert.Equal("0", Label("ScoreValue"));
         Assert.Equal("3", Label("LivesValue"));
+        Assert.Equal(0, Controller().pointsSinceLastLife);
+        Assert.Equal("0", Label("TimeSessionValue"));
     }
 
     [Fact]
@@ -121,7 +126,7 @@ public class LevelFlowTests
     }
 
     [Fact]
-    public void PauseStopsTimeAndShowsThePanelItsTabsAndPopupsSwitchAndPauseAgainResumes()
+    public void PauseStopsTimeAndShowsThePanelItsTabsAndPopupsSwitchAndEachPauseKeyPressToggles()
     {
         NewGame();
         Engine.Run(0.1f);
@@ -149,6 +154,10 @@ public class LevelFlowTests
         Press("Pause");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Shown("Pause"));
+        Press("Pause");
+        gc.Resume(); // the panel's resume button
+        Press("Pause");
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]
@@ -174,20 +183,26 @@ public class LevelFlowTests
     }
 
     [Fact]
-    public void DeathCostsALifeLeavesACorpseAndReloadsTheLevel()
+    public void DeathCostsALifeStopsInputLeavesACorpseWhereThePlayerDiedAndReloadsTheLevel()
     {
         NewGame();
         Engine.Run(0.1f);
         gameController gc = Controller();
+        Vector3 at = Player().transform.position;
+        Engine.SetAxis("Horizontal", 1);
+        Engine.SetButton("Jump", true);
         Engine.Send(gc.gameObject, "KillPlayer", damType.fire);
         Engine.Run(0.2f);
+        Engine.SetAxis("Horizontal", 0);
+        Engine.SetButton("Jump", false);
         Assert.Equal("2", Label("LivesValue"));
         Assert.Null(Player());
-        Assert.True(GameObject.Find("Corpse(Clone)"));
+        Assert.Equal(at, GameObject.Find("Corpse(Clone)").transform.position);
         Engine.Run(3.2f);
         Assert.Equal("E1L01", Application.loadedLevelName);
         Assert.NotSame(gc, gameController.Get());
         Assert.True(Player().activeSelf);
+        Assert.False(gameController.inputStop);
         Assert.Equal("2", Label("LivesValue"));
         Assert.Empty(Engine.errors);
     }

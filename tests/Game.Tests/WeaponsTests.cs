@@ -273,6 +273,21 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void AnEnemyHitAgainWhileItDiesIsKilledAndScoredOnce()
+    {
+        GameObject player = Play(2);
+        healthManager enemy = Get<healthManager>(GameObject.Find("Zombie"));
+        enemy.pointValue = 5;
+        enemy.Damage(1, 0, damType.fire, player);
+        Engine.Run(1.2f); // past its hit cooldown, its death clip still playing
+        Assert.True(enemy);
+        enemy.Damage(1, 0, damType.fire, player);
+        Engine.Step(dt);
+        Assert.Equal(1, stats.kills);
+        Assert.Equal("5", Text("ScoreValue"));
+    }
+
+    [Fact]
     public void HardModeKeepsThePlayersHealthAcrossDeaths()
     {
         GameObject player = Play(5);
