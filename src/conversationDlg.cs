@@ -38,15 +38,6 @@ public class conversationDlg : MonoBehaviour
     public string joyInteractInput = "Joy Interact";
 
 
-    // Use this for initialization
-    public virtual void Start()
-    {
-        // Without a gameController, conversationAudio stays null and GetNextLine will fail if
-        // scriptAudio has clips.
-        if (gameController.Get())
-            conversationAudio = gameController.Get().narrativeAudio;    
-    }
-
     /// <summary>
     /// Runs in LateUpdate so button-up checks come after other scripts' Update this frame.
     /// </summary>
@@ -84,7 +75,7 @@ public class conversationDlg : MonoBehaviour
         if (touched)
         {
             // If pause key is pressed, pause dialog.
-            if (cInput.GetButtonUp(pauseInput) || cInput.GetButtonUp(joyPauseInput))
+            if ((cInput.GetButtonUp(pauseInput) || cInput.GetButtonUp(joyPauseInput)) && gameController.conversationActive)
             {
                 CloseDialog();
             }
@@ -101,6 +92,9 @@ public class conversationDlg : MonoBehaviour
     // Activate the dialog and pause the game.
     public virtual void BeginDialog()
     {
+        // Taken here, as the gameController sets it in its own Start.
+        if (gameController.Get())
+            conversationAudio = gameController.Get().narrativeAudio;
         Pause();
 
         gameController.dialogue.SetActive(true);        // Open dialog.
@@ -189,8 +183,8 @@ public class conversationDlg : MonoBehaviour
         {
             // Waits one frame before closing, which delays the close until the end of the frame.
             yield return new WaitForEndOfFrame();   // Needed for macs.
-            // Closing always runs Resume, even when the conversation was never opened.
-            CloseDialog();
+            if (gameController.conversationActive)
+                CloseDialog();
             touched = false;
 
             // Hide the circle button.

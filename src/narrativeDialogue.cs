@@ -68,29 +68,26 @@ public class narrativeDialogue : MonoBehaviour {
 			}
 			
 			//check if all slides are done
-			if(count > script.Length && count > scriptAudio.Length) {
+			if(count >= script.Length && count >= scriptAudio.Length) {
 				DestroyTrigger();
 			}
 			else //load and display next slide
 			{
 				timeSince += Time.deltaTime;
-				if(narrativeAudio.clip) {
+				// Called every frame, but it only restarts audio or the text when the slide changes.
+				GetNextLine();
+				if(count < scriptAudio.Length && scriptAudio[count]) {
 					//if big enough clip, wait till finish
 					if(narrativeAudio.clip.length >= timeDelay) 
 					{
 						if(!narrativeAudio.isPlaying)
 						{
-							GetNextLine();
 							count++;
 			
 							timeSince = 0;
 						}
 					}
 					else {//not big enough clip, wait static timer
-						// Called every frame, but it only restarts audio or the text when the
-						// slide changes.
-						GetNextLine();
-						
 						if(timeSince >= timeDelay) {
 							timeSince = 0;
 							count++;
@@ -98,8 +95,6 @@ public class narrativeDialogue : MonoBehaviour {
 					}
 				}
 				else {
-					GetNextLine();
-					
 					if(timeSince >= timeDelay) {
 						timeSince = 0;
 						count++;
@@ -207,7 +202,10 @@ public class narrativeDialogue : MonoBehaviour {
 			if(count < script.Length && narrativeLabel.text != script[count]) {
 				// An empty or null line hides the panel rather than showing blank text.
 				if(script[count] != string.Empty && script[count] != (string)null)
+				{
 					narrativeLabel.text = script[count];
+					narrativePanel.SetActive(true);
+				}
 				else if(narrativePanel.activeSelf)
 				{
 					narrativePanel.SetActive(false);

@@ -127,6 +127,87 @@ public class DialogueTests
         Assert.Empty(Engine.errors);
     }
 
+    [Fact]
+    public void PauseAndLeavingRangeLeaveAnUnopenedConversation()
+    {
+        conversationDlg talk = Trigger<conversationDlg>();
+        talk.dialog = new[] { "Hi" };
+        talk.dialogPausesGame = true;
+        talk.repeatable = false;
+        Engine.Step(Dt);
+        PlayerTo(4);
+        Engine.Step(Dt);
+        Press("Pause");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(gameController.objArray.activeSelf);
+        Press("Pause");
+        PlayerTo(0);
+        Engine.Run(0.06f);
+        PlayerTo(4);
+        Engine.Step(Dt);
+        Press("Interact");
+        Assert.Equal("Hi", gameController.t.text);
+        Press("Interact"); // closes it, as conversationActive is static
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void ConversationStartedBeforeTheControllerPlaysItsClip()
+    {
+        conversationDlg talk = null;
+        Level.Start(EngineLoopTests.Folder());
+        System.Action<string> build = Engine.sceneBuilder;
+        Engine.sceneBuilder = name => { talk = Level.Add<conversationDlg>(Level.Obj("Talk", "Trigger", 4, 1)); build(name); };
+        Engine.LoadScene("E1L01");
+        Level.Box(talk.gameObject, 1, 2, true);
+        talk.dialog = new[] { "Hello" };
+        talk.scriptAudio = new[] { new AudioClip("hello", 5) };
+        Engine.Step(Dt);
+        PlayerTo(4);
+        Engine.Step(Dt);
+        Press("Interact");
+        Assert.Equal("Hello", gameController.t.text);
+        Assert.True(gameController.Get().narrativeAudio.isPlaying);
+        Press("Interact"); // closes it, as conversationActive is static
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void NarrationHoldsALineForItsLongClipOrTheDelayThenEnds()
+    {
+        narrativeDialogue story = Trigger<narrativeDialogue>();
+        story.script = new[] { "One", "Two", "Three" };
+        story.scriptAudio = new[] { new AudioClip("long", 1) };
+        story.timeDelay = 0.5f;
+        gameController gc = gameController.Get();
+        Engine.Step(Dt);
+        PlayerTo(4);
+        Engine.Run(0.9f);
+        Assert.Equal("One", gc.narrativeLabel.text);
+        Engine.Run(0.4f);
+        Assert.Equal("Two", gc.narrativeLabel.text);
+        Engine.Run(0.4f);
+        Assert.Equal("Three", gc.narrativeLabel.text);
+        Engine.Run(0.4f);
+        Assert.False(story);
+    }
+
+    [Fact]
+    public void NarrationShowsTheLineAfterAnEmptyLine()
+    {
+        narrativeDialogue story = Trigger<narrativeDialogue>();
+        story.script = new[] { "First.", "", "Last." };
+        story.timeDelay = 0.5f;
+        gameController gc = gameController.Get();
+        Engine.Step(Dt);
+        PlayerTo(4);
+        Engine.Run(0.7f);
+        Assert.False(gc.narrativePanel.activeSelf);
+        Engine.Run(0.5f);
+        Assert.True(gc.narrativePanel.activeSelf);
+        Assert.Equal("Last.", gc.narrativeLabel.text);
+    }
+
     // A scene that is not a level (a menu scene with its sceneController, next scene "MainMenu").
     static GameObject Scene(string name)
     {
