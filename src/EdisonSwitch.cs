@@ -15,12 +15,12 @@ public class EdisonSwitch : MonoBehaviour {
 
   public virtual void Start() {
     numSoFar = 0;
-    OnDisable();
+    ShowDisabled();
   }
 
   public virtual void Update() {
     // The isEnabled check keeps the swap from repeating every frame after the threshold is met.
-    if (!isEnabled && numSoFar >= numToEnable) OnEnable();
+    if (!isEnabled && numSoFar >= numToEnable) ShowEnabled();
   }
 
   /// <summary>
@@ -29,13 +29,13 @@ public class EdisonSwitch : MonoBehaviour {
   /// </summary>
   public virtual void SwitchOn() => numSoFar++;
 
-  public virtual void OnEnable() {
+  public virtual void ShowEnabled() {
     if (disabledObject.activeSelf) disabledObject.SetActive(false);
     if (!enabledObject.activeSelf) enabledObject.SetActive(true);
     isEnabled = true;
   }
 
-  public virtual void OnDisable() {
+  public virtual void ShowDisabled() {
     if (!disabledObject.activeSelf) disabledObject.SetActive(true);
     if (enabledObject.activeSelf) enabledObject.SetActive(false);
     isEnabled = false;

@@ -742,13 +742,14 @@ public class aiState_boss_human_edison : aiState_base
 		}
 		else
 		{
+			// A switch thrown before the boss has acted finds its settings and controller here.
+			if (!controller) InitializeProcess();
 			// The zap state is entered only when health is above switchDamage, meaning the boss
 			// survives the hit. Otherwise the damage is applied without a state change.
 			if (((healthManager)GetComponent(typeof(healthManager))).CurrentHealth > switchDamage)
 			{
 				((animManager)GetComponent(typeof(animManager))).stopAnim();
-				// The animation is stopped first so the zap state starts from no clip. controller
-				// must have been set in init.
+				// The animation is stopped first so the zap state starts from no clip.
 				controller.SetState(states.zap);
 			}
 			((healthManager)GetComponent(typeof(healthManager))).Damage(switchDamage, switchForce, damType.shock, gameController.player);

@@ -25,6 +25,7 @@ public class aiState_boss_mech_edison : aiState_base {
   protected bool patrol;					//  if enemy will patrol until target appears
 
   private SmoothMoves.BoneAnimation skeleton;			//  skeleton animation instance
+  private bool triggerRegistered;				//  user-trigger delegate registered (once, not per activation)
 
   // Use this for initialization
   public aiState_boss_mech_edison() {
@@ -54,7 +55,7 @@ public class aiState_boss_mech_edison : aiState_base {
       skeleton = (GetComponent(typeof(animManager)) as animManager).GetSkeleton() as BoneAnimation;
       // Footstep sounds depend on this registration, since SmoothMoves user triggers reach
       // ProcessUserTrigger only through it.
-      if (skeleton) skeleton.RegisterUserTriggerDelegate(ProcessUserTrigger);
+      if (skeleton && !triggerRegistered) { skeleton.RegisterUserTriggerDelegate(ProcessUserTrigger); triggerRegistered = true; }
     }
 
     // Settings are copied from the Prop component once, here, so later changes to the Prop are not

@@ -91,6 +91,7 @@ public class aiState_mobileTurret : aiState_base {
 			fireSpreadAngle = ((aiState_mobileTurretProp)gameObject.GetComponent (typeof(aiState_mobileTurretProp))).fireSpreadAngle;
 			fireParticlePrefab = ((aiState_mobileTurretProp)gameObject.GetComponent (typeof(aiState_mobileTurretProp))).fireParticlePrefab;
 			warnSoundClip = ((aiState_mobileTurretProp)gameObject.GetComponent (typeof(aiState_mobileTurretProp))).warnSoundClip;
+			fireSoundClip = ((aiState_mobileTurretProp)gameObject.GetComponent (typeof(aiState_mobileTurretProp))).fireSoundClip;
 			warnParticleDestroyDelay = ((aiState_mobileTurretProp)gameObject.GetComponent (typeof(aiState_mobileTurretProp))).warnParticleDestroyDelay;
 			warnParticlePrefab = ((aiState_mobileTurretProp)gameObject.GetComponent (typeof(aiState_mobileTurretProp))).warnParticlePrefab;
 			warnSoundPriority = ((aiState_mobileTurretProp)gameObject.GetComponent (typeof(aiState_mobileTurretProp))).warnSoundPriority;
@@ -423,8 +424,8 @@ if (debugBehavior)
 				if ((bool)spawn.rigidbody)
 				spawn.rigidbody.AddForce(aim * fireVelocity);
 
-				if (audio)
-					audio.Play();
+				if (fireSoundSource)
+					fireSoundSource.Play();
 				
 				// Only one fire particle is kept. A new one is created only when no previous one
 				// still exists.

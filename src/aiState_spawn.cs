@@ -17,6 +17,7 @@ public class aiState_spawn : aiState_base {
 	private RigidbodyConstraints oldConstraints;
 	private float storedInvulnCooldown;
 	private float storedInvulnCooldownDefault;
+	private bool storedInvuln, storedEnableInvuln;
 	
 	/// <summary>
 	/// Plays the spawn sound and animation, and switches off hit collisions as soon as the state is
@@ -69,9 +70,6 @@ public class aiState_spawn : aiState_base {
 			// If the animation is finished...
 			if (gameObject.GetComponent(typeof( animManager )) && !(((animManager)gameObject.GetComponent(typeof( animManager ))).IsPlaying()))
 			{
-				//	Restore the controller's collisions only AFTER the spawn animation finishes
-				EnableCollisions();
-
 				//	Tell the AI controller to switch to the idle state once this spawn animation finishes
 				((ai_controller)gameObject.GetComponent(typeof(ai_controller))).SetState(states.idle);
 
@@ -86,9 +84,11 @@ public class aiState_spawn : aiState_base {
 		if (debugBehavior)
 			print ("aiState_spawn.OnExitState()");
 
-		//	Make sure we leave the spawn state with the collider on
+		//	Make sure we leave the spawn state with the collider on, and what DisableCollisions took given back,
+		//	at the clip's end or earlier (a switch's zap)
 		if (gameObject.collider)
 			gameObject.collider.enabled = true;
+		EnableCollisions();
 	}
 	
 	public override void OnEnterState ()
@@ -127,8 +127,10 @@ public class aiState_spawn : aiState_base {
 		
 		//To prevent the enemy from dying during respawn
 		if ((bool)gameObject.GetComponent(typeof(healthManager))) {
-			// Both cooldowns are stored before being zeroed, so EnableCollisions can give them
-			// back.
+			// Both cooldowns and both flags are stored before being changed, so EnableCollisions
+			// can give them back.
+			storedEnableInvuln = ((healthManager)gameObject.GetComponent(typeof(healthManager))).enableInvulnerableToDamage;
+			storedInvuln = ((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamage;
 			storedInvulnCooldownDefault = ((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamageCooldownDefault;
 			storedInvulnCooldown = ((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamageCooldown;
 			((healthManager)gameObject.GetComponent(typeof(healthManager))).enableInvulnerableToDamage = true;
@@ -158,8 +160,8 @@ public class aiState_spawn : aiState_base {
 
 		//To prevent the enemy from dying during respawn
 		if ((bool)gameObject.GetComponent(typeof(healthManager))) {
-			((healthManager)gameObject.GetComponent(typeof(healthManager))).enableInvulnerableToDamage = true;
-			((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamage = false;
+			((healthManager)gameObject.GetComponent(typeof(healthManager))).enableInvulnerableToDamage = storedEnableInvuln;
+			((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamage = storedInvuln;
 			((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamageCooldown = storedInvulnCooldown;
 			((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamageCooldownDefault = storedInvulnCooldownDefault;
 		}

@@ -50,6 +50,8 @@ public class aiState_spitter : aiState_base {
 
     // Animator Manger bone-arch skeleton variable, this is how we get info about what the skeleton is doing
     private SmoothMoves.BoneAnimation skeleton;
+    // triggerRegistered:  the User Trigger delegate is registered once, not on every activation
+    private bool triggerRegistered;
 
     //=============
     // [Event] SpitUserTrigger( UserTriggerEvent uTE )
@@ -136,7 +138,7 @@ public class aiState_spitter : aiState_base {
             if (skeleton)
             {
                 // Register to recieve User Trigger delegate events
-                skeleton.RegisterUserTriggerDelegate(SpitUserTrigger);
+                if (!triggerRegistered) { skeleton.RegisterUserTriggerDelegate(SpitUserTrigger); triggerRegistered = true; }
                 // GetBoneTransform is dereferenced directly, so a name that matches no bone will
                 // fail here rather than fall through to the log below.
                 if (!string.IsNullOrEmpty(spitJointName) && spitJointName != string.Empty) spitJoint = skeleton.GetBoneTransform(spitJointName).gameObject;

@@ -50,6 +50,7 @@ public class aiState_sweep : aiState_base
 	protected float projectileScatterY;
 	
 	private BoneAnimation skeleton;
+	private bool triggerRegistered; // the user-trigger delegate is registered once, not on every activation
 	
 	
 	public aiState_sweep():base()
@@ -130,7 +131,7 @@ public class aiState_sweep : aiState_base
 			{
 				// Without this registration the spit animation plays but no projectile is ever
 				// fired.
-				skeleton.RegisterUserTriggerDelegate(this.SpitUserTrigger);
+				if( !triggerRegistered ) { skeleton.RegisterUserTriggerDelegate(this.SpitUserTrigger); triggerRegistered = true; }
 				// GetBoneTransform is dereferenced directly, so a name that is not a bone in the
 				// skeleton fails here, not at spit time.
 				if( !string.IsNullOrEmpty(spitJointName) && spitJointName != string.Empty ) spitJoint = skeleton.GetBoneTransform(spitJointName).gameObject;

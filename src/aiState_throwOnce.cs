@@ -39,6 +39,7 @@ public class aiState_throwOnce : aiState_base {
 	private GameObject spawn;
 	public bool headless;
 	private BoneAnimation skeleton;
+	private bool triggerRegistered; // the user-trigger delegate is registered once, not on every activation
 	
 	/// <summary>
 	/// Runs on every user trigger the skeleton raises, so any trigger in any playing animation
@@ -134,7 +135,7 @@ public class aiState_throwOnce : aiState_base {
 			skeleton = ( gameObject.GetComponent( typeof( animManager ) ) as animManager ).GetSkeleton() as BoneAnimation;
 			if(skeleton)
 			{	
-				skeleton.RegisterUserTriggerDelegate(ThrowUserTrigger);
+				if( !triggerRegistered ) { skeleton.RegisterUserTriggerDelegate(ThrowUserTrigger); triggerRegistered = true; }
 				
 				if( !string.IsNullOrEmpty(throwJointName ) && throwJointName != string.Empty )
 					throwJoint = ( skeleton.GetBoneTransform(throwJointName) ).gameObject;

@@ -261,7 +261,7 @@ public class aiState_turretActive : aiState_base {
 					spawn.rigidbody.AddForce(aim * fireVelocity);
 				}
 				
-				if(audio) 	audio.Play();
+				if(fireSoundSource) 	fireSoundSource.Play();
 				
 				// Only one fire particle exists at a time; a new one is spawned only after the
 				// previous one has been destroyed.

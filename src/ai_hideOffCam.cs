@@ -87,17 +87,18 @@ public class ai_hideOffCam : MonoBehaviour{
 				Destroy(gameObject);
 			}
 			else if(type == AItypes.hide) {
-				// The object is registered with the GameController's UnhideObjects only the first
-				// time it hides, with the margins at that moment.
+				// The object is registered with the GameController's UnhideObjects each time it
+				// hides, with the margins at that moment.
 				if(init) {
 					vBorders = verticalSpatialMargin;
 					hBorders = horizontalSpatialMargin;
 					((UnhideObjects)controller.GetComponent(typeof(UnhideObjects))).addObject(gameObject, vBorders, hBorders);
-					init = false;
 				}
 				
 				hidden = true;
-				gameObject.SetActive(false);
+				// an AI is hidden by its controller, so that its loop restarts when it is shown again
+				if(GetComponent(typeof(ai_controller))) ((ai_controller)GetComponent(typeof(ai_controller))).HideAI();
+				else gameObject.SetActive(false);
 			}
 		}
 	}

@@ -165,6 +165,18 @@ public class EnemyKindsTests
         Assert.True(z.activeSelf);
         Assert.False(ai_hideOffCam.hidden);
         Assert.False(other);
+        // back on screen it acts again, and so it does after a second hide
+        ai_controller ai = z.GetComponent<ai_controller>();
+        Place(Player(), 17);
+        Assert.True(Until(() => ai.state == states.active));
+        Place(Player(), 2);
+        Assert.True(Until(() => ai.state == states.idle));
+        GameObject.Find("ScreenRight").transform.position = new Vector3(10, 2, 0);
+        Assert.True(Until(() => !z.activeSelf, 1));
+        GameObject.Find("ScreenRight").transform.position = new Vector3(30, 2, 0);
+        Assert.True(Until(() => z.activeSelf, 1));
+        Place(Player(), 17);
+        Assert.True(Until(() => ai.state == states.active));
         Assert.Empty(Engine.errors);
     }
 }

@@ -50,6 +50,7 @@ public class EnemyTests
         Assert.Equal("Zombie1_Idle", Clip(z));
         Assert.NotEqual(RigidbodyConstraints.FreezeAll, z.rigidbody.constraints);
         Assert.False(z.GetComponent<healthManager>().invulnerableToDamage);
+        Assert.False(z.GetComponent<healthManager>().enableInvulnerableToDamage); // as before the spawn
         Assert.True(z.GetComponent<ai_controller>().enemyCollision.collider.enabled);
     }
 

@@ -95,6 +95,21 @@ public class HumanAndMechBossTests
     }
 
     [Fact]
+    public void HumanBossIsZappedAndHurtBySwitchesWhileStillSpawning()
+    {
+        GameObject boss = Boss("Edison", "aiState_boss_human_edison");
+        Level.Add<aiState_boss_human_edisonProp>(boss).shotJointName = "Vomit";
+        healthManager hm = boss.GetComponent<healthManager>();
+        hm.StartingHealth = hm.MaxHealth = 20;
+        Engine.Run(0.3f);
+        Assert.Equal(states.spawn, boss.GetComponent<ai_controller>().state);
+        Engine.Send(boss, "SwitchOn");
+        Assert.Equal(states.zap, boss.GetComponent<ai_controller>().state);
+        Assert.Equal(15f, hm.CurrentHealth);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void MechBossWalksPulsesOnCooldownChargesAndStepsOnItsFootstepTrigger()
     {
         GameObject boss = Boss("Mech", "aiState_boss_mech_edison");
@@ -136,6 +151,27 @@ public class HumanAndMechBossTests
         Assert.True(pulses.Count >= 2);
         Assert.True(pulses.Zip(pulses.Skip(1), (a, b) => b - a).All(gap => gap >= 0.99f));
         Assert.True(charged);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void MechBossStepsOncePerFootstepTriggerAfterGoingActiveAgain()
+    {
+        GameObject boss = Boss("Mech", "aiState_boss_mech_edison");
+        Level.Add<aiState_boss_mech_edisonProp>(boss).pulseDistance = 0;
+        BoneAnimation skeleton = (BoneAnimation)boss.GetComponentsInChildren(typeof(BoneAnimation))[0];
+        skeleton.AddUserTrigger("Zombie1_Walk", 0.5f, "footstep");
+        int steps = 0;
+        skeleton.RegisterUserTriggerDelegate(e => steps++);
+        Engine.Run(2f);
+        // the player leaves its sight and comes back
+        Player().transform.position = new Vector3(20, 0, 0);
+        Engine.Run(1f);
+        Assert.Equal(states.idle, boss.GetComponent<ai_controller>().state);
+        Player().transform.position = Vector3.zero;
+        Engine.Run(1.5f);
+        Assert.True(steps >= 2);
+        Assert.Equal(steps, Engine.log.Count(l => l == "aiState_walking.PlayFootsteps()"));
         Assert.Empty(Engine.errors);
     }
 

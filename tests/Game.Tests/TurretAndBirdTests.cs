@@ -33,19 +33,19 @@ public class TurretAndBirdTests
         ai.actTypeName = state;
         ai.coroutineUpdatesPerSecond = 10;
         BoneAnimation skeleton = (BoneAnimation)go.GetComponentsInChildren(typeof(BoneAnimation))[0];
-        AudioClip warn = new AudioClip("warn", 0.3f);
+        AudioClip warn = new AudioClip("warn", 0.3f), fire = new AudioClip("fire", 0.3f);
         if (state == "aiState_turretActive")
         {
             aiState_turretActiveProp p = Level.Add<aiState_turretActiveProp>(go);
             p.rotator = skeleton.GetBoneTransform("Head").gameObject;
             p.firePos = skeleton.GetBoneTransform("Vomit");
-            p.bulletPrefab = Shot(); p.warnSoundClip = warn; p.minFireDistance = 3; p.maxFireDistance = 7; p.fireVelocity = 100; p.fireSpreadAngle = 1;
+            p.bulletPrefab = Shot(); p.warnSoundClip = warn; p.fireSoundClip = fire; p.minFireDistance = 3; p.maxFireDistance = 7; p.fireVelocity = 100; p.fireSpreadAngle = 1;
         }
         else if (state == "aiState_mobileTurret")
         {
             aiState_mobileTurretProp p = Level.Add<aiState_mobileTurretProp>(go);
             p.skeleton = skeleton; p.firePosName = "Vomit";
-            p.bulletPrefab = Shot(); p.warnSoundClip = warn; p.minFireDistance = 3; p.maxFireDistance = 7; p.fireVelocity = 100; p.fireSpreadAngle = 1;
+            p.bulletPrefab = Shot(); p.warnSoundClip = warn; p.fireSoundClip = fire; p.minFireDistance = 3; p.maxFireDistance = 7; p.fireVelocity = 100; p.fireSpreadAngle = 1;
         }
         else
         {
@@ -76,6 +76,8 @@ public class TurretAndBirdTests
         }
         Assert.True(warnedFirst);
         Assert.True(Counted.made >= volley);
+        // the turrets' shot plays their fire clip (the lab assistant has none)
+        Assert.Equal(volley == 1, enemy.GetComponentsInChildren(typeof(AudioSource)).Cast<AudioSource>().Any(a => a.clip && a.clip.name == "fire" && a.isPlaying));
         Transform rotator = ((BoneAnimation)enemy.GetComponentsInChildren(typeof(BoneAnimation))[0]).GetBoneTransform("Head");
         Assert.True(Vector3.Angle(Vector3.right, rotator.right) > 1);
         Engine.Step(0.02f);

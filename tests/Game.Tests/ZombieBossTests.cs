@@ -125,14 +125,13 @@ public class ZombieBossTests
     {
         Level.Start(EngineLoopTests.Folder(), "E1L01");
         GameObject boss = Level.Enemy("Boss", 40, Control().corpsePrefab);
-        boss.GetComponent<ai_controller>().startState = states.idle; // placed in the level, not spawned in
         healthManager health = boss.GetComponent<healthManager>();
         health.StartingHealth = 5;
         GameObject lever = Level.Obj("BossSwitch");
         BossInvincibilityControlSwitchEntity1 shield = Level.Add<BossInvincibilityControlSwitchEntity1>(lever);
         shield.boss = boss;
         System.Action hit = () => health.Damage(1, 1, damType.physical, Player());
-        Engine.Run(1.5f);
+        Engine.Run(2.5f); // it spawns in, its shield kept through the spawn
         hit();
         Assert.Equal(5f, health.GetHealth());
         Engine.Send(lever, "SwitchOff");
@@ -159,10 +158,17 @@ public class ZombieBossTests
         EdisonSwitch sw = Level.Add<EdisonSwitch>(lamp);
         sw.disabledObject = off;
         sw.enabledObject = on;
+        GameObject hider = Level.Obj("LampHider");
+        Level.Add<ObjectHiderSwitchEntity>(hider).target = lamp;
         Engine.Step(0.02f);
         Assert.True(off.activeSelf);
         Assert.False(on.activeSelf);
         for (int i = 0; i < 3; i++) { Engine.Send(lamp, "SwitchOn"); Engine.Step(0.02f); }
+        // hidden and shown again it stays unlit
+        Engine.Send(hider, "SwitchOff");
+        Engine.Step(0.02f);
+        Engine.Send(hider, "SwitchOn");
+        Engine.Step(0.02f);
         Assert.True(off.activeSelf);
         Assert.False(on.activeSelf);
         Engine.Send(lamp, "SwitchOn");
