@@ -181,7 +181,7 @@ public static class Level
         Add<healthManager>(player).IsPlayer = true;
         fireProjectile fire = Add<fireProjectile>(player);
         fire.skeleton = skeleton;
-        fire.skeletonTransform = visual.transform;
+        fire.skeletonTransform = player.transform; // the facing, as for AimAtMouse below
         fire.pam = pam;
         fire.FirePositionName = "FirePosition";
         fire.FiremodeButtonsName = firemodeButtons;
@@ -194,7 +194,10 @@ public static class Level
         Add<TBWCharacterInput>(player);
         Add<RaycastCharacterController>(player);
         GameObject pc = Obj("playerCollider", "playerCollider", 0, 0, player);
-        Box(pc, 1, 2, true, 1);
+        // solid, as the scout returns on a collision with it, on a body of its own so that the player
+        // hears of a touch once, and just inside the player's box so that rays meet the player first
+        Box(pc, 0.98f, 1.98f, false, 1);
+        Add<Rigidbody>(pc).isKinematic = true;
         Add<PlayerBelowWorld>(player).corpsePrefab = corpse;
         Add<PlayerCollision>(pc).playerObject = player;
 

@@ -253,7 +253,7 @@ public class fireProjectile : MonoBehaviour {
 		                    }
 		                    mouseOff = false;
 		                }
-		                else if (cInput.GetButtonUp(InputAxis) && cInput.GetButtonUp(joyInputAxis))
+		                else if (cInput.GetButtonUp(InputAxis) || cInput.GetButtonUp(joyInputAxis))
 		                {
 		                    mouseOff = true;
 		                }
@@ -282,7 +282,7 @@ public class fireProjectile : MonoBehaviour {
 		                    else if (!mouseOff)
 		                        mouseOff = true;
 		                }
-		                else if (cInput.GetButtonUp(InputAxis) && cInput.GetButtonUp(joyInputAxis))
+		                else if (cInput.GetButtonUp(InputAxis) || cInput.GetButtonUp(joyInputAxis))
 		                    if (useMouseOffLaser) mouseOff = true;
 		                    else if (!mouseOff)
 		                        mouseOff = true;
@@ -514,8 +514,8 @@ public class fireProjectile : MonoBehaviour {
                     // the diagonal rather than rotated. The vector is normalised, so
                     // muzzleVelocity alone sets how hard the shot is pushed.
                     aimAtMouse = new Vector3(
-                        mouseMovement.Get().GetX() - transform.position.x + spread,
-                        mouseMovement.Get().GetY() - transform.position.y + spread,
+                        mouseMovement.Get().GetX() - FirePosition.transform.position.x + spread,
+                        mouseMovement.Get().GetY() - FirePosition.transform.position.y + spread,
                         transform.position.z);
                     aimAtMouse.Normalize();
 

@@ -107,7 +107,7 @@ public class pickupSpawner : MonoBehaviour {
 				
 			
 			if(spawnPoints[index]){
-				if(lastPos + minDistX > spawnPoints[index].position.x || lastPos - minDistX < spawnPoints[index].position.x){
+				if(lastPos + minDistX <= spawnPoints[index].position.x || lastPos - minDistX >= spawnPoints[index].position.x){
 					GameObject pu = (GameObject)Instantiate(
 													pickUp[randPU], 
 													new Vector3(spawnPoints[index].position.x, spawnPoints[index].position.y, spawnPoints[index].position.z), 

@@ -359,7 +359,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 				// like a regular release.
 				if (!gameController.Get().HasLimboEntity())
 					// Level 1 boss ability
-					StartCoroutine(BossGate(entity, hit));
+					gameController.Get().StartCoroutine(BossGate(entity, hit)); // outlives the field, which a click takes in at once
 				else
 				{
 					// do on release dmg

@@ -495,13 +495,13 @@ public class revCamera : MonoBehaviour {
 		if (!target)
 			return;
 		// After scouting ends, ratcheting comes back only once the camera is within
-		// minDistToResume on x of where it is meant to be.
+		// minDistToResume on x of the player (with targetOffset).
 		if (canRatchet && !isRatcheting) {
 			float dx = 0f;
-			if (gameObject.transform.position.x > desiredPos.x) {
-				dx = gameObject.transform.position.x - desiredPos.x;
-			} else if (gameObject.transform.position.x < desiredPos.x) {
-				dx = desiredPos.x - gameObject.transform.position.x;
+			if (gameObject.transform.position.x > target.transform.position.x + targetOffset.x) {
+				dx = gameObject.transform.position.x - (target.transform.position.x + targetOffset.x);
+			} else if (gameObject.transform.position.x < target.transform.position.x + targetOffset.x) {
+				dx = target.transform.position.x + targetOffset.x - gameObject.transform.position.x;
 			}
 			if (!(dx > minDistToResume))
 				ResumeOnPlayer();

@@ -364,6 +364,13 @@ public class MovementTests
         Assert.Equal(30, cam.transform.position.x, 3);
         rc.DisableFollowScout();
         Assert.False(gameController.inputStop);
+        Engine.Step(dt); // back on the player, then ratcheting again
+        float back = cam.transform.position.x;
+        Assert.Equal(p.transform.position.x, back, 3);
+        Engine.SetAxis("Horizontal", -1);
+        Engine.Run(0.5f);
+        Assert.True(p.transform.position.x < back - 1);
+        Assert.Equal(back, cam.transform.position.x, 3);
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class WeaponsTests
         gameController.Get().SetLaser(true);
         GameObject zombie = GameObject.Find("Zombie");
         zombie.transform.position = new Vector3(21, 0, 0);
-        Program.AimAt(zombie.transform.position + new Vector3(0, 1, 0));
+        Program.AimAt(new Vector3(30, 1, 0)); // through the zombie, far enough that the spread (a unit at most) stays on it
         Engine.Run(0.5f);
         Press();
         GameObject shot = GameObject.Find("LaserShot(Clone)");
@@ -86,6 +86,50 @@ public class WeaponsTests
         Assert.Equal(3, stats.teleShots);
         Assert.False(glow.activeSelf);
         Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void LaserOfAPlayerFacingLeftFliesFromTheMuzzleThroughTheCursor()
+    {
+        GameObject player = Play(18);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        gameController.Get().SetLaser(true);
+        Fire(player).SpreadAngle = 0;
+        Engine.SetAxis("Horizontal", -1);
+        Engine.Step(dt);
+        Engine.SetAxis("Horizontal", 0);
+        Program.AimAt(new Vector3(12, 0, 0));
+        Engine.Run(0.5f);
+        Vector3 muzzle = Fire(player).FirePosition.transform.position;
+        Press();
+        GameObject shot = GameObject.Find("LaserShot(Clone)");
+        Assert.True(shot);
+        Assert.Equal(0, Vector3.Angle(shot.rigidbody.velocity, mouseMovement.Get().GetPos3D() - muzzle), 1);
+    }
+
+    [Fact]
+    public void TeleporterClickMovesABossAndAReleaseAfterASwitchToTheLaserTakesTheFieldIn()
+    {
+        GameObject player = Play(10);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        gameController.Get().SetLaser(true);
+        gameController.Get().SetTeleporter(true);
+        GameObject boss = Level.Obj("Boss", "EnemyBoss", 13, 0);
+        Level.Box(boss, 1, 2, false, 1);
+        Program.AimAt(new Vector3(15, 1, 0));
+        Engine.Run(1f);
+        Press(); // the release takes the field in before the gate's delay has passed
+        Engine.Run(1f);
+        Assert.Equal(new Vector3(14, 4, 0), boss.transform.position); // the gate: 4 ahead of the player, 4 up
+
+        Engine.SetButton("Fire1", true);
+        Engine.Run(0.1f);
+        Assert.True(Fire(player).teleSpawn);
+        Press("Firemode 5");
+        Engine.SetButton("Fire1", false);
+        Engine.Run(0.1f);
+        Assert.Equal(firemodes.laser, Fire(player).firemode);
+        Assert.False(Fire(player).teleSpawn);
     }
 
     [Fact]
@@ -187,7 +231,6 @@ public class WeaponsTests
     public void ScoutReturnsWhenItTouchesThePlayerAndCollectsPickups()
     {
         GameObject player = Play(18);
-        GameObject.FindGameObjectWithTag("playerCollider").collider.isTrigger = false;
         gameController.Get().SetScout(true);
         GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
         scorePickup coin = Level.Pickup<scorePickup>("Coin", 21, null);
@@ -335,7 +378,7 @@ public class WeaponsTests
     }
 
     [Fact]
-    public void PickupSpawnerPlacesItsPickupsAtTheSpawnLocations()
+    public void PickupSpawnerPlacesItsPickupsAtTheSpawnLocationsMinDistXApart()
     {
         Level.Start(EngineLoopTests.Folder(), "E1L01");
         pickupSpawner spawner = Level.Add<pickupSpawner>(GameObject.FindWithTag("GameController"));
@@ -345,13 +388,13 @@ public class WeaponsTests
         spawner.pickUpOdds = new[] { 100f };
         spawner.chance = 100;
         spawner.numPickups = 2;
-        foreach (float x in new[] { 10f, 30f, 50f }) Level.Add<pickupSpawnLocation>(Level.Obj("Spot", "Untagged", x, 3));
+        foreach (float x in new[] { 10f, 12f }) Level.Add<pickupSpawnLocation>(Level.Obj("Spot", "Untagged", x, 3));
         Engine.Step(dt);
         Engine.Step(dt);
         GameObject spawned = GameObject.Find("Coin(Clone)");
         Assert.True(spawned);
         Assert.Equal(3, spawned.transform.position.y);
-        Assert.Single(spawner.spawnPoints);
+        Assert.Single(spawner.spawnPoints); // the second spot is within minDistX (5) of the first: no pickup
         Assert.Equal(0, spawner.numPickups);
     }
 
