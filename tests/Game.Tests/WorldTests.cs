@@ -29,7 +29,7 @@ public class WorldTests
         sw.messageTargets = new[] { Level.Obj("Gate") };
         return Level.Add<BaseSwitchEntity>(sw.messageTargets[0]);
     }
-    static void Crate(float x) { GameObject crate = Level.Obj("Crate", "Crate", x, 1); Level.Add<Rigidbody>(crate); Level.Box(crate, 1, 1); }
+    static GameObject Crate(float x) { GameObject crate = Level.Obj("Crate", "Crate", x, 1); Level.Add<Rigidbody>(crate); Level.Box(crate, 1, 1); return crate; }
 
     [Fact]
     public void LeverTogglesItsSpritesTextSoundAndTheDoorItCommands()
@@ -84,19 +84,11 @@ public class WorldTests
         foreach (bool reverse in new[] { false, true })
         {
             StartLevel();
-            BaseSwitchEntity gate = Level.Add<BaseSwitchEntity>(Level.Obj("Gate"));
-            GameObject plate = Level.Obj("Plate", "Trigger", 4, 0.5f);
-            Level.Box(plate, 2, 1, true);
-            GameObject on = Sprite("On", plate);
-            switchPressure sw = Level.Add<switchPressure>(plate);
-            sw.spriteOn = on;
-            sw.spriteOff = Sprite("Off", plate);
-            sw.includedTags = new[] { "Crate" };
-            sw.messageTargets = new[] { gate.gameObject };
+            BaseSwitchEntity gate = Plate(4);
+            switchPressure sw = GameObject.Find("Plate").GetComponent<switchPressure>();
+            GameObject on = sw.spriteOn;
             sw.reversePhysics = reverse;
-            GameObject crate = Level.Obj("Crate", "Crate", 8, 1);
-            Level.Add<Rigidbody>(crate);
-            Level.Box(crate, 1, 1);
+            GameObject crate = Crate(8);
             Engine.Run(0.1f);
             Assert.Equal(reverse, on.activeSelf);
             Assert.Equal(reverse, gate.switched);
