@@ -621,10 +621,11 @@ public class gameController : MonoBehaviour {
         CrunchDebugPanel();
         CrunchBossInfo();
 
-        // timeScale and input are reset here because the previous scene may have loaded while
-        // paused or with input stopped.
+        // timeScale, input and the conversation are reset here because the previous scene may have
+        // loaded while paused, with input stopped or mid-conversation.
         Time.timeScale = 1; // unpause the game
         inputStop = false;
+        conversationActive = false;
         // Panels are hidden after setup, because the lookups above need them active to be found by
         // tag.
         HidePanels();

@@ -80,6 +80,29 @@ public class DialogueTests
     }
 
     [Fact]
+    public void DyingMidConversationLeavesThePauseKeyWorkingInTheReloadedLevel()
+    {
+        LevelFlowTests.NewGame();
+        Engine.Run(0.1f);
+        GameObject go = Level.Obj("Talk", "Trigger", 4, 1);
+        Level.Box(go, 1, 2, true);
+        Level.Add<conversationDlg>(go).dialog = new[] { "Stay a while.", "Bye" };
+        PlayerTo(4);
+        Engine.Step(Dt);
+        Press("Interact");
+        Assert.Equal("Stay a while.", gameController.t.text);
+        Engine.Send(gameController.Get().gameObject, "KillPlayer", damType.physical);
+        Engine.Run(3.5f);
+        Assert.Equal("2", GameObject.FindGameObjectWithTag("LivesValue").GetComponent<UILabel>().text);
+        Assert.False(gameController.conversationActive);
+        Press("Pause");
+        Assert.Equal(0, Time.timeScale);
+        Press("Pause");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void NarrationShowsEachLineLettingAShortClipPlayAndRemovesItsTrigger()
     {
         narrativeDialogue story = Trigger<narrativeDialogue>();

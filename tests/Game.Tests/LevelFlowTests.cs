@@ -8,7 +8,7 @@ using static EngineLoopTests;
 public class LevelFlowTests
 {
     // A new game from the main menu, as the player starts one; the level is built but not yet awake.
-    static void NewGame(bool hard = false, string folder = null)
+    internal static void NewGame(bool hard = false, string folder = null)
     {
         Level.Start(folder ?? EngineLoopTests.Folder());
         Engine.Step(0.02f);
