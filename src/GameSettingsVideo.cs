@@ -263,8 +263,8 @@ public class GameSettingsVideo : MonoBehaviour
 	
 	public virtual void SetTargetFps (fpsModes mode)
 	{
-		// Stores the previous mode, before fpsMode is set to the new one below.
-		PlayerPrefs.SetInt(fpsModeKey, (int)fpsMode);
+		// Stores the new mode, so it lasts even when Save is not called.
+		PlayerPrefs.SetInt(fpsModeKey, (int)mode);
 		int target = GetTargetFps(mode);
 		
 		fpsMode = mode;

@@ -120,8 +120,7 @@ public class spriteBlackwall : UnityEngine.MonoBehaviour
 				color.a = 0;
 				((UIWidget)(sprite)).color = color;
 				
-				// Leaves fadeStep at 1, not 0, so a fade out started next ends one step sooner.
-				fadeStep = 1;
+				fadeStep = 0;
 				StopFade();
 			}
 			else

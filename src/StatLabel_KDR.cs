@@ -9,8 +9,8 @@ public class StatLabel_KDR : StatLabel {
 		if( achievementSys.Get() ) 
 		{
 			// The 1.0f forces float division; for example, 7 kills over 2 deaths gives 3.5.
-			calc = ((1.0f * achievementSys.Get().stats.kills) / achievementSys.Get().stats.timesDied);
-			// With 0 kills and 0 deaths the result is NaN, and the previous value is kept.
+			// With no deaths yet the kills are divided by 1, so the label never shows Infinity.
+			calc = ((1.0f * achievementSys.Get().stats.kills) / System.Math.Max(1, achievementSys.Get().stats.timesDied));
 			if(!float.IsNaN(calc)) value = calc;
 		}
 	}		

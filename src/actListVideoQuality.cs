@@ -36,7 +36,7 @@ public virtual void StartPopulate()
 		
 		popupList.items.Add( names[i] );
 		
-		if( object.Equals( names[i], QualitySettings.GetQualityLevel() ) )
+		if( i == QualitySettings.GetQualityLevel() )
 			currentQualityName = (QualityLevel)QualitySettings.GetQualityLevel();
 	}
 }
@@ -64,7 +64,7 @@ public virtual void OnSelectionChange()
 {
 	FindSelectedIndex();
 	
-	if( !object.Equals( names[selectedIndex], QualitySettings.GetQualityLevel() ) )
+	if( selectedIndex != QualitySettings.GetQualityLevel() )
 	{
 		if( debugBehavior )
 			Debug.Log( "Setting quality setting to : [" + selectedIndex + "] " + names[selectedIndex] );

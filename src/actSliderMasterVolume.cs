@@ -11,7 +11,7 @@ public class actSliderMasterVolume : actSliderBase
 		if(GameData.Get() != null)
 		{
 			GameData.Get().settings.sound.OnMasterVolumeSliderChange(val);
-			GameData.Get().settings.input.Save();
+			GameData.Get().settings.sound.Save();
 		}		
 	}
 }

@@ -243,6 +243,8 @@ public class conversationDlg : MonoBehaviour
                         else
                             gameController.t2.text = string.Empty;
                     }
+                    else
+                        gameController.t2.text = string.Empty;
 
                     // Show the finish line indicator (it's a different arrow).
                     if (count == dialog.Length - 1)
@@ -261,9 +263,13 @@ public class conversationDlg : MonoBehaviour
                     }
                 }
 
-                // Else this line is blank, so close the window.
+                // Else this line is blank, so close the window; the counter stays at 0, so the
+                // next conversation starts at the first line.
                 else
+                {
                     CloseDialog();
+                    return;
+                }
             }
 
         }

@@ -286,7 +286,7 @@ public class sceneController : MonoBehaviour
 			
 			GameData.Get().ironmanValid			=	false;
 			GameData.Get().ironmanHardValid		=	false;
-			PlayerPrefs.SetInt( "Player Lives", StartingLives );
+			PlayerPrefs.SetInt( "Player Lives", GameData.Get().isHardMode ? StartingLivesHard : StartingLives );
 			
 			LoadScene( lastSceneName );
 		}

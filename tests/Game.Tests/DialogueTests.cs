@@ -60,6 +60,24 @@ public class DialogueTests
     }
 
     [Fact]
+    public void ABlankLineClosesTheConversationAndTheNextStartsAtTheFirstLine()
+    {
+        conversationDlg talk = Trigger<conversationDlg>();
+        talk.dialog = new[] { "Hello", "", "Later" };
+        Engine.Step(Dt);
+        PlayerTo(4);
+        Engine.Step(Dt);
+        Press("Interact");
+        Press("Interact");
+        Assert.False(gameController.dialogue.activeSelf);
+        Press("Interact");
+        Assert.Equal("Hello", gameController.t.text);
+        Assert.Equal("1 of 3", gameController.tcount.text);
+        Press("Interact"); // closes it, as conversationActive is static
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void ConversationAutoStartsOnEntryAndPauseClosesIt()
     {
         conversationDlg talk = Trigger<conversationDlg>();
@@ -310,7 +328,7 @@ public class DialogueTests
         Assert.Equal(0, wall.color.a);
 
         gameController.Get().OnGoal();
-        Engine.Run(1.2f);
+        Engine.Run(1.3f); // all ten steps, as the fade in
         Assert.Equal(1, wall.color.a);
         Assert.Empty(Engine.errors);
     }

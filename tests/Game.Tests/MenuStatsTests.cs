@@ -88,6 +88,17 @@ public class MenuStatsTests
     }
 
     [Fact]
+    public void KillRatioWithNoDeathsShowsTheKills()
+    {
+        Level.Start(EngineLoopTests.Folder());
+        Engine.Step(0.02f);
+        achievementSys.Get().stats.kills = 4;
+        StatLabel kdr = Label<StatLabel_KDR>("KDR");
+        Engine.Step(0.02f);
+        Assert.Equal("4", Text(kdr));
+    }
+
+    [Fact]
     public void MenuHandlersSetTheRunAndLoadTheirScenes()
     {
         Level.Start(EngineLoopTests.Folder());
@@ -105,7 +116,7 @@ public class MenuStatsTests
         sceneController.Get().GameOverRetry();
         Engine.Step(0.02f);
         Assert.Equal("E1L01", Application.loadedLevelName);
-        Assert.Equal(3, PlayerPrefs.GetInt("Player Lives"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Player Lives")); // a retry in hard mode keeps the hard-mode lives
 
         Application.LoadLevel("MainMenu");
         Engine.Step(0.02f);
