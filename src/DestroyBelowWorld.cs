@@ -79,10 +79,11 @@ public partial class DestroyBelowWorld : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears the sent flag when back above the bottom; the timer itself is not reset here.
+	/// Clears the sent flag and the timer when back above the bottom.
 	/// </summary>
 	public /*override*/ void OnAboveWorld()
 	{
+		offscreenAcc = 0;
 		if (sent)
 		{
 			if (debugBehavior)

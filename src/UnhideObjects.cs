@@ -54,7 +54,7 @@ public class UnhideObjects : MonoBehaviour
 
         if(acc >= frequency)
         {
-            for(int i = 0; i < count; i++)
+            for(int i = count - 1; i >= 0; i--)
             {
                 if(IsOnscreen(posArray[i], vBorders[i], hBorders[i]))
                     unhide(i);

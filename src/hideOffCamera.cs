@@ -32,7 +32,7 @@ public class hideOffCamera : MonoBehaviour {
 	public hideTypes type = hideTypes.none;
 	private hideTypes defType = hideTypes.hide;
 	[System.NonSerialized]
-	public static bool hidden = false;
+	public bool hidden = false;
 	public  float verticalSpatialMargin = 0.0f;
 	public  float horizontalSpatialMargin = 0.0f;
 	

@@ -71,9 +71,8 @@ public class roboPlatform : MonoBehaviour {
       if (colliding) {
         secondsColliding++;
         secondsCollidingLife++;
-        // Assumes the achievement system exists whenever the player is on the platform; tracks the
-        // longest continuous stand.
-        if (!(secondsCollidingLife <= achievementSys.Get().stats.roboMaxSecondsAlive))
+        // Tracks the longest continuous stand when the achievement system exists.
+        if (achievementSys.Get() && !(secondsCollidingLife <= achievementSys.Get().stats.roboMaxSecondsAlive))
           achievementSys.Get().stats.roboMaxSecondsAlive = (int) secondsCollidingLife;
       }
       yield return new WaitForSeconds(1.0f);

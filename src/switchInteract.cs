@@ -123,9 +123,8 @@ public class switchInteract : MonoBehaviour {
 			// Stats count every press in range, including presses of a spent one-shot switch.
 			if(this.pc){
 				achievementSys.Get().stats.switchFlips +=1;
-				// This branch compares the companion counters but writes MaxFlips.
-				if (achievementSys.Get().stats.lpFlips > achievementSys.Get().stats.lpMaxFlips){
-					achievementSys.Get().stats.MaxFlips = achievementSys.Get().stats.lpFlips;
+				if (achievementSys.Get().stats.switchFlips > achievementSys.Get().stats.MaxFlips){
+					achievementSys.Get().stats.MaxFlips = achievementSys.Get().stats.switchFlips;
 				}
 			} else if (this.lp){
 				achievementSys.Get().stats.lpFlips +=1;

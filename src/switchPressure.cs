@@ -49,7 +49,7 @@ public class switchPressure : MonoBehaviour {
 	 */
 	public void Start() {   
 		// grab the main game controller by default
-		controller = gameController.Get().gameObject;
+		controller = gameController.Get() ? gameController.Get().gameObject : null;
 		
 		// init the state
         if(reversePhysics) {

@@ -8,6 +8,7 @@ public class triggerMissionObjective : MonoBehaviour
 	public string missionObjective = string.Empty;
 	public bool usePrompt;
 	public float promptDelay;
+	bool triggered;
 	
 	void Start()
 	{
@@ -21,12 +22,13 @@ public class triggerMissionObjective : MonoBehaviour
 	
 	/// <summary>
 	/// As a coroutine, the objective is posted after promptDelay, and the trigger is destroyed one
-	/// frame later.
+	/// frame later. Only the first entry posts it.
 	/// </summary>
 	IEnumerator OnTriggerEnter( Collider entity)
 	{
-		if(controller)
+		if(controller && !triggered)
 		{
+			triggered = true;
 			yield return new WaitForSeconds(promptDelay);
 			controller.NewMissionObjective( missionObjective, usePrompt);
 			

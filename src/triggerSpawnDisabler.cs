@@ -11,7 +11,7 @@ public class triggerSpawnDisabler : MonoBehaviour
 	/// </summary>
 	void Start()
 	{		
-		controller = gameController.Get().gameObject;
+		controller = gameController.Get() ? gameController.Get().gameObject : null;
 		if(!controller)
 		{
 			print( gameObject.name + ".triggerSpawnWave.Start(): error:  no controller was found... destroying.");

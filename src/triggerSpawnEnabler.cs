@@ -7,7 +7,7 @@ public class triggerSpawnEnabler : MonoBehaviour
 	
 	void Start()
 	{		
-		controller = gameController.Get().gameObject;
+		controller = gameController.Get() ? gameController.Get().gameObject : null;
 		if(!controller)
 		{
 			print( gameObject.name + ".triggerSpawnWave.Start(): error:  no controller was found... destroying.");

@@ -265,6 +265,20 @@ public class EnemyTests
     }
 
     [Fact]
+    public void EveryOffScreenEnemyHidesNotOnlyTheFirst()
+    {
+        GameObject z = Zombie();
+        Level.Obj("ScreenRight", "Untagged", 10, 2);
+        GameObject far = Level.Enemy("Far", 40, GameObject.Find("gameController").GetComponent<gameController>().corpsePrefab);
+        Level.Add<hideOffCamera>(z);
+        Level.Add<hideOffCamera>(far);
+        Engine.Run(0.1f);
+        Assert.False(z.activeSelf);
+        Assert.False(far.activeSelf);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void WalkerApproachesTheTargetAndLungesInMeleeRange()
     {
         GameObject z = Zombie();

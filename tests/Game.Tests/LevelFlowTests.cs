@@ -317,6 +317,25 @@ public class LevelFlowTests
     }
 
     [Fact]
+    public void AMissionTriggerEnteredByTwoAtOncePostsItsObjectiveOnce()
+    {
+        NewGame();
+        Controller().debugBehavior = true;
+        GameObject trigger = Level.Obj("MissionTrigger", "Trigger", 3, 1);
+        Level.Box(trigger, 1, 3, true);
+        Level.Add<triggerMissionObjective>(trigger).missionObjective = "Find the key";
+        GameObject crate = Level.Obj("Crate", "Box", 8, 1);
+        Level.Add<Rigidbody>(crate).useGravity = false;
+        Level.Box(crate, 1, 1, true);
+        Engine.Run(0.1f);
+        Put(3);
+        crate.transform.position = new Vector3(3, 1, 0);
+        Engine.Run(0.1f);
+        Assert.Single(Engine.log, l => l.Contains("new mission no display: [Find the key]"));
+        Assert.False(trigger);
+    }
+
+    [Fact]
     public void TheGoalShowsThePanelPausesInputKeepsTheBestTimeAndTheClearButtonLoadsTheNextLevel()
     {
         NewGame();

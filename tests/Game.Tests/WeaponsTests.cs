@@ -163,6 +163,21 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void RobotPlatformUnderThePlayerWarnsWithoutTheStatsKeeper()
+    {
+        Play(18);
+        Object.Destroy(achievementSys.Get().gameObject);
+        GameObject top = Level.Obj("RobotTop", "Untagged", 18, 0);
+        Level.Box(top, 2, 0.6f, true);
+        roboPlatform platform = Level.Add<roboPlatform>(top);
+        platform.lifespan = 2;
+        platform.warningPrefab = Engine.Prefab(Level.Obj("Warning"));
+        Engine.Run(2.5f);
+        Assert.True(platform.warned);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void LeavingRobotModeDropsThePlatformWhichShocksEnemiesAndRunsTheHudCooldown()
     {
         GameObject player = Play(18);
