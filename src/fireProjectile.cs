@@ -133,7 +133,8 @@ public class fireProjectile : MonoBehaviour {
 		
         // This needs the skeleton to be assigned; fire() looks the bone up again through
         // animManager if the lookup here gives nothing.
-        FirePosition = skeleton.GetBoneTransform(FirePositionName).gameObject;
+        if (skeleton.GetBoneTransform(FirePositionName))
+            FirePosition = skeleton.GetBoneTransform(FirePositionName).gameObject;
         if (!FirePosition)
             print("fireProjectile.Start():  WARNING: Couldn't find fire position.");
 
@@ -180,7 +181,7 @@ public class fireProjectile : MonoBehaviour {
 
 	public virtual void StartCooldownIndicator ()
 	{
-		if(!scoutCooldownButton)
+		if(!scoutCooldownButton && GameObject.FindGameObjectWithTag(scoutCooldownButtonTag))
 			scoutCooldownButton = (uiCooldownButton)GameObject.FindGameObjectWithTag(scoutCooldownButtonTag).GetComponent(typeof(uiCooldownButton));
 		
 		if(scoutCooldownButton && !scoutCooldownButton.cooldown)
@@ -192,7 +193,7 @@ public class fireProjectile : MonoBehaviour {
 	
 	public virtual void StopCooldownIndicator ()
 	{
-		if(!scoutCooldownButton)
+		if(!scoutCooldownButton && GameObject.FindGameObjectWithTag(scoutCooldownButtonTag))
 			scoutCooldownButton = (uiCooldownButton)GameObject.FindGameObjectWithTag(scoutCooldownButtonTag).GetComponent(typeof(uiCooldownButton));
 		
 		if(scoutCooldownButton)
@@ -449,7 +450,8 @@ public class fireProjectile : MonoBehaviour {
 
         if (!FirePosition)
         {
-            FirePosition = ((animManager)gameObject.GetComponent(typeof(animManager))).skeleton.GetBoneTransform(FirePositionName).gameObject;
+            if (((animManager)gameObject.GetComponent(typeof(animManager))).skeleton.GetBoneTransform(FirePositionName))
+                FirePosition = ((animManager)gameObject.GetComponent(typeof(animManager))).skeleton.GetBoneTransform(FirePositionName).gameObject;
             if(!FirePosition)
             print("Couldn't find fire position");
         }
@@ -473,7 +475,7 @@ public class fireProjectile : MonoBehaviour {
                 return;
             }
 
-            angle = gMath.GetAngle2D(FirePosition.transform.position, mouseMovement.Get().GetPos3D());
+            angle = gMath.GetAngle2D((FirePosition ? FirePosition.transform : transform).position, mouseMovement.Get().GetPos3D());
 			
             // If there is no skeletonTransform, d keeps its last value from an earlier call.
             if(skeletonTransform)
@@ -514,8 +516,8 @@ public class fireProjectile : MonoBehaviour {
                     // the diagonal rather than rotated. The vector is normalised, so
                     // muzzleVelocity alone sets how hard the shot is pushed.
                     aimAtMouse = new Vector3(
-                        mouseMovement.Get().GetX() - FirePosition.transform.position.x + spread,
-                        mouseMovement.Get().GetY() - FirePosition.transform.position.y + spread,
+                        mouseMovement.Get().GetX() - (FirePosition ? FirePosition.transform : transform).position.x + spread,
+                        mouseMovement.Get().GetY() - (FirePosition ? FirePosition.transform : transform).position.y + spread,
                         transform.position.z);
                     aimAtMouse.Normalize();
 
@@ -709,7 +711,8 @@ public class fireProjectile : MonoBehaviour {
             else
                 robotSpawn = (GameObject)(Instantiate(roboProjectile, new Vector3(transform.position.x + SpawnOffset, transform.position.y + 1, transform.position.z), Quaternion.identity));
 			
-			achievementSys.Get().stats.roboTimesDeployed++;
+			if (achievementSys.Get())
+				achievementSys.Get().stats.roboTimesDeployed++;
         }
     }
 
@@ -751,7 +754,8 @@ public class fireProjectile : MonoBehaviour {
 			else
 			    NewPlayerSounds.Get().PlayScoutSummon();
             
-			achievementSys.Get().stats.lpTimesDeployed++;
+			if (achievementSys.Get())
+				achievementSys.Get().stats.lpTimesDeployed++;
 			
             pam.CharacterAnimationEvent(CharacterState.Scouting);
             scoutDeployed = true;

@@ -101,32 +101,20 @@ public class lifePartnerAnim : MonoBehaviour
                     secondsAlive++;         // Track seconds since scout was deployed.
 
                     // Accumulate total lifetime scout airtime.
-                    achievementSys.Get().stats.lpTotalSecondsAlive++;
+                    if (achievementSys.Get())
+                        achievementSys.Get().stats.lpTotalSecondsAlive++;
 
                     // Accumulate total scout airtime in this level.
-                    achievementSys.Get().stats.levelPigeonAirtime++;
+                    if (achievementSys.Get())
+                        achievementSys.Get().stats.levelPigeonAirtime++;
                     
                     secondsCounter = 0;
                     
                     // Track maximum time 
-                    if (secondsAlive > achievementSys.Get().stats.lpMaxSecondsAlive)
+                    if (achievementSys.Get() && secondsAlive > achievementSys.Get().stats.lpMaxSecondsAlive)
                     {
                         achievementSys.Get().stats.lpMaxSecondsAlive = secondsAlive;
                         achievementSys.Get().stats.lpMaxSecondsAliveName = gameController.scoutName;
-                    }
-
-                    // Update minimum scout deployment time if it's the first scout killed.
-                    if (achievementSys.Get().stats.lpMinSecondsAlive == 0)
-                    {
-                        achievementSys.Get().stats.lpMinSecondsAlive = secondsAlive;
-                        achievementSys.Get().stats.lpMinSecondsAliveName = gameController.scoutName;
-                    }
-
-                    // Track minimum time. This could return 0 if you didn't select the Level Ending scene (since the player life partner doesn't get deployed).
-                    if (secondsAlive < achievementSys.Get().stats.lpMinSecondsAlive)
-                    {
-                        achievementSys.Get().stats.lpMinSecondsAlive = secondsAlive;
-                        achievementSys.Get().stats.lpMinSecondsAliveName = gameController.scoutName;
                     }
                 }
             }
@@ -224,7 +212,8 @@ public class lifePartnerAnim : MonoBehaviour
             }
 
             // Keep track of how many times the Partner died.
-            achievementSys.Get().stats.lpTimesDied++;
+            if (achievementSys.Get())
+                achievementSys.Get().stats.lpTimesDied++;
 
             // Set last, after the death count goes up, so the death setup runs only once.
             isDead = true;
@@ -235,8 +224,15 @@ public class lifePartnerAnim : MonoBehaviour
     {   
         Debug.Log(gameObject.name + ".lifePartnerAnim.death(): " + "Destroying.");
         
+        // Update minimum scout deployment time if it's the first scout killed.
+        if (achievementSys.Get() && achievementSys.Get().stats.lpMinSecondsAlive == 0)
+        {
+            achievementSys.Get().stats.lpMinSecondsAlive = secondsAlive;
+            achievementSys.Get().stats.lpMinSecondsAliveName = gameController.scoutName;
+        }
+
         // This also counts a death before the first whole second, which could make the minimum 0.
-        if (secondsAlive < achievementSys.Get().stats.lpMinSecondsAlive)
+        if (achievementSys.Get() && secondsAlive < achievementSys.Get().stats.lpMinSecondsAlive)
         {
             achievementSys.Get().stats.lpMinSecondsAlive = secondsAlive;
             achievementSys.Get().stats.lpMinSecondsAliveName = gameController.scoutName;

@@ -135,12 +135,11 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 	// do damage and force to entity
 	public /*override*/ void doKnockback(GameObject entity)
 	{
-		// The knockback runs only with a healthManager, but the health check below dereferences it
-		// without a guard.
+		// The knockback and the health check below run only with a healthManager.
 		if (entity.GetComponent(typeof(healthManager)))
 			(entity.GetComponent(typeof(healthManager)) as healthManager).Knockback(backFireForce); // apply knockback.
 																																	// skip the other detail for entities that are dead. eg: throwing dude does not move on hit without this.
-		if ((entity.GetComponent(typeof(healthManager)) as healthManager).CurrentHealth <= 0)
+		if (entity.GetComponent(typeof(healthManager)) && (entity.GetComponent(typeof(healthManager)) as healthManager).CurrentHealth <= 0)
 			return;
 
 		// Stopping the animation keeps the knockback from being undone when the next frame returns
@@ -160,7 +159,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		if (entity.GetComponent(typeof(healthManager)))
 			(entity.GetComponent(typeof(healthManager)) as healthManager).Damage(backFireDamage, 0, backFireDamType, gameController.player);
 																																			 // skip the other detail for entities that are dead. eg: throwing dude does not move on hit without this.
-		if ((entity.GetComponent(typeof(healthManager)) as healthManager).CurrentHealth <= 0)
+		if (entity.GetComponent(typeof(healthManager)) && (entity.GetComponent(typeof(healthManager)) as healthManager).CurrentHealth <= 0)
 			return;
 
 		// stop the animation so the backfire will knock it back, this also will turn the entity to face the correct direction if it was not.

@@ -108,6 +108,21 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void WithAMisnamedMuzzleBoneTheLaserStillFires()
+    {
+        Level.Start(EngineLoopTests.Folder(), "E1L01");
+        GameObject player = Player();
+        Fire(player).FirePositionName = "Muzzle"; // no such bone
+        Engine.Run(1.1f);
+        gameController.Get().SetLaser(true);
+        Program.AimAt(new Vector3(30, 1, 0));
+        Engine.Run(0.5f);
+        Press();
+        Assert.Equal(1, stats.rayShots);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void TeleporterClickMovesABossAndAReleaseAfterASwitchToTheLaserTakesTheFieldIn()
     {
         GameObject player = Play(10);
@@ -130,6 +145,24 @@ public class WeaponsTests
         Engine.Run(0.1f);
         Assert.Equal(firemodes.laser, Fire(player).firemode);
         Assert.False(Fire(player).teleSpawn);
+    }
+
+    [Fact]
+    public void TeleporterFieldKnocksBackATrapAndBackfiresOnAZapperWithoutHealthAndRemovesThem()
+    {
+        Play(18);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        gameController.Get().SetTeleporter(true);
+        Program.AimAt(new Vector3(22, 1, 0));
+        foreach (string tag in new[] { "Trap", "EnemyZap" })
+        {
+            GameObject target = Level.Obj(tag, tag, 21, 1);
+            Level.Box(target, 1, 1);
+            Engine.Run(1f);
+            Press();
+            Assert.False(target);
+        }
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]
@@ -247,6 +280,50 @@ public class WeaponsTests
         Assert.False(Fire(player).scoutDeployed);
         Assert.False(gameController.inputStop);
         Assert.Equal(player.transform, Fire(player).listener.transform.parent);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void AScoutKilledAfterThreeSecondsIsTheShortestLifeAndCoolsDownWithNoHudButton()
+    {
+        GameObject player = Play(18);
+        gameController.Get().SetScout(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        Object.Destroy(GameObject.FindGameObjectWithTag("scoutButton"));
+        Program.AimAt(new Vector3(26, 5, 0));
+        Press();
+        GameObject bird = Fire(player).scoutEntity;
+        Engine.Run(3.5f);
+        Get<lifePartnerAnim>(bird).Kill();
+        Engine.Run(1f);
+        Assert.False(bird);
+        Assert.Equal(3, stats.lpMinSecondsAlive);
+        Assert.True(Fire(player).scoutCooldownActive);
+        Engine.Run(10f);
+        Assert.False(Fire(player).scoutCooldownActive);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void RobotAndScoutDeployAndTheScoutLivesAndDiesWithoutTheAchievementSystem()
+    {
+        GameObject player = Play(18);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        Object.Destroy(achievementSys.Get().gameObject);
+        gameController.Get().SetRobot(true);
+        Engine.Run(1f);
+        Press();
+        Assert.True(Fire(player).robotSpawn);
+        gameController.Get().SetScout(true);
+        Program.AimAt(new Vector3(26, 5, 0));
+        Press();
+        GameObject bird = Fire(player).scoutEntity;
+        Assert.True(Fire(player).scoutDeployed);
+        Engine.Run(1.5f);
+        Get<lifePartnerAnim>(bird).Kill();
+        Engine.Run(1f);
+        Assert.False(bird);
+        Assert.True(Fire(player).scoutCooldownActive);
         Assert.Empty(Engine.errors);
     }
 
