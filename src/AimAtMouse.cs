@@ -70,7 +70,7 @@ public class AimAtMouse : MonoBehaviour
             return;
 
         // If the level is over, stop.
-        if (gameController.Get().goalHit)
+        if (gameController.Get() && gameController.Get().goalHit)
             return;
         
         // Read before the pause check, so the slope stays current even while aiming is skipped.

@@ -182,6 +182,7 @@ public class Jump : MonoBehaviour
 	{
 		if(debugBehavior) print("Jump.StopJump()");
 		isJumping=false;
+		init=true;
 		// keyReleased stays false until FixedUpdate sees the button up, which blocks chained air
 		// jumps while held.
 		keyReleased=false;
@@ -211,7 +212,7 @@ public class Jump : MonoBehaviour
 			if(this.maxJumpForce>gameObject.rigidbody.velocity.y)
 			{
 				
-				// init makes the sound restart once per jump; reaching the cap resets it.
+				// init makes the sound restart once per jump; StopJump resets it however the jump ends.
 				if(init)
 				{	
 					//Play jump sound

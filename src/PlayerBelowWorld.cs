@@ -41,7 +41,7 @@ public class PlayerBelowWorld : MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		if (gameController.Get().goalHit)
+		if (gameController.Get() && gameController.Get().goalHit)
 			return;
 		if (WorldBottomObj) {
 			{
@@ -58,8 +58,7 @@ public class PlayerBelowWorld : MonoBehaviour {
 	public virtual void OnBelowWorld() {
         if (!sent) {
             	    // The timer only builds while below the world and while not yet sent. It is
-            	    // cleared after each check and never on climbing back up, so time from an
-            	    // earlier dip carries over into the next one.
+            	    // cleared after each check and on climbing back up, so each dip starts from zero.
             	    offscreenAcc += Time.deltaTime;
                     
             if (offscreenAcc >= offscreenDelay) {
@@ -98,6 +97,7 @@ public class PlayerBelowWorld : MonoBehaviour {
 	}
 
 	public virtual void OnAboveWorld() {
+		offscreenAcc = 0;
     	if (sent) {
 				if (debugBehavior)
 					Debug.Log(RuntimeServices.op_Addition(gameObject.name, ".PlayerBelowWorld.OnAboveWorld(): Player is no longer below the world border."));

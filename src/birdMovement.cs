@@ -61,9 +61,8 @@ public class birdMovement : MonoBehaviour
         mousePos = mouseMovement.Get().GetPos3D();
         toMouseDir.x = (mouseMovement.Get().GetX() - gameObject.transform.position.x);
         toMouseDir.y = (mouseMovement.Get().GetY() - gameObject.transform.position.y);
-        // The z value is the bird's position, not a difference, so it adds to the normalization. A
-        // large z shrinks x and y and can keep them under the threshold.
-        toMouseDir.z = transform.position.z;
+        // The bird chases on the screen's plane, so its depth takes no part in the normalization.
+        toMouseDir.z = 0;
 
         toMouseDir.Normalize();
     }

@@ -92,6 +92,10 @@ public class mouseMovement : MonoBehaviour
 				joyOffset.y = 0;
 			}
 		}
+		else{
+			// With the gamepad off, a stick left deflected no longer moves the cursor.
+			joyOffset = Vector3.zero;
+		}
 		
 		//final input
 		input.x = joyOffset.x;

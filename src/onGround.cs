@@ -63,10 +63,10 @@ public class onGround : MonoBehaviour
 			{
 				if (!(hit.distance >= 0.5f))
 				{
-					// Called on every frame within range, not only on first contact, so the land
-					// sound and teleUp reset repeat while grounded.
-					_OnCollisionEnter();
+					// Called on every frame within range, so teleUp is reset while grounded; Stay
+					// runs first so that the land sound plays only when ground that counts is found.
 					_OnCollisionStay( hit);
+					_OnCollisionEnter();
 				}
 				else
 				{
@@ -77,6 +77,8 @@ public class onGround : MonoBehaviour
 					print("Distance of ray hit: " + hit.distance);
 				}
 			}
+			else
+				hitGround = false;
 			
 				if (!gravity && hi == true)
 				{
@@ -131,7 +133,9 @@ public class onGround : MonoBehaviour
     public virtual void _OnCollisionEnter()
     {
         teleUp = false;
-		playerSounds.landSound.Play();
+		// hi still holds last frame's hitGround here, so this is the frame of landing.
+		if (hitGround && !hi)
+			playerSounds.landSound.Play();
 		// Only a fall faster than 2 units per second downward is zeroed on contact, so gentle
 		// settling keeps its velocity.
 		if (-2 > gameObject.rigidbody.velocity.y)

@@ -18,7 +18,7 @@ public class playerSingleton : MonoBehaviour
 			instance = this;
 			initialized = true;
 		}
-		else if( !initialized )
+		else
 		{
 			Debug.LogWarning( "playerSingleton.Awake(): Only one playerSingleton can exist" );
 			Object.Destroy( gameObject );

@@ -309,18 +309,18 @@ public class revCamera : MonoBehaviour {
 					desiredZoom = zoomMax;
 				if (desiredZoom < zoomMin)
 					desiredZoom = zoomMin;
-				// Zoom moves 1 unit per frame toward desiredZoom. It snaps to the limit when
-				// within 1 of zoomMax or zoomMin.
+				// Zoom moves 1 unit per frame toward desiredZoom. It snaps to desiredZoom when
+				// within 1 of it.
 				if (zoom < desiredZoom) {
-					if (zoom < zoomMax - 1.0f)
+					if (zoom < desiredZoom - 1.0f)
 						zoom++;
 					else
-						zoom = zoomMax;
+						zoom = desiredZoom;
 				} else {
-					if (zoom > zoomMin + 1.0f)
+					if (zoom > desiredZoom + 1.0f)
 						zoom--;
 					else
-						zoom = zoomMin;
+						zoom = desiredZoom;
 				}
 			}
 			if (zoom != storedZoom) {
@@ -382,8 +382,8 @@ public class revCamera : MonoBehaviour {
 		float dy = 0f;
 		float speedX = 0f;
 		float speedY = 0f;
-		// Hints are added to desiredPos on every call. The Follow methods overwrite desiredPos
-		// each frame before this, so the offset does not pile up.
+		// Hints are added to desiredPos for this move only and taken off again at the end, as the
+		// Follow methods leave desiredPos as it was while ratcheting back or with no target.
 		if (useHints) {
 			desiredPos.x += hintOffset.x;
 			desiredPos.y += hintOffset.y;
@@ -440,12 +440,16 @@ public class revCamera : MonoBehaviour {
 			} else {
 				speedY = speedy;
 			}
-			// SmoothDamp keeps its velocity in vel.x across frames. speedY is passed as smoothTime
-			// in seconds, so a bigger band value moves slower here.
-			var y = Mathf.SmoothDamp(gameObject.transform.position.y, desiredPos.y, ref vel.x, speedY);
+			// SmoothDamp keeps its velocity in vel.x across frames. Its smoothTime is the inverse
+			// of speedY, so a bigger band value moves faster here, as on x.
+			var y = Mathf.SmoothDamp(gameObject.transform.position.y, desiredPos.y, ref vel.x, 1.0f / speedY);
 			var pos = gameObject.transform.position;
 			pos.y = y;
 			gameObject.transform.position = pos;
+		}
+		if (useHints) {
+			desiredPos.x -= hintOffset.x;
+			desiredPos.y -= hintOffset.y;
 		}
 	}
 

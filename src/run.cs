@@ -96,7 +96,7 @@ public Run()
 			if (angle > 40){
 		
 		if (slope == TRUE){
-			var sAnim = "";
+			var sAnim = slopeAnim;
 			if(gameObject.GetComponent(typeof(fireProjectile)))
 			{
 				if( ((fireProjectile) gameObject.GetComponent(typeof(fireProjectile))).pose == 1){

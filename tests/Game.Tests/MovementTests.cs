@@ -61,6 +61,11 @@ public class MovementTests
         Engine.SetButton("Jump", false);
         Engine.Run(1.5f);
         Assert.InRange(p.transform.position.y, -0.05f, 0.05f);
+        // a jump let go before the top still leaves the next jump its sound
+        Press(p, 3);
+        Engine.Run(1.5f);
+        Press(p, 3);
+        Assert.True(playerSounds.jumpSound.isPlaying);
     }
 
     // Holds Jump for the given frames, then releases it; returns how much the upward speed rose meanwhile.
@@ -128,6 +133,20 @@ public class MovementTests
     }
 
     [Fact]
+    public void GroundProbePlaysTheLandSoundOnceAndLetsGoOverEmptySpace()
+    {
+        GameObject p = Play();
+        onGround ground = C<onGround>(p);
+        Engine.Run(0.6f);
+        Assert.True(ground.hi);
+        Assert.False(playerSounds.landSound.isPlaying);
+        // past the ground's right end nothing lies below
+        p.transform.position = new Vector3(70, 0, 0);
+        Engine.Step(dt); Engine.Step(dt);
+        Assert.False(ground.hi);
+    }
+
+    [Fact]
     public void GroundProbeIgnoresExcludedTagsAndGroundOtherThanTerrainWhenLimited()
     {
         GameObject p = Play(player => Platform("Crate", "Crate", 40, 3));
@@ -148,6 +167,19 @@ public class MovementTests
         ground.limitTerrain = true;
         Assert.False(standOnCrate());
         Assert.InRange(p.transform.position.y, 2.9f, 3.1f);
+    }
+
+    [Fact]
+    public void PlayerSingletonDestroysASecondPlayer()
+    {
+        playerSingleton.initialized = false; // statics outlive a scene, as in the engine
+        GameObject p = Play(player =>
+        {
+            Level.Add<playerSingleton>(player);
+            Level.Add<playerSingleton>(Level.Obj("SecondPlayer"));
+        });
+        Assert.True(p);
+        Assert.False(GameObject.Find("SecondPlayer"));
     }
 
     [Fact]
@@ -266,6 +298,14 @@ public class MovementTests
         Engine.SetAxis("Joy Mouse X", 0.5f);
         Engine.Step(dt);
         Assert.Equal(mouse, Input.mousePosition);
+        // turned off while the stick is held over, the pad stops moving the cursor
+        GameData.Get().settings.input.useGamepad = true;
+        Engine.Step(dt);
+        GameData.Get().settings.input.useGamepad = false;
+        Engine.Step(dt);
+        mouse = Input.mousePosition;
+        Engine.Step(dt);
+        Assert.Equal(mouse, Input.mousePosition);
     }
 
     [Fact]
@@ -298,6 +338,13 @@ public class MovementTests
         Assert.Equal(30, aimAt(150), 1);
         Assert.Equal(45, aimAt(100), 1);
         Assert.Equal(aim.rotatorJoint1.localEulerAngles, aim.rotatorJoint2.localEulerAngles);
+    }
+
+    [Fact]
+    public void AimAtMouseAndTheWorldsBottomRunWithoutAGameController()
+    {
+        Play(player => GameObject.Find("gameController").SetActive(false));
+        Assert.DoesNotContain(Engine.log, l => l.Contains("AimAtMouse.Update") || l.Contains("PlayerBelowWorld.Update"));
     }
 
     [Fact]
@@ -334,6 +381,25 @@ public class MovementTests
         rc.StartZoom(500);
         Engine.Run(2f);
         Assert.Equal(200, rc.zoom);
+        rc.StartZoom(150.5f);
+        Engine.Run(1.5f);
+        Assert.Equal(150.5f, rc.zoom);
+    }
+
+    [Fact]
+    public void RevCameraAddsTheHintOnceAndClosesAVerticalGap()
+    {
+        Play(player =>
+        {
+            revCamera c = C<revCamera>(Camera.main.gameObject);
+            // the player at 0 is not right of the camera (at 0), so ratcheting keeps its aim at 0
+            c.canRatchet = true;
+            c.useHints = true;
+            c.hintOffset = new Vector2(1, 0);
+            c.minDistY = 1;
+        });
+        // the hint added once; half a screen above the bottom (4) from a start at y 2
+        Assert.Equal(new Vector3(1, 4, -10), Camera.main.transform.position);
     }
 
     [Fact]

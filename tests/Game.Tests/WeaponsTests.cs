@@ -228,6 +228,21 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void ScoutAtADepthFliesAtFullSpeedToTheCursor()
+    {
+        GameObject player = Play(18);
+        gameController.Get().SetScout(true);
+        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
+        Program.AimAt(new Vector3(26, 3, 0));
+        Press();
+        GameObject bird = Fire(player).scoutEntity;
+        Vector3 cursor = mouseMovement.Get().GetPos3D();
+        bird.transform.position = new Vector3(cursor.x - 3, cursor.y, -10);
+        Engine.Step(dt);
+        Assert.InRange(bird.rigidbody.velocity.x, 4.5f, 5);
+    }
+
+    [Fact]
     public void ScoutReturnsWhenItTouchesThePlayerAndCollectsPickups()
     {
         GameObject player = Play(18);
