@@ -174,9 +174,9 @@ public class aiState_boss_human_edison : aiState_base
 		{
 			rdir = 0;
 		}
-		// Both sides of this test are the same check. A null name is not screened out, and
-		// skeleton is dereferenced even when no skeleton was found above.
-		if (rotatorJointName1 != string.Empty && rotatorJointName1 != string.Empty)
+		// A null name is not screened out. Without a skeleton no rotator joint is looked up, so
+		// both arms aim from the body's position.
+		if (skeleton && rotatorJointName1 != string.Empty)
 		{
 			rotatorJoint1 = skeleton.GetBoneTransform(rotatorJointName1);
 			if (rotatorJoint1)
@@ -190,7 +190,7 @@ public class aiState_boss_human_edison : aiState_base
 				offset1 = 0;
 			}
 		}
-		if (rotatorJointName2 != string.Empty && rotatorJointName2 != string.Empty)
+		if (skeleton && rotatorJointName2 != string.Empty)
 		{
 			rotatorJoint2 = skeleton.GetBoneTransform(rotatorJointName2);
 			if (rotatorJoint2)

@@ -47,7 +47,6 @@ public class aiState_boss_zombie_edison : aiState_base
   protected float     warnParticleDestroyDelay;
   protected GameObject warnParticlePrefab;
   private   AudioSource warnSoundSource;
-  private   GameObject  warnParticle;
 
   protected string     rotatorName;
   protected string     firePosName;
@@ -217,7 +216,7 @@ public class aiState_boss_zombie_edison : aiState_base
 
     // The rotator comes only from the skeleton bone named by rotatorName, and UpdateProcess bails
     // out every frame when there is none.
-    currAngle = rotator.transform.localEulerAngles.z;
+    if (rotator) currAngle = rotator.transform.localEulerAngles.z;
 
     if (GetComponent<aiState_baseProp>()) {
       controller      = GetComponent<aiState_baseProp>().controller;
@@ -236,7 +235,8 @@ public class aiState_boss_zombie_edison : aiState_base
   public virtual IEnumerator SummonParticle()
   {
     // The summon particle is created once, parented to its bone so that it follows the skeleton,
-    // and then only toggled on and off.
+    // and then only toggled on and off. Without the prefab or the bone there is none.
+    if (!summonParticlePrefab || !summonParticleTransform) yield break;
     summonParticle = (GameObject)Instantiate(summonParticlePrefab, summonParticleTransform.position, summonParticleTransform.rotation);
     summonParticle.transform.parent = summonParticleTransform;
 
@@ -262,7 +262,7 @@ public class aiState_boss_zombie_edison : aiState_base
     if (warnParticlePrefab) {
       // The warning effect spawns at the muzzle without a parent, so it stays where it was created
       // if the boss moves, and it is destroyed after warnParticleDestroyDelay.
-      warnParticle = (GameObject)Object.Instantiate(warnParticlePrefab, firePos.position, Quaternion.identity);
+      GameObject warnParticle = (GameObject)Object.Instantiate(warnParticlePrefab, firePos.position, Quaternion.identity);
       yield return new WaitForSeconds(warnParticleDestroyDelay);
       if (warnParticle) Object.Destroy(warnParticle);
     }
@@ -320,22 +320,24 @@ public class aiState_boss_zombie_edison : aiState_base
     // Calc turret rotation
     timeAcc += Time.deltaTime;
 
-    currAngle = gMath.GetAngle2D (rotator.transform.position,target.transform.position);
-    // The arm bone needs a different offset and sign depending on which side the target is on: 50
-    // degrees when the target is to the right, or the mirrored angle plus 230 when the target is
-    // to the left. This keeps the arm pointing at the player when the sprite is flipped.
-    if (rotator.transform.position.x <= target.transform.position.x)
-    {
-      angleOffset = 50;
-      Vector3 rotatorAngles = rotator.transform.localEulerAngles;
-      rotatorAngles.z = currAngle + angleOffset;
-      rotator.transform.localEulerAngles = rotatorAngles;
-    }
-    else {
-      angleOffset = 230;
-      Vector3 rotatorAngles = rotator.transform.localEulerAngles;
-      rotatorAngles.z = -currAngle + angleOffset;
-      rotator.transform.localEulerAngles = rotatorAngles;
+    if (target) {
+      currAngle = gMath.GetAngle2D (rotator.transform.position,target.transform.position);
+      // The arm bone needs a different offset and sign depending on which side the target is on: 50
+      // degrees when the target is to the right, or the mirrored angle plus 230 when the target is
+      // to the left. This keeps the arm pointing at the player when the sprite is flipped.
+      if (rotator.transform.position.x <= target.transform.position.x)
+      {
+        angleOffset = 50;
+        Vector3 rotatorAngles = rotator.transform.localEulerAngles;
+        rotatorAngles.z = currAngle + angleOffset;
+        rotator.transform.localEulerAngles = rotatorAngles;
+      }
+      else {
+        angleOffset = 230;
+        Vector3 rotatorAngles = rotator.transform.localEulerAngles;
+        rotatorAngles.z = -currAngle + angleOffset;
+        rotator.transform.localEulerAngles = rotatorAngles;
+      }
     }
 
     // rotate towards player
@@ -615,10 +617,9 @@ public class aiState_boss_zombie_edison : aiState_base
     float randAngle;
     randAngle = gMath.rngF (-fireSpreadAngle, fireSpreadAngle);
     // The spread is added as a positional offset in world units to both axes before normalising,
-    // not as a rotation. Its effect therefore shrinks as the target gets farther away. Only x and
-    // y are normalised here together with the target's z.
+    // not as a rotation. Its effect therefore shrinks as the target gets farther away.
     aim = new Vector3 (target.transform.position.x - transform.position.x + randAngle, 
-                       target.transform.position.y - transform.position.y + randAngle, target.transform.position.z);
+                       target.transform.position.y - transform.position.y + randAngle, target.transform.position.z - transform.position.z);
     aim.Normalize ();
 
     spawn = (GameObject)Instantiate (bulletPrefab,  new Vector3 (firePos.position.x, firePos.position.y, firePos.position.z), Quaternion.identity);

@@ -38,7 +38,6 @@ public class aiState_labAssist : aiState_base{
 	protected float			warnParticleDestroyDelay 	;
 	protected GameObject 	warnParticlePrefab			;
 	private AudioSource 	warnSoundSource				;
-	private GameObject 	warnParticle				;
 	
 	protected string 		rotatorName					;
 	protected string 		firePosName 				;
@@ -174,22 +173,25 @@ public class aiState_labAssist : aiState_base{
 			{
 				timeAcc							+= Time.deltaTime;
 				
-				currAngle 						= gMath.GetAngle2D(rotator.transform.position,target.transform.position);
-				
-				// When the target is to the left, the aim angle gets 180 degrees added. When it is
-				// to the right, the angle is negated and wrapped by 360. This keeps the rotator
-				// pointing at the target for either facing.
-				if (rotator.transform.position.x > target.transform.position.x) {
-					angleOffset							=  180f;
-					Vector3 rotatorAngles				= rotator.transform.localEulerAngles;
-					rotatorAngles.z 					= currAngle + angleOffset;
-					rotator.transform.localEulerAngles	= rotatorAngles;
-				}
-				else {
-					angleOffset							= 360f;
-					Vector3 rotatorAngles				= rotator.transform.localEulerAngles;
-					rotatorAngles.z 					= -currAngle + angleOffset;
-					rotator.transform.localEulerAngles	= rotatorAngles;
+				if (target)
+				{
+					currAngle 						= gMath.GetAngle2D(rotator.transform.position,target.transform.position);
+					
+					// When the target is to the left, the aim angle gets 180 degrees added. When it is
+					// to the right, the angle is negated and wrapped by 360. This keeps the rotator
+					// pointing at the target for either facing.
+					if (rotator.transform.position.x > target.transform.position.x) {
+						angleOffset							=  180f;
+						Vector3 rotatorAngles				= rotator.transform.localEulerAngles;
+						rotatorAngles.z 					= currAngle + angleOffset;
+						rotator.transform.localEulerAngles	= rotatorAngles;
+					}
+					else {
+						angleOffset							= 360f;
+						Vector3 rotatorAngles				= rotator.transform.localEulerAngles;
+						rotatorAngles.z 					= -currAngle + angleOffset;
+						rotator.transform.localEulerAngles	= rotatorAngles;
+					}
 				}
 				
 				// Chasing runs before the distance checks, so facing is updated before Run picks a
@@ -280,7 +282,7 @@ public class aiState_labAssist : aiState_base{
 		
 		if (warnParticlePrefab)
 		{
-			warnParticle				= (GameObject) Instantiate(warnParticlePrefab, firePos.position, Quaternion.identity);
+			GameObject warnParticle		= (GameObject) Instantiate(warnParticlePrefab, firePos.position, Quaternion.identity);
 			
 			// The particle is removed after the delay. The null check covers it having been
 			// destroyed elsewhere in the meantime.
@@ -376,8 +378,7 @@ public class aiState_labAssist : aiState_base{
 		// units, not degrees, and it shifts the shot along the diagonal.
 		fireSpread = gMath.rngF (-fireSpreadAngle, fireSpreadAngle);
 
-		// The z of aim is the target's absolute z, not a difference from this object's z.
-		aim = new Vector3 (target.transform.position.x - transform.position.x + fireSpread, target.transform.position.y - transform.position.y + fireSpread, target.transform.position.z);
+		aim = new Vector3 (target.transform.position.x - transform.position.x + fireSpread, target.transform.position.y - transform.position.y + fireSpread, target.transform.position.z - transform.position.z);
 		aim.Normalize ();
 		
 		if (bulletPrefab)

@@ -43,7 +43,6 @@ public class aiState_mobileTurret : aiState_base {
 
 	//	INSTANCE VARIABLES
 	private AudioSource warnSoundSource;
-	private GameObject warnParticle;		//	Our prefab when we instantiate it
 	
 	private GameObject rotator;
 	private Transform firePos;
@@ -146,7 +145,7 @@ public class aiState_mobileTurret : aiState_base {
 		fireWarning /= nTemp;
 
 		// Seeds currAngle from the body's own rotation. UpdateProcess overwrites it every frame
-		// once a rotator exists.
+		// once a rotator and a target exist.
 		currAngle = gameObject.transform.localEulerAngles.z;
 		
 		if ((bool)gameObject.GetComponent(typeof(aiState_baseProp)))
@@ -179,26 +178,29 @@ if (debugBehavior)
 				// so a running fire or walk clip is not cut off.
 				PlayAnim(idleAnimationName, true);
 				
-				currAngle = gMath.GetAngle2D(rotator.transform.position, target.transform.position);
-				
-				// Mirrors the aim depending on which side the target is on. To the left, the
-				// rotator z is 180 plus the angle. To the right, it is 360 minus the angle, so the
-				// gun faces the target from either side.
-				if (rotator.transform.position.x > target.transform.position.x)
+				if ((bool)target)
 				{
-					angleOffset = 180;
-					Vector3 rotatorAngles = rotator.transform.localEulerAngles;
-					rotatorAngles.z = angleOffset + currAngle;
-					rotator.transform.localEulerAngles = rotatorAngles;
+					currAngle = gMath.GetAngle2D(rotator.transform.position, target.transform.position);
 					
-				}
-				else
-				{
-					angleOffset = 360;
-					
-					Vector3 rotatorAngles = rotator.transform.localEulerAngles;
-					rotatorAngles.z = angleOffset - currAngle;
-					rotator.transform.localEulerAngles = rotatorAngles;
+					// Mirrors the aim depending on which side the target is on. To the left, the
+					// rotator z is 180 plus the angle. To the right, it is 360 minus the angle, so the
+					// gun faces the target from either side.
+					if (rotator.transform.position.x > target.transform.position.x)
+					{
+						angleOffset = 180;
+						Vector3 rotatorAngles = rotator.transform.localEulerAngles;
+						rotatorAngles.z = angleOffset + currAngle;
+						rotator.transform.localEulerAngles = rotatorAngles;
+						
+					}
+					else
+					{
+						angleOffset = 360;
+						
+						Vector3 rotatorAngles = rotator.transform.localEulerAngles;
+						rotatorAngles.z = angleOffset - currAngle;
+						rotator.transform.localEulerAngles = rotatorAngles;
+					}
 				}
 				
 				// timeAcc drives both the warning and the cooldown. It only goes back to zero in
@@ -306,7 +308,7 @@ if (debugBehavior)
 		{
 		
 			// firePos must be set here, because the particle spawns at its position.
-			warnParticle = (GameObject)Instantiate (warnParticlePrefab, firePos.position, Quaternion.identity);
+			GameObject warnParticle = (GameObject)Instantiate (warnParticlePrefab, firePos.position, Quaternion.identity);
 	
 			yield return new WaitForSeconds(warnParticleDestroyDelay);
 			
@@ -393,7 +395,7 @@ if (debugBehavior)
 			// shifts the aim point by up to 5 units on each axis.
 			fireSpread = gMath.rngF(-fireSpreadAngle, fireSpreadAngle);
 			
-			aim = new Vector3(target.transform.position.x - transform.position.x + fireSpread, target.transform.position.y - transform.position.y + fireSpread, target.transform.position.z);			
+			aim = new Vector3(target.transform.position.x - transform.position.x + fireSpread, target.transform.position.y - transform.position.y + fireSpread, target.transform.position.z - transform.position.z);			
 			// Normalising makes the force depend only on fireVelocity, not on how far away the
 			// target is.
 			aim.Normalize();

@@ -25,7 +25,6 @@ public class aiState_turretActive : aiState_base {
 	protected float warnParticleDestroyDelay;
 	protected GameObject warnParticlePrefab;
 	private AudioSource warnSoundSource;
-	private GameObject warnParticle;
 	private float timeAcc = 0f;
 	private float currAngle = 0f;
 	private float fireSpread = 0f;
@@ -116,28 +115,30 @@ public class aiState_turretActive : aiState_base {
 		}
 		
 		// set the rotator's z-rotation towards the target
-		currAngle = gMath.GetAngle2D(rotator.transform.position,target.transform.position);
-		Vector3 rotatorAngles;
-		// When the target is to the left, the rotator is mirrored with y = 180 and the angle is
-		// negated and offset by 180 so the sprite still faces it; otherwise y is reset to 0 and
-		// the angle is offset by 360.
-		if(rotator.transform.position.x > target.transform.position.x) {
-			angleOffset = 180f;
-			rotatorAngles = rotator.transform.localEulerAngles;
-			rotatorAngles.y = 180f;
-			rotator.transform.localEulerAngles = rotatorAngles;
-			rotatorAngles = rotator.transform.localEulerAngles;
-			rotatorAngles.z = -1*currAngle+angleOffset;
-			rotator.transform.localEulerAngles = rotatorAngles;
-		}
-		else {
-			angleOffset = 360f;
-			rotatorAngles = rotator.transform.localEulerAngles;
-			rotatorAngles.y = 0;
-			rotator.transform.localEulerAngles = rotatorAngles;
-			rotatorAngles = rotator.transform.localEulerAngles;
-			rotatorAngles.z = currAngle+angleOffset;
-			rotator.transform.localEulerAngles = rotatorAngles;
+		if(target) {
+			currAngle = gMath.GetAngle2D(rotator.transform.position,target.transform.position);
+			Vector3 rotatorAngles;
+			// When the target is to the left, the rotator is mirrored with y = 180 and the angle is
+			// negated and offset by 180 so the sprite still faces it; otherwise y is reset to 0 and
+			// the angle is offset by 360.
+			if(rotator.transform.position.x > target.transform.position.x) {
+				angleOffset = 180f;
+				rotatorAngles = rotator.transform.localEulerAngles;
+				rotatorAngles.y = 180f;
+				rotator.transform.localEulerAngles = rotatorAngles;
+				rotatorAngles = rotator.transform.localEulerAngles;
+				rotatorAngles.z = -1*currAngle+angleOffset;
+				rotator.transform.localEulerAngles = rotatorAngles;
+			}
+			else {
+				angleOffset = 360f;
+				rotatorAngles = rotator.transform.localEulerAngles;
+				rotatorAngles.y = 0;
+				rotator.transform.localEulerAngles = rotatorAngles;
+				rotatorAngles = rotator.transform.localEulerAngles;
+				rotatorAngles.z = currAngle+angleOffset;
+				rotator.transform.localEulerAngles = rotatorAngles;
+			}
 		}
 		
 		// timeAcc counts up until PostFire resets it after a shot, or until the target is lost.
@@ -215,7 +216,7 @@ public class aiState_turretActive : aiState_base {
 			warnSoundSource.Play();
 
 		if(warnParticlePrefab) {
-			warnParticle = (GameObject)Instantiate(warnParticlePrefab,firePos.position,Quaternion.identity);
+			GameObject warnParticle = (GameObject)Instantiate(warnParticlePrefab,firePos.position,Quaternion.identity);
 			yield return new WaitForSeconds(warnParticleDestroyDelay);
 			if(warnParticle)	Destroy(warnParticle);
 		}
@@ -235,7 +236,7 @@ public class aiState_turretActive : aiState_base {
 			fireSpread = gMath.rngF(-fireSpreadAngle,fireSpreadAngle);
 
 			// Set aim, then normalize
-			aim = new Vector3(target.transform.position.x - transform.position.x + fireSpread,target.transform.position.y - transform.position.y + fireSpread,target.transform.position.z);
+			aim = new Vector3(target.transform.position.x - transform.position.x + fireSpread,target.transform.position.y - transform.position.y + fireSpread,target.transform.position.z - transform.position.z);
 			aim.Normalize();
 			
 			// Instantiate a projectile

@@ -129,7 +129,7 @@ public class ai_activeTurret : ai_state {
 		
 		// The spread is added to both x and y before normalizing, so the force magnitude stays
 		// muzzleVelocity whatever the spread.
-		aimAtPlayer = new Vector3(gameController.player.transform.position.x - transform.position.x + spread, gameController.player.transform.position.y - transform.position.y + spread, gameController.player.transform.position.z);
+		aimAtPlayer = new Vector3(gameController.player.transform.position.x - transform.position.x + spread, gameController.player.transform.position.y - transform.position.y + spread, gameController.player.transform.position.z - transform.position.z);
 		aimAtPlayer.Normalize();
 		
 		if (firepos) {

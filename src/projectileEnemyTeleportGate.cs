@@ -14,10 +14,9 @@ public class projectileEnemyTeleportGate : projectile
 	
 		private	GameObject	gatePos;				// position where the teleported object will be placed.
 		private Vector3		gateOffset		= new Vector3( 0, 0, 0 ); 
-		private	Vector3		gateScale		= new Vector3( 0,0,0 );
-		private bool		gateFaceLeft;
 		
 		private	float		gateSpeed		= 5.0f;
+		private	int			teleports;				// teleports still running; the last one to end removes this component
 	
 	///////////////////////////////////////////////////////////////////////////
 	// OnInclude()
@@ -51,6 +50,9 @@ public class projectileEnemyTeleportGate : projectile
 	{
 		if( !obj ){ yield break; }
 		
+		teleports++;
+		Vector3	gateScale;		// each teleport keeps its own object's scale and facing
+		bool	gateFaceLeft;
 		if( obj.GetComponent( typeof( animManager ) ) )
 		{
 			// Objects with animManager return to a fixed left or right scale, not their current
@@ -69,6 +71,7 @@ public class projectileEnemyTeleportGate : projectile
 		// The object is hidden at zero scale during the delay and restored afterwards.
 		obj.transform.localScale = new Vector3( 0,0,0 );
 		yield return new WaitForSeconds( teleportDelay ); 
+		if( !obj ){ if( --teleports == 0 ){ Destroy( this ); } yield break; }
 		
 		Vector3 pos;
 		if( gatePos )
@@ -117,8 +120,9 @@ public class projectileEnemyTeleportGate : projectile
 			( ( animManager ) obj.GetComponent( typeof( animManager ) ) ).CheckFace();	
 		}
 		
-		// Only this component is removed, so the projectile object itself stays alive.
-		Destroy( this );
+		// Only this component is removed, so the projectile object itself stays alive; it waits for
+		// the last running teleport, as removing it stops them.
+		if( --teleports == 0 ){ Destroy( this ); }
 
 	} // END TeleportEntity
 	

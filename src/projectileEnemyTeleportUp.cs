@@ -11,12 +11,9 @@ public class projectileEnemyTeleportUp : projectile
 public Vector3 teleportOffset = new Vector3(0,15,0);
 public float teleportDelay = 0.1f;
 
-//These variables are used to temporarily store the original scale of the entity and it's direction
-private Vector3 gateScale = new Vector3(0,0,0);
-private bool gateFaceLeft;
 private float gateSpeed = 5;
-private float tRadius;
-private float zPos;
+//Teleports still running; the last one to end removes this component
+private int teleports;
 
 /// <summary>
 /// List of tags of terrain which the entity should land on
@@ -56,6 +53,13 @@ public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 		// A destroyed or missing target ends the coroutine before anything is stored or changed.
 		yield break;
 	}
+	
+	teleports++;
+	//These store the original scale of the entity, its direction, radius and depth, one set per teleport
+	Vector3 gateScale;
+	bool gateFaceLeft;
+	float tRadius;
+	float zPos;
 	
 	//Check for teleBubble component
 	if(obj.GetComponent(typeof(teleBubble)))	tRadius = ((teleBubble)obj.GetComponent(typeof(teleBubble))).radius;
@@ -111,8 +115,9 @@ public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 		}
 	}
 	
-	//Activate it
-		if(obj)	obj.SetActive(true);
+	//Activate it, unless it was destroyed while waiting
+		if(!obj) { if(--teleports == 0) Destroy(this); yield break; }
+		obj.SetActive(true);
 	//Retarget
 		obj.transform.position = new Vector3(p.x, p.y, zPos);
 	
@@ -151,8 +156,8 @@ public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 	if(obj.GetComponent(typeof(fallDamage)))    ((fallDamage)obj.GetComponent(typeof(fallDamage))).ToggleStore(true);
 	
 	
-	// Only this component is removed, not the projectile GameObject; nothing in TeleportEntity
-	// runs again on it.
-	Destroy(this);
+	// Only this component is removed, not the projectile GameObject, and only once no other
+	// teleport is running, as removing it stops them; nothing in TeleportEntity runs again on it.
+	if(--teleports == 0) Destroy(this);
 }
 }

@@ -90,6 +90,24 @@ public class TurretAndBirdTests
         Assert.Empty(Engine.errors);
     }
 
+    [Theory]
+    [InlineData("aiState_turretActive")]
+    [InlineData("aiState_mobileTurret")]
+    public void TurretsRemoveEachWarningParticleAfterItsDelay(string state)
+    {
+        GameObject enemy = Shooter(state);
+        GameObject warn = Engine.Prefab(Level.Obj("Warn"));
+        if (state == "aiState_turretActive") enemy.GetComponent<aiState_turretActiveProp>().warnParticlePrefab = warn;
+        else enemy.GetComponent<aiState_mobileTurretProp>().warnParticlePrefab = warn;
+        Engine.Run(1.5f);
+        Place(Player(), 17); // in the band: a warning about every half second once it sees the player, each kept 1 s
+        Engine.Run(2f);
+        Place(Player(), 40); // out of sight: no more warnings
+        Engine.Run(1.5f);
+        Assert.False(GameObject.Find("Warn(Clone)"));
+        Assert.Empty(Engine.errors);
+    }
+
     [Fact]
     public void LegacyTurretTurnsWhileIdleAndFiresEveryFireRateWhileThePlayerIsNear()
     {

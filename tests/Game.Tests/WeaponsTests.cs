@@ -507,4 +507,26 @@ public class WeaponsTests
         Assert.Equal(Vector3.one, crate.transform.localScale);
         Assert.Empty(Engine.errors);
     }
+
+    [Fact]
+    public void TeleportUpShotTakingASecondEnemyDuringTheDelayGivesEachBackItsOwnSize()
+    {
+        Play(2);
+        GameObject small = Crate(10, 5, null), big = Crate(5, 5, null);
+        big.transform.localScale = new Vector3(2, 2, 1);
+        Level.Add<scaleOnTeleport>(small);
+        Level.Add<scaleOnTeleport>(big);
+        GameObject shot = Shot(9.4f, 5);
+        shot.rigidbody.velocity = Vector3.zero;
+        projectileEnemyTeleportUp up = Level.Add<projectileEnemyTeleportUp>(shot);
+        up.includedTags = new[] { "Enemy" };
+        up.excludedTags = up.phaseTags = up.includedTerrainTags = new string[0];
+        up.dieOnCollision = false;
+        Engine.Run(0.04f); // the small one is taken
+        big.transform.position = new Vector3(8.4f, 5, 0); // and the big one within its delay
+        Engine.Run(3.5f);
+        Assert.Equal(Vector3.one, small.transform.localScale);
+        Assert.Equal(new Vector3(2, 2, 1), big.transform.localScale);
+        Assert.Empty(Engine.errors);
+    }
 }

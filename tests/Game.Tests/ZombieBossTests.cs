@@ -90,6 +90,20 @@ public class ZombieBossTests
     }
 
     [Fact]
+    public void ZombieBossWithoutASkeletonStillStartsItsActState()
+    {
+        GameObject boss = ZombieBoss();
+        boss.GetComponent<aiState_boss_zombie_edisonProp>().skeleton = null;
+        Engine.Run(1.2f);
+        PlayerTo(36);
+        Engine.Run(1f);
+        ai_controller ai = boss.GetComponent<ai_controller>();
+        Assert.Equal(states.active, ai.state);
+        Assert.True(ai.GetActiveState().initialized);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void ZombieBossDeathLeavesItsCorpseThenTurnsIntoTheNextFormAsTheBossTarget()
     {
         GameObject boss = ZombieBoss();
