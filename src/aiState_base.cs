@@ -85,8 +85,8 @@ public class aiState_base : MonoBehaviour {
 		}
 	
 		if ((animManager)gameObject.GetComponent(typeof(animManager))) ((animManager)gameObject.GetComponent(typeof(animManager))).playAnim(defaultAnimationName);
-		// SetDirection acts only on a change, so with moveLeft already copied from props the
-		// animManager is not turned here.
+		// SetDirection always faces while the state initializes, so the animManager is turned to
+		// moveLeft as copied from props.
 		SetDirection(moveLeft);
 	}
 	
@@ -139,9 +139,9 @@ public class aiState_base : MonoBehaviour {
 	
 	// set direction of this character
 	public virtual void  SetDirection ( bool  isLeft  ){
-		// Faces and rechecks the animManager only when the direction changes; repeated calls with
-		// the same value do nothing.
-		if (moveLeft != isLeft) {
+		// Faces and rechecks the animManager when the direction changes or while the state
+		// initializes (its moveLeft is copied from props first); other repeated calls do nothing.
+		if (moveLeft != isLeft || !initialized) {
 			moveLeft = isLeft;
 			
 			// if this aiState has an animManager attached, set direction Default faces right)

@@ -53,8 +53,8 @@ public class aiState_death : aiState_base {
 	}	
 	
 	/// <summary>
-	/// Runs every update while active. deathSent keeps the kill stats, DoDeathStuff and the
-	/// animation call to a single pass, and the spawn check keeps it to one corpse.
+	/// Runs every update while active. deathSent keeps the death sound, the kill stats, DoDeathStuff
+	/// and the animation call to a single pass, and the spawn check keeps it to one corpse.
 	/// </summary>
 	public override void UpdateProcess() {
 		if (isActive) {//THIS STATE CAN ALWAYS BE ACTIVATED. ESPECIALLY ACTIONS AND DEATH-TELEPORTS
@@ -73,7 +73,7 @@ public class aiState_death : aiState_base {
 					if(debugBehavior)print("aiState_death.UpdateProcess(): physical death");
 					//play death animation if present
 					if(corpsePrefab && !spawn)spawn = Instantiate(corpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
-					(gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
+					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
 					if (gameObject.GetComponent(typeof(animManager)) as animManager){
 						if (!deathSent){
 							// Stats count only kills made by the player. Physical deaths add
@@ -107,7 +107,7 @@ public class aiState_death : aiState_base {
 					//play death animation if present
 					if(zombieCorpsePrefab && !spawn)spawn = Instantiate(zombieCorpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
 					
-					(gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
+					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
 					if (gameObject.GetComponent(typeof(animManager)) as animManager){
 						if (!deathSent){
 							//do some behavior changes
@@ -130,7 +130,7 @@ public class aiState_death : aiState_base {
 					if(debugBehavior)print("aiState_death.UpdateProcess(): shock death");
 					//play death animation if present
 					if(shockCorpsePrefab && !spawn)spawn = Instantiate(shockCorpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
-					(gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath(); //since the shocked dude is on a whole new prefab, it wont have sounds unless its part of the corpse
+					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath(); //since the shocked dude is on a whole new prefab, it wont have sounds unless its part of the corpse
 					if (gameObject.GetComponent(typeof(animManager)) as animManager){
 						if (!deathSent){
 							if (controller.deathsrc == gameController.player){
@@ -158,7 +158,7 @@ public class aiState_death : aiState_base {
 					//play death animation if present
 					if(fireCorpsePrefab && !spawn)spawn = Instantiate(fireCorpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
 					
-					(gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
+					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
 					if (gameObject.GetComponent(typeof(animManager)) as animManager){
 						if (!deathSent){
 							if (controller.deathsrc == gameController.player){

@@ -254,6 +254,11 @@ using UnityEngine;
 							Attack(0);
 						}
 					}
+					// out of its height band (e.g. after a dive) it climbs or sinks back first
+					else
+					{
+						Run();
+					}
 				}
 				
 				else

@@ -61,9 +61,8 @@ public class aiState_spitter : aiState_base {
     {
 		// if the debug behavior flag is set, log this
 		if (debugBehavior) print("aiState_spitter.SpitUserTrigger(): firing");
-	    // Records the time the spit actually leaves the mouth, not when the spit animation starts.
-	    // Attack(1) never sets it, so the spit cooldown only begins once the animation's user
-	    // trigger fires.
+	    // Records again the time the spit actually leaves the mouth, so the spit cooldown counts
+	    // from the animation's user trigger; Attack(1) stamps it first when the animation starts.
 	    timeAtSpit = Time.time;
         // we need to show the particle emitter for a short amount of time( then destroy it ), we need to use a coroutine!
 	    StartCoroutine(SpitTrigger());
@@ -139,9 +138,8 @@ public class aiState_spitter : aiState_base {
             {
                 // Register to recieve User Trigger delegate events
                 if (!triggerRegistered) { skeleton.RegisterUserTriggerDelegate(SpitUserTrigger); triggerRegistered = true; }
-                // GetBoneTransform is dereferenced directly, so a name that matches no bone will
-                // fail here rather than fall through to the log below.
-                if (!string.IsNullOrEmpty(spitJointName) && spitJointName != string.Empty) spitJoint = skeleton.GetBoneTransform(spitJointName).gameObject;
+                // A name that matches no bone falls through to the log below.
+                if (!string.IsNullOrEmpty(spitJointName) && skeleton.GetBoneTransform(spitJointName)) spitJoint = skeleton.GetBoneTransform(spitJointName).gameObject;
                 else print("aiState_spitter.InitializeProcess():  BUG: spitJointName invalid, we could not find the spit joint");
             } // end if we have a skeleton object ready
             else
@@ -249,9 +247,8 @@ public class aiState_spitter : aiState_base {
 		} // end if ( melee )
 		else if( (xDistance <= spitDistance) && ( timeAtSpit <= 0f || Time.time >= (timeAtSpit + spitCooldown) ) )  // do spit attack
 		{
-			// Attack(1) does not stamp timeAtSpit, so until the user trigger fires the spit
-			// cooldown still reads as expired. Attack(1) can then be called again on following
-			// frames, while the spit animation already playing runs on.
+			// Attack(1) stamps timeAtSpit, so it is not called again while the spit animation
+			// runs to its user trigger.
 			Attack(1);
 		} // end if ( spit )
 		else // run toward target
@@ -342,7 +339,7 @@ public class aiState_spitter : aiState_base {
 			
             if (GetComponent(typeof(animManager))) ((animManager)GetComponent(typeof(animManager))).playAnim(attack0AnimationName);
             if (GetComponent(typeof(aiSounds))) ((aiSounds)GetComponent(typeof(aiSounds))).PlayAttack1();	
-	        // Unlike spit, the melee cooldown starts when the attack begins.
+	        // The melee cooldown starts when the attack begins.
 	        timeAtMelee = Time.time;
 	    } // end if melee attack
 	    else if (attack == ((int)attacks.spit))
@@ -352,9 +349,10 @@ public class aiState_spitter : aiState_base {
 	
             // playt the right animationa
 			if (GetComponent(typeof(animManager))) ((animManager)GetComponent(typeof(animManager))).playAnim(attack1AnimationName);
-            // Only the animation and sound start here. The projectile itself is launched by the
-            // animation's user trigger through SpitUserTrigger.
+            // Only the animation, the sound and the spit stamp start here. The projectile itself
+            // is launched by the animation's user trigger through SpitUserTrigger.
             if (GetComponent(typeof(aiSounds))) ((aiSounds)GetComponent(typeof(aiSounds))).PlayAttack2();
+            timeAtSpit = Time.time;
 	    } // end if spit attack
 	    else
 	    {

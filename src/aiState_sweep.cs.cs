@@ -58,9 +58,9 @@ public class aiState_sweep : aiState_base
 	}
 	
 	/// <summary>
-	/// Spit timing is handled here, when the animation's user trigger fires, not in Attack(). The
-	/// spit cooldown therefore counts from the moment projectiles leave, and spit stays ready again
-	/// each frame until the trigger arrives.
+	/// Spit timing is stamped in Attack(), so the spit is not asked for again while its animation
+	/// runs, and stamped again here, when the animation's user trigger fires, so the spit cooldown
+	/// counts from the moment projectiles leave.
 	/// </summary>
 	public virtual void SpitUserTrigger( UserTriggerEvent uTE )
 	{
@@ -132,9 +132,9 @@ public class aiState_sweep : aiState_base
 				// Without this registration the spit animation plays but no projectile is ever
 				// fired.
 				if( !triggerRegistered ) { skeleton.RegisterUserTriggerDelegate(this.SpitUserTrigger); triggerRegistered = true; }
-				// GetBoneTransform is dereferenced directly, so a name that is not a bone in the
-				// skeleton fails here, not at spit time.
-				if( !string.IsNullOrEmpty(spitJointName) && spitJointName != string.Empty ) spitJoint = skeleton.GetBoneTransform(spitJointName).gameObject;
+				// A name that is not a bone in the skeleton is logged here, and the spit then only
+				// logs that it has no joint.
+				if( !string.IsNullOrEmpty(spitJointName) && skeleton.GetBoneTransform(spitJointName) ) spitJoint = skeleton.GetBoneTransform(spitJointName).gameObject;
 				else print( "aiState_spitter.InitializeProcess():  BUG: spitJointName invalid, we could not find the spit joint" );
 			}
 			else print( "aiState_spitter.InitializeProcess():  BUG: no skeleton found, we will not be able to recieve user triggers!" );
@@ -287,8 +287,8 @@ public class aiState_sweep : aiState_base
 			
 			if( gameObject.GetComponent(typeof(aiSounds)) ) ((aiSounds)  gameObject.GetComponent(typeof(aiSounds))).PlayAttack1();
 			if( gameObject.GetComponent(typeof(animManager)) ) ((animManager)  gameObject.GetComponent(typeof(animManager))).playAnim( attack0AnimationName );
-			// The melee cooldown starts when the lunge begins. For spit, the stamp waits for the
-			// animation trigger.
+			// The melee cooldown starts when the lunge begins. The spit is stamped when it starts
+			// and again at the animation trigger.
 			timeAtMelee = Time.time;
 		}
 		else if( attack == (int) attacks.spit )
@@ -298,6 +298,7 @@ public class aiState_sweep : aiState_base
 			if( gameObject.GetComponent(typeof(aiSounds)) ) ((aiSounds)  gameObject.GetComponent(typeof(aiSounds))).PlayAttack2();
 			
 			if( gameObject.GetComponent(typeof(animManager)) ) ((animManager)  gameObject.GetComponent(typeof(animManager))).playAnim( attack1AnimationName );
+			timeAtSpit = Time.time;
 		}
 		else
 		{
@@ -315,16 +316,14 @@ public class aiState_sweep : aiState_base
 			// still stamped by the caller.
 			for( int i=0; i<numProjectiles; i++ )
 			{
-				// spitPos is the joint's own transform, so every projectile moves the mouth joint
-				// itself. The offsets add up across shots and across spits. For example, three
-				// shots with scatter 1 can leave the joint up to 3 units from where it started.
+				// Each projectile starts at the mouth joint moved by its own scatter; the joint
+				// itself stays where it is.
 				Transform spitPos = spitJoint.transform;
 				Vector3 scatteredPosition = spitPos.position;
 				scatteredPosition.x += UnityEngine.Random.Range(-projectileScatterX, projectileScatterX);
 				scatteredPosition.y += UnityEngine.Random.Range(-projectileScatterY, projectileScatterY);
-				spitPos.position = scatteredPosition;
 				
-				spitEmitter = ((GameObject) Instantiate(spitPrefab, spitPos.position, Quaternion.identity));
+				spitEmitter = ((GameObject) Instantiate(spitPrefab, scatteredPosition, Quaternion.identity));
 				{
 					if( spitEmitter.GetComponent(typeof(projectileSource)) ) ((projectileSource) spitEmitter.GetComponent(typeof(projectileSource))).SetSource( gameObject );
 				

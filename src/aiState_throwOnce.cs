@@ -50,8 +50,8 @@ public class aiState_throwOnce : aiState_base {
 		if( debugBehavior ) print( "aiState_spitter.ThrowUserTrigger(): firing" );
 		
 		// Stamping the throw time here, when the animation reaches its user trigger, starts the
-		// throw cooldown and makes timeAtThrow greater than zero, which stops the first-throw
-		// branch in UpdateProcess from firing again.
+		// throw cooldown; headless, set when the throw starts, keeps the first-throw branch in
+		// UpdateProcess from firing again.
 		timeAtThrow = Time.time;
 		
 		// audio
@@ -59,7 +59,7 @@ public class aiState_throwOnce : aiState_base {
 		
 		// The bone is hidden before the projectile spawns so the head is never drawn on the body
 		// and in flight at once.
-		skeleton.HideBone(throwJoint.name,true);
+		if( throwJoint ) skeleton.HideBone(throwJoint.name,true);
 		ThrowTrigger();
 	}
 	
@@ -137,7 +137,7 @@ public class aiState_throwOnce : aiState_base {
 			{	
 				if( !triggerRegistered ) { skeleton.RegisterUserTriggerDelegate(ThrowUserTrigger); triggerRegistered = true; }
 				
-				if( !string.IsNullOrEmpty(throwJointName ) && throwJointName != string.Empty )
+				if( !string.IsNullOrEmpty(throwJointName ) && skeleton.GetBoneTransform(throwJointName) )
 					throwJoint = ( skeleton.GetBoneTransform(throwJointName) ).gameObject;
 				else
 					print( "aiState_throwOnce.InitializeProcess():  BUG: throwJointName invalid, we could not find the throw joint");
@@ -146,13 +146,13 @@ public class aiState_throwOnce : aiState_base {
 				print( "aiState_throwOnce.InitializeProcess():  BUG: no skeleton found, we will not be able to recieve user triggers!");
 			
 			// An enemy that starts headless is set up as if the throw had already happened:
-			// headless walk, no chasing and a hidden head bone. This needs both skeleton and
-			// throwJoint to have been found above.
+			// headless walk, no chasing and a hidden head bone (when skeleton and throwJoint were
+			// found above).
 			if( headless )
 			{
 				( gameObject.GetComponent(typeof( animManager )) as animManager ).playAnim( walkAnimationNameHeadless );
 				chaseTarget = false;
-				skeleton.HideBone(throwJoint.name,true);
+				if( throwJoint ) skeleton.HideBone(throwJoint.name,true);
 			}
 			else
 				( gameObject.GetComponent(typeof( animManager )) as animManager ).playAnim( walkAnimationName );	
@@ -245,7 +245,7 @@ public class aiState_throwOnce : aiState_base {
 					}	
 				}
 				else
-				if ( xDistance <= throwDistance && timeAtThrow <= 0)
+				if ( xDistance <= throwDistance && timeAtThrow <= 0 && !headless)
 				{
 					Attack((int)attacks.throwOnce);
 					return;

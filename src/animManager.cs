@@ -165,9 +165,8 @@ public class animManager : MonoBehaviour{
 					}
 					else
 					{
-						// When something is already tracked this hard-plays the clip rather than
-						// crossfading it.
-						skeleton.Play(anim);
+						// When something is already tracked the clip is crossfaded from it.
+						skeleton.CrossFade(anim);
 						
 						if( animPrev != animIndex && animIndex != i ) animPrev = animIndex;
 						animIndex = i;

@@ -228,7 +228,8 @@ public virtual void TrySpawnChance(GameObject[] objectGroup)
                         print(gameObject.name + ".enemySpawner.TrySpawnChance(): entity to spawn not found. continuing loop.");
                 }
             }
-            // If no entity's roll succeeded, index 0 is used as long as that entry is set.
+            // If no entity's roll succeeded, index 0 is used as long as that entry is set; else
+            // nothing is spawned.
             if (entityToSpawn == -1 && spawnableEntities[0])
             {
                 if (debugBehavior)
@@ -238,7 +239,7 @@ public virtual void TrySpawnChance(GameObject[] objectGroup)
             }
 
             int objectToSpawnFrom = UnityEngine.Random.Range(0, objectGroup.Length);
-            if (entityCount < entityMax)
+            if (entityCount < entityMax && entityToSpawn != -1)
             {
                 RaycastHit hit = new RaycastHit();
                 // The ray is cast downward from the height of the top-left target at the chosen

@@ -59,6 +59,18 @@ public class EnemyKindsTests
     }
 
     [Fact]
+    public void FlyerClimbsBackIntoItsBandAfterADive()
+    {
+        GameObject z = Kind("aiState_flight", "Fly", 1f);
+        z.rigidbody.useGravity = false;
+        Level.Add<aiState_flightProp>(z);
+        Engine.Step(0.02f);
+        Place(Player(), 16);
+        Assert.True(Until(() => z.rigidbody.velocity.y < 0));
+        Assert.True(Until(() => z.rigidbody.velocity.y > 0, 1));
+    }
+
+    [Fact]
     public void SpitterSpitsFromItsVomitBoneInItsBandAndLungesInMeleeRange()
     {
         GameObject z = Kind("aiState_spitter", "Zombie1_Spit", 0.8f);
@@ -111,6 +123,72 @@ public class EnemyKindsTests
             Assert.Equal(-6f, shot.rigidbody.velocity.x, 3);
             Assert.Equal(z, shot.GetComponent<projectileSource>().GetSource());
         }
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void SweeperScattersItsShotsWithoutMovingTheVomitBone()
+    {
+        GameObject z = Kind("aiState_sweep", "Zombie1_Spit", 0.8f);
+        Skeleton(z).AddUserTrigger("Zombie1_Spit", 0.4f, "spit");
+        GameObject drop = Engine.Prefab(Level.Obj("SpitDrop", "Enemy"));
+        Level.Add<Spawned>(drop);
+        aiState_sweepProp prop = Level.Add<aiState_sweepProp>(z);
+        prop.spitPrefab = drop;
+        prop.numProjectiles = 3;
+        Spawned.all.Clear();
+        Transform bone = Skeleton(z).GetBoneTransform("Vomit");
+        Vector3 offset = bone.position - z.transform.position;
+        Engine.Step(0.02f);
+        Place(Player(), 16);
+        Assert.True(Until(() => Spawned.all.Count > 0));
+        Assert.Equal(offset, bone.position - z.transform.position);
+        Assert.NotEqual(Spawned.all[0].transform.position, Spawned.all[1].transform.position);
+    }
+
+    // Each ranged attack (and a thrower that starts headless, none) starts once while its clip runs to its trigger.
+    [Theory]
+    [InlineData("aiState_spitter", false)]
+    [InlineData("aiState_sweep", false)]
+    [InlineData("aiState_throwOnce", false)]
+    [InlineData("aiState_throwOnce", true)]
+    public void RangedAttackStartsOnceUntilItsTriggerFires(string kind, bool headless)
+    {
+        GameObject z = Kind(kind, "Zombie1_Spit", 0.8f);
+        Skeleton(z).AddUserTrigger("Zombie1_Spit", 0.4f, "spit");
+        z.AddComponent(typeof(aiState_base).Assembly.GetType(kind + "Prop"));
+        Object.Destroy(z.GetComponent<aiSounds>());
+        EnemyTests.CountingSounds sounds = Level.Add<EnemyTests.CountingSounds>(z);
+        Engine.Step(0.02f);
+        if (headless) z.GetComponent<aiState_throwOnce>().headless = true;
+        Place(Player(), 16);
+        Until(() => Skeleton(z).clipName == "Zombie1_Spit", 2);
+        Engine.Run(0.6f);
+        Assert.Equal(headless ? 0 : 1, sounds.attack2);
+    }
+
+    // A spit or throw bone name that the skeleton lacks is logged, and the enemy still acts.
+    [Theory]
+    [InlineData("aiState_spitter", "spitJointName")]
+    [InlineData("aiState_sweep", "spitJointName")]
+    [InlineData("aiState_throwOnce", "throwJointName")]
+    public void MissingAttackBoneLeavesTheEnemyActing(string kind, string field)
+    {
+        GameObject z = Kind(kind, "Zombie1_Spit", 0.8f);
+        Skeleton(z).AddUserTrigger("Zombie1_Spit", 0.4f, "spit");
+        Component prop = z.AddComponent(typeof(aiState_base).Assembly.GetType(kind + "Prop"));
+        prop.GetType().GetField(field).SetValue(prop, "Mouth");
+        Engine.Step(0.02f);
+        Place(Player(), 16);
+        Assert.True(Until(() => Skeleton(z).clipName == "Zombie1_Spit"));
+        Engine.Run(0.6f);
+        // out of sight and back: the state sets itself up again (the thrower now headless)
+        ai_controller ai = z.GetComponent<ai_controller>();
+        Place(Player(), 2);
+        Assert.True(Until(() => ai.state == states.idle));
+        Place(Player(), 16);
+        Assert.True(Until(() => ai.state == states.active));
+        Engine.Run(0.3f);
         Assert.Empty(Engine.errors);
     }
 

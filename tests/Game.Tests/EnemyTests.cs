@@ -86,6 +86,34 @@ public class EnemyTests
     }
 
     [Fact]
+    public void DeathSoundPlaysOnceAndAnEnemyWithoutSoundsDiesToo()
+    {
+        GameObject z = Zombie();
+        Object.Destroy(z.GetComponent<aiSounds>());
+        CountingSounds sounds = Level.Add<CountingSounds>(z);
+        GameObject mute = Level.Enemy("Mute", 40, GameObject.Find("gameController").GetComponent<gameController>().corpsePrefab);
+        Object.Destroy(mute.GetComponent<aiSounds>());
+        foreach (GameObject go in new[] { z, mute }) go.GetComponent<ai_controller>().coroutineUpdatesPerSecond = 10;
+        Engine.Run(1.5f);
+        z.GetComponent<healthManager>().Kill(damType.physical, null);
+        mute.GetComponent<healthManager>().Kill(damType.physical, null);
+        Engine.Run(2f);
+        Assert.Equal(1, sounds.death);
+        Assert.False(z);
+        Assert.False(mute);
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void EnemyFacesItsStartDirectionWhenItsStateStarts()
+    {
+        GameObject z = Zombie();
+        Engine.Run(1.5f);
+        Assert.Equal(states.idle, z.GetComponent<ai_controller>().state);
+        Assert.Equal(-1f, z.transform.localScale.x);
+    }
+
+    [Fact]
     public void ContactHurtsThePlayer()
     {
         GameObject z = Zombie();
@@ -113,7 +141,13 @@ public class EnemyTests
         Assert.Equal(states.active, ai.state);
     }
 
-    class CountingSounds : aiSounds { public int idle; public override void PlayIdle() { idle++; } }
+    internal class CountingSounds : aiSounds
+    {
+        public int idle, death, attack2;
+        public override void PlayIdle() { idle++; }
+        public override void PlayDeath() { death++; }
+        public override void PlayAttack2() { attack2++; }
+    }
 
     [Fact]
     public void SwitchCyclesKeepOneProcessingLoop()
@@ -185,6 +219,17 @@ public class EnemyTests
         Assert.Empty(Engine.errors);
         Assert.False(GameObject.Find("Zombie"));
         Assert.Equal(1, s.entityCount);
+    }
+
+    [Fact]
+    public void SpawnerWhoseRollsAllMissWithItsFirstSlotEmptySpawnsNothing()
+    {
+        enemySpawner s = Spawner(200);
+        s.spawnableEntities = new[] { null, s.spawnableEntities[0] };
+        s.spawnableOdds = new[] { 1f, 1f };
+        Engine.Step(0.02f);
+        Assert.Empty(Engine.errors);
+        Assert.Equal(0, s.entityCount);
     }
 
     static T Trigger<T>(float x) where T : Component { GameObject go = Level.Obj(typeof(T).Name, "Trigger", x, 0); Level.Box(go, 1, 4, true); return Level.Add<T>(go); }
