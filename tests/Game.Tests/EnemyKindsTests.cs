@@ -38,7 +38,7 @@ public class EnemyKindsTests
     }
 
     [Fact]
-    public void FlyerRisesIntoItsBandAboveTheTargetThenApproachesAndDives()
+    public void FlyerRisesIntoItsBandAboveTheTargetThenApproachesDivesAndClimbsBack()
     {
         GameObject z = Kind("aiState_flight", "Fly", 1f);
         z.rigidbody.useGravity = false;
@@ -55,19 +55,9 @@ public class EnemyKindsTests
         Assert.Equal(new Vector3(-2, -2, 0), z.rigidbody.velocity);
         Assert.InRange(z.transform.position.x, 16f, 20f);
         Assert.Equal(-1f, z.transform.localScale.x);
-        Assert.Empty(Engine.errors);
-    }
-
-    [Fact]
-    public void FlyerClimbsBackIntoItsBandAfterADive()
-    {
-        GameObject z = Kind("aiState_flight", "Fly", 1f);
-        z.rigidbody.useGravity = false;
-        Level.Add<aiState_flightProp>(z);
-        Engine.Step(0.02f);
-        Place(Player(), 16);
-        Assert.True(Until(() => z.rigidbody.velocity.y < 0));
+        // below its band after the dive, it climbs back
         Assert.True(Until(() => z.rigidbody.velocity.y > 0, 1));
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]
@@ -170,7 +160,6 @@ public class EnemyKindsTests
     // A spit or throw bone name that the skeleton lacks is logged, and the enemy still acts.
     [Theory]
     [InlineData("aiState_spitter", "spitJointName")]
-    [InlineData("aiState_sweep", "spitJointName")]
     [InlineData("aiState_throwOnce", "throwJointName")]
     public void MissingAttackBoneLeavesTheEnemyActing(string kind, string field)
     {

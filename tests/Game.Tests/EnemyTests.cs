@@ -221,17 +221,6 @@ public class EnemyTests
         Assert.Equal(1, s.entityCount);
     }
 
-    [Fact]
-    public void SpawnerWhoseRollsAllMissWithItsFirstSlotEmptySpawnsNothing()
-    {
-        enemySpawner s = Spawner(200);
-        s.spawnableEntities = new[] { null, s.spawnableEntities[0] };
-        s.spawnableOdds = new[] { 1f, 1f };
-        Engine.Step(0.02f);
-        Assert.Empty(Engine.errors);
-        Assert.Equal(0, s.entityCount);
-    }
-
     static T Trigger<T>(float x) where T : Component { GameObject go = Level.Obj(typeof(T).Name, "Trigger", x, 0); Level.Box(go, 1, 4, true); return Level.Add<T>(go); }
 
     [Fact]

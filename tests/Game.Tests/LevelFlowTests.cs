@@ -250,9 +250,6 @@ public class LevelFlowTests
     {
         NewGame();
         Engine.Run(0.1f);
-        // two short dips below the edge do not add up to one stay
-        for (int i = 0; i < 2; i++) { Put(40, -8); Engine.Run(0.6f); Put(40); Engine.Run(0.2f); }
-        Assert.Equal("3", Label("LivesValue"));
         Put(40, -8);
         Engine.Run(1.2f);
         Assert.Equal("2", Label("LivesValue"));

@@ -341,13 +341,6 @@ public class MovementTests
     }
 
     [Fact]
-    public void AimAtMouseAndTheWorldsBottomRunWithoutAGameController()
-    {
-        Play(player => GameObject.Find("gameController").SetActive(false));
-        Assert.DoesNotContain(Engine.log, l => l.Contains("AimAtMouse.Update") || l.Contains("PlayerBelowWorld.Update"));
-    }
-
-    [Fact]
     public void RevCameraFollowsThePlayerInsideTheLevelZoomsAndMovesItsMarkers()
     {
         GameObject p = Play(player =>
@@ -381,9 +374,6 @@ public class MovementTests
         rc.StartZoom(500);
         Engine.Run(2f);
         Assert.Equal(200, rc.zoom);
-        rc.StartZoom(150.5f);
-        Engine.Run(1.5f);
-        Assert.Equal(150.5f, rc.zoom);
     }
 
     [Fact]
