@@ -254,6 +254,11 @@ public class WeaponsTests
         float x = bird.transform.position.x;
         Engine.Run(0.5f);
         Assert.True(bird.transform.position.x > x + 1);
+        // at a depth it still chases the cursor at full speed
+        Vector3 cursor = mouseMovement.Get().GetPos3D();
+        bird.transform.position = new Vector3(cursor.x - 3, cursor.y, -10);
+        Engine.Step(dt);
+        Assert.InRange(bird.rigidbody.velocity.x, 4.5f, 5);
 
         Press(); // hands the controls back; the bird stops
         Assert.False(gameController.inputStop);
@@ -273,21 +278,6 @@ public class WeaponsTests
         uiCooldownButton button = Get<uiCooldownButton>(GameObject.FindGameObjectWithTag("scoutButton"));
         Assert.True(button.cooldown);
         Assert.Empty(Engine.errors);
-    }
-
-    [Fact]
-    public void ScoutAtADepthFliesAtFullSpeedToTheCursor()
-    {
-        GameObject player = Play(18);
-        gameController.Get().SetScout(true);
-        GameObject.Find("Zombie").transform.position = new Vector3(40, 0, 0);
-        Program.AimAt(new Vector3(26, 3, 0));
-        Press();
-        GameObject bird = Fire(player).scoutEntity;
-        Vector3 cursor = mouseMovement.Get().GetPos3D();
-        bird.transform.position = new Vector3(cursor.x - 3, cursor.y, -10);
-        Engine.Step(dt);
-        Assert.InRange(bird.rigidbody.velocity.x, 4.5f, 5);
     }
 
     [Fact]
