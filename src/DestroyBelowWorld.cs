@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public partial class DestroyBelowWorld : MonoBehaviour
+public class DestroyBelowWorld : MonoBehaviour
 {
 	public bool debugBehavior = false; // prints more about this object's tracking behaviors.
 

@@ -66,7 +66,4 @@ public class Door : MonoBehaviour {
 		// we're using the y axis
 		transform.position = new Vector3(transform.position.x, transform.position.y + dist, transform.position.z);
 	}
-	
-	public void Main () {
-	}
 }

@@ -52,7 +52,4 @@ public class applyForce : MonoBehaviour {
 			aiState_boss_human_edison.move = true; //turns movement back on after landing from a jump
 		}
 	}
-
-	// main test
-	public virtual void Main(){}
 }

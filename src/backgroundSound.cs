@@ -18,5 +18,4 @@ public AudioClip clip;
 		}else
 			print(gameObject.name + ".backgroundSound.Awake(): No audio source found on game object." ); 
 	}
-	public void Main (){}
 }

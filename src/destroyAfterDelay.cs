@@ -19,5 +19,4 @@ public class destroyAfterDelay : MonoBehaviour {
 		if (accumulate >= destroyAfter)
 			Destroy (gameObject);
 	}
-	public void Main (){}
 }

@@ -1893,7 +1893,4 @@ public class gameController : MonoBehaviour {
             }
         }
     }
-
-    virtual public new void Main () {
-    }
 }

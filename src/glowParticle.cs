@@ -166,8 +166,4 @@ public class glowParticle : MonoBehaviour
                 }
             }
     }
-
-    public virtual void Main()
-    {
-    }
 }

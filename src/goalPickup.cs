@@ -6,8 +6,6 @@ using System.Collections;
 /// </summary>
 [System.SerializableAttribute]
 public class goalPickup : pickup {
-  public goalPickup() {}
-
   public override IEnumerator pickupLogic() {
     drawText("GOAL!");
     createPickupResidue();

@@ -144,5 +144,4 @@ public class hideOffCamera : MonoBehaviour {
 		
 		return true;
 	}
-	public void Main (){}
 }

@@ -42,5 +42,4 @@ public class parallax : MonoBehaviour {
 			transform.localEulerAngles = euler;
 		}
 	}
-	public void Main (){}
 }

@@ -6,8 +6,6 @@ using UnityEngine;
 /// </summary>
 [System.SerializableAttribute]
 public class pickupSpawnLocation : MonoBehaviour {
-  public pickupSpawnLocation() {}
-
   /// <summary>
   /// Runs in Awake so points are registered before any Start code spawns pickups.
   /// </summary>

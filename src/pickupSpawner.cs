@@ -131,5 +131,4 @@ public class pickupSpawner : MonoBehaviour {
 		if(!spawnPoints.Contains(t))
 			spawnPoints.Add (t);
 	}
-	public void Main (){}
 }

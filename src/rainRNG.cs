@@ -71,7 +71,4 @@ public class rainRNG : MonoBehaviour {
 		} 
 
 	}
-	
-
-	public void Main (){}
 }

@@ -22,10 +22,6 @@ public class rotateParticle : MonoBehaviour
 
     private float timePerIncrement;
 
-    static rotateParticle()
-    {
-    }
-
     public virtual void Start()
     {
         // Settings at or below zero are raised to 1 so that the division and the timer wait stay
@@ -87,9 +83,5 @@ public class rotateParticle : MonoBehaviour
     public virtual void ToggleRotation()
     {
         rotate = !rotate;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -46,5 +46,4 @@ public class sector : MonoBehaviour {
 			
 		}
 	}
-	public void Main (){}
 }

@@ -305,8 +305,4 @@ public class switchInteract : MonoBehaviour {
             (textParticle.GetComponent(typeof(tk2dTextMesh))as tk2dTextMesh).Commit();
         }
 	}
-	
-	// don't use
-	public void Main () {
-	}
 }

@@ -262,8 +262,4 @@ public class switchPressure : MonoBehaviour {
             (textParticle.GetComponent(typeof(tk2dTextMesh))as tk2dTextMesh).Commit();
         }
 	}
-	
-	// don't use
-	public void Main () {
-	}
 }
