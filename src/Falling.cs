@@ -23,10 +23,9 @@ public class Falling : MonoBehaviour
 		// untouched.
 		if(-terminalVelocity >gameObject.rigidbody.velocity.y)
 		{
-			float yh = -terminalVelocity;
-			Vector3 y = gameObject.rigidbody.velocity;
-			y.y = yh;
-			gameObject.rigidbody.velocity = y;
+			Vector3 velocity = gameObject.rigidbody.velocity;
+			velocity.y = -terminalVelocity;
+			gameObject.rigidbody.velocity = velocity;
 		}
 	}
 	

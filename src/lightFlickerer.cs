@@ -131,27 +131,24 @@ public class lightFlickerer : MonoBehaviour
 		// r
 		if(((Light)gameObject.GetComponent(typeof(Light))).color.r != c.r)
 		{
-			float rr = c.r;
 			Color tempColor = ((Light)gameObject.GetComponent(typeof(Light))).color;
-			tempColor.r = rr;
+			tempColor.r = c.r;
 			((Light)gameObject.GetComponent(typeof(Light))).color = tempColor;
 		}
 			
 		// g
 		if(((Light)gameObject.GetComponent(typeof(Light))).color.g != c.g)
 		{
-			float gg = c.g;
 			Color tempColor = ((Light)gameObject.GetComponent(typeof(Light))).color;
-			tempColor.g = gg;
+			tempColor.g = c.g;
 			((Light)gameObject.GetComponent(typeof(Light))).color = tempColor;
 		}			
 		
 		// b
 		if(((Light)gameObject.GetComponent(typeof(Light))).color.b != c.b)
 		{
-			float bb = c.b;
 			Color tempColor = ((Light)gameObject.GetComponent(typeof(Light))).color;
-			tempColor.b = bb;
+			tempColor.b = c.b;
 			((Light)gameObject.GetComponent(typeof(Light))).color = tempColor;
 		}			
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -53,19 +52,15 @@ public class rotateParticle : MonoBehaviour
             if (rotateCounterClockwise)
             {
                 // A positive Z change turns counter-clockwise when viewed down the Z axis.
-                var num = gameObject.transform.localEulerAngles.z + rotationPerIncrement;
                 var localEulerAngles = gameObject.transform.localEulerAngles;
-                float num2;
-                localEulerAngles.z = num2 = num;
+                localEulerAngles.z = gameObject.transform.localEulerAngles.z + rotationPerIncrement;
                 gameObject.transform.localEulerAngles = localEulerAngles;
             }
             else
             {
-                var num3 = gameObject.transform.localEulerAngles.z - rotationPerIncrement;
-                var localEulerAngles2 = gameObject.transform.localEulerAngles;
-                float num4;
-                localEulerAngles2.z = num4 = num3;
-                gameObject.transform.localEulerAngles = localEulerAngles2;
+                var localEulerAngles = gameObject.transform.localEulerAngles;
+                localEulerAngles.z = gameObject.transform.localEulerAngles.z - rotationPerIncrement;
+                gameObject.transform.localEulerAngles = localEulerAngles;
             }
         }
     }
