@@ -45,7 +45,7 @@ public class limboParticle : MonoBehaviour
 			Debug.LogWarning ("no limbo skeleton found");
 		}
 		else{
-			limboAttachJoint = (Transform)limboSkeleton.GetBoneTransform (limboAttachJointName);
+			limboAttachJoint = limboSkeleton.GetBoneTransform (limboAttachJointName);
 			if (!limboAttachJoint){
 				Debug.LogWarning ("no limbo joint found");
 			}

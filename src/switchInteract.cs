@@ -85,7 +85,7 @@ public class switchInteract : MonoBehaviour {
         bool startOnBool = true;			// used to prevnt idiot behavior
 		
 		// state switch
-		if(((PlayerCollision)this.pc || (lifePartnerAnim)this.lp) && (cInput.GetButtonUp("Interact")|| cInput.GetButtonUp("Joy Interact"))) {
+		if((this.pc || this.lp) && (cInput.GetButtonUp("Interact")|| cInput.GetButtonUp("Joy Interact"))) {
 			
 			// Switch us
 			if(!state) {
@@ -223,7 +223,7 @@ public class switchInteract : MonoBehaviour {
 			flipOnSoundSource.Play();
 
 		// debug colors
-		if(useDebugColors) ((tk2dBaseSprite)(tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOnColor;
+		if(useDebugColors) ((tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOnColor;
             
 		if(displayDebugText) drawText("on");
 
@@ -260,7 +260,7 @@ public class switchInteract : MonoBehaviour {
 			flipOffSoundSource.Play();
 
 		// debug colors
-		if(useDebugColors) ((tk2dBaseSprite)(tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOffColor;
+		if(useDebugColors) ((tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOffColor;
             
 		if(displayDebugText) drawText("off");
 

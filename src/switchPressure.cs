@@ -185,7 +185,7 @@ public class switchPressure : MonoBehaviour {
 			flipOnSoundSource.Play();
 
 		// debug colors
-		if(useDebugColors) ((tk2dBaseSprite)(tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOnColor;
+		if(useDebugColors) ((tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOnColor;
             
 		if(displayDebugText) drawText("on");
 
@@ -219,7 +219,7 @@ public class switchPressure : MonoBehaviour {
 			flipOffSoundSource.Play();
 
 		// debug colors
-		if(useDebugColors) ((tk2dBaseSprite)(tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOffColor;
+		if(useDebugColors) ((tk2dSprite)sprite.GetComponent(typeof(tk2dSprite))).color = debugOffColor;
             
 		if(displayDebugText) drawText("off");
 
