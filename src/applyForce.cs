@@ -13,10 +13,10 @@ public class applyForce : MonoBehaviour {
 	public virtual void FixedUpdate ()
 	{
 		// The flags are static, so every object with this script reacts to the same boss jump.
-		bool @if = true; //var for comparison	
+		bool on = true; //var for comparison	
 		
 		//if jump is enabled
-		if (aiState_boss_human_edison.act == @if) { 
+		if (aiState_boss_human_edison.act == on) { 
 			aiState_boss_human_edison.move = false; //kill movement while jump is happening
 			gameObject.rigidbody.AddForce(forcevec*forceMulti); //Add the force
 			print ("force"); //double checking that the jump is happening

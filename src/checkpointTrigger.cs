@@ -36,12 +36,12 @@ public class checkpointTrigger : MonoBehaviour
 		GameData.Get().SetCheckpoint( target.position);
 		
 		// The label is drawn yOffset above the checkpoint on the fixed zLayer depth.
-		Vector3 r = target.position;
-		r.y += yOffset;
-		r.z = zLayer;
+		Vector3 labelPos = target.position;
+		labelPos.y += yOffset;
+		labelPos.z = zLayer;
 		
 		// draw the checkpoint particle/text
-		particle = gameController.Get().drawText( r, checkpointLabelText);
+		particle = gameController.Get().drawText( labelPos, checkpointLabelText);
 		// The particle is scaled by particleScale, so 1.5 makes it half again as large.
 		particle.transform.localScale *= particleScale;
 	}

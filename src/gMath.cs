@@ -48,10 +48,10 @@ public class gMath : MonoBehaviour
 	public static float GetAngle2D(Vector3 p1, Vector3 p2)
 	{
 		// The result runs from -180 to 180 degrees, with 0 along +x.
-		float n = p2.y - p1.y;
-		float m = p2.x - p1.x;
+		float dy = p2.y - p1.y;
+		float dx = p2.x - p1.x;
 		
-		return Mathf.Atan2(n,m) * (180 / Mathf.PI);//returns in degrees (radtoDegR has been shortcutted for efficiency)
+		return Mathf.Atan2(dy,dx) * (180 / Mathf.PI);//returns in degrees (radtoDegR has been shortcutted for efficiency)
 	}
 	
 	//returns the rise and run for a given angle
@@ -73,11 +73,11 @@ public class gMath : MonoBehaviour
 	}
 	
 	//check the vector
-	public static float GetAbsSpeed(GameObject @object)
+	public static float GetAbsSpeed(GameObject obj)
 	{
 		// Requires a Rigidbody. The result is |vx| + |vy|, not the vector's length.
-		float x = GetOptAbs(@object.rigidbody.velocity.x);
-		float y = GetOptAbs(@object.rigidbody.velocity.y);
+		float x = GetOptAbs(obj.rigidbody.velocity.x);
+		float y = GetOptAbs(obj.rigidbody.velocity.y);
 		
 		return x+y;
 	}

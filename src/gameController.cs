@@ -1421,18 +1421,18 @@ public class gameController : MonoBehaviour {
             // z is zeroed only for the ray cast. The line at 1330 puts back the captured layer.
             v.z = 0;
             if ( dist > minLimboSpawnDist ) {
-                Vector3 b;			//source
+                Vector3 rayStart;			//source
                 // The ray starts 5 units above v and is 5.2 long, so it finds ground down to 0.2
                 // below v. Any hit on terrain snaps the entity to 0.3 above it.
-                b = new Vector3( v.x, v.y + 5, v.z );
-                Vector3 mrDouble = new Vector3( 0, -1, 0 );
+                rayStart = new Vector3( v.x, v.y + 5, v.z );
+                Vector3 down = new Vector3( 0, -1, 0 );
                 RaycastHit hit;
-                if ( Physics.Raycast( b, mrDouble, out hit, 5.2f ) ) {
+                if ( Physics.Raycast( rayStart, down, out hit, 5.2f ) ) {
 
                     // A bullet in the way gets a second ray cast from its hit point. Only terrain
                     // below that counts.
                     if ( hit.transform.gameObject.tag == "Bullet" ) {
-                        if ( Physics.Raycast( hit.point, mrDouble, out hit, 5.2f ) ) {
+                        if ( Physics.Raycast( hit.point, down, out hit, 5.2f ) ) {
                             if ( hit.transform.gameObject.tag == "Terrain" ) {
                                 if ( debugBehavior ) Debug.Log( gameObject.name + ".gameController.SpawnLimboEntity(): bullet after terrain" );
                                 v.y = hit.point.y + 0.3f;
@@ -1806,9 +1806,9 @@ public class gameController : MonoBehaviour {
             // need to reset UI cam selected object to start button
             if ( UICamera.selectedObject != levelClearButton ) UICamera.selectedObject = levelClearButton;
 
-            string l = Application.loadedLevelName;
+            string levelName = Application.loadedLevelName;
             // track if this is a game win
-            if ( "E3L14" == l ) {
+            if ( "E3L14" == levelName ) {
                 // increment wins
                 if ( GameData.Get() ) if ( GameData.Get().isHardMode ) {
                     if(achievementSys.Get()) achievementSys.Get().stats.gameHardWin++;
@@ -1822,69 +1822,69 @@ public class gameController : MonoBehaviour {
                 }
                 // gameover
                 OnEndSessionWin();
-            } else if ( "E3L13" == l ) {
+            } else if ( "E3L13" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE3L13 == 0 ) achievementSys.Get().stats.bestTimeE3L13 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE3L13 ) achievementSys.Get().stats.bestTimeE3L13 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E3L12" == l ) {
+            } else if ( "E3L12" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE3L12 == 0 ) achievementSys.Get().stats.bestTimeE3L12 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE3L12 ) achievementSys.Get().stats.bestTimeE3L12 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E2L11" == l ) {
+            } else if ( "E2L11" == levelName ) {
                 if ( achievementSys.Get() ) achievementSys.Get().stats.eddy2Defeats++;
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE2L11 == 0 ) achievementSys.Get().stats.bestTimeE2L11 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE2L11 ) achievementSys.Get().stats.bestTimeE2L11 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E2L10" == l ) {
+            } else if ( "E2L10" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE2L10 == 0 ) achievementSys.Get().stats.bestTimeE2L10 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE2L10 ) achievementSys.Get().stats.bestTimeE2L10 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E2L09" == l ) {
+            } else if ( "E2L09" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE2L09 == 0 ) achievementSys.Get().stats.bestTimeE2L09 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE2L09 ) achievementSys.Get().stats.bestTimeE2L09 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E2L08" == l ) {
+            } else if ( "E2L08" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE2L08 == 0 ) achievementSys.Get().stats.bestTimeE2L08 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE2L08 ) achievementSys.Get().stats.bestTimeE2L08 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E2L07" == l ) {
+            } else if ( "E2L07" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE2L07 == 0 ) achievementSys.Get().stats.bestTimeE2L07 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE2L07 ) achievementSys.Get().stats.bestTimeE2L07 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E1L06" == l ) {
+            } else if ( "E1L06" == levelName ) {
                 if ( achievementSys.Get() ) achievementSys.Get().stats.eddy1Defeats++;
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE1L06 == 0 ) achievementSys.Get().stats.bestTimeE1L06 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE1L06 ) achievementSys.Get().stats.bestTimeE1L06 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E1L05" == l ) {
+            } else if ( "E1L05" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE1L05 == 0 ) achievementSys.Get().stats.bestTimeE1L05 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE1L05 ) achievementSys.Get().stats.bestTimeE1L05 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E1L04" == l ) {
+            } else if ( "E1L04" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE1L04 == 0 ) achievementSys.Get().stats.bestTimeE1L04 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE1L04 ) achievementSys.Get().stats.bestTimeE1L04 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E1L03" == l ) {
+            } else if ( "E1L03" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE1L03 == 0 ) achievementSys.Get().stats.bestTimeE1L03 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE1L03 ) achievementSys.Get().stats.bestTimeE1L03 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E1L02" == l ) {
+            } else if ( "E1L02" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE1L02 == 0 ) achievementSys.Get().stats.bestTimeE1L02 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE1L02 ) achievementSys.Get().stats.bestTimeE1L02 = achievementSys.Get().stats.levelTime;
                 }
-            } else if ( "E1L01" == l ) {
+            } else if ( "E1L01" == levelName ) {
                 if ( achievementSys.Get() ) {
                     if ( achievementSys.Get().stats.bestTimeE1L01 == 0 ) achievementSys.Get().stats.bestTimeE1L01 = achievementSys.Get().stats.levelTime;
                     else if ( achievementSys.Get().stats.levelTime < achievementSys.Get().stats.bestTimeE1L01 ) achievementSys.Get().stats.bestTimeE1L01 = achievementSys.Get().stats.levelTime;

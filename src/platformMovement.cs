@@ -57,9 +57,9 @@ public class platformMovement : MonoBehaviour {
   public virtual void SwitchOff() {
     stop = true;
     movementMode = movement.none;
-    Vector3 d = gameObject.rigidbody.velocity;
-    d.x = 0;
-    gameObject.rigidbody.velocity = d;
+    Vector3 velocity = gameObject.rigidbody.velocity;
+    velocity.x = 0;
+    gameObject.rigidbody.velocity = velocity;
     if (vel.x != 0 && ySpeed != 0) {
       xSpeed = vel.x;
       if (xSpeed < 0) xSpeed *= -1;
@@ -71,29 +71,29 @@ public class platformMovement : MonoBehaviour {
   public virtual void FixedUpdate() {
     // Records the applied x velocity so SwitchOff can restore its magnitude.
     if (movement.horizontal == movementMode && movementMode != movement.none) {
-      Vector3 d = gameObject.rigidbody.velocity;
-      d.x = xSpeed;
-      gameObject.rigidbody.velocity = d;
+      Vector3 velocity = gameObject.rigidbody.velocity;
+      velocity.x = xSpeed;
+      gameObject.rigidbody.velocity = velocity;
       vel.x = gameObject.rigidbody.velocity.x;
     } else if (movement.vertical == movementMode) {
-      Vector3 d = gameObject.rigidbody.velocity;
-      d.y = ySpeed;
-      gameObject.rigidbody.velocity = d;
+      Vector3 velocity = gameObject.rigidbody.velocity;
+      velocity.y = ySpeed;
+      gameObject.rigidbody.velocity = velocity;
     } else if (movement.diagonal1 == movementMode) {
-      Vector3 d = gameObject.rigidbody.velocity;
-      d.x = xSpeed;
-      gameObject.rigidbody.velocity = d;
-      d = gameObject.rigidbody.velocity;
-      d.y = ySpeed;
-      gameObject.rigidbody.velocity = d;
+      Vector3 velocity = gameObject.rigidbody.velocity;
+      velocity.x = xSpeed;
+      gameObject.rigidbody.velocity = velocity;
+      velocity = gameObject.rigidbody.velocity;
+      velocity.y = ySpeed;
+      gameObject.rigidbody.velocity = velocity;
     } else if (movement.diagonal2 == movementMode) {
-      Vector3 d = gameObject.rigidbody.velocity;
+      Vector3 velocity = gameObject.rigidbody.velocity;
       // diagonal2 mirrors x, moving left while diagonal1 moves right for the same positive xSpeed.
-      d.x = -xSpeed;
-      gameObject.rigidbody.velocity = d;
-      d = gameObject.rigidbody.velocity;
-      d.y = ySpeed;
-      gameObject.rigidbody.velocity = d;
+      velocity.x = -xSpeed;
+      gameObject.rigidbody.velocity = velocity;
+      velocity = gameObject.rigidbody.velocity;
+      velocity.y = ySpeed;
+      gameObject.rigidbody.velocity = velocity;
     }
   }
 }

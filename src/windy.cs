@@ -129,11 +129,11 @@ public class windy : MonoBehaviour
 			}
 			
 			//Figure out the direction and apply the rotate
-			Vector3 a = gameObject.transform.localEulerAngles;
-			a.z = angle;
+			Vector3 euler = gameObject.transform.localEulerAngles;
+			euler.z = angle;
 			
 			// Only z is rewritten. The x and y euler angles are kept as read.
-			gameObject.transform.localEulerAngles = a;
+			gameObject.transform.localEulerAngles = euler;
 		}
 	}
 	
