@@ -659,7 +659,7 @@ public class gameController : MonoBehaviour {
         CheckResetWeapons();
         
         // Each Set call also equips that weapon and changes currentWeapon, so the last enabled one
-        // wins for now. The block at 647 then returns to no weapon.
+        // wins for now. The block below then returns to no weapon.
         if ( hasTeleporter ) SetTeleporter( hasTeleporter );
         if ( hasLaser ) SetLaser( hasLaser );
         if ( hasScout ) SetScout( hasScout );
@@ -978,7 +978,7 @@ public class gameController : MonoBehaviour {
         SaveSessionData();
 
         // This line only acts if the panel is already inactive, so it changes nothing. The panel
-        // is then shown at 934.
+        // is then shown by the last line of this method.
         if ( objArray ) if ( !( objArray.activeSelf ) ) objArray.SetActive( false );
 
         if ( gameSettingsPanel ) if ( gameSettingsPanel.activeSelf ) gameSettingsPanel.SetActive( false );
@@ -1418,7 +1418,7 @@ public class gameController : MonoBehaviour {
             // is (2, 0.41).
             Vector3 v = p + ( limboRadius / 10 ) * Dir;
             float dist = gMath.Distance( player.transform.position, v );
-            // z is zeroed only for the ray cast. The line at 1330 puts back the captured layer.
+            // z is zeroed only for the ray cast; the captured layer is put back after it.
             v.z = 0;
             if ( dist > minLimboSpawnDist ) {
                 Vector3 rayStart;			//source
