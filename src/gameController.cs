@@ -274,7 +274,7 @@ public class gameController : MonoBehaviour {
     private static string TeleCaptureEvent = "MTCapture_BETA";
     private static string TeleReleaseEvent = "MTRelease_BETA";
 
-    public virtual new void Awake() {
+    public virtual void Awake() {
         if ( debugBehavior ) Debug.Log( gameObject.name + ".gameController.Awake(): " );
 
         // The last Awake wins, and Get returns that instance or null.
@@ -682,7 +682,7 @@ public class gameController : MonoBehaviour {
         pam.CharacterAnimationEvent( CharacterState.normal, CharacterState.none );
     }
 
-    virtual public new void Update () {
+    virtual public void Update () {
         // this begins incrementing the time during the game ...
         if ( ! ( scoreCoroutineInitialized ) ) {
             StartCoroutine_Auto( ScoreCoroutine() );
@@ -751,7 +751,7 @@ public class gameController : MonoBehaviour {
         } else weaponScroll = false;
     } // InputUpdate()
 
-    virtual public new void LateUpdate () {
+    virtual public void LateUpdate () {
         // check for ESC input , but only if conversationDlg is valid ...
         if ( typeof( conversationDlg ) != null ) {
             if ( cInput.GetButtonDown( pauseInput ) || cInput.GetButtonDown( joyPauseInput ) ) {
