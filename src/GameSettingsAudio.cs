@@ -403,8 +403,4 @@ public class GameSettingsAudio : MonoBehaviour
 		SetMasterVolume(val);
 		Save ();
 	}
-	
-	public virtual void Main ()
-	{		
-	}
 }

@@ -61,8 +61,4 @@ public class GameSettingsGameplay : MonoBehaviour
 	public virtual void Revert ()
 	{
 	}
-	
-	public virtual void Main ()
-	{		
-	}
 }

@@ -108,8 +108,4 @@ public class GameSettingsInput : MonoBehaviour
 	public virtual void Revert ()
 	{
 	}
-	
-	public virtual void Main ()
-	{		
-	}
 }

@@ -329,8 +329,4 @@ public class GameSettingsVideo : MonoBehaviour
 		
 		return -1;
 	}
-	
-	public virtual void Main ()
-	{		
-	}
 }

@@ -114,5 +114,4 @@ public class LabelFlash : MonoBehaviour {
 			}
 		}
 	}
-	public void Main (){}
 }

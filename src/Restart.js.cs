@@ -4,9 +4,6 @@ using UnityEngine;
 public class Restart_js : MonoBehaviour
 {
     public GUIText resetText;
-    public Restart_js()
-    {
-    }
     public virtual void Start()
     {
         resetText.enabled = false;
@@ -18,8 +15,5 @@ public class Restart_js : MonoBehaviour
     {
         // The scene name must match a scene added to the build.
         Application.LoadLevel("Main (JS)");
-    }
-    public virtual void Main()
-    {
     }
 }

@@ -12,8 +12,4 @@ public class TargetFpsDownButtonJS : MonoBehaviour
     {
         GameData.Get().settings.video.DecreaseFpsMode();
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -57,8 +57,4 @@ public class TargetFpsLabelJS : MonoBehaviour
                     "]"));
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -12,8 +12,4 @@ public class TargetFpsUpButtonJS : MonoBehaviour
     {
         GameData.Get().settings.video.IncreaseFpsMode();
     }
-
-    public virtual void Main()
-    {
-    }
 }

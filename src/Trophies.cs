@@ -32,12 +32,4 @@ public class Trophies
 	
 	// Pickups achievements
 	public int scoreFromPickups500Trophy;
-
-	/// <summary>
-	/// Every progress counter starts at zero, so a new record shows no trophy progress.
-	/// </summary>
-	public Trophies()
-	{
-
-	}
 }

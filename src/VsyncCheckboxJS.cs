@@ -45,8 +45,4 @@ public class VsyncCheckboxJS : MonoBehaviour
         isChecked = enabled;
         GameData.Get().settings.video.ToggleVsync(enabled);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -6,9 +6,6 @@ public class continueButton : MonoBehaviour
     private GameData gd;
     public string continueLevel;
     public bool hasContinue;
-    public continueButton()
-    {
-    }
     public virtual void Start()
     {
         // hasContinue can also be set in the inspector, so the key check only ever turns it on.
@@ -18,8 +15,5 @@ public class continueButton : MonoBehaviour
             continueLevel = PlayerPrefs.GetString("continue");
         else
             this.gameObject.active = false;
-    }
-    public virtual void Main()
-    {
     }
 }

@@ -43,8 +43,4 @@ public class invertJoyH_Checkbox : MonoBehaviour
         GameData.Get().settings.input.invertJoyX = enabled;
         GameData.Get().settings.input.Save();
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -43,8 +43,4 @@ public class invertJoyV_Checkbox : MonoBehaviour
         GameData.Get().settings.input.invertJoyY = enabled;
         GameData.Get().settings.input.Save();
     }
-
-    public virtual void Main()
-    {
-    }
 }

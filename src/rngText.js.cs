@@ -7,9 +7,6 @@ public class rngText : MonoBehaviour
     private string text;
     private int textIndex;
     public string[] textList;
-    public rngText()
-    {
-    }
     public virtual void Start()
     {
         label = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
@@ -33,9 +30,6 @@ public class rngText : MonoBehaviour
         }
     }
     public virtual void Update()
-    {
-    }
-    public virtual void Main()
     {
     }
 }
