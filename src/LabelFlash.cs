@@ -51,26 +51,22 @@ public class LabelFlash : MonoBehaviour {
 				// starts.
 				if (hideAcc >= hideTime){
 					if (flashColor){
-						float rval = showColor.r;
 						Color color = label.color; 
-							color.r = rval;
+							color.r = showColor.r;
 						label.color = color;
 						 
-						float gval = showColor.g;
-						Color color2 = label.color;
-							color2.g = gval;
-						label.color = color2; 
+						color = label.color;
+							color.g = showColor.g;
+						label.color = color; 
 						
-						float bval = showColor.b;
-						Color color3 = label.color;
-							color3.b = bval;
-						label.color = color3; 
+						color = label.color;
+							color.b = showColor.b;
+						label.color = color; 
 					}
 					if (flashAlpha){
-						float aval = showAlpha;
-						Color color4 = label.color;
-							color4.a = aval;
-						label.color = color4; 
+						Color color = label.color;
+							color.a = showAlpha;
+						label.color = color; 
 					}
 					hideAcc = 0;
 					hiding = false;
@@ -84,27 +80,23 @@ public class LabelFlash : MonoBehaviour {
 				// the label changes every second.
 				if (showAcc >= showTime){
 					if (flashColor){
-						float rval2 = hideColor.r;
-						Color color5 = label.color; 
-							color5.r = rval2;
-						label.color = color5;
+						Color color = label.color; 
+							color.r = hideColor.r;
+						label.color = color;
 						 
-						float gval2 = hideColor.g;
-						Color color6 = label.color;
-							color6.g = gval2;
-						label.color = color6; 
+						color = label.color;
+							color.g = hideColor.g;
+						label.color = color; 
 						
-						float bval2 = hideColor.b;
-						Color color7 = label.color;
-							color7.b = bval2;
-						label.color = color7;
+						color = label.color;
+							color.b = hideColor.b;
+						label.color = color;
 					}
 					
 					if (flashAlpha){
-						float aval2 = hideAlpha;
-						Color color8 = label.color;
-							color8.a = aval2;
-						label.color = color8;
+						Color color = label.color;
+							color.a = hideAlpha;
+						label.color = color;
 					}
 					showAcc = 0;
 					hiding = true;

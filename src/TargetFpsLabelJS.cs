@@ -23,21 +23,18 @@ public class TargetFpsLabelJS : MonoBehaviour
     /// </summary>
     private void OnLevelWasLoaded()
     {
-        var targetFpsLabelJS = this;
         label = (UILabel)gameObject.GetComponent(typeof(UILabel));
-        targetFpsLabelJS.UpdateLabel();
+        UpdateLabel();
     }
 
     private void Start()
     {
-        var targetFpsLabelJS = this;
-        targetFpsLabelJS.UpdateLabel();
+        UpdateLabel();
     }
 
     private void FixedUpdate()
     {
-        var targetFpsLabelJS = this;
-        targetFpsLabelJS.UpdateLabel();
+        UpdateLabel();
     }
 
     private void UpdateLabel()
