@@ -94,19 +94,17 @@ public class levelSelectButton : MonoBehaviour
 			buttonSprite.color = deactiveSpriteColor;
 			// The colour is applied first, then its alpha is replaced, so the colour field's own
 			// alpha is ignored.
-			var a = deactiveSpriteAlpha;
-			var s = buttonSprite.color;
-			s.a = a;
-			buttonSprite.color = s;
+			var color = buttonSprite.color;
+			color.a = deactiveSpriteAlpha;
+			buttonSprite.color = color;
 		}
 		
 		if(buttonLabel && deactiveLabelChanges)
 		{	
             buttonLabel.color = deactiveLabelColor;
-			var a = deactiveLabelAlpha;
-			var s = buttonLabel.color;
-			s.a = a;
-			buttonLabel.color = s;
+			var color = buttonLabel.color;
+			color.a = deactiveLabelAlpha;
+			buttonLabel.color = color;
 		}
 		
 		//The actual button
@@ -135,19 +133,17 @@ public class levelSelectButton : MonoBehaviour
 		if(buttonSprite && activeSpriteChanges)
 		{
 			buttonSprite.color = activeSpriteColor;
-			var a = activeSpriteAlpha;
-			var s = buttonSprite.color;
-			s.a = a;
-			buttonSprite.color = s;
+			var color = buttonSprite.color;
+			color.a = activeSpriteAlpha;
+			buttonSprite.color = color;
 		}
 		
 		if(buttonLabel && activeLabelChanges)
 		{	
             buttonLabel.color = activeLabelColor;
-			var a = activeLabelAlpha;
-			var s = buttonLabel.color;
-			s.a = a;
-			buttonLabel.color = s;
+			var color = buttonLabel.color;
+			color.a = activeLabelAlpha;
+			buttonLabel.color = color;
 		}
 		
 		//The actual button
@@ -171,7 +167,7 @@ public class levelSelectButton : MonoBehaviour
 			GameData.Get().isHardMode = false;
 			GameData.Get().ironmanValid = false;
 			GameData.Get().ironmanHardValid = false;
-            if(sceneName != string.Empty && sceneName != (string) null  && sc)
+            if(sceneName != string.Empty && sceneName != null  && sc)
             {
                 //Update the count of "Games Played" achievement
 				if(achievementSys.Get()) achievementSys.Get().stats.gameCount += 1;

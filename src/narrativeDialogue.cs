@@ -176,7 +176,7 @@ public class narrativeDialogue : MonoBehaviour {
 			}
 			
 			if(narrativeAudio.clip)
-				narrativeAudio.clip = (AudioClip)null;
+				narrativeAudio.clip = null;
 		}
 		
 		if(gameController.Get())
@@ -201,7 +201,7 @@ public class narrativeDialogue : MonoBehaviour {
 		if(showNarrativePanel) {
 			if(count < script.Length && narrativeLabel.text != script[count]) {
 				// An empty or null line hides the panel rather than showing blank text.
-				if(script[count] != string.Empty && script[count] != (string)null)
+				if(script[count] != string.Empty && script[count] != null)
 				{
 					narrativeLabel.text = script[count];
 					narrativePanel.SetActive(true);
