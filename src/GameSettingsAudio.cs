@@ -248,7 +248,7 @@ public class GameSettingsAudio : MonoBehaviour
 	public virtual void SetMusicVolumeLabel (float v)
 	{		
 		// The slider range 0..1 shows as a whole percent, e.g. 0.756 becomes "76%".
-		float percent = (float)v * 100;
+		float percent = v * 100;
 		if(musicVolumeLabel) 
 			((UILabel)(musicVolumeLabel.GetComponent(typeof(UILabel)))).text = percent.ToString("F0")+"%";
 	}
@@ -323,7 +323,7 @@ public class GameSettingsAudio : MonoBehaviour
 	
 	public virtual void SetMasterVolumeLabel (float v)
 	{		
-		float percent = (float)v * 100;
+		float percent = v * 100;
 		if(masterVolumeLabel) 
 			((UILabel)(masterVolumeLabel.GetComponent(typeof(UILabel)))).text = percent.ToString("F0")+"%";
 	}

@@ -215,7 +215,7 @@ public class GameSettingsVideo : MonoBehaviour
 			return;	
 		}
 		
-		fpsModes newMode = (fpsMode);
+		fpsModes newMode = fpsMode;
 
 		// Stops at ONETWENTY when going up and at THIRTY when going down; AUTO stays unchanged,
 		// but the level still reloads.
@@ -242,7 +242,7 @@ public class GameSettingsVideo : MonoBehaviour
 		{
 			return;	
 		}
-		fpsModes newMode = (fpsMode);
+		fpsModes newMode = fpsMode;
 
 		switch(fpsMode)
 		{

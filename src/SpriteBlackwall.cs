@@ -57,9 +57,9 @@ public class spriteBlackwall : UnityEngine.MonoBehaviour
 		fadeStep = 0;
 		
 		// Starts fully opaque, so the scene opens black and fades in after delayFadeInTime.
-		UnityEngine.Color color = ((UIWidget)(sprite)).color;
+		UnityEngine.Color color = sprite.color;
 		color.a = 1.0f;
-		((UIWidget)(sprite)).color = color;
+		sprite.color = color;
 		
         StartCoroutine(StartFadeIn());
 	}
@@ -89,18 +89,18 @@ public class spriteBlackwall : UnityEngine.MonoBehaviour
 			// cannot leave it short.
 			if(fadeStep+1 >= fadeSteps)
 			{
-				UnityEngine.Color color = ((UIWidget)(sprite)).color;
+				UnityEngine.Color color = sprite.color;
 				color.a = 1.0f;
-				((UIWidget)(sprite)).color = color;
+				sprite.color = color;
 				
 				fadeStep = 0;
 				StopFade();
 			}
 			else
 			{
-				UnityEngine.Color color = ((UIWidget)(sprite)).color;
-				color.a = ((UIWidget)(sprite)).color.a + fadeIncrement;
-				((UIWidget)(sprite)).color = color;
+				UnityEngine.Color color = sprite.color;
+				color.a = sprite.color.a + fadeIncrement;
+				sprite.color = color;
 				fadeStep++;
 			}
 			
@@ -116,18 +116,18 @@ public class spriteBlackwall : UnityEngine.MonoBehaviour
 		{
 			if(fadeStep+1 >= fadeSteps)
 			{
-				UnityEngine.Color color = ((UIWidget)(sprite)).color;
+				UnityEngine.Color color = sprite.color;
 				color.a = 0;
-				((UIWidget)(sprite)).color = color;
+				sprite.color = color;
 				
 				fadeStep = 0;
 				StopFade();
 			}
 			else
 			{
-				UnityEngine.Color color = ((UIWidget)(sprite)).color;
-				color.a = ((UIWidget)(sprite)).color.a - fadeIncrement;
-				((UIWidget)(sprite)).color = color;
+				UnityEngine.Color color = sprite.color;
+				color.a = sprite.color.a - fadeIncrement;
+				sprite.color = color;
 				fadeStep++;
 			}
 			
