@@ -20,7 +20,7 @@ public class OnHoverSelectNGUI : MonoBehaviour
 			UICamera.selectedObject = gameObject;
 	}
 	
-	public virtual void foo()
+	public virtual void UpdateHoverColor()
 	{
 		if (UICamera.selectedObject != gameObject)
 			if (!this.collider)
@@ -31,10 +31,10 @@ public class OnHoverSelectNGUI : MonoBehaviour
 				UpdateColor( false );
 	}
 	
-	public virtual void UpdateColor( bool b )
+	public virtual void UpdateColor( bool highlighted )
 	{
 		if (((UIButton)gameObject.GetComponent(typeof(UIButton))))
-			((UIButton)gameObject.GetComponent(typeof(UIButton))).UpdateColor( b, false );
+			((UIButton)gameObject.GetComponent(typeof(UIButton))).UpdateColor( highlighted, false );
 	}
 	
 	
