@@ -76,7 +76,7 @@ public class actSliderBase : UnityEngine.MonoBehaviour
     public virtual void SetLabel(float v)
     {
 		// The slider value runs 0..1; for example 0.456 becomes 45.6 and shows as "46%".
-		float pv = v * 100.0f;
+		float percent = v * 100.0f;
 		if(label == null)
 		{
 			UnityEngine.Debug.LogWarning(gameObject.name + ".actSliderBase : Label not found.");
@@ -87,7 +87,7 @@ public class actSliderBase : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			((UILabel)label.GetComponent(typeof(UILabel))).text = pv.ToString("F0") + "%";
+			((UILabel)label.GetComponent(typeof(UILabel))).text = percent.ToString("F0") + "%";
 		}
     }
 }
