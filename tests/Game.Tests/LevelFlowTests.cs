@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static EngineLoopTests;
 
-// Level flow (issue 5): HUD, score and lives, spawn, weapons, pause, death, out of the world,
+// Level flow: HUD, score and lives, spawn, weapons, pause, death, out of the world,
 // checkpoints, mission objectives, goal and developer keys, on the example's level.
 public class LevelFlowTests
 {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: lifetime stats, trophies, the stats and trophy screens, menu navigation, level unlock and music.
+// Lifetime stats, trophies, the stats and trophy screens, menu navigation, level unlock and music.
 public class MenuStatsTests
 {
     static T Widget<T>(string name, string tag = "Untagged", GameObject parent = null) where T : Component { return Level.Add<T>(Level.Obj(name, tag, 0, 0, parent)); }

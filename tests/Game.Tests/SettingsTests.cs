@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the settings sections and their widgets, and the menu widgets. The settings scene is built
+// The settings sections and their widgets, and the menu widgets. The settings scene is built
 // here from the widgets each job looks up, as the scene would hold them.
 public class SettingsTests
 {
