@@ -14,7 +14,7 @@ public class StatLabel_levelBestTime : StatLabel {
 			
 		// A value of -1 means there is no record. It is shown for unlisted scenes, or when the
 		// stored time is 0.
-		int showTime; showTime = -1;
+		int showTime = -1;
 		// Scene names must match these cases exactly. Adding a level needs both a new case and its
 		// stats field.
 		switch (Application.loadedLevelName)
