@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [Serializable]
@@ -11,9 +10,5 @@ public class TargetFpsDownButtonJS : MonoBehaviour
     public virtual void OnButtonClick()
     {
         GameData.Get().settings.video.DecreaseFpsMode();
-    }
-
-    public virtual void Main()
-    {
     }
 }

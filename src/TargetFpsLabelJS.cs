@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Boo.Lang.Runtime;
 using UnityEngine;
 
@@ -24,21 +23,18 @@ public class TargetFpsLabelJS : MonoBehaviour
     /// </summary>
     private void OnLevelWasLoaded()
     {
-        var targetFpsLabelJS = this;
         label = (UILabel)gameObject.GetComponent(typeof(UILabel));
-        targetFpsLabelJS.UpdateLabel();
+        UpdateLabel();
     }
 
     private void Start()
     {
-        var targetFpsLabelJS = this;
-        targetFpsLabelJS.UpdateLabel();
+        UpdateLabel();
     }
 
     private void FixedUpdate()
     {
-        var targetFpsLabelJS = this;
-        targetFpsLabelJS.UpdateLabel();
+        UpdateLabel();
     }
 
     private void UpdateLabel()
@@ -56,9 +52,5 @@ public class TargetFpsLabelJS : MonoBehaviour
                     RuntimeServices.op_Addition(RuntimeServices.op_Addition(gameObject.name, ".QualityLabel: Property [label] has been updated with the value ["), fpsModeLabel),
                     "]"));
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

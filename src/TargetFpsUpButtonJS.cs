@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [Serializable]
@@ -11,9 +10,5 @@ public class TargetFpsUpButtonJS : MonoBehaviour
     public virtual void OnButtonClick()
     {
         GameData.Get().settings.video.IncreaseFpsMode();
-    }
-
-    public virtual void Main()
-    {
     }
 }

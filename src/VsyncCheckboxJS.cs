@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -44,9 +42,5 @@ public class VsyncCheckboxJS : MonoBehaviour
     {
         isChecked = enabled;
         GameData.Get().settings.video.ToggleVsync(enabled);
-    }
-
-    public virtual void Main()
-    {
     }
 }

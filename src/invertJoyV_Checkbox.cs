@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -42,9 +40,5 @@ public class invertJoyV_Checkbox : MonoBehaviour
         isChecked = enabled;
         GameData.Get().settings.input.invertJoyY = enabled;
         GameData.Get().settings.input.Save();
-    }
-
-    public virtual void Main()
-    {
     }
 }
