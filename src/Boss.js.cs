@@ -11,9 +11,6 @@ public class Boss_js : MonoBehaviour
     public Renderer renderedMesh;
     public Transform playerTransform;
     private float bulletTimer;
-    public Boss_js()
-    {
-    }
     public virtual void Start()
     {
         if (this.renderer)
@@ -31,23 +28,20 @@ public class Boss_js : MonoBehaviour
             // bulletTimer starts at zero, so the first volley can fire once Time.time passes 1.5.
             if (playerTransform && renderedMesh.isVisible && Time.time > bulletTimer + 1.5f)
             {
-                GameObject gameObject;
-                gameObject = (GameObject)((GameObject)UnityEngine.Object.Instantiate(bulletPrefab, this.transform.position, Quaternion.identity));
-                gameObject.transform.LookAt(playerTransform);
-                gameObject.tag = "Enemy";
-                gameObject = (GameObject)((GameObject)UnityEngine.Object.Instantiate(bulletPrefab, this.transform.position, Quaternion.identity));
+                GameObject bullet;
+                bullet = (GameObject)UnityEngine.Object.Instantiate(bulletPrefab, this.transform.position, Quaternion.identity);
+                bullet.transform.LookAt(playerTransform);
+                bullet.tag = "Enemy";
+                bullet = (GameObject)UnityEngine.Object.Instantiate(bulletPrefab, this.transform.position, Quaternion.identity);
                 // The side bullets aim 10 units left and right of the player on x to widen the
                 // spread.
-                gameObject.transform.LookAt(new Vector3(playerTransform.position.x - 10f, playerTransform.position.y, playerTransform.position.z));
-                gameObject.tag = "Enemy";
-                gameObject = (GameObject)((GameObject)UnityEngine.Object.Instantiate(bulletPrefab, this.transform.position, Quaternion.identity));
-                gameObject.transform.LookAt(new Vector3(playerTransform.position.x + 10f, playerTransform.position.y, playerTransform.position.z));
-                gameObject.tag = "Enemy";
+                bullet.transform.LookAt(new Vector3(playerTransform.position.x - 10f, playerTransform.position.y, playerTransform.position.z));
+                bullet.tag = "Enemy";
+                bullet = (GameObject)UnityEngine.Object.Instantiate(bulletPrefab, this.transform.position, Quaternion.identity);
+                bullet.transform.LookAt(new Vector3(playerTransform.position.x + 10f, playerTransform.position.y, playerTransform.position.z));
+                bullet.tag = "Enemy";
                 bulletTimer = Time.time;
             }
         }
-    }
-    public virtual void Main()
-    {
     }
 }

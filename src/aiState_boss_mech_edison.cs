@@ -27,10 +27,6 @@ public class aiState_boss_mech_edison : aiState_base {
   private SmoothMoves.BoneAnimation skeleton;			//  skeleton animation instance
   private bool triggerRegistered;				//  user-trigger delegate registered (once, not per activation)
 
-  // Use this for initialization
-  public aiState_boss_mech_edison() {
-  }
-
   public virtual void ProcessUserTrigger(UserTriggerEvent uTE) {
     if (debugBehavior) print("aiState_deathBoss_zombie_edison.ProcessUserTrigger(): firing");
     // Only triggers tagged "footstep" are acted on; every other tag is ignored.

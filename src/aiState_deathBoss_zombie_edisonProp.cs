@@ -17,10 +17,4 @@ using UnityEngine;
 	public GameObject nextFormPrefab;
 
 	public bool disposeActor = false;
-
-	
-	public void Main ()
-	{
-		
-	}
 }
