@@ -218,22 +218,22 @@ public class aiState_boss_human_edison : aiState_base
 			var distanceY = 0f;
 			if (target)
 			{
-		        var a = gameObject.transform.position.x;
-		        var b = target.transform.position.x;
-		        var c = gameObject.transform.position.y;
-		        var d = target.transform.position.y;
+		        var selfX = gameObject.transform.position.x;
+		        var targetX = target.transform.position.x;
+		        var selfY = gameObject.transform.position.y;
+		        var targetY = target.transform.position.y;
 		        
-		        if (a > b)
-		            distanceX = a - b;
-		        else if (a < b)
-		            distanceX = b - a;
+		        if (selfX > targetX)
+		            distanceX = selfX - targetX;
+		        else if (selfX < targetX)
+		            distanceX = targetX - selfX;
 		        else
 		            distanceX = 0;
 		            
-		        if (c > d)
-		            distanceY = c - d;
-		        else if (c < d)
-		            distanceY = d - c;
+		        if (selfY > targetY)
+		            distanceY = selfY - targetY;
+		        else if (selfY < targetY)
+		            distanceY = targetY - selfY;
 		        else
 		            distanceY = 0;
 		        
@@ -243,8 +243,8 @@ public class aiState_boss_human_edison : aiState_base
 		            
 		        if (debugBehavior)
 		        {
-		            print ("aiState_walking.Run():  a: ( " + a + " , " + c + " )");
-		            print ("aiState_walking.Run():  b: ( " + b + " , " + d + " )");
+		            print ("aiState_walking.Run():  a: ( " + selfX + " , " + selfY + " )");
+		            print ("aiState_walking.Run():  b: ( " + targetX + " , " + targetY + " )");
 		            print ("aiState_walking.Run():  d: ( " + distanceX + " , " + distanceY + " )");
 		        }
 		        
@@ -308,17 +308,15 @@ public class aiState_boss_human_edison : aiState_base
 						{
 		    				// The angle is mirrored (180 - angle) and added to the rest pose
 		    				// captured at init. Example: angle 135, offset 10 gives z = 55.
-		    				float euler = 180 - angle1 + offset1;
-		    				Vector3 vector = rotatorJoint1.localEulerAngles;
-		    				vector.z = euler;
-		    				rotatorJoint1.localEulerAngles = vector;
+		    				Vector3 jointAngles = rotatorJoint1.localEulerAngles;
+		    				jointAngles.z = 180 - angle1 + offset1;
+		    				rotatorJoint1.localEulerAngles = jointAngles;
 						}
 						if (rotatorJoint2)
 						{
-		    				float euler = 180 - angle2 + offset2;
-		    				Vector3 vector = rotatorJoint2.localEulerAngles;
-		    				vector.z = euler;
-		    				rotatorJoint2.localEulerAngles = vector;
+		    				Vector3 jointAngles = rotatorJoint2.localEulerAngles;
+		    				jointAngles.z = 180 - angle2 + offset2;
+		    				rotatorJoint2.localEulerAngles = jointAngles;
 						}
 			        }
 			        else if (rdir == 0)
@@ -346,17 +344,15 @@ public class aiState_boss_human_edison : aiState_base
 						{
 		    				// This side uses no mirroring, only the rest-pose offset. Example:
 		    				// angle 30, offset 10 gives z = 40.
-		    				float euler = angle1 + offset1;
-		    				Vector3 vector = rotatorJoint1.localEulerAngles;
-		    				vector.z = euler;
-		    				rotatorJoint1.localEulerAngles = vector;
+		    				Vector3 jointAngles = rotatorJoint1.localEulerAngles;
+		    				jointAngles.z = angle1 + offset1;
+		    				rotatorJoint1.localEulerAngles = jointAngles;
 						}
 						if (rotatorJoint2)
 						{
-		    				float euler = angle2 + offset2;
-		    				Vector3 vector = rotatorJoint2.localEulerAngles;
-		    				vector.z = euler;
-		    				rotatorJoint2.localEulerAngles = vector;
+		    				Vector3 jointAngles = rotatorJoint2.localEulerAngles;
+		    				jointAngles.z = angle2 + offset2;
+		    				rotatorJoint2.localEulerAngles = jointAngles;
 						}
 			        }
 			        else if (!rotateOn && !rotateDisabled)
@@ -405,14 +401,14 @@ public class aiState_boss_human_edison : aiState_base
 				}
 				else if (distanceX <= shotDistance)
 				{
-	                float rand2;
+	                float roll;
 	                
 	                if (timeAtShot <= 0)
 	                {
 		                // Percentile is compared against 50 to split the choice between shot1 and
 		                // shot2.
-		                rand2 = gMath.Percentile();
-						if (rand2 <= 50)
+		                roll = gMath.Percentile();
+						if (roll <= 50)
 						{
 							Attack((int)attacks.shot1);
 						}
@@ -426,8 +422,8 @@ public class aiState_boss_human_edison : aiState_base
 					{
 						if (Time.time >= timeAtShot + shotCooldown)
 						{
-			                rand2 = gMath.Percentile();
-							if (rand2 <= 50)
+			                roll = gMath.Percentile();
+							if (roll <= 50)
 							{
 								Attack((int)attacks.shot1);
 							}
@@ -483,25 +479,22 @@ public class aiState_boss_human_edison : aiState_base
      	// forced to 0 and y is left alone.
      	if (true == GetDirection() && true == move) 
      	{
-			var vel = (-1 * moveSpeed);
-			var vect = gameObject.rigidbody.velocity;
-			vect.x = vel;
-			gameObject.rigidbody.velocity = vect;
+			var velocity = gameObject.rigidbody.velocity;
+			velocity.x = -1 * moveSpeed;
+			gameObject.rigidbody.velocity = velocity;
 			
 		}
 		else if (false == GetDirection() && true == move)
 		{
-			var vel = (1 * moveSpeed);
-			var vect = gameObject.rigidbody.velocity;
-			vect.x = vel;
-			gameObject.rigidbody.velocity = vect;
+			var velocity = gameObject.rigidbody.velocity;
+			velocity.x = 1 * moveSpeed;
+			gameObject.rigidbody.velocity = velocity;
 		}
 		else
 		{
-			var vel = (0);
-			var vect = gameObject.rigidbody.velocity;
-			vect.x = vel;
-			gameObject.rigidbody.velocity = vect;
+			var velocity = gameObject.rigidbody.velocity;
+			velocity.x = 0;
+			gameObject.rigidbody.velocity = velocity;
 		}
 	}
 
@@ -525,25 +518,22 @@ public class aiState_boss_human_edison : aiState_base
 	     	{
 				// The charge speed is moveSpeed times meleeMult. Example: 3 × 2 gives 6 toward the
 				// facing side.
-				var vel = (-1 * moveSpeed * meleeMult);
-				var vect = gameObject.rigidbody.velocity;
-				vect.x = vel;
-				gameObject.rigidbody.velocity = vect;
+				var velocity = gameObject.rigidbody.velocity;
+				velocity.x = -1 * moveSpeed * meleeMult;
+				gameObject.rigidbody.velocity = velocity;
 				
 			}
 			else if (false == GetDirection())
 			{
-				var vel = (1 * moveSpeed * meleeMult);
-				var vect = gameObject.rigidbody.velocity;
-				vect.x = vel;
-				gameObject.rigidbody.velocity = vect;
+				var velocity = gameObject.rigidbody.velocity;
+				velocity.x = 1 * moveSpeed * meleeMult;
+				gameObject.rigidbody.velocity = velocity;
 			}
 			else
 			{
-				var vel = (0);
-				var vect = gameObject.rigidbody.velocity;
-				vect.x = vel;
-				gameObject.rigidbody.velocity = vect;
+				var velocity = gameObject.rigidbody.velocity;
+				velocity.x = 0;
+				gameObject.rigidbody.velocity = velocity;
 				
 				ToggleRotation(true);
 				return;
@@ -687,12 +677,11 @@ public class aiState_boss_human_edison : aiState_base
 			// the mirrored bone rotation.
 			if (obj.transform.rotation.eulerAngles.z != angle1)
 			{
-				var euler = angle1;
-				var vector = obj.transform.rotation;
-				var eul = vector.eulerAngles;
-				eul.z = euler;
-				vector.eulerAngles = eul;
-				obj.transform.rotation = vector;
+				var rotation = obj.transform.rotation;
+				var eulerAngles = rotation.eulerAngles;
+				eulerAngles.z = angle1;
+				rotation.eulerAngles = eulerAngles;
+				obj.transform.rotation = rotation;
 			}
 		}
 	}
