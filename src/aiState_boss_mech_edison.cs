@@ -171,7 +171,7 @@ public class aiState_boss_mech_edison : aiState_base {
 	// The time is stamped here and again inside Attack, so the cooldown starts from this frame
 	// either way.
 	timeAtMelee = Time.time;
-	Attack(0);
+	Attack((int)attacks.melee);
       }
     }
     else if (distX <= pulseDistance) {	// close enough for pulse
@@ -186,7 +186,7 @@ public class aiState_boss_mech_edison : aiState_base {
         }
         else {
 	  timeAtPulse = Time.time;
-	  Attack(1);
+	  Attack((int)attacks.pulse);
         }
       }
       else Run();
@@ -207,21 +207,18 @@ public class aiState_boss_mech_edison : aiState_base {
     // GetDirection() true means facing left, which gives negative X velocity. Only X is
     // overwritten, so vertical velocity from gravity or knockback is kept.
     if (left == GetDirection()) {
-      float d = -1 * moveSpeed;
       Vector3 myVelocity = gameObject.rigidbody.velocity;
-      myVelocity.x = d;
+      myVelocity.x = -1 * moveSpeed;
       gameObject.rigidbody.velocity = myVelocity;
     }
     else if (GetDirection() == false)  {
-      float d = 1 * moveSpeed;
       Vector3 myVelocity = gameObject.rigidbody.velocity;
-      myVelocity.x = d;
+      myVelocity.x = 1 * moveSpeed;
       gameObject.rigidbody.velocity = myVelocity;
     }
     else {
-      int d = 0;
       Vector3 myVelocity = gameObject.rigidbody.velocity;
-      myVelocity.x = d;
+      myVelocity.x = 0;
       gameObject.rigidbody.velocity = myVelocity;
     }
   }
@@ -242,21 +239,18 @@ public class aiState_boss_mech_edison : aiState_base {
       if (left == GetDirection()) {
         // The charge is faster than the walk. With moveSpeed 1 and meleeMult 2, X velocity becomes
         // -2 to the left or 2 to the right.
-        float d = -1 * moveSpeed * meleeMult;
         Vector3 myVelocity = gameObject.rigidbody.velocity;
-        myVelocity.x = d;
+        myVelocity.x = -1 * moveSpeed * meleeMult;
         gameObject.rigidbody.velocity = myVelocity;
       }
       else if (GetDirection() == false)  {
-        float d = moveSpeed * meleeMult;
         Vector3 myVelocity = gameObject.rigidbody.velocity;
-        myVelocity.x = d;
+        myVelocity.x = moveSpeed * meleeMult;
         gameObject.rigidbody.velocity = myVelocity;
       }
       else {
-        int d = 0;
         Vector3 myVelocity = gameObject.rigidbody.velocity;
-        myVelocity.x = d;
+        myVelocity.x = 0;
         gameObject.rigidbody.velocity = myVelocity;
         return;
       }
