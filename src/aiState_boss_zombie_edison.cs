@@ -386,7 +386,7 @@ public class aiState_boss_zombie_edison : aiState_base
       if (timeAtMelee > 0) {
         if (Time.time >= timeAtMelee + meleeCooldown) {
           // melee is up!
-          Attack (0);
+          Attack ((int)attacks.melee);
         }
         else {
           if (debugBehavior) print ( "aiState_spitter.UpdateProcess(): melee ability on cooldown" );
@@ -396,7 +396,7 @@ public class aiState_boss_zombie_edison : aiState_base
       else {
         // attack!
         timeAtMelee = Time.time;
-        Attack (0);
+        Attack ((int)attacks.melee);
       }
     }
     // player close
@@ -416,7 +416,7 @@ public class aiState_boss_zombie_edison : aiState_base
       if (timeAcc >= fireCooldown) {
         // take aim
         // fire
-        Attack (1);
+        Attack ((int)attacks.fire);
         warned = false;
       }
       else {
@@ -443,10 +443,10 @@ public class aiState_boss_zombie_edison : aiState_base
   {
     print("aiState_boss_zombie_edison.UpdateProcess(): Summon");
 
-    // Despite its name, this starts at the last index and counts down. Each entry gets its own
+    // This starts at the last index and counts down. Each entry gets its own
     // independent roll against its odds, so later entries are tried first and earlier ones only
     // get a chance if the later ones fail.
-    int nextToLast = spawnableEntities.Length - 1;
+    int index = spawnableEntities.Length - 1;
     int choice = -1;
     //argument should be a value within range 0...100 inclusive
     foreach (GameObject e in spawnableEntities) {
@@ -455,10 +455,10 @@ public class aiState_boss_zombie_edison : aiState_base
       // The odds are a percentage from 0 to 100, and spawnableOdds must be at least as long as
       // spawnableEntities. An odds value of 0 is treated as 1 percent, so no entry is ever
       // completely excluded.
-      if (spawnableOdds[nextToLast] != 0) odds = (float)spawnableOdds[nextToLast];
+      if (spawnableOdds[index] != 0) odds = spawnableOdds[index];
       else odds = 1;
 
-      if (debugBehavior) print ( "enemySpawner.TrySpawnChance(): attempting to spawn a " + spawnableEntities[nextToLast].name + " with odds of " + odds.ToString ("f1") + " percent." );
+      if (debugBehavior) print ( "enemySpawner.TrySpawnChance(): attempting to spawn a " + spawnableEntities[index].name + " with odds of " + odds.ToString ("f1") + " percent." );
 
       // With odds of [50, 20], the entry at index 1 wins when its roll is 20 or less. Otherwise
       // index 0 is tried at 50.
@@ -467,15 +467,15 @@ public class aiState_boss_zombie_edison : aiState_base
       if (debugBehavior) print ( "enemySpawner.TrySpawnChance(): rolled " + roll.ToString ("f1") + " percent." );
       if (roll <= odds) {
         if (debugBehavior) {
-          print ( "enemySpawner.TrySpawnChance(): entity to spawn was found as " + spawnableEntities[nextToLast].name + " with a roll of " + roll.ToString ("f1") + " against odds of " + odds.ToString ("f1") + "." );
+          print ( "enemySpawner.TrySpawnChance(): entity to spawn was found as " + spawnableEntities[index].name + " with a roll of " + roll.ToString ("f1") + " against odds of " + odds.ToString ("f1") + "." );
           print ( "enemySpawner.TrySpawnChance(): exiting loop." );
         }
-        choice = nextToLast;
+        choice = index;
         break;
       }
       else {
         if (debugBehavior) print ( "enemySpawner.TrySpawnChance(): entity to spawn not found. continuing loop." );
-        nextToLast--;
+        index--;
       }
     }
 
@@ -485,20 +485,18 @@ public class aiState_boss_zombie_edison : aiState_base
       choice = 0;
     }
 
-    GameObject go = null;
-    go = (GameObject)Instantiate(spawnableEntities[choice], spawnTransform.position, Quaternion.identity);
+    GameObject minion = (GameObject)Instantiate(spawnableEntities[choice], spawnTransform.position, Quaternion.identity);
 
-    GameObject go2 = null;
-    go2 = (GameObject)Instantiate(spawnParticlePrefab, spawnTransform.position, Quaternion.identity);
+    GameObject spawnParticle = (GameObject)Instantiate(spawnParticlePrefab, spawnTransform.position, Quaternion.identity);
 
     // With skipSpawnState set, the new minion goes straight to idle instead of starting in its own
     // spawn state.
-    if (go.GetComponent (typeof(ai_controller)) && skipSpawnState) ((ai_controller)go.GetComponent (typeof(ai_controller))).SetState (states.idle);
+    if (minion.GetComponent (typeof(ai_controller)) && skipSpawnState) ((ai_controller)minion.GetComponent (typeof(ai_controller))).SetState (states.idle);
   }
 
   public virtual void Run()
   {
-    bool lp = true;
+    bool left = true;
 
     if (gameObject.GetComponent(typeof(animManager))) {
       if (!((animManager)gameObject.GetComponent(typeof(animManager))).IsPlaying()) {
@@ -507,7 +505,7 @@ public class aiState_boss_zombie_edison : aiState_base
     }
     // A GetDirection of true means facing left, so velocity.x becomes negative. Only x is
     // overwritten, which leaves gravity and vertical motion intact.
-    if (lp == GetDirection ()) {
+    if (left == GetDirection ()) {
       Vector3 velocity = this.rigidbody.velocity;
       velocity.x = (-1) * moveSpeed;
       this.rigidbody.velocity = velocity;
@@ -528,13 +526,13 @@ public class aiState_boss_zombie_edison : aiState_base
 
   public virtual void Attack(int attack)
   {
-    bool lp = true;
+    bool left = true;
 
     // Melee is a lunge at meleeMult times walking speed in the facing direction, not a hit check.
     // Any damage has to come from contact or the animation.
     if (attack == (int)attacks.melee) {
       if (debugBehavior) print ( "aiState_boss_zombie_edison.Attack():  attack 0, melee" );
-      if (lp == GetDirection ()) {
+      if (left == GetDirection ()) {
         Vector3 velocity = this.rigidbody.velocity;
         velocity.x = (-1) * moveSpeed * meleeMult;
         this.rigidbody.velocity = velocity;
@@ -614,12 +612,11 @@ public class aiState_boss_zombie_edison : aiState_base
       return;
     }
 
-    float randAngle;
-    randAngle = gMath.rngF (-fireSpreadAngle, fireSpreadAngle);
+    float spread = gMath.rngF (-fireSpreadAngle, fireSpreadAngle);
     // The spread is added as a positional offset in world units to both axes before normalising,
     // not as a rotation. Its effect therefore shrinks as the target gets farther away.
-    aim = new Vector3 (target.transform.position.x - transform.position.x + randAngle, 
-                       target.transform.position.y - transform.position.y + randAngle, target.transform.position.z - transform.position.z);
+    aim = new Vector3 (target.transform.position.x - transform.position.x + spread, 
+                       target.transform.position.y - transform.position.y + spread, target.transform.position.z - transform.position.z);
     aim.Normalize ();
 
     spawn = (GameObject)Instantiate (bulletPrefab,  new Vector3 (firePos.position.x, firePos.position.y, firePos.position.z), Quaternion.identity);
