@@ -61,7 +61,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		
 		
 		//hook up to the SMBoneAnimation events, usertriggereventcallback
-		if (gameObject.GetComponent(typeof(animManager)) as animManager){
+		if (gameObject.GetComponent(typeof(animManager))){
 			// Registering this delegate is what lets the death animation drive crawling. Without a
 			// skeleton, crawling never starts.
 			skeleton = (gameObject.GetComponent(typeof(animManager)) as animManager).GetSkeleton() as BoneAnimation;
@@ -70,7 +70,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		
 		
 		//store death animation name and properties
-		if (gameObject.GetComponent(typeof(aiState_deathBoss_human_edisonProp)) as aiState_deathBoss_human_edisonProp){
+		if (gameObject.GetComponent(typeof(aiState_deathBoss_human_edisonProp))){
 			debugBehavior = (gameObject.GetComponent(typeof(aiState_deathBoss_human_edisonProp)) as aiState_deathBoss_human_edisonProp).debugBehavior;
 			deathAnimationName = (gameObject.GetComponent(typeof(aiState_deathBoss_human_edisonProp)) as aiState_deathBoss_human_edisonProp).deathAnimationName;
 			corpsePrefab = (gameObject.GetComponent(typeof(aiState_deathBoss_human_edisonProp)) as aiState_deathBoss_human_edisonProp).corpsePrefab;
@@ -87,7 +87,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		}
 		
 		//hookup to controller
-		if (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp)
+		if (gameObject.GetComponent(typeof(aiState_baseProp)))
 			controller = (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp).controller;
 		
 		
@@ -100,7 +100,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 	public override void UpdateProcess() {
 		
 		//basic crawl instruction
-		bool lp = true;
+		bool left = true;
 		
 			
 		if (isActive && debugBehavior) {//THIS STATE CAN ALWAYS BE ACTIVATED. ESPECIALLY ACTIONS AND DEATH-TELEPORTS
@@ -115,7 +115,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 			// Only x is overwritten, so gravity and vertical motion are kept. With crawlSpeed 1,
 			// facing true gives +1 on x and facing false gives -1.
 			Vector3 vel = gameObject.rigidbody.velocity;
-			if (lp == GetDirection()){
+			if (left == GetDirection()){
 				vel.x = 1 * crawlSpeed;
 			} else if (GetDirection() == false){
 				vel.x = -1 * crawlSpeed;
@@ -130,7 +130,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 	public virtual void Death() {
 	
 		//Animate the dying
-		if (gameObject.GetComponent(typeof(animManager)) as animManager){
+		if (gameObject.GetComponent(typeof(animManager))){
 			// On the first pass the animation and collision shutdown come before OnDying, so the
 			// corpse and sound follow an actor that can no longer be hit.
 			if (!deathSent){
@@ -162,12 +162,12 @@ public class aiState_deathBoss_human_edison : aiState_base {
 	public virtual void OnDying() {
 		
 		//declarations and comparisons
-			bool a = true; //need a boolean for comparisons. forgive me
+			bool bySpawner = true; //need a boolean for comparisons. forgive me
 		
 		
 		//death effects
-		if (gameObject.GetComponent(typeof(ai_controller)) as ai_controller){
-				if (a == ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
+		if (gameObject.GetComponent(typeof(ai_controller))){
+				if (bySpawner == ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner && gameController.Get().GetComponent(typeof(enemySpawner))){
 					//reduce the count on enemySpawner
 					(gameController.Get().GetComponent(typeof(enemySpawner)) as enemySpawner).entityCount-=1; 
 				}
@@ -233,8 +233,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		}
 		
 		//make the player invulnerable to avoid getting touched by the exploding boss
-		healthManager playerHM = null;
-		playerHM = (healthManager)gameController.player.GetComponent(typeof(healthManager)); //getting the target's hm
+		healthManager playerHM = (healthManager)gameController.player.GetComponent(typeof(healthManager)); //getting the target's hm
 		playerHM.enableInvulnerableToDamage = true;
 		playerHM.invulnerableToDamage = true;
 		playerHM.invulnerableToDamageCooldown = 0;
@@ -250,7 +249,7 @@ public class aiState_deathBoss_human_edison : aiState_base {
 		//dispose of the actor
 		if (disposeActor)Destroy(this.gameObject);
 		//otherwise set the running variable to false
-		else if(gameObject.GetComponent(typeof(ai_controller)) as ai_controller){
+		else if(gameObject.GetComponent(typeof(ai_controller))){
 			(gameObject.GetComponent(typeof(ai_controller)) as ai_controller).running = false;
 		}
 	}

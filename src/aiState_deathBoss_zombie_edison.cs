@@ -72,7 +72,7 @@ using Boo.Lang;
 	public virtual void Death ()
 	{
 		// Without an animManager nothing happens at all, so the boss never dies or transforms.
-		if((animManager)this.gameObject.GetComponent(typeof(animManager)))
+		if(this.gameObject.GetComponent(typeof(animManager)))
 		{
 			if(!deathSent)
 			{
@@ -94,7 +94,7 @@ using Boo.Lang;
 	public virtual void OnDying ()
 	{
 		// Only used as the value true when checking whether the spawner created this enemy.
-		bool instRight = true;
+		bool bySpawner = true;
 
 
 		if(debugBehavior)
@@ -106,7 +106,7 @@ using Boo.Lang;
 		{
 			// decrement the counter in the spawner
 			
-			if(((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner == instRight && gameController.Get().GetComponent(typeof(enemySpawner)))
+			if(((ai_controller)gameObject.GetComponent(typeof(ai_controller))).createdBySpawner == bySpawner && gameController.Get().GetComponent(typeof(enemySpawner)))
 			{
 				((enemySpawner)gameController.Get().GetComponent(typeof(enemySpawner))).entityCount--;
 			}
@@ -246,8 +246,7 @@ using Boo.Lang;
 			// effect on the following update.
 			if(!done)
 			{
-				GameObject spawnedEnt = null;
-				spawnedEnt = (GameObject) GameObject.Instantiate(nextFormPrefab, this.gameObject.transform.position, this.gameObject.transform.rotation);
+				GameObject spawnedEnt = (GameObject) GameObject.Instantiate(nextFormPrefab, this.gameObject.transform.position, this.gameObject.transform.rotation);
 				
 				// The new form becomes the boss target so anything tracking the boss follows the
 				// replacement.
