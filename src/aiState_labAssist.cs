@@ -298,7 +298,7 @@ public class aiState_labAssist : aiState_base{
 	// walk
 	public virtual void Run()
 	{
-		bool lp			= true;
+		bool left		= true;
 		
 		if (debugBehavior)
 			print("aiState_walking.Run()");
@@ -310,7 +310,7 @@ public class aiState_labAssist : aiState_base{
 		Vector3 velocity = gameObject.rigidbody.velocity;
 		// GetDirection true means facing left (-x), so velocity.x is -moveSpeed; otherwise
 		// +moveSpeed. The last branch cannot be reached.
-		if (lp == GetDirection())
+		if (left == GetDirection())
 			velocity.x 	= -1 * moveSpeed;
 		else if (!GetDirection())
 			velocity.x 	= 1 * moveSpeed;

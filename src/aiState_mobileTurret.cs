@@ -136,19 +136,19 @@ public class aiState_mobileTurret : aiState_base {
 		if (fireSoundClip)
 			fireSoundSource = gCommon.AddAudio(gameObject, fireSoundClip, false, false, 1.0f, fireSoundPriority);
 
-		int nTemp = ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).coroutineUpdatesPerSecond;
+		int updatesPerSecond = ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).coroutineUpdatesPerSecond;
 		// The cooldown and warning times are divided by the controller's coroutine rate but
 		// compared against timeAcc, which adds Time.deltaTime each update. For example, a cooldown
 		// of 1.0 at 10 updates per second becomes 0.1. An ai_controller component must be on the
 		// object.
-		fireCooldown /= nTemp;
-		fireWarning /= nTemp;
+		fireCooldown /= updatesPerSecond;
+		fireWarning /= updatesPerSecond;
 
 		// Seeds currAngle from the body's own rotation. UpdateProcess overwrites it every frame
 		// once a rotator and a target exist.
 		currAngle = gameObject.transform.localEulerAngles.z;
 		
-		if ((bool)gameObject.GetComponent(typeof(aiState_baseProp)))
+		if (gameObject.GetComponent(typeof(aiState_baseProp)))
 			controller = ((aiState_baseProp)gameObject.GetComponent(typeof(aiState_baseProp))).controller;
 
 		PlayAnim(walkAnimationName, false);
@@ -178,7 +178,7 @@ if (debugBehavior)
 				// so a running fire or walk clip is not cut off.
 				PlayAnim(idleAnimationName, true);
 				
-				if ((bool)target)
+				if (target)
 				{
 					currAngle = gMath.GetAngle2D(rotator.transform.position, target.transform.position);
 					
@@ -209,59 +209,59 @@ if (debugBehavior)
 				
 				ChaseTarget();
 			
-				float x = 0;
-				float y = 0;
-				if ((bool)target)
+				float distanceX = 0;
+				float distanceY = 0;
+				if (target)
 				{
-					float a = gameObject.transform.position.x;
-					float b = target.transform.position.x;
-					float c = gameObject.transform.position.y;
-					float d = target.transform.position.y;
+					float selfX = gameObject.transform.position.x;
+					float targetX = target.transform.position.x;
+					float selfY = gameObject.transform.position.y;
+					float targetY = target.transform.position.y;
 					
-					// x and y are absolute distances on each axis. Values at or below 0.001 are
-					// snapped to 0 so tiny float differences count as aligned.
-					if (a > b)
-						x = a - b;
-						else if (a < b) 
-							x = b - a;
+					// distanceX and distanceY are absolute distances on each axis. Values at or below
+					// 0.001 are snapped to 0 so tiny float differences count as aligned.
+					if (selfX > targetX)
+						distanceX = selfX - targetX;
+						else if (selfX < targetX) 
+							distanceX = targetX - selfX;
 						else
-							x = 0;
+							distanceX = 0;
 					
-					if (c > d)
-						y = c - d;
-						else if (c < d) 
-							y = d - c;
+					if (selfY > targetY)
+						distanceY = selfY - targetY;
+						else if (selfY < targetY) 
+							distanceY = targetY - selfY;
 						else
-							y = 0;
+							distanceY = 0;
 					
-					if (x <= 0.001f)
-						x = 0;
-					if (y <= 0.001f)
-						y = 0;
+					if (distanceX <= 0.001f)
+						distanceX = 0;
+					if (distanceY <= 0.001f)
+						distanceY = 0;
 									if (debugBehavior)
 					{
-						print ("aiState_walking.Run():  a: ( " + a + " , " + c + " )");
-						print ("aiState_walking.Run():  b: ( " + b + " , " + d + " )");
-						print ("aiState_walking.Run():  d: ( " + x + " , " + y + " )");
+						print ("aiState_walking.Run():  a: ( " + selfX + " , " + selfY + " )");
+						print ("aiState_walking.Run():  b: ( " + targetX + " , " + targetY + " )");
+						print ("aiState_walking.Run():  d: ( " + distanceX + " , " + distanceY + " )");
 					}
 				}
 				else
 				{
-					x = 0;
-					y = 0;
+					distanceX = 0;
+					distanceY = 0;
 				}
 				
-				// Only the horizontal distance picks the band. With the 8 and 12 defaults: x of 1
-				// or less idles, up to 8 walks, above 8 up to 12 fires, and beyond 12 walks.
-				if (x <= 1)
+				// Only the horizontal distance picks the band. With the 8 and 12 defaults: distanceX
+				// of 1 or less idles, up to 8 walks, above 8 up to 12 fires, and beyond 12 walks.
+				if (distanceX <= 1)
 				{
 					PlayAnim(idleAnimationName, false);
 				}
-				else if (x <= minFireDistance)
+				else if (distanceX <= minFireDistance)
 				{
 					Run();
 				}
-				else if (x <= maxFireDistance)
+				else if (distanceX <= maxFireDistance)
 				{ 
 					// The warning starts once per firing cycle. warned is cleared only after
 					// Attack runs, so the sound and particle do not repeat while the cooldown
@@ -275,7 +275,7 @@ if (debugBehavior)
 					// fireCooldown, the shot can come before the warning.
 					if (timeAcc >= fireCooldown)
 					{
-						Attack(0);
+						Attack((int)attacks.fire);
 						warned = false;
 					}
 					else
@@ -323,14 +323,14 @@ if (debugBehavior)
 	/// </summary>
 	public virtual void Run ()
 	{
-		bool test = true;
+		bool left = true;
 
 		if (debugBehavior)
 		print ("aiState_walking.Run()");
 		
 		PlayAnim(walkAnimationName, false);
 		
-		if (test == GetDirection())
+		if (left == GetDirection())
 		{
 			Vector3 velocity = gameObject.rigidbody.velocity;
 			velocity.x = -1 * moveSpeed;
@@ -383,7 +383,7 @@ if (debugBehavior)
 	
 	public virtual void Attack(int attack)
 	{
-		if (attack == 0)	
+		if (attack == (int)attacks.fire)	
 		{
 if (debugBehavior)
 			print ("aiState_turretActive.Attack():  attacks.fire");
@@ -423,7 +423,7 @@ if (debugBehavior)
 				spawnScale.x = -rotator.transform.localScale.x;
 				spawn.transform.localScale = spawnScale;
 
-				if ((bool)spawn.rigidbody)
+				if (spawn.rigidbody)
 				spawn.rigidbody.AddForce(aim * fireVelocity);
 
 				if (fireSoundSource)

@@ -92,9 +92,9 @@ public class aiState_turretActive : aiState_base {
 		// Both timers are divided by the controller's update rate, e.g. fireCooldown 1 at 10
 		// updates per second becomes 0.1. This runs once, so calling InitializeProcess again
 		// divides them again.
-		int fq = ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).coroutineUpdatesPerSecond;
-		fireCooldown /= fq;
-		fireWarning /= fq;
+		int updatesPerSecond = ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).coroutineUpdatesPerSecond;
+		fireCooldown /= updatesPerSecond;
+		fireWarning /= updatesPerSecond;
 		
 		currAngle = gameObject.transform.localEulerAngles.z;
 
@@ -146,47 +146,47 @@ public class aiState_turretActive : aiState_base {
 
 		
 		// Calculate distance
-		float a = 0f;
-		float b = 0f;
+		float distanceX = 0f;
+		float distanceY = 0f;
 		
-		// a and b are absolute x and y gaps. Only a drives the range checks below; b is only
-		// logged.
+		// distanceX and distanceY are absolute x and y gaps. Only distanceX drives the range checks
+		// below; distanceY is only logged.
 		if(target) {
-			float _d1 = rotator.transform.position.x;	float _d2 = target.transform.position.x;
-			if(_d1>_d2)		a = _d1-_d2;
-			else if(_d1<_d2)	a = _d2-_d1;
-			else		a = 0;
+			float rotatorX = rotator.transform.position.x;	float targetX = target.transform.position.x;
+			if(rotatorX>targetX)		distanceX = rotatorX-targetX;
+			else if(rotatorX<targetX)	distanceX = targetX-rotatorX;
+			else		distanceX = 0;
 
-			float _d3 = rotator.transform.position.y;	float _d4 = target.transform.position.y;
-			if(_d3>_d4)		b = _d3-_d4;
-			else if(_d3<_d4)	b = _d4-_d3;
-			else		b = 0;
+			float rotatorY = rotator.transform.position.y;	float targetY = target.transform.position.y;
+			if(rotatorY>targetY)		distanceY = rotatorY-targetY;
+			else if(rotatorY<targetY)	distanceY = targetY-rotatorY;
+			else		distanceY = 0;
 
 			// Gaps of 0.001 or less snap to 0 so near-overlap counts as on top of the target.
-			if(a <= 0.001f)	a = 0;
-			if(b <= 0.001f)	b = 0;
+			if(distanceX <= 0.001f)	distanceX = 0;
+			if(distanceY <= 0.001f)	distanceY = 0;
 				
 			if(debugBehavior) {
-				print("aiState_turretActive.UpdateProcess():  a: ( "+_d1+" , "+_d3+" )");
-				print("aiState_turretActive.UpdateProcess():  b: ( "+_d2+" , "+_d4+" )");
-				print("aiState_turretActive.UpdateProcess():  d: ( "+a+" , "+b+" )");
+				print("aiState_turretActive.UpdateProcess():  a: ( "+rotatorX+" , "+rotatorY+" )");
+				print("aiState_turretActive.UpdateProcess():  b: ( "+targetX+" , "+targetY+" )");
+				print("aiState_turretActive.UpdateProcess():  d: ( "+distanceX+" , "+distanceY+" )");
 			}
 		}
 		else {
-			a = 0;
-			b = 0;
+			distanceX = 0;
+			distanceY = 0;
 			timeAcc = 0;
 		}
 		
 		// Overlapping horizontally: neither warn nor fire.
-		if(a == 0) {		// if distance 0 == ai on top of player
+		if(distanceX == 0) {		// if distance 0 == ai on top of player
 			if(debugBehavior)	Debug.LogWarning("aiState_turretActive.UpdateProcess():  distance is <0");
 			if(target) return;
 		}
-		else if(a <= minFireDistance) {		// player too close
+		else if(distanceX <= minFireDistance) {		// player too close
 			if(debugBehavior)	Debug.Log("aiState_turretActive.UpdateProcess():  target too close");
 		}
-		else if(a <= maxFireDistance) {		// player within range
+		else if(distanceX <= maxFireDistance) {		// player within range
 
 			// warned lets the warning play only once per firing cycle; it is cleared after the
 			// shot.
