@@ -85,33 +85,28 @@ public class ai_activeTurret : ai_state {
 					
 					angleOffset = 360;
 					
-					int num = 180;
 					Vector3 tempEuler = this.gameObject.transform.localEulerAngles;
-					tempEuler.y = num;
+					tempEuler.y = 180;
 					this.gameObject.transform.localEulerAngles = tempEuler;
 					
-					float newAngle = -angle + angleOffset;
 					Vector3 tempVect = this.gameObject.transform.localEulerAngles;
-					tempVect.z = newAngle;
+					tempVect.z = -angle + angleOffset;
 					this.gameObject.transform.localEulerAngles = tempVect;
 					
 				}
 				
 				else {
 					
-					int num = 0;
 					Vector3 tempEuler = this.gameObject.transform.localEulerAngles;
-					tempEuler.y = num;
+					tempEuler.y = 0;
 					this.gameObject.transform.localEulerAngles = tempEuler;
 					
 					// When the player is to the left, y is reset to 0 and the angle shifted by
 					// 180; e.g. an angle of 30 gives z = 210.
 					angleOffset = 180;
 					
-					float newAngle = angle + angleOffset;
-					
 					Vector3 tempVect = this.gameObject.transform.localEulerAngles;
-					tempVect.z = newAngle;
+					tempVect.z = angle + angleOffset;
 					this.gameObject.transform.localEulerAngles = tempVect;
 					
 				}
@@ -125,7 +120,7 @@ public class ai_activeTurret : ai_state {
 		// With SpreadAngle 1 the offset falls between -3 and -2, so shots are biased rather than
 		// centred on the player.
 		spread = gMath.rngF(-SpreadAngle - 2 , SpreadAngle - 3);
-		GameObject eProjectile = null;
+		GameObject projectile = null;
 		
 		// The spread is added to both x and y before normalizing, so the force magnitude stays
 		// muzzleVelocity whatever the spread.
@@ -134,41 +129,37 @@ public class ai_activeTurret : ai_state {
 		
 		if (firepos) {
 			
-			eProjectile = (GameObject)GameObject.Instantiate(this.eProjectile, new Vector3(firepos.transform.position.x, firepos.transform.position.y, firepos.transform.position.z), Quaternion.identity);
+			projectile = (GameObject)GameObject.Instantiate(this.eProjectile, new Vector3(firepos.transform.position.x, firepos.transform.position.y, firepos.transform.position.z), Quaternion.identity);
 			
-			float angl = angle;
-			Vector3 tempVect = eProjectile.transform.localEulerAngles;
-			tempVect.z = angl;
-			eProjectile.transform.localEulerAngles = tempVect;
+			Vector3 tempVect = projectile.transform.localEulerAngles;
+			tempVect.z = angle;
+			projectile.transform.localEulerAngles = tempVect;
 			
-			float scal = -this.gameObject.transform.localScale.x; 
-			Vector3 tempScal = eProjectile.transform.localScale;
-			tempScal.x = scal;
-			eProjectile.transform.localScale = tempScal;
+			Vector3 tempScal = projectile.transform.localScale;
+			tempScal.x = -this.gameObject.transform.localScale.x;
+			projectile.transform.localScale = tempScal;
 			
 		} 
 		// Without a fire position the projectile spawns at the turret's own position.
 		if (!firepos) {
-			eProjectile = (GameObject)GameObject.Instantiate(this.eProjectile, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z), Quaternion.identity);
+			projectile = (GameObject)GameObject.Instantiate(this.eProjectile, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z), Quaternion.identity);
 			
-			float angl = angle;
-			Vector3 tempVect = eProjectile.transform.localEulerAngles;
-			tempVect.z = angl;
-			eProjectile.transform.localEulerAngles = tempVect;
+			Vector3 tempVect = projectile.transform.localEulerAngles;
+			tempVect.z = angle;
+			projectile.transform.localEulerAngles = tempVect;
 			
 			// The projectile's x scale is the negative of the turret's, mirroring it to match the
 			// turret's facing.
-			float scal = -this.gameObject.transform.localScale.x; 
-			Vector3 tempScal = eProjectile.transform.localScale;
-			tempScal.x = scal;
-			eProjectile.transform.localScale = tempScal;
+			Vector3 tempScal = projectile.transform.localScale;
+			tempScal.x = -this.gameObject.transform.localScale.x;
+			projectile.transform.localScale = tempScal;
 			
 		}
 		
 		audio.Play();
 		
-		if (eProjectile.rigidbody) {
-			eProjectile.rigidbody.AddForce(aimAtPlayer * ((canShoot)GetComponent(typeof(canShoot))).muzzleVelocity);
+		if (projectile.rigidbody) {
+			projectile.rigidbody.AddForce(aimAtPlayer * ((canShoot)GetComponent(typeof(canShoot))).muzzleVelocity);
 		}
 	}
 	

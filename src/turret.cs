@@ -61,31 +61,26 @@ public class turret : ai_state {
 				
 				angleOffset = 360;
 					
-				int num = 180;
 				Vector3 tempEuler = this.gameObject.transform.localEulerAngles;
-				tempEuler.y = num;
+				tempEuler.y = 180;
 				this.gameObject.transform.localEulerAngles = tempEuler;
 					
-				float newAngle = -angle + angleOffset;
 				Vector3 tempVect = this.gameObject.transform.localEulerAngles;
-				tempVect.z = newAngle;
+				tempVect.z = -angle + angleOffset;
 				this.gameObject.transform.localEulerAngles = tempVect;
 					
 			}
 				
 			else {
 					
-				int num = 0;
 				Vector3 tempEuler = this.gameObject.transform.localEulerAngles;
-				tempEuler.y = num;
+				tempEuler.y = 0;
 				this.gameObject.transform.localEulerAngles = tempEuler;
 					
 				angleOffset = 180;
 					
-				float newAngle = angle + angleOffset;
-					
 				Vector3 tempVect = this.gameObject.transform.localEulerAngles;
-				tempVect.z = newAngle;
+				tempVect.z = angle + angleOffset;
 				this.gameObject.transform.localEulerAngles = tempVect;
 					
 			}
