@@ -51,7 +51,7 @@ public class enemyProjectileHead : MonoBehaviour
                     damageType = damType.physical;
 
                 // Damage the player for the damage this bullet does.
-                if (GetComponent(typeof(projectileSource)) as projectileSource)
+                if (GetComponent(typeof(projectileSource)))
                 {
                     // The damage source is passed only when a projectileSource reports one;
                     // otherwise the player is damaged with a null source.
@@ -81,7 +81,7 @@ public class enemyProjectileHead : MonoBehaviour
     // Disable the projectile's harmful effects, delay, and then destroy it.
     public virtual IEnumerator DisableDanger()
     {
-        if (GetComponent(typeof(rotateParticle)) as rotateParticle)
+        if (GetComponent(typeof(rotateParticle)))
             (GetComponent(typeof(rotateParticle)) as rotateParticle).rotate = false;
         // Turning off the trigger stops further OnTriggerEnter calls while the projectile waits to
         // be destroyed.

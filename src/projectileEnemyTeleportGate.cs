@@ -25,13 +25,13 @@ public class projectileEnemyTeleportGate : projectile
 	{
 		// CanBeTeleported must report true for the teleport to go ahead; objects without it are
 		// always teleported.
-		bool	returnValue 	= true;
+		bool	teleportable 	= true;
 		
 		if( debugBehavior ) { print( this.gameObject.name + ".projectileEnemyTeleportGate.OnInclude" ); }
 		
 		if( entity.GetComponent( typeof (CanBeTeleported) ) )
 		{
-			if( returnValue == ( ( CanBeTeleported )entity.GetComponent( typeof( CanBeTeleported ) ) ).GetCanBeTeleported() )
+			if( teleportable == ( ( CanBeTeleported )entity.GetComponent( typeof( CanBeTeleported ) ) ).GetCanBeTeleported() )
 			{
 				// The flag is cleared at once so a second hit cannot start another teleport of the
 				// same object.

@@ -27,13 +27,13 @@ public override void OnInclude (GameObject entity)
 {
     // The flag is only cleared when the entity has CanBeTeleported and it is currently true;
     // entities without the component are always teleported.
-    bool cBTeleport = true;
+    bool teleportable = true;
 	
 	if(debugBehavior) print(gameObject.name + ".projectileEnemyTeleportUp.OnInclude");
     
     if(entity.GetComponent(typeof(CanBeTeleported)))
     {
-        if(cBTeleport == ((CanBeTeleported)entity.GetComponent(typeof(CanBeTeleported))).GetCanBeTeleported())
+        if(teleportable == ((CanBeTeleported)entity.GetComponent(typeof(CanBeTeleported))).GetCanBeTeleported())
         {
             // Clearing the flag before the coroutine starts keeps a second hit during the delay
             // from starting another teleport.
@@ -46,7 +46,7 @@ public override void OnInclude (GameObject entity)
     else StartCoroutine(TeleportEntity(entity, gameObject.transform.position + teleportOffset));
 }
 
-public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
+public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 destination)
 {		
 	if(!obj)
 	{
@@ -58,12 +58,12 @@ public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 	//These store the original scale of the entity, its direction, radius and depth, one set per teleport
 	Vector3 gateScale;
 	bool gateFaceLeft;
-	float tRadius;
+	float bubbleRadius;
 	float zPos;
 	
 	//Check for teleBubble component
-	if(obj.GetComponent(typeof(teleBubble)))	tRadius = ((teleBubble)obj.GetComponent(typeof(teleBubble))).radius;
-	else	tRadius = 2.0f;
+	if(obj.GetComponent(typeof(teleBubble)))	bubbleRadius = ((teleBubble)obj.GetComponent(typeof(teleBubble))).radius;
+	else	bubbleRadius = 2.0f;
 	
 	//Check for animManager component
 	if(obj.GetComponent(typeof(animManager)))
@@ -84,7 +84,7 @@ public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 		gateScale = new Vector3(obj.transform.localScale.x, obj.transform.localScale.y, obj.transform.localScale.z);
 	}
 	
-	// Z is kept from the entity, so only p.x and p.y from the offset position are used.
+	// Z is kept from the entity, so only destination.x and destination.y are used.
 	zPos = obj.transform.position.z;
 	
 	//Detarget
@@ -94,24 +94,21 @@ public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 	yield return new WaitForSeconds(teleportDelay);
 	
 	//Raycast up from the projectile, if we find terrain above, make the gate appear below the terrain
-	Vector3 cPoint = gameObject.transform.position;
+	Vector3 rayOrigin = gameObject.transform.position;
 	Vector3 dir = new Vector3(0, 1, 0);
 
 	RaycastHit hit = new RaycastHit();
 	
 	// The ray only reaches as far as teleportOffset.y, so terrain beyond the offset height leaves
-	// p unchanged.
-	if (Physics.Raycast(cPoint, dir, out hit, teleportOffset.y))
+	// destination unchanged.
+	if (Physics.Raycast(rayOrigin, dir, out hit, teleportOffset.y))
 	{
-		string iTTag = null;
-
 		//Check if the ray hits anything that is in our list of included terrain tags
-		foreach(string i in includedTerrainTags)
+		foreach(string terrainTag in includedTerrainTags)
 		{
-			iTTag = i;
-			// Every tag is compared and p.y is set on a match, placing the entity tRadius below
-			// the hit object's pivot, e.g. pivot y 20 and radius 2 gives y 18.
-			if(iTTag == hit.transform.gameObject.tag)	p.y = hit.transform.gameObject.transform.position.y - tRadius;
+			// Every tag is compared and destination.y is set on a match, placing the entity
+			// bubbleRadius below the hit object's pivot, e.g. pivot y 20 and radius 2 gives y 18.
+			if(terrainTag == hit.transform.gameObject.tag)	destination.y = hit.transform.gameObject.transform.position.y - bubbleRadius;
 		}
 	}
 	
@@ -119,7 +116,7 @@ public virtual IEnumerator TeleportEntity(GameObject obj, Vector3 p)
 		if(!obj) { if(--teleports == 0) Destroy(this); yield break; }
 		obj.SetActive(true);
 	//Retarget
-		obj.transform.position = new Vector3(p.x, p.y, zPos);
+		obj.transform.position = new Vector3(destination.x, destination.y, zPos);
 	
 	//Activated up-telporting on enemies (for cases when they might be subjected very briefly to instant-death upon teleportation)
 	    //these two props allow the entities to renter the teleporter after the teleporter reactivation delay most likely.
