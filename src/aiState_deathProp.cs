@@ -15,13 +15,4 @@ using UnityEngine;
 	public GameObject shockCorpsePrefab;
 	public GameObject fireCorpsePrefab;
 	public GameObject zombieCorpsePrefab;
-	
-	
-	
-	
-	
-	public void Main ()
-	{
-		
-	}
 }

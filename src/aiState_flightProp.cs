@@ -26,11 +26,4 @@ using UnityEngine;
 	/// </summary>
 	public float diveHeight = 2.0f; //how close we want to stay to the player when diving
 	public float diveMargin = 1.0f; // how much we won't worry about y pos when creating a target to shoot at
-	
-	
-	
-	public void Main ()
-	{
-		
-	}
 }

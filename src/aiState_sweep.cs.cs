@@ -52,11 +52,6 @@ public class aiState_sweep : aiState_base
 	private BoneAnimation skeleton;
 	private bool triggerRegistered; // the user-trigger delegate is registered once, not on every activation
 	
-	
-	public aiState_sweep():base()
-	{
-	}
-	
 	/// <summary>
 	/// Spit timing is stamped in Attack(), so the spit is not asked for again while its animation
 	/// runs, and stamped again here, when the animation's user trigger fires, so the spit cooldown

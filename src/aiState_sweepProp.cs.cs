@@ -75,9 +75,4 @@ public class aiState_sweepProp : MonoBehaviour
 		projectileScatterX   = 1.0f;
 		projectileScatterY	 = 1.0f;
 	}
-	
-	
-	public void Main()
-	{
-	}
 }

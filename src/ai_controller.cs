@@ -793,7 +793,4 @@ public class ai_controller : MonoBehaviour{
 		targetDistance = 0;
 		stopUpdatingTarget = false;
 	}
-	
-	// main test
-	public virtual void Main(){}
 }

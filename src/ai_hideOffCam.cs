@@ -39,8 +39,6 @@ public class ai_hideOffCam : MonoBehaviour{
 	public bool init = true;
 	public float vBorders; //spatial border horizontal
 	public float hBorders; //spatial border vertical
-
-	public ai_hideOffCam() {}
 	
 	public virtual void Awake(){
 		index = -1; //resets index
@@ -140,7 +138,4 @@ public class ai_hideOffCam : MonoBehaviour{
 		isvisible = true;
 		return isvisible;
 	}
-	
-	// main test
-	public virtual void Main(){}
 }
