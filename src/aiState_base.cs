@@ -49,7 +49,7 @@ public class aiState_base : MonoBehaviour {
 			}
 			
 			// if this AI has an ai_controller attached, set state values here
-			if ((ai_controller)gameObject.GetComponent(typeof(ai_controller))) {
+			if (gameObject.GetComponent(typeof(ai_controller))) {
 				// cast target to a basic GameObject
 				if (target != ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).target && ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).target) target = ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).target;
 				// cast distance from controller
@@ -67,7 +67,7 @@ public class aiState_base : MonoBehaviour {
 		if (debugBehavior) print("aiState_base.InitializeProcess()");
 		
 		// set local properties from attached aiState_baseProp component
-		if ((aiState_baseProp)gameObject.GetComponent(typeof(aiState_baseProp))) {
+		if (gameObject.GetComponent(typeof(aiState_baseProp))) {
 			// Props are copied only at initialization; edits to aiState_baseProp take effect after
 			// the next Disable and Enable.
 			debugBehavior = ((aiState_baseProp)gameObject.GetComponent(typeof(aiState_baseProp))).debugBehavior;
@@ -84,7 +84,7 @@ public class aiState_base : MonoBehaviour {
 			defaultAnimationName = "";
 		}
 	
-		if ((animManager)gameObject.GetComponent(typeof(animManager))) ((animManager)gameObject.GetComponent(typeof(animManager))).playAnim(defaultAnimationName);
+		if (gameObject.GetComponent(typeof(animManager))) ((animManager)gameObject.GetComponent(typeof(animManager))).playAnim(defaultAnimationName);
 		// SetDirection always faces while the state initializes, so the animManager is turned to
 		// moveLeft as copied from props.
 		SetDirection(moveLeft);
@@ -145,7 +145,7 @@ public class aiState_base : MonoBehaviour {
 			moveLeft = isLeft;
 			
 			// if this aiState has an animManager attached, set direction Default faces right)
-			if ((animManager)gameObject.GetComponent(typeof(animManager))) {
+			if (gameObject.GetComponent(typeof(animManager))) {
 				if (moveLeft) ((animManager)gameObject.GetComponent(typeof(animManager))).face(animManager.left); else ((animManager)gameObject.GetComponent(typeof(animManager))).face(animManager.right);
 				((animManager)gameObject.GetComponent(typeof(animManager))).CheckFace();
 			}

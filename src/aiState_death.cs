@@ -33,7 +33,7 @@ public class aiState_death : aiState_base {
 		if(debugBehavior)print("aiState_death.InitializeProcess()");
 		
 		//store death animation name and properties
-		if (gameObject.GetComponent(typeof(aiState_deathProp)) as aiState_deathProp){
+		if (gameObject.GetComponent(typeof(aiState_deathProp))){
 			debugBehavior = (gameObject.GetComponent(typeof(aiState_deathProp)) as aiState_deathProp).debugBehavior;
 			deathAnimationName = (gameObject.GetComponent(typeof(aiState_deathProp)) as aiState_deathProp).deathAnimationName;
 			corpsePrefab = (gameObject.GetComponent(typeof(aiState_deathProp)) as aiState_deathProp).corpsePrefab;
@@ -47,7 +47,7 @@ public class aiState_death : aiState_base {
 		}
 		
 		//hookup to controller
-		if (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp)
+		if (gameObject.GetComponent(typeof(aiState_baseProp)))
 			controller = (gameObject.GetComponent(typeof(aiState_baseProp)) as aiState_baseProp).controller;
 		
 	}	
@@ -60,7 +60,7 @@ public class aiState_death : aiState_base {
 		if (isActive) {//THIS STATE CAN ALWAYS BE ACTIVATED. ESPECIALLY ACTIONS AND DEATH-TELEPORTS
 			if(debugBehavior)print("aiState_death.UpdateProcess()");
 	
-			if (gameObject.GetComponent(typeof(ai_controller)) as ai_controller){
+			if (gameObject.GetComponent(typeof(ai_controller))){
 				
 				// Refreshed on every pass, so the corpse appears wherever the actor stands on the
 				// first pass.
@@ -74,7 +74,7 @@ public class aiState_death : aiState_base {
 					//play death animation if present
 					if(corpsePrefab && !spawn)spawn = Instantiate(corpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
 					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
-					if (gameObject.GetComponent(typeof(animManager)) as animManager){
+					if (gameObject.GetComponent(typeof(animManager))){
 						if (!deathSent){
 							// Stats count only kills made by the player. Physical deaths add
 							// teleKills, shock deaths add roboKills, fire deaths add rayKills, and
@@ -108,7 +108,7 @@ public class aiState_death : aiState_base {
 					if(zombieCorpsePrefab && !spawn)spawn = Instantiate(zombieCorpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
 					
 					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
-					if (gameObject.GetComponent(typeof(animManager)) as animManager){
+					if (gameObject.GetComponent(typeof(animManager))){
 						if (!deathSent){
 							//do some behavior changes
 							DoDeathStuff();
@@ -131,7 +131,7 @@ public class aiState_death : aiState_base {
 					//play death animation if present
 					if(shockCorpsePrefab && !spawn)spawn = Instantiate(shockCorpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
 					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath(); //since the shocked dude is on a whole new prefab, it wont have sounds unless its part of the corpse
-					if (gameObject.GetComponent(typeof(animManager)) as animManager){
+					if (gameObject.GetComponent(typeof(animManager))){
 						if (!deathSent){
 							if (controller.deathsrc == gameController.player){
 								if(achievementSys.Get()) achievementSys.Get().stats.roboKills++;
@@ -159,7 +159,7 @@ public class aiState_death : aiState_base {
 					if(fireCorpsePrefab && !spawn)spawn = Instantiate(fireCorpsePrefab,spawnPoint,Quaternion.identity) as GameObject;
 					
 					if (!deathSent && gameObject.GetComponent(typeof(aiSounds))) (gameObject.GetComponent(typeof(aiSounds)) as aiSounds).PlayDeath();
-					if (gameObject.GetComponent(typeof(animManager)) as animManager){
+					if (gameObject.GetComponent(typeof(animManager))){
 						if (!deathSent){
 							if (controller.deathsrc == gameController.player){
 								if(achievementSys.Get())achievementSys.Get().stats.rayKills++;

@@ -95,7 +95,7 @@ using UnityEngine;
 			controller = ((aiState_baseProp)this.gameObject.GetComponent(typeof(aiState_baseProp))).controller;
 		}
 		
-		if((animManager)this.gameObject.GetComponent(typeof(animManager)))
+		if(this.gameObject.GetComponent(typeof(animManager)))
 		{
 			((animManager)this.gameObject.GetComponent(typeof(animManager))).playAnim (walkAnimationName);
 		}
@@ -281,7 +281,7 @@ using UnityEngine;
 			}
 			
 			//update animations
-			if((animManager)this.gameObject.GetComponent(typeof(animManager)))
+			if(this.gameObject.GetComponent(typeof(animManager)))
 			{
 				if(! ((animManager)this.gameObject.GetComponent(typeof(animManager))).IsPlaying())
 				{
@@ -378,13 +378,13 @@ using UnityEngine;
 						return;
 					}
 					
-				if((animManager)this.gameObject.GetComponent(typeof(animManager)))
+				if(this.gameObject.GetComponent(typeof(animManager)))
 				{
 					((animManager)this.gameObject.GetComponent(typeof(animManager))).playAnim (attack0AnimationName);
 				}
 				
 				// play the damage sound if one is assigned
-				if((aiSounds)this.gameObject.GetComponent(typeof(aiSounds)))
+				if(this.gameObject.GetComponent(typeof(aiSounds)))
 				{	
 					((aiSounds)this.gameObject.GetComponent(typeof(aiSounds))).PlayAttack1();
 				}
@@ -422,7 +422,7 @@ using UnityEngine;
 			}
 			
 			//restore animation to walking
-			if((animManager)this.gameObject.GetComponent(typeof(animManager)))
+			if(this.gameObject.GetComponent(typeof(animManager)))
 			{
 				((animManager)this.gameObject.GetComponent(typeof(animManager))).playAnim (walkAnimationName);
 			}

@@ -31,7 +31,7 @@ using UnityEngine;
 			
 			if(isActive)
 			{	
-				if((animManager)this.gameObject.GetComponent(typeof(animManager)))
+				if(this.gameObject.GetComponent(typeof(animManager)))
 				{
 					// Restarting only when nothing plays lets other animations finish before idle
 					// resumes.

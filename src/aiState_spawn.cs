@@ -44,7 +44,7 @@ public class aiState_spawn : aiState_base {
 		spawnAnimationName = "";
 		}
 		
-		if ((bool)gameObject.GetComponent(typeof(aiState_baseProp)))
+		if (gameObject.GetComponent(typeof(aiState_baseProp)))
 			controller = ((aiState_baseProp)gameObject.GetComponent(typeof(aiState_baseProp))).controller;
 
 		if (controller)
@@ -105,13 +105,13 @@ public class aiState_spawn : aiState_base {
 	//	collider -- make sure to re-enable it afterward
 	// Disable collisions everywhere this might happen
 	public virtual void DisableCollisions() {
-		if ((bool)controller) {
+		if (controller) {
 			controller.DisableHitCollisions();
 			controller.CanBeTeleported = false;
 		}
 		
 		
-		if ((bool)gameObject.rigidbody)
+		if (gameObject.rigidbody)
 		{	
 			hadGravity = gameObject.rigidbody.useGravity;
 			
@@ -126,7 +126,7 @@ public class aiState_spawn : aiState_base {
 		}
 		
 		//To prevent the enemy from dying during respawn
-		if ((bool)gameObject.GetComponent(typeof(healthManager))) {
+		if (gameObject.GetComponent(typeof(healthManager))) {
 			// Both cooldowns and both flags are stored before being changed, so EnableCollisions
 			// can give them back.
 			storedEnableInvuln = ((healthManager)gameObject.GetComponent(typeof(healthManager))).enableInvulnerableToDamage;
@@ -152,14 +152,14 @@ public class aiState_spawn : aiState_base {
 				controller.CanBeTeleported = true;
 		}
 		
-		if ((bool)gameObject.rigidbody)
+		if (gameObject.rigidbody)
 		{
 			gameObject.rigidbody.useGravity = hadGravity;
 			gameObject.rigidbody.constraints = oldConstraints;
 		}
 
 		//To prevent the enemy from dying during respawn
-		if ((bool)gameObject.GetComponent(typeof(healthManager))) {
+		if (gameObject.GetComponent(typeof(healthManager))) {
 			((healthManager)gameObject.GetComponent(typeof(healthManager))).enableInvulnerableToDamage = storedEnableInvuln;
 			((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamage = storedInvuln;
 			((healthManager)gameObject.GetComponent(typeof(healthManager))).invulnerableToDamageCooldown = storedInvulnCooldown;
