@@ -173,9 +173,8 @@ public class aiState_base : MonoBehaviour {
 					//reset our character pivot back to face right
 					if (gameObject.transform.localScale.x == 1) {
 						if (debugBehavior) print("aiState_base.ChaseTarget(): moonwalking left");
-						int neg1 = -1;
 						var scale  = gameObject.transform.localScale;
-						scale.x = neg1;
+						scale.x = -1;
 						gameObject.transform.localScale = scale;
 					}	
 				}
@@ -192,10 +191,9 @@ public class aiState_base : MonoBehaviour {
 					//reset our character pivot back to face left
 					if (gameObject.transform.localScale.x == -1) {
 						if (debugBehavior) print("aiState_base.ChaseTarget(): moonwalking right");
-						int pos1 = 1;
-						var scale1 = gameObject.transform.localScale;
-						scale1.x = pos1;
-						gameObject.transform.localScale = scale1;
+						var scale = gameObject.transform.localScale;
+						scale.x = 1;
+						gameObject.transform.localScale = scale;
 					}	
 				}
 				else  {

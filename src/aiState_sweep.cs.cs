@@ -225,24 +225,21 @@ public class aiState_sweep : aiState_base
 		if( go == GetDirection() ) //we are going left
 		{
 			// Only x is overwritten, so gravity and any vertical motion stay on the rigidbody.
-			float newVelocity = (-1*moveSpeed);
-			Vector3 tempVelocity = gameObject.rigidbody.velocity;
-			tempVelocity.x = newVelocity;
-			gameObject.rigidbody.velocity = tempVelocity;
+			Vector3 velocity = gameObject.rigidbody.velocity;
+			velocity.x = -1*moveSpeed;
+			gameObject.rigidbody.velocity = velocity;
 		}
 		else if( GetDirection() == false ) //we are going right
 		{
-			float newVelocity = (1*moveSpeed);
-			Vector3 tempVelocity = gameObject.rigidbody.velocity;
-			tempVelocity.x = newVelocity;
-			gameObject.rigidbody.velocity = tempVelocity;
+			Vector3 velocity = gameObject.rigidbody.velocity;
+			velocity.x = 1*moveSpeed;
+			gameObject.rigidbody.velocity = velocity;
 		}
 		else //we are not moving and we don't know what happened
 		{
-			float newVelocity = 0;
-			Vector3 tempVelocity = gameObject.rigidbody.velocity;
-			tempVelocity.x = newVelocity;
-			gameObject.rigidbody.velocity = tempVelocity;
+			Vector3 velocity = gameObject.rigidbody.velocity;
+			velocity.x = 0;
+			gameObject.rigidbody.velocity = velocity;
 		}
 	}
 	
@@ -257,24 +254,21 @@ public class aiState_sweep : aiState_base
 			{
 				// The lunge is moveSpeed scaled by meleeMult. With the defaults 1 and 2, the lunge
 				// is 2 units/s toward the facing direction.
-				float newVelocity = (-1*moveSpeed*meleeMult);
-				Vector3 tempVelocity = gameObject.rigidbody.velocity;
-				tempVelocity.x = newVelocity;
-				gameObject.rigidbody.velocity = tempVelocity;
+				Vector3 velocity = gameObject.rigidbody.velocity;
+				velocity.x = -1*moveSpeed*meleeMult;
+				gameObject.rigidbody.velocity = velocity;
 			}
 			else if( GetDirection() == false ) //we are going right
 			{
-				float newVelocity = (1*moveSpeed*meleeMult);
-				Vector3 tempVelocity = gameObject.rigidbody.velocity;
-				tempVelocity.x = newVelocity;
-				gameObject.rigidbody.velocity = tempVelocity;
+				Vector3 velocity = gameObject.rigidbody.velocity;
+				velocity.x = 1*moveSpeed*meleeMult;
+				gameObject.rigidbody.velocity = velocity;
 			}
 			else //we are not moving and we don't know what happened
 			{
-				float newVelocity = 0;
-				Vector3 tempVelocity = gameObject.rigidbody.velocity;
-				tempVelocity.x = newVelocity;
-				gameObject.rigidbody.velocity = tempVelocity;
+				Vector3 velocity = gameObject.rigidbody.velocity;
+				velocity.x = 0;
+				gameObject.rigidbody.velocity = velocity;
 				// This branch cannot be reached, because GetDirection() is either true or false.
 				// Only here would the sound, animation and cooldown stamp be skipped.
 				return;

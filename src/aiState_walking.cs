@@ -145,21 +145,18 @@ public class aiState_walking : aiState_base {
     Vector3 velocity;
     // GetDirection() true means moving left.
     if(isLeft == GetDirection()) {
-      float _moveLeft = -1*moveSpeed;
       velocity = gameObject.rigidbody.velocity;
-      velocity.x = _moveLeft;
+      velocity.x = -1*moveSpeed;
       gameObject.rigidbody.velocity = velocity;
     }
     else if(GetDirection() == false) {
-      float _moveRight = 1*moveSpeed;
       velocity = gameObject.rigidbody.velocity;
-      velocity.x = _moveRight;
+      velocity.x = 1*moveSpeed;
       gameObject.rigidbody.velocity = velocity;
     }
     else {
-      int _stopMove = 0;
       velocity = gameObject.rigidbody.velocity;
-      velocity.x = _stopMove;
+      velocity.x = 0;
       gameObject.rigidbody.velocity = velocity;
     }
 	}
@@ -176,21 +173,18 @@ public class aiState_walking : aiState_base {
       
       Vector3 velocity;
       if(isLeft == GetDirection()) {
-        float _moveLeft = -1*moveSpeed * meleeMult;
         velocity = gameObject.rigidbody.velocity;
-        velocity.x = _moveLeft;
+        velocity.x = -1*moveSpeed * meleeMult;
         gameObject.rigidbody.velocity = velocity;
       }
       else if(GetDirection() == false) {
-        float _moveRight = 1*moveSpeed * meleeMult;
         velocity = gameObject.rigidbody.velocity;
-        velocity.x = _moveRight;
+        velocity.x = 1*moveSpeed * meleeMult;
         gameObject.rigidbody.velocity = velocity;
       }
       else {
-        int _stopMove = 0;
         velocity = gameObject.rigidbody.velocity;
-        velocity.x = _stopMove;
+        velocity.x = 0;
         gameObject.rigidbody.velocity = velocity;
         return;
       }

@@ -77,9 +77,8 @@ public class ai_birdAnim : MonoBehaviour {
 			else if(other.gameObject.tag == "Player")
 			{
 		        // A player collision adds 20 to the upward velocity, bouncing the bird off.
-		        float temp = gameObject.rigidbody.velocity.y + 20;
 		        Vector3 vel = gameObject.rigidbody.velocity;
-		        vel.y = temp;
+		        vel.y = gameObject.rigidbody.velocity.y + 20;
 		        gameObject.rigidbody.velocity = vel;
 			}
 				

@@ -62,8 +62,6 @@ public class ai_birdState : MonoBehaviour {
 	{
 		angle = gMath.GetAngle2D(gameObject.transform.position, dir);
 		
-		float targetRotation1;
-		
 		if(gameObject.transform.position.x <= dir.x)
 		{
 			angleOffset = 0;
@@ -72,9 +70,8 @@ public class ai_birdState : MonoBehaviour {
 			// the sprite never turns steeply.
 			if(angle > 0 && angle < 20 || angle > -40 && angle < 0)
 			{
-				targetRotation1 = angle + angleOffset;
 				Vector3 rotation = gameObject.transform.localEulerAngles;
-				rotation.z = targetRotation1;
+				rotation.z = angle + angleOffset;
 				gameObject.transform.localEulerAngles = rotation;
 			}
 		}
@@ -88,9 +85,8 @@ public class ai_birdState : MonoBehaviour {
 			// degrees.
 			if(angle < 180 && angle > 160 || angle > -180 && angle < -140)
 			{
-				targetRotation1 = angle + angleOffset;
 				Vector3 rotation = gameObject.transform.localEulerAngles;
-				rotation.z = targetRotation1;
+				rotation.z = angle + angleOffset;
 				gameObject.transform.localEulerAngles = rotation;
 			}
 		}
@@ -104,7 +100,6 @@ public class ai_birdState : MonoBehaviour {
 		
         RaycastHit hit;
 		Vector3 para = new Vector3();
-		float temp;
 		
         if (dir > 0)
         {
@@ -112,9 +107,8 @@ public class ai_birdState : MonoBehaviour {
             // only updates while still accelerating.
             if (gameObject.rigidbody.velocity.x <= 10)
             {
-            	temp = gameObject.rigidbody.velocity.x + dir * Time.deltaTime;
             	Vector3 vel = gameObject.rigidbody.velocity;
-            	vel.x = temp;
+            	vel.x = gameObject.rigidbody.velocity.x + dir * Time.deltaTime;
             	gameObject.rigidbody.velocity = vel;
 				((animManager)gameObject.GetComponent(typeof(animManager))).face (directions.right);
 			}
@@ -134,9 +128,8 @@ public class ai_birdState : MonoBehaviour {
         {
             if (gameObject.rigidbody.velocity.x >= -10)
             {
-            	temp = gameObject.rigidbody.velocity.x + dir * Time.deltaTime;
             	Vector3 vel = gameObject.rigidbody.velocity;
-            	vel.x = temp; 
+            	vel.x = gameObject.rigidbody.velocity.x + dir * Time.deltaTime; 
             	gameObject.rigidbody.velocity = vel;
 				((animManager)gameObject.GetComponent(typeof(animManager))).face (directions.left);
 			}
@@ -154,9 +147,8 @@ public class ai_birdState : MonoBehaviour {
             // faster rightward motion is left alone.
             if (gameObject.rigidbody.velocity.x <= 0.1F)
             {      
-           		temp = gameObject.rigidbody.velocity.x - 2 * Time.deltaTime;
             	Vector3 vel = gameObject.rigidbody.velocity;
-            	vel.x = temp;
+            	vel.x = gameObject.rigidbody.velocity.x - 2 * Time.deltaTime;
             	gameObject.rigidbody.velocity = vel;      	
 			}
        	}
@@ -170,9 +162,8 @@ public class ai_birdState : MonoBehaviour {
 			// depends on frame rate; the limit is 10 in each axis.
 			if(rigidbody.velocity.x < 10)
 			{
-				float temp = rigidbody.velocity.x + speed;
             	Vector3 vel = rigidbody.velocity;
-            	vel.x = temp;
+            	vel.x = rigidbody.velocity.x + speed;
             	rigidbody.velocity = vel;
 				((animManager)gameObject.GetComponent(typeof(animManager))).face (directions.right);
          	}
@@ -186,9 +177,8 @@ public class ai_birdState : MonoBehaviour {
 		{
 			if(rigidbody.velocity.x > -10)
 			{
-				float temp = rigidbody.velocity.x - speed;
             	Vector3 vel = rigidbody.velocity;
-            	vel.x = temp;
+            	vel.x = rigidbody.velocity.x - speed;
             	rigidbody.velocity = vel;
 				((animManager)gameObject.GetComponent(typeof(animManager))).face (directions.left);
 			}
@@ -203,9 +193,8 @@ public class ai_birdState : MonoBehaviour {
 		{
 			if(rigidbody.velocity.y < 10)
 			{
-				float temp = rigidbody.velocity.y + speed; 
             	Vector3 vel = rigidbody.velocity;
-            	vel.y = temp;
+            	vel.y = rigidbody.velocity.y + speed;
             	rigidbody.velocity = vel;
 			}
 		}
@@ -214,9 +203,8 @@ public class ai_birdState : MonoBehaviour {
 		{
 			if(rigidbody.velocity.y > -10)
 			{
-				float temp = rigidbody.velocity.y - speed; 
             	Vector3 vel = rigidbody.velocity;
-            	vel.y = temp;
+            	vel.y = rigidbody.velocity.y - speed;
             	rigidbody.velocity = vel;
 			}
 		}

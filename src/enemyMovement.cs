@@ -29,11 +29,9 @@ public class enemyMovement : MonoBehaviour {
 		if (terrainRun == test) {
 			// Each call lowers x velocity by runForce times the frame time, so repeated calls
 			// accelerate the enemy leftward.
-			float turnSpeed = this.gameObject.rigidbody.velocity.x - runForce * Time.deltaTime;
-				
-			Vector3 tempVect = this.gameObject.rigidbody.velocity;
-			tempVect.x = turnSpeed;
-			this.gameObject.rigidbody.velocity = tempVect;
+			Vector3 velocity = this.gameObject.rigidbody.velocity;
+			velocity.x = this.gameObject.rigidbody.velocity.x - runForce * Time.deltaTime;
+			this.gameObject.rigidbody.velocity = velocity;
 		}
 	}
 	
