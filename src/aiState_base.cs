@@ -109,19 +109,19 @@ public class aiState_base : MonoBehaviour {
 
 	
 	// Activates this state
-	public virtual void  SetActive ( bool  b  ){
+	public virtual void  SetActive ( bool  active  ){
 		// The else branches are unreachable for a bool; only TRUE or FALSE is ever printed.
 		if (debugBehavior) {
-			string srt = "";
+			string activeText = "";
 
-			if (b) srt = "TRUE";
-			else if (!b) srt = "FALSE";
-			else srt = "NULL";
+			if (active) activeText = "TRUE";
+			else if (!active) activeText = "FALSE";
+			else activeText = "NULL";
 
-			print("aiState_base.SetActive():  "+ srt);
+			print("aiState_base.SetActive():  "+ activeText);
 		}
 		
-		if (b != isActive) isActive = b;
+		if (active != isActive) isActive = active;
 	}
 	
 	public virtual void  Enable (){

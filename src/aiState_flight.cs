@@ -120,8 +120,8 @@ using UnityEngine;
 				ChaseTarget();
 			//calculate distance from target ignoring z, vector between target and chaser
 			
-				float x;
-				float y;
+				float xDistance;
+				float yDistance;
 				
 			
 				if(target)
@@ -131,43 +131,43 @@ using UnityEngine;
 					
 					float posY = this.gameObject.transform.position.y;
 					float targetY = target.transform.position.y;
-					// x and y are absolute distances; for example positions (3,5) and (7,2) give x
-					// = 4 and y = 3.
+					// xDistance and yDistance are absolute distances; for example positions (3,5) and
+					// (7,2) give xDistance = 4 and yDistance = 3.
 					if(posX > targetX)
 					{
-						x = posX - targetX;
+						xDistance = posX - targetX;
 					}
 					else if(posX < targetX)
 					{
-						x = targetX - posX;
+						xDistance = targetX - posX;
 					}
 					else
 					{
-						x = 0;
+						xDistance = 0;
 					}
 					
 					if(posY > targetY)
 					{
-						y = posY - targetY;
+						yDistance = posY - targetY;
 					}
 					else if(posY < targetY)
 					{
-						y = targetY - posY;
+						yDistance = targetY - posY;
 					}
 					else
 					{
-						y = 0;
+						yDistance = 0;
 					}
 					
 					//y-margin so we align with the target within a certain amount of tolerance
-					if(x <= 0.001f)
+					if(xDistance <= 0.001f)
 					{
-						x = 0;
+						xDistance = 0;
 					}
 					
-					if(y <= 0.001f)
+					if(yDistance <= 0.001f)
 					{
-						y = 0;
+						yDistance = 0;
 					}
 					
 					
@@ -204,18 +204,18 @@ using UnityEngine;
 					{
 						print("aiState_walking.Run():  a: ( " + posX + " , " + posY + " )");
 						print("aiState_walking.Run():  b: ( " + targetX + " , " + targetY + " )");
-						print("aiState_walking.Run():  d: ( " + x + " , " + y + " )");
+						print("aiState_walking.Run():  d: ( " + xDistance + " , " + yDistance + " )");
 					}
 				}
 				else
 				{
-					x = 0;
-					y = 0;
+					xDistance = 0;
+					yDistance = 0;
 				}
 				
 				// if distance is zero, chase target
 				
-				if(x <= 0)
+				if(xDistance <= 0)
 				{
 					if(target)
 					{
@@ -224,7 +224,7 @@ using UnityEngine;
 				}
 				 
 				// if within melee distance, attack the player
-				else if(x <= meleeDistance )
+				else if(xDistance <= meleeDistance )
 				{
 					// if not diving
 					if(!moveY)

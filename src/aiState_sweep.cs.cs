@@ -157,19 +157,19 @@ public class aiState_sweep : aiState_base
 			
 			if( target )
 			{
-				float a = gameObject.transform.position.x;
-				float b = target.transform.position.x;
-				float c = gameObject.transform.position.y;
-				float d = target.transform.position.y;
+				float selfX = gameObject.transform.position.x;
+				float targetX = target.transform.position.x;
+				float selfY = gameObject.transform.position.y;
+				float targetY = target.transform.position.y;
 				
 				// These are absolute gaps. yDist is worked out but only printed, so vertical
 				// distance plays no part in choosing an attack.
-				if( a > b )       xDist = (a - b);
-				else if( a < b )  xDist = (b - a);
+				if( selfX > targetX )       xDist = (selfX - targetX);
+				else if( selfX < targetX )  xDist = (targetX - selfX);
 				else              xDist = 0;
 				
-				if( c > d )       yDist = (c - d);
-				else if( c < d )  yDist = (d - c);
+				if( selfY > targetY )       yDist = (selfY - targetY);
+				else if( selfY < targetY )  yDist = (targetY - selfY);
 				else              yDist = 0;
 				
 				// Gaps of 0.001 or less count as zero, so tiny float jitter reads as being aligned
@@ -179,8 +179,8 @@ public class aiState_sweep : aiState_base
 				
 				if( debugBehavior )
 				{
-					print( "aiState_walking.Run():  a: ( " + a + " , " + c + " )" );
-					print( "aiState_walking.Run():  b: ( " + b + " , " + d + " )" );
+					print( "aiState_walking.Run():  a: ( " + selfX + " , " + selfY + " )" );
+					print( "aiState_walking.Run():  b: ( " + targetX + " , " + targetY + " )" );
 					print( "aiState_walking.Run():  d: ( " + xDist + " , " + yDist + " )" );
 				}
 			}
@@ -212,7 +212,7 @@ public class aiState_sweep : aiState_base
 	
 	public virtual void Run()
 	{
-		bool go = true;
+		bool isLeft = true;
 		if( debugBehavior ) print( "aiState_spitter.Run()" );
 		
 		// The walk animation is only started when nothing is playing, so an attack animation
@@ -222,7 +222,7 @@ public class aiState_sweep : aiState_base
 		//
 		// move character according to his direction
 		//
-		if( go == GetDirection() ) //we are going left
+		if( isLeft == GetDirection() ) //we are going left
 		{
 			// Only x is overwritten, so gravity and any vertical motion stay on the rigidbody.
 			Vector3 velocity = gameObject.rigidbody.velocity;
@@ -245,12 +245,12 @@ public class aiState_sweep : aiState_base
 	
 	public virtual void Attack(int attack)
 	{
-		bool go = true;
+		bool isLeft = true;
 		if( attack == (int) attacks.melee )
 		{
 			if( debugBehavior ) print( "aiState_spitter.Attack():  attacks.melee" );
 			
-			if( go == GetDirection() ) //we are going left
+			if( isLeft == GetDirection() ) //we are going left
 			{
 				// The lunge is moveSpeed scaled by meleeMult. With the defaults 1 and 2, the lunge
 				// is 2 units/s toward the facing direction.
@@ -297,7 +297,7 @@ public class aiState_sweep : aiState_base
 	
 	public virtual void SpitTrigger()
 	{
-		bool go = true;
+		bool isLeft = true;
 		
 		if( spitPrefab && spitJoint )
 		{
@@ -316,7 +316,7 @@ public class aiState_sweep : aiState_base
 				{
 					if( spitEmitter.GetComponent(typeof(projectileSource)) ) ((projectileSource) spitEmitter.GetComponent(typeof(projectileSource))).SetSource( gameObject );
 				
-					if( go == GetDirection() ) //projectile going left
+					if( isLeft == GetDirection() ) //projectile going left
 					{
 						// This is a one-off AddForce, so how fast the projectile actually moves
 						// depends on its rigidbody's mass and force mode. Vertical aim never

@@ -68,37 +68,37 @@ public class aiState_walking : aiState_base {
   	ChaseTarget();
 
     // Calculate distance
-    float a = 0f;
-    float b = 0f;
+    float xDistance = 0f;
+    float yDistance = 0f;
     
     if(target) {
-      float _d1 = gameObject.transform.position.x;  float _d2 = target.transform.position.x;
-      if(_d1>_d2)   a = _d1-_d2;
-      else if(_d1<_d2)  a = _d2-_d1;
-      else    a = 0;
+      float selfX = gameObject.transform.position.x;  float targetX = target.transform.position.x;
+      if(selfX>targetX)   xDistance = selfX-targetX;
+      else if(selfX<targetX)  xDistance = targetX-selfX;
+      else    xDistance = 0;
 
-      float _d3 = gameObject.transform.position.y;  float _d4 = target.transform.position.y;
-      if(_d3>_d4)   b = _d3-_d4;
-      else if(_d3<_d4)  b = _d4-_d3;
-      else    b = 0;
+      float selfY = gameObject.transform.position.y;  float targetY = target.transform.position.y;
+      if(selfY>targetY)   yDistance = selfY-targetY;
+      else if(selfY<targetY)  yDistance = targetY-selfY;
+      else    yDistance = 0;
       
-      if(a <= 0.001f)  a = 0;
-      if(b <= 0.001f)  b = 0;
+      if(xDistance <= 0.001f)  xDistance = 0;
+      if(yDistance <= 0.001f)  yDistance = 0;
         
       if(debugBehavior) {
-        print("aiState_walking.Run():  a: ( "+_d1+" , "+_d3+" )");
-        print("aiState_walking.Run():  b: ( "+_d2+" , "+_d4+" )");
-        print("aiState_walking.Run():  d: ( "+a+" , "+b+" )");
+        print("aiState_walking.Run():  a: ( "+selfX+" , "+selfY+" )");
+        print("aiState_walking.Run():  b: ( "+targetX+" , "+targetY+" )");
+        print("aiState_walking.Run():  d: ( "+xDistance+" , "+yDistance+" )");
       }
     }
     else {
-      a = 0;
-      b = 0;
+      xDistance = 0;
+      yDistance = 0;
     }
 
     // A horizontal gap of 1 or less, which includes having no target, counts as on top of the
     // target: it plays idle and stops issuing movement.
-    if(a <= 1) {      // player on top of ai
+    if(xDistance <= 1) {      // player on top of ai
   		if(gameObject.GetComponent(typeof(animManager))) {
         if(!((animManager)gameObject.GetComponent(typeof(animManager))).IsPlaying()) {
           ((animManager)gameObject.GetComponent(typeof(animManager))).playAnim(idleAnimationName);
@@ -106,7 +106,7 @@ public class aiState_walking : aiState_base {
       }
     }
     else {      // player after us
-      if(a <= meleeDistance) {      // player within melee distance    
+      if(xDistance <= meleeDistance) {      // player within melee distance    
         // timeAtMelee starts at 0, so the first melee in range fires immediately. After that,
         // Attack stamps Time.time and the next lunge waits meleeCooldown seconds.
         if(timeAtMelee <= 0) {

@@ -103,13 +103,13 @@ public class aiTarget_trigger : MonoBehaviour
 	    }
 	}
 	
-	public bool IsEngaged(GameObject @object)
+	public bool IsEngaged(GameObject target)
 	{
 		if (engagedTargets.Count > 0)
 		{
 			foreach (GameObject item in engagedTargets)
 			{
-				if (item == @object) return true;
+				if (item == target) return true;
 			}
 		}
 	    return false;

@@ -96,10 +96,10 @@ public class ai_birdState : MonoBehaviour {
 	
 	public void fly(float dir)
 	{
-		Vector3 fwd = gameObject.transform.position;
+		Vector3 origin = gameObject.transform.position;
 		
         RaycastHit hit;
-		Vector3 para = new Vector3();
+		Vector3 rayDirection = new Vector3();
 		
         if (dir > 0)
         {
@@ -115,11 +115,11 @@ public class ai_birdState : MonoBehaviour {
 
 	        // Looks forward and down at about 63 degrees below horizontal, up to 30 units; seeing
 	        // the player there starts the attack.
-	        para = new Vector3 (0.5F, -1.0F, 0);
+	        rayDirection = new Vector3 (0.5F, -1.0F, 0);
 
 			// activeAttack is set here but never cleared in this class, so once triggered the bird
 			// keeps attacking while in range.
-			if(Physics.Raycast (fwd, para, out hit, 30) == true && hit.transform.tag == "Player")
+			if(Physics.Raycast (origin, rayDirection, out hit, 30) == true && hit.transform.tag == "Player")
 			{
 				activeAttack = true;
 			}
@@ -134,9 +134,9 @@ public class ai_birdState : MonoBehaviour {
 				((animManager)gameObject.GetComponent(typeof(animManager))).face (directions.left);
 			}
 	        
-	        para = new Vector3 (-0.5F, -1.0F, 0);
+	        rayDirection = new Vector3 (-0.5F, -1.0F, 0);
 
-			if(Physics.Raycast (fwd, para, out hit, 30) == true && hit.transform.tag == "Player")
+			if(Physics.Raycast (origin, rayDirection, out hit, 30) == true && hit.transform.tag == "Player")
 			{
 				activeAttack = true;
 			}

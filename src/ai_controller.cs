@@ -662,13 +662,13 @@ public class ai_controller : MonoBehaviour{
 	
 	public virtual states GetState() {
 		if(debugBehavior) {
-			string tmp = null;
-			if(state == states.idle) {tmp = "idle";}
-			else if(state == states.active) {tmp = "active";}
-			else if(state == states.dead) {tmp = "dead";}
-			else {tmp = "unknown";}
+			string stateName = null;
+			if(state == states.idle) {stateName = "idle";}
+			else if(state == states.active) {stateName = "active";}
+			else if(state == states.dead) {stateName = "dead";}
+			else {stateName = "unknown";}
 			
-			print("ai_controller.GetState(): " + tmp);
+			print("ai_controller.GetState(): " + stateName);
 		}
 		return(state);
 	}

@@ -11,17 +11,17 @@ public class ai_state : MonoBehaviour {
 		}
 	}
 	
-	public virtual void SetActive(bool b) {
+	public virtual void SetActive(bool active) {
 		
 		string sActive = string.Empty;
 		
 		if (debugBehavior) {
 			
-			if (b == true) {
+			if (active == true) {
 				sActive = "TRUE";
 			}
 			
-			else if (b == false) {
+			else if (active == false) {
 				sActive = "FALSE";
 			}
 			
@@ -33,8 +33,8 @@ public class ai_state : MonoBehaviour {
 			
 		}
 		
-		if (b != isActive) {
-			isActive = b;
+		if (active != isActive) {
+			isActive = active;
 		}
 		
 	}

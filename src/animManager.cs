@@ -59,11 +59,11 @@ public class animManager : MonoBehaviour{
 	{
 		if( debugBehavior )
 		{
-			string temp = null;
-			if( left == dir ) temp = "left";
-			else if( right == dir ) temp = "right";
+			string facing = null;
+			if( left == dir ) facing = "left";
+			else if( right == dir ) facing = "right";
 			
-			print( "animManager.face(): set facing to " + temp );		
+			print( "animManager.face(): set facing to " + facing );		
 		}
 
 		if( direction != dir )

@@ -206,16 +206,16 @@ public virtual void TrySpawnChance(GameObject[] objectGroup)
                         spawnableEntities[i].name + " with odds of " + spawnableOdd.ToString("f1") +
                         " percent.");
                 // With integer arguments, the result is an integer from 0 to 99.
-                float entityInQuestion = UnityEngine.Random.Range(0, 100);
+                float entityRoll = UnityEngine.Random.Range(0, 100);
                 if (debugBehavior) print(gameObject.name + ".enemySpawner.TrySpawnChance(): rolled " +
-                        entityInQuestion.ToString("f1") + " percent.");
-                if (entityInQuestion <= spawnableOdd)
+                        entityRoll.ToString("f1") + " percent.");
+                if (entityRoll <= spawnableOdd)
                 {
                     if (debugBehavior)
                     {
                         print(gameObject.name + ".enemySpawner.TrySpawnChance(): entity to spawn was found as " +
                                 spawnableEntities[i].name + " with a roll of " +
-                                entityInQuestion.ToString("f1") + " against odds of " +
+                                entityRoll.ToString("f1") + " against odds of " +
                                 spawnableOdd.ToString("f1") + ".");
                         print(gameObject.name + ".enemySpawner.TrySpawnChance(): exiting loop.");
                     }

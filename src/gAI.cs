@@ -8,7 +8,7 @@ public class gAI : MonoBehaviour {
 	public static bool CheckGaps(GameObject obj, bool dir, float step, float rlen) {
 		// Returns true when there is a gap, meaning no collider tagged "Terrain" lies under the
 		// probe point.
-		bool raySlide = true;
+		bool left = true;
 		
 		//error handling
 		if(!obj) print("gAI.CheckGaps(): ERROR: failed. no object found");
@@ -22,7 +22,7 @@ public class gAI : MonoBehaviour {
 			RaycastHit hit = new RaycastHit();
 			
 			//calc the offset
-			if(raySlide==dir)target.x = target.x-step;
+			if(left==dir)target.x = target.x-step;
 			else if(!dir)target.x = target.x+step;
 			
 			//set up rays
