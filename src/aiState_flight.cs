@@ -236,7 +236,7 @@ using UnityEngine;
 							// if not on cooldown
 							if(Time.time >= timeAtMelee + meleeCooldown)
 							{
-								Attack (0);
+								Attack ((int)attacks.melee);
 							}
 							else
 							{
@@ -251,7 +251,7 @@ using UnityEngine;
 						else
 						{
 							timeAtMelee = Time.time;
-							Attack(0);
+							Attack((int)attacks.melee);
 						}
 					}
 					// out of its height band (e.g. after a dive) it climbs or sinks back first
@@ -341,7 +341,7 @@ using UnityEngine;
 			bool left = true;
 			Vector3 velocity;
 			
-			if(attack == 0)
+			if(attack == (int)attacks.melee)
 			{
 				if(debugBehavior)
 				{

@@ -62,7 +62,7 @@ public class aiState_spitter : aiState_base {
 		// if the debug behavior flag is set, log this
 		if (debugBehavior) print("aiState_spitter.SpitUserTrigger(): firing");
 	    // Records again the time the spit actually leaves the mouth, so the spit cooldown counts
-	    // from the animation's user trigger; Attack(1) stamps it first when the animation starts.
+	    // from the animation's user trigger; Attack stamps it first when the spit animation starts.
 	    timeAtSpit = Time.time;
         // we need to show the particle emitter for a short amount of time( then destroy it ), we need to use a coroutine!
 	    StartCoroutine(SpitTrigger());
@@ -241,15 +241,15 @@ public class aiState_spitter : aiState_base {
 			// cooling down inside melee range the spitter runs toward the target instead of
 			// spitting, since the spit branch is only reached beyond meleeDistance.
 			if( timeAtMelee <= 0f || Time.time >= (timeAtMelee + meleeCooldown) ) // do melee attack
-				Attack(0);
+				Attack((int)attacks.melee);
 			else // still cooling down, run toward target
 				Run();
 		} // end if ( melee )
 		else if( (xDistance <= spitDistance) && ( timeAtSpit <= 0f || Time.time >= (timeAtSpit + spitCooldown) ) )  // do spit attack
 		{
-			// Attack(1) stamps timeAtSpit, so it is not called again while the spit animation
+			// The spit Attack stamps timeAtSpit, so it is not called again while the spit animation
 			// runs to its user trigger.
-			Attack(1);
+			Attack((int)attacks.spit);
 		} // end if ( spit )
 		else // run toward target
 		{
