@@ -8,8 +8,8 @@ using System.Collections;
 [System.Serializable]
 public class enemySpawner : MonoBehaviour
 {
-	public static System.Int32 numSpawned = new System.Int32();
-	public static System.Int32 numWavesSpawned = new System.Int32();
+	public static int numSpawned = 0;
+	public static int numWavesSpawned = 0;
 	public bool spawning = true;
     public GameObject[] offscreenSpawnerObject;
 	public GameObject[] onscreenSpawnerObject;
