@@ -94,21 +94,21 @@ public class ai_birdState : MonoBehaviour {
 		angle1 = gameObject.transform.localEulerAngles.z;
 	}
 	
-	public void fly(float dir)
+	public void fly(float acceleration)
 	{
 		Vector3 origin = gameObject.transform.position;
 		
         RaycastHit hit;
 		Vector3 rayDirection = new Vector3();
 		
-        if (dir > 0)
+        if (acceleration > 0)
         {
             // Acceleration stops once x velocity passes 10, which caps the drift speed; the facing
             // only updates while still accelerating.
             if (gameObject.rigidbody.velocity.x <= 10)
             {
             	Vector3 vel = gameObject.rigidbody.velocity;
-            	vel.x = gameObject.rigidbody.velocity.x + dir * Time.deltaTime;
+            	vel.x = gameObject.rigidbody.velocity.x + acceleration * Time.deltaTime;
             	gameObject.rigidbody.velocity = vel;
 				((animManager)gameObject.GetComponent(typeof(animManager))).face (directions.right);
 			}
@@ -124,12 +124,12 @@ public class ai_birdState : MonoBehaviour {
 				activeAttack = true;
 			}
         }
-        else if (dir < 0)
+        else if (acceleration < 0)
         {
             if (gameObject.rigidbody.velocity.x >= -10)
             {
             	Vector3 vel = gameObject.rigidbody.velocity;
-            	vel.x = gameObject.rigidbody.velocity.x + dir * Time.deltaTime; 
+            	vel.x = gameObject.rigidbody.velocity.x + acceleration * Time.deltaTime; 
             	gameObject.rigidbody.velocity = vel;
 				((animManager)gameObject.GetComponent(typeof(animManager))).face (directions.left);
 			}
@@ -141,7 +141,7 @@ public class ai_birdState : MonoBehaviour {
 				activeAttack = true;
 			}
         }
-        else if (dir == 0)
+        else if (acceleration == 0)
         {
             // Velocities at or below 0.1 keep being pushed further negative at 2 per second;
             // faster rightward motion is left alone.
