@@ -49,7 +49,7 @@ public class aiState_base : MonoBehaviour {
 			}
 			
 			// if this AI has an ai_controller attached, set state values here
-			if ((ai_controller)gameObject.GetComponent(typeof(ai_controller))) {
+			if (gameObject.GetComponent(typeof(ai_controller))) {
 				// cast target to a basic GameObject
 				if (target != ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).target && ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).target) target = ((ai_controller)gameObject.GetComponent(typeof(ai_controller))).target;
 				// cast distance from controller
@@ -67,7 +67,7 @@ public class aiState_base : MonoBehaviour {
 		if (debugBehavior) print("aiState_base.InitializeProcess()");
 		
 		// set local properties from attached aiState_baseProp component
-		if ((aiState_baseProp)gameObject.GetComponent(typeof(aiState_baseProp))) {
+		if (gameObject.GetComponent(typeof(aiState_baseProp))) {
 			// Props are copied only at initialization; edits to aiState_baseProp take effect after
 			// the next Disable and Enable.
 			debugBehavior = ((aiState_baseProp)gameObject.GetComponent(typeof(aiState_baseProp))).debugBehavior;
@@ -84,7 +84,7 @@ public class aiState_base : MonoBehaviour {
 			defaultAnimationName = "";
 		}
 	
-		if ((animManager)gameObject.GetComponent(typeof(animManager))) ((animManager)gameObject.GetComponent(typeof(animManager))).playAnim(defaultAnimationName);
+		if (gameObject.GetComponent(typeof(animManager))) ((animManager)gameObject.GetComponent(typeof(animManager))).playAnim(defaultAnimationName);
 		// SetDirection always faces while the state initializes, so the animManager is turned to
 		// moveLeft as copied from props.
 		SetDirection(moveLeft);
@@ -109,19 +109,19 @@ public class aiState_base : MonoBehaviour {
 
 	
 	// Activates this state
-	public virtual void  SetActive ( bool  b  ){
+	public virtual void  SetActive ( bool  active  ){
 		// The else branches are unreachable for a bool; only TRUE or FALSE is ever printed.
 		if (debugBehavior) {
-			string srt = "";
+			string activeText = "";
 
-			if (b) srt = "TRUE";
-			else if (!b) srt = "FALSE";
-			else srt = "NULL";
+			if (active) activeText = "TRUE";
+			else if (!active) activeText = "FALSE";
+			else activeText = "NULL";
 
-			print("aiState_base.SetActive():  "+ srt);
+			print("aiState_base.SetActive():  "+ activeText);
 		}
 		
-		if (b != isActive) isActive = b;
+		if (active != isActive) isActive = active;
 	}
 	
 	public virtual void  Enable (){
@@ -145,7 +145,7 @@ public class aiState_base : MonoBehaviour {
 			moveLeft = isLeft;
 			
 			// if this aiState has an animManager attached, set direction Default faces right)
-			if ((animManager)gameObject.GetComponent(typeof(animManager))) {
+			if (gameObject.GetComponent(typeof(animManager))) {
 				if (moveLeft) ((animManager)gameObject.GetComponent(typeof(animManager))).face(animManager.left); else ((animManager)gameObject.GetComponent(typeof(animManager))).face(animManager.right);
 				((animManager)gameObject.GetComponent(typeof(animManager))).CheckFace();
 			}
@@ -173,9 +173,8 @@ public class aiState_base : MonoBehaviour {
 					//reset our character pivot back to face right
 					if (gameObject.transform.localScale.x == 1) {
 						if (debugBehavior) print("aiState_base.ChaseTarget(): moonwalking left");
-						int neg1 = -1;
 						var scale  = gameObject.transform.localScale;
-						scale.x = neg1;
+						scale.x = -1;
 						gameObject.transform.localScale = scale;
 					}	
 				}
@@ -192,10 +191,9 @@ public class aiState_base : MonoBehaviour {
 					//reset our character pivot back to face left
 					if (gameObject.transform.localScale.x == -1) {
 						if (debugBehavior) print("aiState_base.ChaseTarget(): moonwalking right");
-						int pos1 = 1;
-						var scale1 = gameObject.transform.localScale;
-						scale1.x = pos1;
-						gameObject.transform.localScale = scale1;
+						var scale = gameObject.transform.localScale;
+						scale.x = 1;
+						gameObject.transform.localScale = scale;
 					}	
 				}
 				else  {

@@ -8,8 +8,8 @@ using System.Collections;
 [System.Serializable]
 public class enemySpawner : MonoBehaviour
 {
-	public static System.Int32 numSpawned = new System.Int32();
-	public static System.Int32 numWavesSpawned = new System.Int32();
+	public static int numSpawned = 0;
+	public static int numWavesSpawned = 0;
 	public bool spawning = true;
     public GameObject[] offscreenSpawnerObject;
 	public GameObject[] onscreenSpawnerObject;
@@ -206,16 +206,16 @@ public virtual void TrySpawnChance(GameObject[] objectGroup)
                         spawnableEntities[i].name + " with odds of " + spawnableOdd.ToString("f1") +
                         " percent.");
                 // With integer arguments, the result is an integer from 0 to 99.
-                float entityInQuestion = UnityEngine.Random.Range(0, 100);
+                float entityRoll = UnityEngine.Random.Range(0, 100);
                 if (debugBehavior) print(gameObject.name + ".enemySpawner.TrySpawnChance(): rolled " +
-                        entityInQuestion.ToString("f1") + " percent.");
-                if (entityInQuestion <= spawnableOdd)
+                        entityRoll.ToString("f1") + " percent.");
+                if (entityRoll <= spawnableOdd)
                 {
                     if (debugBehavior)
                     {
                         print(gameObject.name + ".enemySpawner.TrySpawnChance(): entity to spawn was found as " +
                                 spawnableEntities[i].name + " with a roll of " +
-                                entityInQuestion.ToString("f1") + " against odds of " +
+                                entityRoll.ToString("f1") + " against odds of " +
                                 spawnableOdd.ToString("f1") + ".");
                         print(gameObject.name + ".enemySpawner.TrySpawnChance(): exiting loop.");
                     }
