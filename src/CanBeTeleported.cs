@@ -3,7 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class CanBeTeleported : MonoBehaviour
 {
-	public CanBeTeleported () {}
 	public bool canBeTeleported;
 	/// <summary>
 	/// Every object starts teleportable regardless of the value set in the inspector.

@@ -36,5 +36,4 @@ public class attachToCamera : MonoBehaviour {
 			transform.position = position;
 		}
 	}
-	public void Main (){}
 }

@@ -10,7 +10,4 @@ public class canShoot : MonoBehaviour {
 	/// </summary>
 	public float fireRate = 3; //frequency in seconds to fire
 	public float muzzleVelocity = 1000; //This is the amount of force applied to a fired bullet - in effect the velocity of the bullet
-
-	// main test
-	public virtual void Main(){}
 }

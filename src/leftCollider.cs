@@ -6,8 +6,6 @@ public class leftCollider : MonoBehaviour
 	public GameObject screenLeft;	// Ref to the screenLeft object
 	
 	
-	public leftCollider(){}
-	
    public virtual void Start()
 	{
 		

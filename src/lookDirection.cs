@@ -18,7 +18,4 @@ public class lookDirection : MonoBehaviour {
 			gameObject.transform.localScale = deathfield; //set manip dir to ctrl     
 		}
 	}
-
-	// main test
-	public virtual void Main(){}
 }

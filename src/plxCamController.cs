@@ -122,8 +122,4 @@ public class plxCamController : MonoBehaviour
             oldPos = vector;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -54,8 +54,4 @@ public class plxChaseCam : MonoBehaviour
             }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -39,8 +39,4 @@ public class plxFollowObject : MonoBehaviour
             target = GameObject.FindWithTag(targetTag);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -144,8 +144,4 @@ public class scaleOnTeleport : MonoBehaviour
             canScale = false;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class smbCamera : MonoBehaviour
 {
-	public smbCamera () {}
 	public GameObject target;
 	public float yOffset=2;								// Vertical Offset between target and camera.
 	public float thresholdY=2;							// Vertical distance between target and camera before the camera moves vertically.

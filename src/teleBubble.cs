@@ -9,8 +9,4 @@ using UnityEngine;
 public class teleBubble : MonoBehaviour
 {
     public float radius = 2f;
-
-    public virtual void Main()
-    {
-    }
 }
