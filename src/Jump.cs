@@ -220,10 +220,9 @@ public class Jump : MonoBehaviour
 					playerSounds.jumpSound.Play();
 					init=false;
 				}
-					float yh=gameObject.rigidbody.velocity.y+jumpForce;
-					Vector3 y=gameObject.rigidbody.velocity;
-					y.y=yh;
-					gameObject.rigidbody.velocity=y;
+					Vector3 velocity=gameObject.rigidbody.velocity;
+					velocity.y=gameObject.rigidbody.velocity.y+jumpForce;
+					gameObject.rigidbody.velocity=velocity;
 			}
 			else
 			{

@@ -1,7 +1,5 @@
 using System;
 
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 
@@ -35,9 +33,9 @@ public class PlayerBelowWorld : MonoBehaviour {
 		if (WorldBottomObj) {
 			WorldBottomY = WorldBottomObj.transform.position.y;
 			if (debugBehavior)
-				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(gameObject.name, ".PlayerBelowWorld.Start(): WorldBottomY is "), WorldBottomY.ToString("f1")));
+				Debug.Log(gameObject.name + ".PlayerBelowWorld.Start(): WorldBottomY is " + WorldBottomY.ToString("f1"));
 		} else
-			Debug.LogWarning(RuntimeServices.op_Addition(gameObject.name, ".PlayerBelowWorld.Start(): WorldBottomObj was not found. Object did not initialize properly. Please ensure configuration of Player and GameController objects."));
+			Debug.LogWarning(gameObject.name + ".PlayerBelowWorld.Start(): WorldBottomObj was not found. Object did not initialize properly. Please ensure configuration of Player and GameController objects.");
 	}
 
 	public virtual void Update() {
@@ -63,12 +61,12 @@ public class PlayerBelowWorld : MonoBehaviour {
                     
             if (offscreenAcc >= offscreenDelay) {
 				if (debugBehavior)
-					Debug.Log(RuntimeServices.op_Addition(gameObject.name, ".PlayerBelowWorld.OnBelowWorld(): OnBelowWorld timed update sequence."));
+					Debug.Log(gameObject.name + ".PlayerBelowWorld.OnBelowWorld(): OnBelowWorld timed update sequence.");
 				// The !sent test repeats the outer guard, so one stay below the world kills the
 				// player only once.
 				if ((gameObject.transform.position.y < WorldBottomY) && (!sent)) {
 					if (debugBehavior)
-						Debug.Log(RuntimeServices.op_Addition(gameObject.name, ".PlayerBelowWorld.OnBelowWorld(): Player is still below the world border. Killing"));
+						Debug.Log(gameObject.name + ".PlayerBelowWorld.OnBelowWorld(): Player is still below the world border. Killing");
 						
 					if (gameController.Get() && gameController.player
 					
@@ -100,7 +98,7 @@ public class PlayerBelowWorld : MonoBehaviour {
 		offscreenAcc = 0;
     	if (sent) {
 				if (debugBehavior)
-					Debug.Log(RuntimeServices.op_Addition(gameObject.name, ".PlayerBelowWorld.OnAboveWorld(): Player is no longer below the world border."));
+					Debug.Log(gameObject.name + ".PlayerBelowWorld.OnAboveWorld(): Player is no longer below the world border.");
 			sent = false;
 	    }
 	}

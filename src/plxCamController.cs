@@ -44,82 +44,66 @@ public class plxCamController : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool)target)
+        if (target)
         {
             // Camera displacement since Start; its change from oldPos is this frame's motion.
-            var vector = target.transform.position - targetOffset;
+            var cameraDisplacement = target.transform.position - targetOffset;
             // Example: camera moved 0.2 this frame with speed 0.5, so the layer moves 0.1.
-            deltaPos = (vector - oldPos) * speed;
+            deltaPos = (cameraDisplacement - oldPos) * speed;
             if (!useMaxOffsetX)
             {
-                var num = gameObject.transform.position.x + deltaPos.x;
-                var vector2 = gameObject.transform.position;
-                float num2;
-                vector2.x = num2 = num;
-                gameObject.transform.position = vector2;
+                var position = gameObject.transform.position;
+                position.x = gameObject.transform.position.x + deltaPos.x;
+                gameObject.transform.position = position;
             }
             else if (!(gameObject.transform.position.x + deltaPos.x < originPos.x + maxOffsetX))
             {
-                var num3 = originPos.x + maxOffsetX;
-                var vector3 = gameObject.transform.position;
-                float num4;
-                vector3.x = num4 = num3;
-                gameObject.transform.position = vector3;
+                var position = gameObject.transform.position;
+                position.x = originPos.x + maxOffsetX;
+                gameObject.transform.position = position;
             }
             else if (!(gameObject.transform.position.x + deltaPos.x > originPos.x - maxOffsetX))
             {
-                var num5 = originPos.x - maxOffsetX;
-                var vector4 = gameObject.transform.position;
-                float num6;
-                vector4.x = num6 = num5;
-                gameObject.transform.position = vector4;
+                var position = gameObject.transform.position;
+                position.x = originPos.x - maxOffsetX;
+                gameObject.transform.position = position;
             }
             else
             {
-                var num7 = gameObject.transform.position.x + deltaPos.x;
-                var vector5 = gameObject.transform.position;
-                float num8;
-                vector5.x = num8 = num7;
-                gameObject.transform.position = vector5;
+                var position = gameObject.transform.position;
+                position.x = gameObject.transform.position.x + deltaPos.x;
+                gameObject.transform.position = position;
             }
 
             // Y is clamped the same way as X, independently of it.
             if (!useMaxOffsetY)
             {
-                var num9 = gameObject.transform.position.y + deltaPos.y;
-                var vector6 = gameObject.transform.position;
-                float num10;
-                vector6.y = num10 = num9;
-                gameObject.transform.position = vector6;
+                var position = gameObject.transform.position;
+                position.y = gameObject.transform.position.y + deltaPos.y;
+                gameObject.transform.position = position;
             }
             else if (!(gameObject.transform.position.y + deltaPos.y < originPos.y + maxOffsetY))
             {
-                var num11 = originPos.y + maxOffsetY;
-                var vector7 = gameObject.transform.position;
-                float num12;
-                vector7.y = num12 = num11;
-                gameObject.transform.position = vector7;
+                var position = gameObject.transform.position;
+                position.y = originPos.y + maxOffsetY;
+                gameObject.transform.position = position;
             }
             else if (!(gameObject.transform.position.y + deltaPos.y > originPos.y - maxOffsetY))
             {
-                var num13 = originPos.y - maxOffsetY;
-                var vector8 = gameObject.transform.position;
-                float num14;
-                vector8.y = num14 = num13;
-                gameObject.transform.position = vector8;
+                var position = gameObject.transform.position;
+                position.y = originPos.y - maxOffsetY;
+                gameObject.transform.position = position;
             }
             else
             {
-                var num15 = gameObject.transform.position.y + deltaPos.y;
-                var vector9 = gameObject.transform.position;
-                float num16;
-                vector9.y = num16 = num15;
-                gameObject.transform.position = vector9;
+                var position = gameObject.transform.position;
+                position.y = gameObject.transform.position.y + deltaPos.y;
+                gameObject.transform.position = position;
             }
 
             // Stored only after both axes are applied, so the next frame measures motion from this
             // frame's camera position.
-            oldPos = vector;
+            oldPos = cameraDisplacement;
         }
     }
 }

@@ -23,34 +23,28 @@ public class plxChaseCam : MonoBehaviour
         // wide.
         tileWidth = gameObject.transform.localScale.x;
         // Example: pos 2 with scale 4 places the tile at x = 8.
-        float num = pos * tileWidth;
-        var vector = gameObject.transform.position;
-        float num2;
-        vector.x = num2 = num;
-        gameObject.transform.position = vector;
+        var position = gameObject.transform.position;
+        position.x = pos * tileWidth;
+        gameObject.transform.position = position;
     }
 
     public virtual void Update()
     {
-        if ((bool)target)
+        if (target)
         {
             // Example: 3 tiles of width 4 give a window of ±6 around the target; a tile at x = -7
             // with the target at 0 jumps to x = 5.
             if (!(gameObject.transform.position.x >= target.transform.position.x - tileWidth * (numTiles * 0.5f)))
             {
-                var num = gameObject.transform.position.x + tileWidth * numTiles;
-                var vector = gameObject.transform.position;
-                float num2;
-                vector.x = num2 = num;
-                gameObject.transform.position = vector;
+                var position = gameObject.transform.position;
+                position.x = gameObject.transform.position.x + tileWidth * numTiles;
+                gameObject.transform.position = position;
             }
             else if (!(gameObject.transform.position.x <= target.transform.position.x + tileWidth * (numTiles * 0.5f)))
             {
-                var num3 = gameObject.transform.position.x - tileWidth * numTiles;
-                var vector2 = gameObject.transform.position;
-                float num4;
-                vector2.x = num4 = num3;
-                gameObject.transform.position = vector2;
+                var position = gameObject.transform.position;
+                position.x = gameObject.transform.position.x - tileWidth * numTiles;
+                gameObject.transform.position = position;
             }
         }
     }

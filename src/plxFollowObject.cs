@@ -21,7 +21,7 @@ public class plxFollowObject : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool)target)
+        if (target)
         {
             // Only runs once per parenting, so gameController is not written every frame.
             if (gameObject.transform.parent != target.transform)

@@ -1,7 +1,5 @@
 using System;
 
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 
@@ -98,7 +96,7 @@ public class revCamera : MonoBehaviour {
 
 	public virtual void Start() {
 		if (debugBehavior)
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): executing"));
+			print(gameObject.name + "revCamera.Start(): executing");
         
         // Windowed mode always assumes 16:9. Only full screen reads the real resolution. For
         // example, 1024x768 gives 1.333, which is STANDARD, and 1920x1080 gives 1.78, which is
@@ -119,7 +117,7 @@ public class revCamera : MonoBehaviour {
 			minY = gameController.Get().BottomRightTarget.transform.position.y;
 			maxX = gameController.Get().BottomRightTarget.transform.position.x;
 		} else {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): WARNING: did not find gamecontroller, using default world boundaries"));
+			print(gameObject.name + "revCamera.Start(): WARNING: did not find gamecontroller, using default world boundaries");
 			minX = 0;
 			maxY = 30;
 			minY = 0;
@@ -127,24 +125,24 @@ public class revCamera : MonoBehaviour {
 		}
 		zoomInput = 0;
 		if (!screenLeftObj) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): WARNING: did not find screen boundary left, using defaults."));
+			print(gameObject.name + "revCamera.Start(): WARNING: did not find screen boundary left, using defaults.");
 			// Edge values are offsets from the camera position, not world positions. The defaults
 			// are half-extents at zoom 100.
 			screenLeft = screenLeftDefault;
 		} else
 			screenLeft = screenLeftObj.transform.position.x - gameObject.transform.position.x;
 		if (!screenRightObj) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): WARNING: did not find screen boundary right, using defaults."));
+			print(gameObject.name + "revCamera.Start(): WARNING: did not find screen boundary right, using defaults.");
 			screenRight = screenRightDefault;
 		} else
 			screenRight = screenRightObj.transform.position.x - gameObject.transform.position.x;
 		if (!screenTopObj) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): WARNING: did not find screen boundary top, using defaults."));
+			print(gameObject.name + "revCamera.Start(): WARNING: did not find screen boundary top, using defaults.");
 			screenTop = screenTopDefault;
 		} else
 			screenTop = screenTopObj.transform.position.y - gameObject.transform.position.y;
 		if (!screenBottomObj) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): WARNING: did not find screen boundary bottom, using defaults."));
+			print(gameObject.name + "revCamera.Start(): WARNING: did not find screen boundary bottom, using defaults.");
 			screenBottom = screenBottomDefault;
 		} else
 			screenBottom = screenBottomObj.transform.position.y - gameObject.transform.position.y;
@@ -166,18 +164,18 @@ public class revCamera : MonoBehaviour {
 	public virtual void FindTarget() {
 		if (!target) {
 			if (debugBehavior)
-				print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): WARNING: target not set, defaulting to player."));
+				print(gameObject.name + "revCamera.Start(): WARNING: target not set, defaulting to player.");
 
 			if (gameController.Get()) {
 				target = gameController.player;
 			} else {
 				if (debugBehavior)
-					print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): WARNING: gamecontroller not found. attempting to Find() player."));
+					print(gameObject.name + "revCamera.Start(): WARNING: gamecontroller not found. attempting to Find() player.");
 
 				target = GameObject.FindWithTag("Player");
 
 				if (!target)
-					print(RuntimeServices.op_Addition(gameObject.name, "revCamera.Start(): ERROR: could not find player. the camera does not have a target"));
+					print(gameObject.name + "revCamera.Start(): ERROR: could not find player. the camera does not have a target");
 			}
 		}
 	}
@@ -218,59 +216,51 @@ public class revCamera : MonoBehaviour {
 				// Each marker is moved to camera position plus default offset divided by zoom. The
 				// cached offset is then read back from it. For example, zoom 50 in STANDARD puts
 				// the left edge 27 units left of the camera.
-				var pos2 = gameObject.transform.position.y + (screenBottomDefault/newZoom);
 				var pos = screenBottomObj.transform.position;
-				pos.y = pos2;
+				pos.y = gameObject.transform.position.y + (screenBottomDefault/newZoom);
 				screenBottomObj.transform.position = pos;
 				screenBottom = screenBottomObj.transform.position.y - gameObject.transform.position.y;
 			}
 			if (screenTopObj) {
-				var pos2 = gameObject.transform.position.y + (screenTopDefault/newZoom);
 				var pos = screenTopObj.transform.position;
-				pos.y = pos2;
+				pos.y = gameObject.transform.position.y + (screenTopDefault/newZoom);
 				screenTopObj.transform.position = pos;
 				screenTop = screenTopObj.transform.position.y - gameObject.transform.position.y;
 			}
 			if (screenRightObj) {
-				var pos2 = gameObject.transform.position.x + (screenRightDefault/newZoom);
 				var pos = screenRightObj.transform.position;
-				pos.x = pos2;
+				pos.x = gameObject.transform.position.x + (screenRightDefault/newZoom);
 				screenRightObj.transform.position = pos;
 				screenRight = screenRightObj.transform.position.x - gameObject.transform.position.x;
 			}
 			if (screenLeftObj) {
-				var pos2 = gameObject.transform.position.x + (screenLeftDefault/newZoom);
 				var pos = screenLeftObj.transform.position;
-				pos.x = pos2;
+				pos.x = gameObject.transform.position.x + (screenLeftDefault/newZoom);
 				screenLeftObj.transform.position = pos;
 				screenLeft = screenLeftObj.transform.position.x - gameObject.transform.position.x;
 			}
 		} else if (mode == ARMODE.WIDESCREEN) {
 			if (screenBottomObj) {
-				var pos2 = gameObject.transform.position.y + (screenBottomDefaultWS/newZoom);
 				var pos = screenBottomObj.transform.position;
-				pos.y = pos2;
+				pos.y = gameObject.transform.position.y + (screenBottomDefaultWS/newZoom);
 				screenBottomObj.transform.position = pos;
 				screenBottom = screenBottomObj.transform.position.y - gameObject.transform.position.y;
 			}
 			if (screenTopObj) {
-				var pos2 = gameObject.transform.position.y + (screenTopDefaultWS/newZoom);
 				var pos = screenTopObj.transform.position;
-				pos.y = pos2;
+				pos.y = gameObject.transform.position.y + (screenTopDefaultWS/newZoom);
 				screenTopObj.transform.position = pos;
 				screenTop = screenTopObj.transform.position.y - gameObject.transform.position.y;
 			}
 			if (screenRightObj) {
-				var pos2 = gameObject.transform.position.x + (screenRightDefaultWS/newZoom);
 				var pos = screenRightObj.transform.position;
-				pos.x = pos2;
+				pos.x = gameObject.transform.position.x + (screenRightDefaultWS/newZoom);
 				screenRightObj.transform.position = pos;
 				screenRight = screenRightObj.transform.position.x - gameObject.transform.position.x;
 			}
 			if (screenLeftObj) {
-				var pos2 = gameObject.transform.position.x + (screenLeftDefaultWS/newZoom);
 				var pos = screenLeftObj.transform.position;
-				pos.x = pos2;
+				pos.x = gameObject.transform.position.x + (screenLeftDefaultWS/newZoom);
 				screenLeftObj.transform.position = pos;
 				screenLeft = screenLeftObj.transform.position.x - gameObject.transform.position.x;
 			}
@@ -347,16 +337,16 @@ public class revCamera : MonoBehaviour {
 		if (followingScout)
 			return;
 		if (debugBehavior)
-			print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(gameObject.name, "revCamera.EnableFollowScout(): executing with "), obj.name), " as param."));
+			print(gameObject.name + "revCamera.EnableFollowScout(): executing with " + obj.name + " as param.");
 		followingScout = true;
 		if (canRatchet && isRatcheting)
 			isRatcheting = false;
 		if (scoutTarget != obj)
 			scoutTarget = obj;
 		if (!target) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.EnableFollowScout():  WARNING: target not found."));
-		} else if (!(TBWCharacterInput)(target.GetComponent(typeof(TBWCharacterInput )))) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.EnableFollowScout():  WARNING: target does not have a TBWCharacterInput script attached. Input can not be halted."));
+			print(gameObject.name + "revCamera.EnableFollowScout():  WARNING: target not found.");
+		} else if (!target.GetComponent(typeof(TBWCharacterInput))) {
+			print(gameObject.name + "revCamera.EnableFollowScout():  WARNING: target does not have a TBWCharacterInput script attached. Input can not be halted.");
 		} else {
 			((TBWCharacterInput)target.GetComponent(typeof(TBWCharacterInput))).PauseInput();
 		}
@@ -366,12 +356,12 @@ public class revCamera : MonoBehaviour {
 		if (!followingScout)
 			return;
 		if (debugBehavior)
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.DisableFollowScout(): executing"));
+			print(gameObject.name + "revCamera.DisableFollowScout(): executing");
 		followingScout = false;
 		if (!target) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.DisableFollowScout():  WARNING: target not found."));
-		} else if (!(TBWCharacterInput)(target.GetComponent(typeof(TBWCharacterInput )))) {
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.DisableFollowScout():  WARNING: target does not have a TBWCharacterInput script attached. Input can not be resumed."));
+			print(gameObject.name + "revCamera.DisableFollowScout():  WARNING: target not found.");
+		} else if (!target.GetComponent(typeof(TBWCharacterInput))) {
+			print(gameObject.name + "revCamera.DisableFollowScout():  WARNING: target does not have a TBWCharacterInput script attached. Input can not be resumed.");
 		} else {
 			((TBWCharacterInput)target.GetComponent(typeof(TBWCharacterInput))).ResumeInput();
 		}
@@ -401,9 +391,8 @@ public class revCamera : MonoBehaviour {
 		// Gaps below minDistX (default 10) snap straight to the target. Only larger gaps use the
 		// speed bands.
 		if (dx < minDistX) {
-			var x = desiredPos.x;
 			var pos = gameObject.transform.position;
-			pos.x = x;
+			pos.x = desiredPos.x;
 			gameObject.transform.position = pos;
 		} else {
 			// The speed bands are distance bands: under 8 uses half speed, 8 to 16 uses full
@@ -420,15 +409,13 @@ public class revCamera : MonoBehaviour {
 			}
 			// Lerp clamps t to 0..1, so with speedx at 100 any speed band reaches desiredPos in a
 			// single frame.
-			var x = Mathf.Lerp(gameObject.transform.position.x, desiredPos.x, speedX);
 			var pos = gameObject.transform.position;
-			pos.x = x;
+			pos.x = Mathf.Lerp(gameObject.transform.position.x, desiredPos.x, speedX);
 			gameObject.transform.position = pos;
 		}
 		if (dy < minDistY) {
-			var y = desiredPos.y;
 			var pos = gameObject.transform.position;
-			pos.y = y;
+			pos.y = desiredPos.y;
 			gameObject.transform.position = pos;
 		} else {
 			if (dy >= 0 && 8 > dy) {
@@ -442,9 +429,8 @@ public class revCamera : MonoBehaviour {
 			}
 			// SmoothDamp keeps its velocity in vel.x across frames. Its smoothTime is the inverse
 			// of speedY, so a bigger band value moves faster here, as on x.
-			var y = Mathf.SmoothDamp(gameObject.transform.position.y, desiredPos.y, ref vel.x, 1.0f / speedY);
 			var pos = gameObject.transform.position;
-			pos.y = y;
+			pos.y = Mathf.SmoothDamp(gameObject.transform.position.y, desiredPos.y, ref vel.x, 1.0f / speedY);
 			gameObject.transform.position = pos;
 		}
 		if (useHints) {
@@ -455,8 +441,8 @@ public class revCamera : MonoBehaviour {
 
 	public virtual void FollowScout() {
         if (!scoutTarget) {
-            print(RuntimeServices.op_Addition(gameObject.name,
-                "revCamera.FollowScout(): ERROR: Scout not found."));
+            print(gameObject.name +
+                "revCamera.FollowScout(): ERROR: Scout not found.");
             DisableFollowScout();
         } else {
             FollowScoutX();
@@ -517,7 +503,7 @@ public class revCamera : MonoBehaviour {
 	public virtual void ResumeOnPlayer() {
 		isRatcheting = true;
 		if (!target)
-			print(RuntimeServices.op_Addition(gameObject.name, "revCamera.DisableFollowScout():  WARNING: target not found."));
+			print(gameObject.name + "revCamera.DisableFollowScout():  WARNING: target not found.");
 	}
 	public virtual void FollowPlayerX() {
 		if (!canRatchet) {
@@ -573,28 +559,28 @@ public class revCamera : MonoBehaviour {
 		if (screenBottomObj) {
 			if (obj.transform.position.y < screenBottomObj.transform.position.y) {
 				if (debugBehavior)
-					Debug.Log(RuntimeServices.op_Addition(obj.name, ".hideOffCamera.IsOnscreen(): object is off bottom of screen"));
+					Debug.Log(obj.name + ".hideOffCamera.IsOnscreen(): object is off bottom of screen");
 				return false;
 			}
 		}
 		if (screenLeftObj) {
 			if (obj.transform.position.x < screenLeftObj.transform.position.x) {
 				if (debugBehavior)
-					Debug.Log(RuntimeServices.op_Addition(obj.name, ".hideOffCamera.IsOnscreen(): object is off left of screen"));
+					Debug.Log(obj.name + ".hideOffCamera.IsOnscreen(): object is off left of screen");
 				return false;
 			}
 		}
 		if (screenRightObj) {
 			if (obj.transform.position.x > screenRightObj.transform.position.x) {
 				if (debugBehavior)
-					Debug.Log(RuntimeServices.op_Addition(obj.name, ".hideOffCamera.IsOnscreen(): object is off right of screen"));
+					Debug.Log(obj.name + ".hideOffCamera.IsOnscreen(): object is off right of screen");
 				return false;
 			}
 		}
 		if (screenTopObj) {
 			if (obj.transform.position.y > screenTopObj.transform.position.y) {
 				if (debugBehavior)
-					Debug.Log(RuntimeServices.op_Addition(obj.name, ".hideOffCamera.IsOnscreen(): object is off top of screen"));
+					Debug.Log(obj.name + ".hideOffCamera.IsOnscreen(): object is off top of screen");
 				return false;
 			}
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -31,26 +30,22 @@ public class scaleOnTeleport : MonoBehaviour
             scaled = false;
             if (gameObject.transform.localScale.x != targetScale.x)
             {
-                var num = gMath.Distance1D(gameObject.transform.localScale.x, targetScale.x);
+                var distance = gMath.Distance1D(gameObject.transform.localScale.x, targetScale.x);
                 // Lerp alone only approaches the target, so within 0.1 the axis is snapped exactly
                 // to end the scaling.
-                if (!(num < 0.1f))
+                if (!(distance < 0.1f))
                 {
                     // The step is frame-rate dependent: each frame covers deltaTime * scaleSpeed
                     // of the remaining gap.
-                    var num2 = Mathf.Lerp(gameObject.transform.localScale.x, targetScale.x, Time.deltaTime * scaleSpeed);
-                    var vector = gameObject.transform.localScale;
-                    float num3;
-                    vector.x = num3 = num2;
-                    gameObject.transform.localScale = vector;
+                    var scale = gameObject.transform.localScale;
+                    scale.x = Mathf.Lerp(gameObject.transform.localScale.x, targetScale.x, Time.deltaTime * scaleSpeed);
+                    gameObject.transform.localScale = scale;
                 }
                 else
                 {
-                    float x;
-                    var vector2 = gameObject.transform.localScale;
-                    float num4;
-                    vector2.x = num4 = x = targetScale.x;
-                    gameObject.transform.localScale = vector2;
+                    var scale = gameObject.transform.localScale;
+                    scale.x = targetScale.x;
+                    gameObject.transform.localScale = scale;
                 }
 
                 if (!scaled) scaled = true;
@@ -58,22 +53,18 @@ public class scaleOnTeleport : MonoBehaviour
 
             if (gameObject.transform.localScale.y != targetScale.y)
             {
-                var num5 = gMath.Distance1D(gameObject.transform.localScale.y, targetScale.y);
-                if (!(num5 < 0.1f))
+                var distance = gMath.Distance1D(gameObject.transform.localScale.y, targetScale.y);
+                if (!(distance < 0.1f))
                 {
-                    var num6 = Mathf.Lerp(gameObject.transform.localScale.y, targetScale.y, Time.deltaTime * scaleSpeed);
-                    var vector3 = gameObject.transform.localScale;
-                    float num7;
-                    vector3.y = num7 = num6;
-                    gameObject.transform.localScale = vector3;
+                    var scale = gameObject.transform.localScale;
+                    scale.y = Mathf.Lerp(gameObject.transform.localScale.y, targetScale.y, Time.deltaTime * scaleSpeed);
+                    gameObject.transform.localScale = scale;
                 }
                 else
                 {
-                    float y;
-                    var vector4 = gameObject.transform.localScale;
-                    float num8;
-                    vector4.y = num8 = y = targetScale.y;
-                    gameObject.transform.localScale = vector4;
+                    var scale = gameObject.transform.localScale;
+                    scale.y = targetScale.y;
+                    gameObject.transform.localScale = scale;
                 }
 
                 if (!scaled) scaled = true;
@@ -81,23 +72,19 @@ public class scaleOnTeleport : MonoBehaviour
 
             if (gameObject.transform.localScale.z != targetScale.z)
             {
-                var num9 = gMath.Distance1D(gameObject.transform.localScale.z, targetScale.z);
-                if (!(num9 < 0.1f))
+                var distance = gMath.Distance1D(gameObject.transform.localScale.z, targetScale.z);
+                if (!(distance < 0.1f))
                 {
-                    var num10 = Mathf.Lerp(gameObject.transform.localScale.z, targetScale.z,
+                    var scale = gameObject.transform.localScale;
+                    scale.z = Mathf.Lerp(gameObject.transform.localScale.z, targetScale.z,
                         Time.deltaTime * scaleSpeed);
-                    var vector5 = gameObject.transform.localScale;
-                    float num11;
-                    vector5.z = num11 = num10;
-                    gameObject.transform.localScale = vector5;
+                    gameObject.transform.localScale = scale;
                 }
                 else
                 {
-                    float z;
-                    var vector6 = gameObject.transform.localScale;
-                    float num12;
-                    vector6.z = num12 = z = targetScale.z;
-                    gameObject.transform.localScale = vector6;
+                    var scale = gameObject.transform.localScale;
+                    scale.z = targetScale.z;
+                    gameObject.transform.localScale = scale;
                 }
 
                 if (!scaled) scaled = true;
@@ -109,8 +96,8 @@ public class scaleOnTeleport : MonoBehaviour
             {
                 scaling = false;
                 canScale = true;
-                CanBeTeleported component;
-                if ((bool)(component = (CanBeTeleported)gameObject.GetComponent(typeof(CanBeTeleported))))
+                CanBeTeleported component = (CanBeTeleported)gameObject.GetComponent(typeof(CanBeTeleported));
+                if (component)
                     component.SetCanBeTeleported(true);
             }
             else
@@ -124,8 +111,8 @@ public class scaleOnTeleport : MonoBehaviour
     {
         // Zero or negative speeds are rejected and logged, leaving the previous speed in place.
         if (!(0 < speed))
-            print(RuntimeServices.op_Addition(gameObject.name,
-                "scaleOnTeleport.SetScaleSpeed(): ERROR: attempted to set a negative or zero speed"));
+            print(gameObject.name +
+                "scaleOnTeleport.SetScaleSpeed(): ERROR: attempted to set a negative or zero speed");
         else if (scaleSpeed != speed) scaleSpeed = speed;
     }
 

@@ -37,27 +37,24 @@ public class smbCamera : MonoBehaviour
 		}
 		if(target!=null)
 		{
-			float yh=target.transform.position.y+yOffset;
-			Vector3 y=transform.position;
-			y.y=yh;
-			transform.position=y;
+			Vector3 yPosition=transform.position;
+			yPosition.y=target.transform.position.y+yOffset;
+			transform.position=yPosition;
 			// With ratchetCam the camera snaps forward to the target only when the target is to
 			// its right, so it never starts behind the player.
 			if(ratchetCam)
 			{	if(target.transform.position.x>transform.position.x)
 				{
-					float xh=target.transform.position.x;
-					Vector3 x=transform.position;
-					x.x=xh;
-					transform.position=x;
+					Vector3 xPosition=transform.position;
+					xPosition.x=target.transform.position.x;
+					transform.position=xPosition;
 				}
 			}
 			else
 			{
-				float xh=target.transform.position.x;
-				Vector3 x=transform.position;
-				x.x=xh;
-				transform.position=x;
+				Vector3 xPosition=transform.position;
+				xPosition.x=target.transform.position.x;
+				transform.position=xPosition;
 			}
 		}
 	}
@@ -80,28 +77,25 @@ public class smbCamera : MonoBehaviour
 					if(ratchetCam)
 					{	if(target.transform.position.x>transform.position.x)
 						{
-							float xh=target.transform.position.x;
-							Vector3 x=transform.position;
-							x.x=xh;
-							transform.position=x;
+							Vector3 position=transform.position;
+							position.x=target.transform.position.x;
+							transform.position=position;
 						}
 					}
 					else
 					{
-						float xh=target.transform.position.x;
-						Vector3 x=transform.position;
-						x.x=xh;
-						transform.position=x;
+						Vector3 position=transform.position;
+						position.x=target.transform.position.x;
+						transform.position=position;
 					}
 
 					// While the left collider is inactive the camera eases toward the player at 2%
 					// of the gap per frame, e.g. a 10-unit gap closes by 0.2.
 					if(!colliderLeft.activeSelf)
 					{
-						float xh=Mathf.Lerp(transform.position.x,target.transform.position.x,.02f);
-						Vector3 x=transform.position;
-						x.x=xh;
-						transform.position=x;
+						Vector3 position=transform.position;
+						position.x=Mathf.Lerp(transform.position.x,target.transform.position.x,.02f);
+						transform.position=position;
 					}
 
 					//Ratchet stuff
@@ -126,24 +120,21 @@ public class smbCamera : MonoBehaviour
 					// elsewhere 0.5.
 					if(moveY)
 					if(target.transform.position.y+yOffset>=maxY)
-					{	float yh=Mathf.SmoothDamp(transform.position.y,maxY,ref vel.x,1);
-						Vector3 y=transform.position;
-						y.y=yh;
-						transform.position=y;
+					{	Vector3 position=transform.position;
+						position.y=Mathf.SmoothDamp(transform.position.y,maxY,ref vel.x,1);
+						transform.position=position;
 					}
 					else if(target.transform.position.y+yOffset<=minY+yOffset)
-					{	float yh=Mathf.SmoothDamp(transform.position.y,minY+yOffset,ref vel.x,1);
-						Vector3 y=transform.position;
-						y.y=yh;
-						transform.position=y;
+					{	Vector3 position=transform.position;
+						position.y=Mathf.SmoothDamp(transform.position.y,minY+yOffset,ref vel.x,1);
+						transform.position=position;
 					}
 					else
 					{
 						float dist=gMath.GetOptAbs(target.transform.position.y+yOffset)-gMath.GetOptAbs(transform.position.y);
-						float yh=Mathf.SmoothDamp(transform.position.y,target.transform.position.y+yOffset,ref vel.x,.5f);
-						Vector3 y=transform.position;
-						y.y=yh;
-						transform.position=y;
+						Vector3 position=transform.position;
+						position.y=Mathf.SmoothDamp(transform.position.y,target.transform.position.y+yOffset,ref vel.x,.5f);
+						transform.position=position;
 					}
 				}
 			}
@@ -196,27 +187,24 @@ public class smbCamera : MonoBehaviour
 			if(ratchetCam)
 			{	if(currTarget.transform.position.x>transform.position.x)
 				{
-					float xh=Mathf.Lerp(transform.position.x,currTarget.transform.position.x,scoutCamMult);
-					Vector3 x=transform.position;
-					x.x=xh;
-					transform.position=x;
+					Vector3 position=transform.position;
+					position.x=Mathf.Lerp(transform.position.x,currTarget.transform.position.x,scoutCamMult);
+					transform.position=position;
 				}
 			}
 			else
 			{
-				float xh=Mathf.Lerp(transform.position.x,currTarget.transform.position.x,scoutCamMult);
-				Vector3 x=transform.position;
-				x.x=xh;
-				transform.position=x;
+				Vector3 position=transform.position;
+				position.x=Mathf.Lerp(transform.position.x,currTarget.transform.position.x,scoutCamMult);
+				transform.position=position;
 			}
 
 			//Do not move below height of the bottomsection or else get strange problem
 			if(currTarget.transform.position.y-20 > gameController.Get().BottomRightTarget.transform.position.y)
 			{
-				float yh=Mathf.Lerp(transform.position.y,currTarget.transform.position.y,scoutCamMult);
-				Vector3 y=transform.position;
-				y.y=yh;
-				transform.position=y;
+				Vector3 position=transform.position;
+				position.y=Mathf.Lerp(transform.position.y,currTarget.transform.position.y,scoutCamMult);
+				transform.position=position;
 			}
 		}
 	}
