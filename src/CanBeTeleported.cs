@@ -25,8 +25,7 @@ public class CanBeTeleported : MonoBehaviour
 	
 	public virtual void EnableCanBeTeleported ()
 	{
-		bool b=true;
-		if(canBeTeleported!=b)
+		if(!canBeTeleported)
 			canBeTeleported=true;
 	}
 	

@@ -121,8 +121,7 @@ public class Jump : MonoBehaviour
 	
 	public void FixedUpdate ()
 	{
-		bool temp=true;
-		if(temp==input)
+		if(input)
 		{
 			// Holding fully down with jump sets jumpDown instead of starting a jump; jumpDown is
 			// never cleared here.
@@ -142,7 +141,7 @@ public class Jump : MonoBehaviour
 			StopJump();
    		}
 		
-		if(Input.GetAxis("Vertical")==-1 && temp==input)
+		if(Input.GetAxis("Vertical")==-1 && input)
 			jumpDown=true;
 		
 	}

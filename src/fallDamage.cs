@@ -34,10 +34,9 @@ public class fallDamage : MonoBehaviour
     public virtual void Update()
 {
 	// storeBool true means the character is grounded and the next fall start is still unrecorded.
-	bool TRUE = true;
 	
 	
-	if ( ((onGround) gameObject.GetComponent(typeof(onGround))).hi == TRUE)
+	if ( ((onGround) gameObject.GetComponent(typeof(onGround))).hi)
 	{
 		if (storeBool == false)
 		{
@@ -89,7 +88,7 @@ public class fallDamage : MonoBehaviour
 
 	} else	
 
-		if ( storeBool == TRUE || fallDamage.teleUp == TRUE)
+		if ( storeBool || fallDamage.teleUp)
 		{
 			storeBool = false;
 			fallDamage.teleUp = false;

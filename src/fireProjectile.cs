@@ -446,8 +446,6 @@ public class fireProjectile : MonoBehaviour {
     //function that launches the projectile
     public virtual void fire()
     {
-        bool z = true;
-
         if (!FirePosition)
         {
             if (((animManager)gameObject.GetComponent(typeof(animManager))).skeleton.GetBoneTransform(FirePositionName))
@@ -462,12 +460,12 @@ public class fireProjectile : MonoBehaviour {
             // the facing cone and the spread.
             if (firemodes.robot == firemode)
             {
-                if (gameController.hasRobot == z)
+                if (gameController.hasRobot)
                 {
                     deployRobot();
                     return;
                 }
-            } else if (firemodes.scout == firemode && gameController.hasScout == z)
+            } else if (firemodes.scout == firemode && gameController.hasScout)
             {
 				if(!scoutCooldownActive)
                 	deployScout();
@@ -526,16 +524,16 @@ public class fireProjectile : MonoBehaviour {
                         // Each pass of the loop starts its own teleporter coroutine. Only the
                         // first one creates an object, because every later one sees teleSpawn
                         // already set.
-                        if (gameController.hasTeleporter == z) StartCoroutine(fireTele());
+                        if (gameController.hasTeleporter) StartCoroutine(fireTele());
                     }
                     else if (firemodes.robot == firemode)
                     {
-                        if (gameController.hasRobot == z)
+                        if (gameController.hasRobot)
                             deployRobot();
                     }
                     else if (firemodes.laser == firemode)
                     {
-                        if (gameController.hasLaser == z) fireLaser();
+                        if (gameController.hasLaser) fireLaser();
                     }
                     else break;
                 }
@@ -594,8 +592,6 @@ public class fireProjectile : MonoBehaviour {
         if (debugBehavior)
             print("Firing projectile: " + teleProjectile.name);
 
-        Ray mousePosition = new Ray();
-
         if (!teleSpawn)
         {
             if (FirePosition)
@@ -605,9 +601,7 @@ public class fireProjectile : MonoBehaviour {
 
                 teleSpawn = ((GameObject)Instantiate(teleProjectile, new Vector3(FirePosition.transform.position.x, FirePosition.transform.position.y, FirePosition.transform.position.z), Quaternion.identity));
 
-                float temp;
-                temp = angle;
-                teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, temp);
+                teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, angle);
 
                 // This loop keeps the teleporter on the fire position and turned toward the cursor
                 // every 0.1 seconds. It ends only when the goal is hit. After the teleporter is
@@ -626,8 +620,7 @@ public class fireProjectile : MonoBehaviour {
                             teleSpawn.transform.position = FirePosition.transform.position;
 
                         angle = gMath.GetAngle2D(FirePosition.transform.position, mouseMovement.Get().GetPos3D());
-                        temp = angle;
-                        teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, temp);
+                        teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, angle);
                     }
 
                     yield return new WaitForSeconds(0.1f);
@@ -641,9 +634,7 @@ public class fireProjectile : MonoBehaviour {
 
                 teleSpawn = ((GameObject)Instantiate(teleProjectile, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity));
 
-                float temp;
-                temp = angle;
-                teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, temp);
+                teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, angle);
 
                 while (true)
                 {
@@ -659,8 +650,7 @@ public class fireProjectile : MonoBehaviour {
                             teleSpawn.transform.position = transform.position;
 
                         angle = gMath.GetAngle2D(transform.position, mouseMovement.Get().GetPos3D());
-                        temp = angle;
-                        teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, temp);
+                        teleSpawn.transform.localEulerAngles = new Vector3(teleSpawn.transform.localEulerAngles.x, teleSpawn.transform.localEulerAngles.y, angle);
                     }
 
                     yield return new WaitForSeconds(0.1f);

@@ -316,8 +316,6 @@ public class healthManager : MonoBehaviour {
 	
 	//used for special NPC's that are non-aggro until damaged
 	public virtual void Knockback(float force) {
-		bool hack = true;//used for hack below
-
 		int outDir;
 		if(!invulnerableToKnockback) {
 			if(debugBehavior)
@@ -349,7 +347,7 @@ public class healthManager : MonoBehaviour {
 			{
 				outDir = 1;
 				// A GetDirB result of true gives the rightward push, false the leftward one.
-				if(hack == ((animManager)gameObject.GetComponent(typeof(animManager))).GetDirB())//<---hack
+				if(((animManager)gameObject.GetComponent(typeof(animManager))).GetDirB())
 					outDir = -1;
 			
 				//knockback right

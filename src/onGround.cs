@@ -51,7 +51,6 @@ public class onGround : MonoBehaviour
 			
 			
 			RaycastHit hit;
-			hit = default(RaycastHit);
 			
 	
 			Vector3 position = transform.position;

@@ -52,12 +52,11 @@ public class onLadder : MonoBehaviour{
 	}
 
 	public void FixedUpdate(){
-		bool temp = true;
 		if (hj)
 		{
 			// Gravity is only written when it actually changes, which keeps the debug log to one
 			// line per transition.
-			if( temp == gameObject.rigidbody.useGravity )
+			if( gameObject.rigidbody.useGravity )
 			{
 				if( debugBehavior )	print( "onLadder.FixedUpdate(): Disabled Gravity" );
 				gameObject.rigidbody.useGravity = false;

@@ -80,8 +80,6 @@ public Run()
 	
 	public virtual void Update()
 {
-	bool TRUE = true;
-	
 	PlayFootsteps();
 
 	
@@ -95,7 +93,7 @@ public Run()
 		
 			if (angle > 40){
 		
-		if (slope == TRUE){
+		if (slope){
 			var sAnim = slopeAnim;
 			if(gameObject.GetComponent(typeof(fireProjectile)))
 			{
@@ -121,7 +119,7 @@ public Run()
 			angleF = Vector3.Angle(hitDownF.normal, Vector3.up);
 			
 			if (angleF  > 15){
-				slope = TRUE;
+				slope = true;
 			} else {
 				slope = false;
 			}
@@ -134,7 +132,7 @@ public Run()
 		angleB = Vector3.Angle(hitDownB.normal, Vector3.up);
 			
 			if (angleB  > 15){
-				slope = TRUE;
+				slope = true;
 			} else {
 				slope = false;
 			}
@@ -231,17 +229,14 @@ public Run()
 
 	public virtual void run(float dir)
 	{
-		RaycastHit hit2;
-		hit2 = default(RaycastHit);
+		RaycastHit slantHit;
 		RaycastHit hit;
-		hit = default(RaycastHit);
 		
 		// With dir at zero, dir / Mathf.Abs(dir) is NaN, so the sideways ray gets a NaN direction
 		// whenever there is no input.
 		bool hitTerrain = Physics.Raycast(rigidbody.transform.position, dir / Mathf.Abs(dir) * transform.right, out hit, 2);
-		bool hitSlant = Physics.Raycast(transform.position + new Vector3(0, 0, 0), -Vector3.up, out hit2, 3);
-		Quaternion quaternion;
-		quaternion = default(Quaternion);
+		bool hitSlant = Physics.Raycast(transform.position + new Vector3(0, 0, 0), -Vector3.up, out slantHit, 3);
+		Quaternion surfaceRotation;
 		
 		if (debugBehavior){
 			Debug.DrawRay(transform.position + new Vector3(0,0,0), transform.right, Color.green);
@@ -256,10 +251,10 @@ public Run()
 			// tilt the character.
 			if (hitTerrain && !(Mathf.Abs(dot) >= 1))
 			{
-				quaternion = Quaternion.FromToRotation(-Vector3.up, -hit.normal);
+				surfaceRotation = Quaternion.FromToRotation(-Vector3.up, -hit.normal);
 				// Only the z component of the slerped quaternion is copied, so x, y and w keep
 				// their old values and the result need not be unit length.
-				float targetZ = Quaternion.Slerp(transform.rotation, quaternion, 5 * Time.deltaTime).z;
+				float targetZ = Quaternion.Slerp(transform.rotation, surfaceRotation, 5 * Time.deltaTime).z;
 				Quaternion rotation = transform.rotation;
 				rotation.z = targetZ;
 				transform.rotation = rotation;
@@ -267,8 +262,8 @@ public Run()
 			}
 			else if (hitSlant)
 			{
-				quaternion = Quaternion.FromToRotation(-Vector3.up, -hit2.normal);
-				float targetZ = Quaternion.Slerp(transform.rotation, quaternion, 5 * Time.deltaTime).z;
+				surfaceRotation = Quaternion.FromToRotation(-Vector3.up, -slantHit.normal);
+				float targetZ = Quaternion.Slerp(transform.rotation, surfaceRotation, 5 * Time.deltaTime).z;
 				Quaternion rotation = transform.rotation;
 				rotation.z = targetZ;
 				transform.rotation = rotation;
@@ -278,8 +273,8 @@ public Run()
 			{
 				// Aiming at a zero vector is meant to level the character once no surface lies
 				// below.
-				quaternion = Quaternion.FromToRotation(-Vector3.up, Vector3.zero);
-				float targetZ = Quaternion.Slerp(transform.rotation, quaternion, 5 * Time.deltaTime).z;
+				surfaceRotation = Quaternion.FromToRotation(-Vector3.up, Vector3.zero);
+				float targetZ = Quaternion.Slerp(transform.rotation, surfaceRotation, 5 * Time.deltaTime).z;
 				Quaternion rotation = transform.rotation;
 				rotation.z = targetZ;
 				transform.rotation = rotation;
@@ -357,16 +352,16 @@ public Run()
 		{
             if (hitSlant)
             {
-                quaternion = Quaternion.FromToRotation(-Vector3.up, -hit2.normal);
-                float targetZ = Quaternion.Slerp(transform.rotation, quaternion, 5 * Time.deltaTime).z;
+                surfaceRotation = Quaternion.FromToRotation(-Vector3.up, -slantHit.normal);
+                float targetZ = Quaternion.Slerp(transform.rotation, surfaceRotation, 5 * Time.deltaTime).z;
                 Quaternion rotation = transform.rotation;
                 rotation.z = targetZ;
                 transform.rotation = rotation;
             }
             else
             {
-                quaternion = Quaternion.FromToRotation(-Vector3.up, Vector3.zero);
-                float targetZ = Quaternion.Slerp(transform.rotation, quaternion, 5 * Time.deltaTime).z;
+                surfaceRotation = Quaternion.FromToRotation(-Vector3.up, Vector3.zero);
+                float targetZ = Quaternion.Slerp(transform.rotation, surfaceRotation, 5 * Time.deltaTime).z;
                 Quaternion rotation = transform.rotation;
                 rotation.z = targetZ;
                 transform.rotation = rotation;
