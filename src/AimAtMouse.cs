@@ -124,12 +124,12 @@ public class AimAtMouse : MonoBehaviour
                 // Rotate the joint by the first angle.
                 float newAngle = (180 - angle1) + offset1;
                 Vector3 localAngles = rotatorJoint1.localEulerAngles;
-                rotatorJoint1.localEulerAngles = localAngles = new Vector3(localAngles.x, localAngles.y, newAngle);
+                rotatorJoint1.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newAngle);
 
                 // Rotate the joint by the second angle.
                 float newAngle2 = (180 - angle2) + offset2;
                 Vector3 localAngles2 = rotatorJoint2.localEulerAngles;
-                rotatorJoint2.localEulerAngles = localAngles2 = new Vector3(localAngles2.x, localAngles2.y, newAngle2);
+                rotatorJoint2.localEulerAngles = new Vector3(localAngles2.x, localAngles2.y, newAngle2);
                 
             }
 
@@ -159,12 +159,12 @@ public class AimAtMouse : MonoBehaviour
                 // Rotate the joint by the first angle.
                 float newAngle = angle1 + offset1;
                 Vector3 localAngles = rotatorJoint1.localEulerAngles;
-                rotatorJoint1.localEulerAngles = localAngles = new Vector3(localAngles.x, localAngles.y, newAngle);
+                rotatorJoint1.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newAngle);
 
                 // Rotate the joint by the second angle.
                 float newAngle2 = angle2 + offset2;
                 Vector3 localAngles2 = rotatorJoint2.localEulerAngles;
-                rotatorJoint2.localEulerAngles = localAngles2 = new Vector3(localAngles2.x, localAngles2.y, newAngle2);
+                rotatorJoint2.localEulerAngles = new Vector3(localAngles2.x, localAngles2.y, newAngle2);
                 
             }
         }

@@ -83,7 +83,7 @@ public class birdMovement : MonoBehaviour
             {
                 float newRot = angle + newAngle;
                 Vector3 localAngles = skeleton.transform.localEulerAngles;
-                skeleton.transform.localEulerAngles = localAngles = new Vector3(localAngles.x, localAngles.y, newRot);
+                skeleton.transform.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newRot);
             }
         }
 
@@ -98,7 +98,7 @@ public class birdMovement : MonoBehaviour
             {   
                 float newRot = angle + newAngle;
                 Vector3 localAngles = skeleton.transform.localEulerAngles;
-                skeleton.transform.localEulerAngles = localAngles = new Vector3(localAngles.x, localAngles.y, newRot);
+                skeleton.transform.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newRot);
             }
         }
     }
@@ -113,7 +113,7 @@ public class birdMovement : MonoBehaviour
             // Speed grows with the x part of the normalized direction, so it is at most speed.
             float newVelX = toMouseDir.x * speed;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(newVelX, localVel.y, localVel.z);
+            rigidbody.velocity = new Vector3(newVelX, localVel.y, localVel.z);
 
             (skeleton.GetComponent(typeof(animManager)) as animManager).face(directions.left);
         }
@@ -123,7 +123,7 @@ public class birdMovement : MonoBehaviour
         {
             float newVelX = toMouseDir.x * speed;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(newVelX, localVel.y, localVel.z);
+            rigidbody.velocity = new Vector3(newVelX, localVel.y, localVel.z);
 
             (skeleton.GetComponent(typeof(animManager)) as animManager).face(directions.right);
         }
@@ -131,10 +131,9 @@ public class birdMovement : MonoBehaviour
         // Stop.
         else
         {
-            int x = 0;
             // Each axis is written separately, so the other velocity components are kept.
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(x, localVel.y, localVel.z);
+            rigidbody.velocity = new Vector3(0, localVel.y, localVel.z);
         }
 
 
@@ -144,15 +143,14 @@ public class birdMovement : MonoBehaviour
         {
             float newVelY = toMouseDir.y * speed;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(localVel.x, newVelY, localVel.z);
+            rigidbody.velocity = new Vector3(localVel.x, newVelY, localVel.z);
         }
 
         // Stop.
         else
         {
-            int y = 0;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(localVel.x, y, localVel.z);
+            rigidbody.velocity = new Vector3(localVel.x, 0, localVel.z);
         }
     }
 

@@ -108,7 +108,7 @@ public class fallDamage : MonoBehaviour
 		print(gameObject.name + ".fallDamage.FallDamage():  dealing damage: " + dam.ToString());
 	}
 
-	if ((0 < dam) && (healthManager) gameObject.GetComponent(typeof(healthManager))){
+	if ((0 < dam) && gameObject.GetComponent(typeof(healthManager))){
 		((healthManager) gameObject.GetComponent(typeof(healthManager))).Damage(dam, 0f, this.fallDamType, null);
 	}
 }
@@ -119,7 +119,7 @@ public class fallDamage : MonoBehaviour
 		print(gameObject.name + ".fallDamage.FallKill():  fell too far, killing.");
 	}
 
-	if ((healthManager) gameObject.GetComponent(typeof(healthManager))){
+	if (gameObject.GetComponent(typeof(healthManager))){
 		((healthManager) gameObject.GetComponent(typeof(healthManager))).Die(this.fallDamType, null);
 	}
 }

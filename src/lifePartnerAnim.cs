@@ -63,7 +63,7 @@ public class lifePartnerAnim : MonoBehaviour
         Debug.Log(gameObject.name + ".lifePartnerAnim.Initialize(): " + "Starting.");
 
         // Ready to start/load and view the selected scene.
-        if (GetComponent(typeof(animManager)) as animManager)
+        if (GetComponent(typeof(animManager)))
             (GetComponent(typeof(animManager)) as animManager).playAnim(idleAnimName);
         else
         {
@@ -150,7 +150,7 @@ public class lifePartnerAnim : MonoBehaviour
             // A downward velocity, pushing down at deathGravity units per second.
             float newGrav = -1 * deathGravity;
             Vector3 localVel = gameObject.rigidbody.velocity;
-            gameObject.rigidbody.velocity = localVel = new Vector3(localVel.x, newGrav, localVel.z);
+            gameObject.rigidbody.velocity = new Vector3(localVel.x, newGrav, localVel.z);
         }
     }
 
@@ -186,7 +186,7 @@ public class lifePartnerAnim : MonoBehaviour
                 NewPlayerSounds.Get().PlayScoutDeath();
 
             // Play the death animation.
-            if (GetComponent(typeof(animManager)) as animManager)
+            if (GetComponent(typeof(animManager)))
                 (GetComponent(typeof(animManager)) as animManager).playAnim(deathAnimName);
             else
             {
@@ -199,7 +199,7 @@ public class lifePartnerAnim : MonoBehaviour
             // Stop following the bird.
             if (gameController.Get().plxFollowPlayer)
             {
-                if (gameController.Get().plxFollowPlayer.GetComponent(typeof(plxFollowObject)) as plxFollowObject)
+                if (gameController.Get().plxFollowPlayer.GetComponent(typeof(plxFollowObject)))
                     (gameController.Get().plxFollowPlayer.GetComponent(typeof(plxFollowObject)) as plxFollowObject).target = gameController.player;
             }
 			
@@ -263,7 +263,7 @@ public class lifePartnerAnim : MonoBehaviour
         // Restore the player listener and position.
         if (gameController.Get().plxFollowPlayer)
         {
-            if (gameController.Get().plxFollowPlayer.GetComponent(typeof(plxFollowObject)) as plxFollowObject)
+            if (gameController.Get().plxFollowPlayer.GetComponent(typeof(plxFollowObject)))
                 (gameController.Get().plxFollowPlayer.GetComponent(typeof(plxFollowObject)) as plxFollowObject).target = gameController.player;
         }
 			

@@ -49,7 +49,7 @@ public class projectileSimple : MonoBehaviour
 			
 			// With a known source the hit is credited to it; otherwise the damage has no source
 			// and a LOGIC_RANGED_ATTACK event is sent.
-			if ( ((projectileSource) gameObject.GetComponent(typeof(projectileSource)))){
+			if ( gameObject.GetComponent(typeof(projectileSource))){
 				if (((projectileSource) gameObject.GetComponent(typeof(projectileSource))).HasSource()){
 					((healthManager) entity.GetComponent(typeof(healthManager))).Damage ( damage, force, damageType, 
 																					((projectileSource) gameObject.GetComponent(typeof(projectileSource))).GetSource());
