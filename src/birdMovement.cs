@@ -72,7 +72,7 @@ public class birdMovement : MonoBehaviour
     {
         angle = gMath.GetAngle2D(gameObject.transform.position, mousePos);
 		
-        float newAngle = 0;
+        float angleOffset = 0;
 
         // To the right...
         if (gameObject.transform.position.x <= mousePos.x)
@@ -81,7 +81,7 @@ public class birdMovement : MonoBehaviour
             // rotation stays.
             if ((angle > 0 && angle < 20) || (angle > -40 && angle < 0))
             {
-                float newRot = angle + newAngle;
+                float newRot = angle + angleOffset;
                 Vector3 localAngles = skeleton.transform.localEulerAngles;
                 skeleton.transform.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newRot);
             }
@@ -92,11 +92,11 @@ public class birdMovement : MonoBehaviour
         {
             // Adding 180 turns the leftward angle back into a small tilt; for example, 170 becomes
             // 350, which is -10.
-            newAngle = 180;
+            angleOffset = 180;
 
             if ((angle > 160 && angle < 180) || (angle > -180 && angle < -140))
             {   
-                float newRot = angle + newAngle;
+                float newRot = angle + angleOffset;
                 Vector3 localAngles = skeleton.transform.localEulerAngles;
                 skeleton.transform.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newRot);
             }

@@ -209,8 +209,8 @@ public class fireProjectile : MonoBehaviour {
 	public virtual void ResetCooldownIndicator()
 	{
 		// The label shows whole seconds, so a duration of 10.7 displays as 10.
-		int tempSecond = (int)scoutCooldownDuration;
-		scoutCooldownButton.SetLabelText(tempSecond);
+		int seconds = (int)scoutCooldownDuration;
+		scoutCooldownButton.SetLabelText(seconds);
 		scoutCooldownButton.cdElapsed = 0;
 		scoutCooldownButton.cdDuration = scoutCooldownDuration;
 	}

@@ -12,10 +12,10 @@ public class lookDirection : MonoBehaviour {
 			//this is a simple way to flip the facing direction of a spawned enemy
 			//keep in mind - interferes with hitbox placement, facetarget, and animation
 			
-			float directionfield = -1; //values reversed to flip the facing
-			Vector3 deathfield = gameObject.transform.localScale; //set dir for manip
-			deathfield.x = directionfield; //update manip dir
-			gameObject.transform.localScale = deathfield; //set manip dir to ctrl     
+			float facing = -1; //values reversed to flip the facing
+			Vector3 scale = gameObject.transform.localScale; //set dir for manip
+			scale.x = facing; //update manip dir
+			gameObject.transform.localScale = scale; //set manip dir to ctrl     
 		}
 	}
 }

@@ -105,11 +105,11 @@ public class mouseMovement : MonoBehaviour
 		transform.position = Camera.mainCamera.ScreenToWorldPoint(ProMouse.Instance.GetLocalMousePosition());
 
 		// remain on same plane
-		Vector3 temp = transform.position;
+		Vector3 position = transform.position;
 		// ScreenToWorldPoint returns the depth from the mouse position's z, so it is replaced with
 		// the saved plane.
-		temp.z = zLayer;
-		transform.position = temp;
+		position.z = zLayer;
+		transform.position = position;
 	}
 
 	public void  LateUpdate (){

@@ -43,8 +43,8 @@ public class projectileDamage : projectile
 					print( this.gameObject.name + ".projectileDamage.OnInclude: Collided with Scout entity. Sending message to kill it." );
 				}
 				
-				lifePartnerAnim fa = (lifePartnerAnim) entity.GetComponent( typeof( lifePartnerAnim ) );
-				fa.Kill();
+				lifePartnerAnim scout = (lifePartnerAnim) entity.GetComponent( typeof( lifePartnerAnim ) );
+				scout.Kill();
 			}
 			else
 			{
