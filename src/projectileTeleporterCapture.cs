@@ -4,7 +4,7 @@ using System.Collections;
 using System.Linq;
 
 [Serializable]
-public partial class projectileTeleporterCapture : MonoBehaviour
+public class projectileTeleporterCapture : MonoBehaviour
 {
 	public bool debugBehavior = false; // for debugging
 
@@ -47,7 +47,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 	public float releaseForce = 10.0f;
 
 	// Events
-	public /*override*/ void OnTriggerEnter(Collider other)
+	public void OnTriggerEnter(Collider other)
 	{
 		// Untagged colliders are ignored before the hit counter, so they neither count as a hit
 		// nor reach any tag list.
@@ -133,7 +133,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 	}
 
 	// do damage and force to entity
-	public /*override*/ void doKnockback(GameObject entity)
+	public void doKnockback(GameObject entity)
 	{
 		// The knockback and the health check below run only with a healthManager.
 		if (entity.GetComponent(typeof(healthManager)))
@@ -153,7 +153,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 	}
 
 	// do damage and force to entity
-	public /*override*/ void doBackfire(GameObject entity)
+	public void doBackfire(GameObject entity)
 	{
 		// healthManager damage is performed first in its own if-statement, because zap will kill ok enough normally.
 		if (entity.GetComponent(typeof(healthManager)))
@@ -177,7 +177,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 	}
 
 	// disables the player for facing the projectile (omni)
-	public /*override*/ IEnumerator TeleportBackfire(GameObject entity, Vector3 hit)
+	public IEnumerator TeleportBackfire(GameObject entity, Vector3 hit)
 	{
 		// isLeft is always true, so the branch below only compares against the player's facing;
 		// dir is computed but never used.
@@ -233,26 +233,26 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 	/// All three sound helpers need the controller, the player and a NewPlayerSounds component;
 	/// otherwise they are silent.
 	/// </summary>
-	public /*override*/ void PlayZap()
+	public void PlayZap()
 	{
 		if (gameController.Get() && gameController.player && gameController.player.GetComponent(typeof(NewPlayerSounds)))
 			(gameController.player.GetComponent(typeof(NewPlayerSounds)) as NewPlayerSounds).PlayLimboZap();
 	}
 
-	public /*override*/ void PlayCapture()
+	public void PlayCapture()
 	{
 		if (gameController.Get() && gameController.player && gameController.player.GetComponent(typeof(NewPlayerSounds)))
 			(gameController.player.GetComponent(typeof(NewPlayerSounds)) as NewPlayerSounds).PlayLimboCapture();
 	}
 
-	public /*override*/ void PlayRelease()
+	public void PlayRelease()
 	{
 		if (gameController.Get() && gameController.player && gameController.player.GetComponent(typeof(NewPlayerSounds)))
 			(gameController.player.GetComponent(typeof(NewPlayerSounds)) as NewPlayerSounds).PlayLimboRelease();
 	}
 
 	// Knockback the enemy you are locked on to at close range
-	public /*override*/ IEnumerator TeleportKnockback(GameObject entity, Vector3 hit)
+	public IEnumerator TeleportKnockback(GameObject entity, Vector3 hit)
 	{
 		bool isLeft = true;
 
@@ -300,7 +300,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		}
 	}
 
-	public /*override*/ void CaptureTeleportEntity(GameObject entity, Vector3 hit)
+	public void CaptureTeleportEntity(GameObject entity, Vector3 hit)
 	{
 		if (!onCooldown)
 		{
@@ -347,7 +347,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		}
 	}
 
-	public /*override*/ void BossTeleportEntity(GameObject entity, Vector3 hit)
+	public void BossTeleportEntity(GameObject entity, Vector3 hit)
 	{
 		if (!onCooldown)
 		{
@@ -385,7 +385,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		}
 	}
 
-	public /*override*/ IEnumerator BossGate(GameObject obj, Vector3 hit)
+	public IEnumerator BossGate(GameObject obj, Vector3 hit)
 	{
 		BossCapture(obj, hit);
 
@@ -396,7 +396,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		BossRelease(obj, hit);
 	}
 
-	public /*override*/ void BossCapture(GameObject obj, Vector3 hit)
+	public void BossCapture(GameObject obj, Vector3 hit)
 	{
 		bool isLeft = true;
 
@@ -427,7 +427,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		PlayZap();
 	}
 
-	public /*override*/ void BossRelease(GameObject obj, Vector3 hit)
+	public void BossRelease(GameObject obj, Vector3 hit)
 	{
 		// move the boss to the gate position
 		obj.transform.position = new Vector3(gatePos.transform.position.x + gateOffset.x, gatePos.transform.position.y + gateOffset.y, zPos);
@@ -452,7 +452,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		fireProjectile.mouseOff = true; // stop player from facing the projectile.
 	}
 
-	public /*override*/ void ReleaseTeleportEntity(GameObject entity, Vector3 hit, bool isTerrain)
+	public void ReleaseTeleportEntity(GameObject entity, Vector3 hit, bool isTerrain)
 	{
 		if (!onCooldown)
 		{
@@ -490,14 +490,14 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 		}
 	}
 
-	public /*override*/ IEnumerator StartCooldown()
+	public IEnumerator StartCooldown()
 	{
 		// enable the ability to capture entities again after this many seconds!
 		yield return new WaitForSeconds(cooldownDuration);
 		onCooldown = false;
 	}
 
-	public /*override*/ void SetGatePos(GameObject obj)
+	public void SetGatePos(GameObject obj)
 	{
 		if (!obj)
 			print(gameObject.name + ".projectilTeleportCapture.SetGatePos: BUG:  provided object not valid.");
@@ -510,7 +510,7 @@ public partial class projectileTeleporterCapture : MonoBehaviour
 	/// <summary>
 	/// The per-component comparisons have the same effect as assigning the whole vector.
 	/// </summary>
-	public /*override*/ void SetGateOffset(Vector3 offset)
+	public void SetGateOffset(Vector3 offset)
 	{
 		// update only what was changed
 		if (offset.x != gateOffset.x)
