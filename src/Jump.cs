@@ -121,8 +121,7 @@ public class Jump : MonoBehaviour
 	
 	public void FixedUpdate ()
 	{
-		bool temp=true;
-		if(temp==input)
+		if(input)
 		{
 			// Holding fully down with jump sets jumpDown instead of starting a jump; jumpDown is
 			// never cleared here.
@@ -142,7 +141,7 @@ public class Jump : MonoBehaviour
 			StopJump();
    		}
 		
-		if(Input.GetAxis("Vertical")==-1 && temp==input)
+		if(Input.GetAxis("Vertical")==-1 && input)
 			jumpDown=true;
 		
 	}
@@ -220,10 +219,9 @@ public class Jump : MonoBehaviour
 					playerSounds.jumpSound.Play();
 					init=false;
 				}
-					float yh=gameObject.rigidbody.velocity.y+jumpForce;
-					Vector3 y=gameObject.rigidbody.velocity;
-					y.y=yh;
-					gameObject.rigidbody.velocity=y;
+					Vector3 velocity=gameObject.rigidbody.velocity;
+					velocity.y=gameObject.rigidbody.velocity.y+jumpForce;
+					gameObject.rigidbody.velocity=velocity;
 			}
 			else
 			{

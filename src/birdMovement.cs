@@ -72,7 +72,7 @@ public class birdMovement : MonoBehaviour
     {
         angle = gMath.GetAngle2D(gameObject.transform.position, mousePos);
 		
-        float newAngle = 0;
+        float angleOffset = 0;
 
         // To the right...
         if (gameObject.transform.position.x <= mousePos.x)
@@ -81,9 +81,9 @@ public class birdMovement : MonoBehaviour
             // rotation stays.
             if ((angle > 0 && angle < 20) || (angle > -40 && angle < 0))
             {
-                float newRot = angle + newAngle;
+                float newRot = angle + angleOffset;
                 Vector3 localAngles = skeleton.transform.localEulerAngles;
-                skeleton.transform.localEulerAngles = localAngles = new Vector3(localAngles.x, localAngles.y, newRot);
+                skeleton.transform.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newRot);
             }
         }
 
@@ -92,13 +92,13 @@ public class birdMovement : MonoBehaviour
         {
             // Adding 180 turns the leftward angle back into a small tilt; for example, 170 becomes
             // 350, which is -10.
-            newAngle = 180;
+            angleOffset = 180;
 
             if ((angle > 160 && angle < 180) || (angle > -180 && angle < -140))
             {   
-                float newRot = angle + newAngle;
+                float newRot = angle + angleOffset;
                 Vector3 localAngles = skeleton.transform.localEulerAngles;
-                skeleton.transform.localEulerAngles = localAngles = new Vector3(localAngles.x, localAngles.y, newRot);
+                skeleton.transform.localEulerAngles = new Vector3(localAngles.x, localAngles.y, newRot);
             }
         }
     }
@@ -113,7 +113,7 @@ public class birdMovement : MonoBehaviour
             // Speed grows with the x part of the normalized direction, so it is at most speed.
             float newVelX = toMouseDir.x * speed;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(newVelX, localVel.y, localVel.z);
+            rigidbody.velocity = new Vector3(newVelX, localVel.y, localVel.z);
 
             (skeleton.GetComponent(typeof(animManager)) as animManager).face(directions.left);
         }
@@ -123,7 +123,7 @@ public class birdMovement : MonoBehaviour
         {
             float newVelX = toMouseDir.x * speed;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(newVelX, localVel.y, localVel.z);
+            rigidbody.velocity = new Vector3(newVelX, localVel.y, localVel.z);
 
             (skeleton.GetComponent(typeof(animManager)) as animManager).face(directions.right);
         }
@@ -131,10 +131,9 @@ public class birdMovement : MonoBehaviour
         // Stop.
         else
         {
-            int x = 0;
             // Each axis is written separately, so the other velocity components are kept.
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(x, localVel.y, localVel.z);
+            rigidbody.velocity = new Vector3(0, localVel.y, localVel.z);
         }
 
 
@@ -144,15 +143,14 @@ public class birdMovement : MonoBehaviour
         {
             float newVelY = toMouseDir.y * speed;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(localVel.x, newVelY, localVel.z);
+            rigidbody.velocity = new Vector3(localVel.x, newVelY, localVel.z);
         }
 
         // Stop.
         else
         {
-            int y = 0;
             Vector3 localVel = rigidbody.velocity;
-            rigidbody.velocity = localVel = new Vector3(localVel.x, y, localVel.z);
+            rigidbody.velocity = new Vector3(localVel.x, 0, localVel.z);
         }
     }
 

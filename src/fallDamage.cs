@@ -34,10 +34,9 @@ public class fallDamage : MonoBehaviour
     public virtual void Update()
 {
 	// storeBool true means the character is grounded and the next fall start is still unrecorded.
-	bool TRUE = true;
 	
 	
-	if ( ((onGround) gameObject.GetComponent(typeof(onGround))).hi == TRUE)
+	if ( ((onGround) gameObject.GetComponent(typeof(onGround))).hi)
 	{
 		if (storeBool == false)
 		{
@@ -89,7 +88,7 @@ public class fallDamage : MonoBehaviour
 
 	} else	
 
-		if ( storeBool == TRUE || fallDamage.teleUp == TRUE)
+		if ( storeBool || fallDamage.teleUp)
 		{
 			storeBool = false;
 			fallDamage.teleUp = false;
@@ -109,7 +108,7 @@ public class fallDamage : MonoBehaviour
 		print(gameObject.name + ".fallDamage.FallDamage():  dealing damage: " + dam.ToString());
 	}
 
-	if ((0 < dam) && (healthManager) gameObject.GetComponent(typeof(healthManager))){
+	if ((0 < dam) && gameObject.GetComponent(typeof(healthManager))){
 		((healthManager) gameObject.GetComponent(typeof(healthManager))).Damage(dam, 0f, this.fallDamType, null);
 	}
 }
@@ -120,7 +119,7 @@ public class fallDamage : MonoBehaviour
 		print(gameObject.name + ".fallDamage.FallKill():  fell too far, killing.");
 	}
 
-	if ((healthManager) gameObject.GetComponent(typeof(healthManager))){
+	if (gameObject.GetComponent(typeof(healthManager))){
 		((healthManager) gameObject.GetComponent(typeof(healthManager))).Die(this.fallDamType, null);
 	}
 }
