@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -48,9 +47,7 @@ public class TargetFpsLabelJS : MonoBehaviour
         {
             label.text = fpsModeLabel;
             if (verboseLog)
-                Debug.Log(RuntimeServices.op_Addition(
-                    RuntimeServices.op_Addition(RuntimeServices.op_Addition(gameObject.name, ".QualityLabel: Property [label] has been updated with the value ["), fpsModeLabel),
-                    "]"));
+                Debug.Log(gameObject.name + ".QualityLabel: Property [label] has been updated with the value [" + fpsModeLabel + "]");
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using SmoothMoves;
-using Boo.Lang;
 using UnityScript.Lang;
 
 [Serializable]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 
 [System.Serializable]
 public class aiState_boss_zombie_edison : aiState_base

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Death state for this boss: plays the death animation once, spawns a corpse chosen by how it
