@@ -133,8 +133,8 @@ public class conversationDlg : MonoBehaviour
         }
 
         // Clear the text
-        gameController.t.text = string.Empty;
-        gameController.t2.text = string.Empty;
+        gameController.dialogLabel.text = string.Empty;
+        gameController.dialogNameLabel.text = string.Empty;
 
         // Set whether the dialog ended normally or was cut short by pause or by leaving range.
         sent = true;
@@ -150,7 +150,7 @@ public class conversationDlg : MonoBehaviour
         {
             gameController.Get().Pause();                   // Pause the game.
             // Object highlights are hidden here, but Resume does not show them again.
-            gameController.objArray.SetActive(false);       // We don't want to show the player's object highlights (such as the carry ball) during a conversation.
+            gameController.pauseMenu.SetActive(false);       // We don't want to show the player's object highlights (such as the carry ball) during a conversation.
             UICamera.selectedObject = null;                 // Deselect buttons (used during conversations w/ butcher in temple scene).
         }
     }
@@ -225,13 +225,13 @@ public class conversationDlg : MonoBehaviour
                 gameController.Get().circle.SetActive(false);
 
             // If we're not on the same line (this gets around multiple calls, which seem to happen because we call it from other scripts as well)...
-            if (gameController.t.text != dialog[count])
+            if (gameController.dialogLabel.text != dialog[count])
             {
                 // If the line is not blank...
                 if (dialog[count] != string.Empty && dialog[count] != null)
                 {
                     // Set the dialog front.
-                    gameController.t.text = dialog[count];
+                    gameController.dialogLabel.text = dialog[count];
 
                     // Set the dialog, and the name, backgrounds.
                     if (count < dialogName.Length)
@@ -239,12 +239,12 @@ public class conversationDlg : MonoBehaviour
                         // A missing or empty name clears the name label, so an earlier speaker
                         // name never carries over.
                         if (dialogName[count] != string.Empty && dialogName[count] != null)
-                            gameController.t2.text = dialogName[count];
+                            gameController.dialogNameLabel.text = dialogName[count];
                         else
-                            gameController.t2.text = string.Empty;
+                            gameController.dialogNameLabel.text = string.Empty;
                     }
                     else
-                        gameController.t2.text = string.Empty;
+                        gameController.dialogNameLabel.text = string.Empty;
 
                     // Show the finish line indicator (it's a different arrow).
                     if (count == dialog.Length - 1)
@@ -278,7 +278,7 @@ public class conversationDlg : MonoBehaviour
         count++;
 
         // Update the counter info text (it tells you which line things are on).
-        gameController.tcount.text = (count + " of " + dialog.Length);
+        gameController.dialogCountLabel.text = (count + " of " + dialog.Length);
     }
 
 

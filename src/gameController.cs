@@ -94,7 +94,7 @@ public class gameController : MonoBehaviour {
 
     public  string gameMouseTag = "ingameMouse";
     public GameObject gameMouse;
-    public static GameObject objArray;       
+    public static GameObject pauseMenu;       
     
     /*
 	** UI Popups
@@ -146,11 +146,11 @@ public class gameController : MonoBehaviour {
     public static GameObject arrowR;
     public GameObject circle;
     [System.NonSerialized]
-    public static UILabel t;
+    public static UILabel dialogLabel;
     [System.NonSerialized]
-    public static UILabel t2;
+    public static UILabel dialogNameLabel;
     [System.NonSerialized]
-    public static UILabel tcount;
+    public static UILabel dialogCountLabel;
     [System.NonSerialized]
     public static GameObject spawn;
     [System.NonSerialized]
@@ -434,9 +434,9 @@ public class gameController : MonoBehaviour {
 
         // locate UI objects for narrative
         nDialogue = GameObject.FindGameObjectWithTag( "Narrative" );
-        t = (UILabel) GameObject.FindGameObjectWithTag( "dialogLabel" ).GetComponent( typeof( UILabel ) );
-        t2 = (UILabel) GameObject.FindGameObjectWithTag( "dialogLabel2" ).GetComponent( typeof( UILabel ) );
-        tcount = (UILabel) GameObject.FindGameObjectWithTag( "dialogLabelCount" ).GetComponent( typeof( UILabel ) );
+        dialogLabel = (UILabel) GameObject.FindGameObjectWithTag( "dialogLabel" ).GetComponent( typeof( UILabel ) );
+        dialogNameLabel = (UILabel) GameObject.FindGameObjectWithTag( "dialogLabel2" ).GetComponent( typeof( UILabel ) );
+        dialogCountLabel = (UILabel) GameObject.FindGameObjectWithTag( "dialogLabelCount" ).GetComponent( typeof( UILabel ) );
 
         // locate UI objects for dialogue
         dialogue = GameObject.FindGameObjectWithTag( "Dialogue" );
@@ -542,11 +542,11 @@ public class gameController : MonoBehaviour {
 
         /* NON-ESSENTIAL */
         if ( pausePanel ) {
-            objArray = pausePanel;
-            // objArray is the pause panel. Popups and settings toggle it, and the popups do not
+            pauseMenu = pausePanel;
+            // pauseMenu is the pause panel. Popups and settings toggle it, and the popups do not
             // check it for null.
             pausePanel.SetActive( false );
-        } else objArray = null;
+        } else pauseMenu = null;
     }
     
     virtual public void FindWeaponButtons () {
@@ -900,7 +900,7 @@ public class gameController : MonoBehaviour {
         HideMissionIndicator();
 
         // show pause panel
-        if ( objArray) if ( !( objArray.activeSelf ) ) objArray.SetActive( true );
+        if ( pauseMenu) if ( !( pauseMenu.activeSelf ) ) pauseMenu.SetActive( true );
 
         // need to reset UI cam selected object to start button
         if ( UICamera.selectedObject != pauseButton ) UICamera.selectedObject = pauseButton;
@@ -922,11 +922,11 @@ public class gameController : MonoBehaviour {
         CloseSettings();
 
         // hide pause panel
-        if ( objArray ) if ( objArray.activeSelf ) objArray.SetActive( false );
+        if ( pauseMenu ) if ( pauseMenu.activeSelf ) pauseMenu.SetActive( false );
     }
 
     virtual public void Settings () {
-        if ( objArray ) if ( objArray.activeSelf ) objArray.SetActive( false );
+        if ( pauseMenu ) if ( pauseMenu.activeSelf ) pauseMenu.SetActive( false );
         // Settings always opens on the audio page.
         if ( settingsPanel ) if ( !( settingsPanel.activeSelf ) ) settingsPanel.SetActive( true );
         if ( audioSettingsPanel ) audioSettingsPanel.SetActive( true );
@@ -934,7 +934,7 @@ public class gameController : MonoBehaviour {
     }
 
     virtual public void AudioSettings () {
-        if ( objArray ) if ( objArray.activeSelf ) objArray.SetActive( false );
+        if ( pauseMenu ) if ( pauseMenu.activeSelf ) pauseMenu.SetActive( false );
 
         if ( audioSettingsPanel ) if ( !( audioSettingsPanel.activeSelf ) ) audioSettingsPanel.SetActive( true );
 
@@ -944,7 +944,7 @@ public class gameController : MonoBehaviour {
     }
 
     virtual public void InputSettings () {
-        if ( objArray ) if ( objArray.activeSelf ) objArray.SetActive( false );
+        if ( pauseMenu ) if ( pauseMenu.activeSelf ) pauseMenu.SetActive( false );
 
         if ( inputSettingsPanel ) if ( !( inputSettingsPanel.activeSelf ) ) inputSettingsPanel.SetActive( true );
 
@@ -954,7 +954,7 @@ public class gameController : MonoBehaviour {
     }
 
     virtual public void GameSettings () {
-        if ( objArray ) if ( objArray.activeSelf ) objArray.SetActive( false );
+        if ( pauseMenu ) if ( pauseMenu.activeSelf ) pauseMenu.SetActive( false );
 
         if ( gameSettingsPanel ) if ( !( gameSettingsPanel.activeSelf ) ) gameSettingsPanel.SetActive( true );
 
@@ -964,7 +964,7 @@ public class gameController : MonoBehaviour {
     }
 
     virtual public void KeybindSettings () {
-        if ( objArray ) if ( objArray.activeSelf ) objArray.SetActive( false );
+        if ( pauseMenu ) if ( pauseMenu.activeSelf ) pauseMenu.SetActive( false );
 
         if ( keybindSettingsPanel ) if ( !( keybindSettingsPanel.activeSelf ) ) keybindSettingsPanel.SetActive( true );
 
@@ -979,13 +979,13 @@ public class gameController : MonoBehaviour {
 
         // This line only acts if the panel is already inactive, so it changes nothing. The panel
         // is then shown by the last line of this method.
-        if ( objArray ) if ( !( objArray.activeSelf ) ) objArray.SetActive( false );
+        if ( pauseMenu ) if ( !( pauseMenu.activeSelf ) ) pauseMenu.SetActive( false );
 
         if ( gameSettingsPanel ) if ( gameSettingsPanel.activeSelf ) gameSettingsPanel.SetActive( false );
 
         if ( settingsPanel ) if ( settingsPanel.activeSelf ) settingsPanel.SetActive( false );
 
-        if ( objArray ) if ( !( objArray.activeSelf ) ) objArray.SetActive( true );
+        if ( pauseMenu ) if ( !( pauseMenu.activeSelf ) ) pauseMenu.SetActive( true );
     }
 
     virtual public bool IsGamePaused () {
@@ -1191,7 +1191,7 @@ public class gameController : MonoBehaviour {
     virtual public void PopUp () {
         if ( debugBehavior ) print( gameObject.name + ".gameController.PopUp():" );
         if ( popupPanel ) {
-            objArray.SetActive(false);
+            pauseMenu.SetActive(false);
             popupPanel.SetActive( true );
         }
     }
@@ -1199,7 +1199,7 @@ public class gameController : MonoBehaviour {
     virtual public void ConfirmResetLevel () {
         if ( debugBehavior ) print( gameObject.name + ".gameController.ConfirmReset():" );
         if ( popup2Panel ) {
-            objArray.SetActive(false);
+            pauseMenu.SetActive(false);
             popup2Panel.SetActive( true );
         }
     }
@@ -1215,7 +1215,7 @@ public class gameController : MonoBehaviour {
     virtual public void PopUp3 () {
         if ( debugBehavior ) print( gameObject.name + ".gameController.PopUp3():" );
         if ( popup3Panel ) {
-            objArray.SetActive(false);
+            pauseMenu.SetActive(false);
             popup3Panel.SetActive( true );
         }
     }
@@ -1223,7 +1223,7 @@ public class gameController : MonoBehaviour {
     virtual public void PopUp3Exit () {
         if ( debugBehavior ) print( gameObject.name + ".gameController.PopUp3Exit():" );
         if ( popup3Panel ) {
-            objArray.SetActive(true);
+            pauseMenu.SetActive(true);
             popup3Panel.SetActive( false );
         }
     }
@@ -1288,7 +1288,7 @@ public class gameController : MonoBehaviour {
     virtual public void PopUpExit () {
         if ( debugBehavior ) print( gameObject.name + ".gameController.PopUpExit():" );
         if ( popupPanel ) {
-            objArray.SetActive(true);
+            pauseMenu.SetActive(true);
             popupPanel.SetActive( false );
         }
     }
@@ -1296,7 +1296,7 @@ public class gameController : MonoBehaviour {
     virtual public void PopUp2Exit () {
         if ( debugBehavior ) print( gameObject.name + ".gameController.PopUp2Exit():" );
         if ( popup2Panel ) {
-            objArray.SetActive(true);
+            pauseMenu.SetActive(true);
             popup2Panel.SetActive( false );
         }
     }

@@ -36,9 +36,9 @@ public class DialogueTests
         Assert.True(gc.circle.activeSelf);
 
         Press("Interact");
-        Assert.Equal("Hello", gameController.t.text);
-        Assert.Equal("Ann", gameController.t2.text);
-        Assert.Equal("1 of 2", gameController.tcount.text);
+        Assert.Equal("Hello", gameController.dialogLabel.text);
+        Assert.Equal("Ann", gameController.dialogNameLabel.text);
+        Assert.Equal("1 of 2", gameController.dialogCountLabel.text);
         Assert.Same(hello, gc.narrativeAudio.clip);
         Assert.True(gc.narrativeAudio.isPlaying);
         Assert.True(gameController.dialogue.activeSelf);
@@ -46,12 +46,12 @@ public class DialogueTests
         Assert.Equal(0, Time.timeScale);
 
         Press("Interact");
-        Assert.Equal("Bye", gameController.t.text);
-        Assert.Equal("Bob", gameController.t2.text);
-        Assert.Equal("2 of 2", gameController.tcount.text);
+        Assert.Equal("Bye", gameController.dialogLabel.text);
+        Assert.Equal("Bob", gameController.dialogNameLabel.text);
+        Assert.Equal("2 of 2", gameController.dialogCountLabel.text);
         Press("Interact");
         Assert.False(gameController.dialogue.activeSelf);
-        Assert.Equal("", gameController.t.text);
+        Assert.Equal("", gameController.dialogLabel.text);
         Assert.Equal(1, Time.timeScale);
 
         Press("Interact");
@@ -71,8 +71,8 @@ public class DialogueTests
         Press("Interact");
         Assert.False(gameController.dialogue.activeSelf);
         Press("Interact");
-        Assert.Equal("Hello", gameController.t.text);
-        Assert.Equal("1 of 3", gameController.tcount.text);
+        Assert.Equal("Hello", gameController.dialogLabel.text);
+        Assert.Equal("1 of 3", gameController.dialogCountLabel.text);
         Press("Interact"); // closes it, as conversationActive is static
         Assert.Empty(Engine.errors);
     }
@@ -86,7 +86,7 @@ public class DialogueTests
         Engine.Step(Dt);
         PlayerTo(4);
         Engine.Run(0.06f);
-        Assert.Equal("Wait", gameController.t.text);
+        Assert.Equal("Wait", gameController.dialogLabel.text);
         Assert.True(gameController.conversationActive);
         Assert.Equal(1, Time.timeScale);
 
@@ -108,7 +108,7 @@ public class DialogueTests
         PlayerTo(4);
         Engine.Step(Dt);
         Press("Interact");
-        Assert.Equal("Stay a while.", gameController.t.text);
+        Assert.Equal("Stay a while.", gameController.dialogLabel.text);
         Engine.Send(gameController.Get().gameObject, "KillPlayer", damType.physical);
         Engine.Run(3.5f);
         Assert.Equal("2", GameObject.FindGameObjectWithTag("LivesValue").GetComponent<UILabel>().text);
@@ -180,14 +180,14 @@ public class DialogueTests
         Engine.Step(Dt);
         Press("Pause");
         Assert.Equal(0, Time.timeScale);
-        Assert.True(gameController.objArray.activeSelf);
+        Assert.True(gameController.pauseMenu.activeSelf);
         Press("Pause");
         PlayerTo(0);
         Engine.Run(0.06f);
         PlayerTo(4);
         Engine.Step(Dt);
         Press("Interact");
-        Assert.Equal("Hi", gameController.t.text);
+        Assert.Equal("Hi", gameController.dialogLabel.text);
         Press("Interact"); // closes it, as conversationActive is static
         Assert.Empty(Engine.errors);
     }
@@ -207,7 +207,7 @@ public class DialogueTests
         PlayerTo(4);
         Engine.Step(Dt);
         Press("Interact");
-        Assert.Equal("Hello", gameController.t.text);
+        Assert.Equal("Hello", gameController.dialogLabel.text);
         Assert.True(gameController.Get().narrativeAudio.isPlaying);
         Press("Interact"); // closes it, as conversationActive is static
         Assert.Empty(Engine.errors);
